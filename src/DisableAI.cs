@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Fetches the AI component but takes no action on it.
+/// </summary>
+public class DisableAI : MonoBehaviour
+{
+    private AI ai;
+
+    void Start()
+    {
+        ai = GetComponent<AI>();
+    }
+
+    void Update()
+    {
+
+    }
+}

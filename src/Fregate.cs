@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Fregate : AI
+{
+    protected override void OnMove()
+    {
+        PlayerShip ship = SessionManager.Instance.PlayerShip;
+        Planet planet = SessionManager.Instance.CurrentPlanet;
+        // A point 10 units to the player's right, snapped onto the planet surface.
+        Vector3 vSheriffPosition = ship.CachedTransform.position + ship.CachedTransform.right * 10.0f;
+        vSheriffPosition = planet.CalculatePosition(vSheriffPosition);
+
+        Vector3 dirToSheriff = _cachedTransform.position - vSheriffPosition;
+        dirToSheriff.Normalize();
+
+        // Moves straight along its hull heading, so the direction computed above has no effect on
+        // the path.
+        SetMoveDir(_cachedHullHolderTransform.forward);
+        // Speed eases toward the stats speed at a rate of about twice per second.
+        currentSpeed = MathS.Lerp(currentSpeed, m_stats.speed, Time.deltaTime * 2.0f);
+    }
+
+    protected override void OnAttack()
+    {
+
+    }
+
+}

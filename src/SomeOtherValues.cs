@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SomeOtherValues : MonoBehaviour {
+	public int integer;
+	public int score;
+}
