@@ -59,7 +59,8 @@ public class AI : Ship
 	{
 		DIAMOND = 0,
 		VERTICAL_LINE,
-		HORIZONTAL_LINE
+		HORIZONTAL_LINE,
+		NONE
 	}
 	
 	[System.Serializable]

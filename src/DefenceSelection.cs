@@ -395,7 +395,7 @@ public class DefenceSelection : PartSelectionWindow
 
             UpgradeInfo itemInfoToUse = itemInfo != null ? itemInfo.item.GetComponent<UpgradeInfo>() : shopItem.item.GetComponent<UpgradeInfo>();
 
-            StartCoroutine(UpdateInfoLabels(itemInfoToUse, itemInfo != null ? itemInfo.currentLevel : 0));
+            StartCoroutine(UpdateInfoLabels(itemInfoToUse, itemInfo != null ? itemInfo.currentLevel : 0, itemInfo != null));
         }
     }
 

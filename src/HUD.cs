@@ -405,7 +405,7 @@ public class HUD : WindowBehaviour
 		}
 
         // The multiplier is compared as an int, and the tween only plays when it changes.
-        if(currentMultiplier != SessionManager.Instance.GetScoreMultiplier())
+        if(currentMultiplier != (int)SessionManager.Instance.GetScoreMultiplier())
         {
         	currentMultiplier = (int)SessionManager.Instance.GetScoreMultiplier();
         	multiplierLabel.StartTween();

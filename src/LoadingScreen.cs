@@ -65,7 +65,7 @@ public class LoadingScreen : WindowBehaviour {
 		tweenPosition.RemoveOnFinished(tweenDelegate);
 	}
 	
-	public void LevelLoaded(bool b)
+	public void LevelLoaded(bool b = true)
 	{
 		levelLoaded = b;
 		// Enable push to play when the level is fully loaded

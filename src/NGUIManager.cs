@@ -96,7 +96,7 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 		}
 	}
 
-	public WindowBehaviour ShowWindow(string name, bool b)
+	public WindowBehaviour ShowWindow(string name, bool b = true)
 	{
 		WindowBehaviour[] array = this.windows;
 		for (int i = 0; i < array.Length; i++)

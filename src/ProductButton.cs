@@ -70,9 +70,9 @@ public class ProductButton : MonoBehaviour
         // flow.
         if (Application .isEditor )
         {
-            StoreManager.instance.GiveProduct(info._WELSANO);
+            StoreManager.instance.GiveProduct(info._MYGAMEZ);
         }else
-            StoreManager.instance.TryToBuyProduct(info._WELSANO);
+            StoreManager.instance.TryToBuyProduct(info._MYGAMEZ);
     }
 
     public void SetInfo(string title, string desc, string price)

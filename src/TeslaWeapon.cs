@@ -283,7 +283,7 @@ public class TeslaWeapon : WeaponBase
 					i++;
 					PlayerPrefs.SetInt(TESLAKILLID, i);
 					GoogleFu.AchievementIDRow achievementZAPP = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.Zzap);
-					GoogleFu.AchievementIDRow achievementREALWELL = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.Misarawetdream);
+					GoogleFu.AchievementIDRow achievementREALWELL = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.Nicolaswetdream);
 					GoogleFu.AchievementIDRow achievementREDALERT = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.RedAlert);
 					
 					if(GameCenter.Instance.IsUserAuthenticated())
@@ -295,7 +295,7 @@ public class TeslaWeapon : WeaponBase
 						
 						if(i >= achievementREALWELL._MAXVALUE)
 						{
-							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Misarawetdream), (float)100);
+							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Nicolaswetdream), (float)100);
 						}
 						if(i >= achievementREDALERT._MAXVALUE)
 						{
