@@ -116,8 +116,8 @@ public class MapWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Banks the session's space bucks before loading; the object is reactivated first because
-	/// coroutines cannot start on an inactive GameObject.
+	/// Banks the session's space bucks before loading. The loading runs on NGUIManager, because
+	/// CloseAllActiveWindows hides this window and would stop a coroutine of its own.
 	/// </summary>
 	private void StartGame(GameObject go)
 	{
@@ -131,7 +131,7 @@ public class MapWindow : MonoBehaviour
 			gameObject.SetActive(true);
 		}
 
-		StartCoroutine(StartGameLoading());
+		NGUIManager.singleton.StartCoroutine(StartGameLoading());
 	}
 
 	private void DisableDescWindow(UITweener tween)
@@ -193,7 +193,6 @@ public class MapWindow : MonoBehaviour
 		GC.Collect();
 		loadingScreen.LevelLoaded(true);
 
-		// Deactivating this window ends the coroutine, so nothing after this line should be added.
 		sceneToLoad = null;
 		gameObject.SetActive(false);
 	}

@@ -193,8 +193,8 @@ public class MissionSelectButton : MonoBehaviour
 			{
 				GetComponent<ShowWindow>().enabled = true;
 				GetComponent<PlayTween>().enabled = true;
+				OnMissionClick();
 			}
-			OnMissionClick();
 		}
 	}
 

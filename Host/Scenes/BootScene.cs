@@ -1,0 +1,180 @@
+// Scene 0 (boot): InitializeGame with its prefabs, the UIRoot with its windows, and the managers.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host.Scenes
+{
+	public static partial class BootScene
+	{
+		// The ship's starting parts, by their Resources folder under "Items/" (PlayerShip.Load's folders).
+		const string StartHull = "Duck", StartWeapon = "Brewster", StartArmor = "Shield_MKI", StartEngine = "Engine40cyl";
+
+		// The part prefabs, loaded by PlayerShip.Load from Resources; values from the ShopItemStats rows.
+		public static void RegisterResources()
+		{
+			GameObject hull = Part<Hull>("Hulls", StartHull, "Speed", "Rotation", "Health", "Inertia");
+			hull.GetComponent<Hull>().weaponHolder = Ui.Child(hull.transform, "WeaponMount");
+			Ui.Child(hull.GetComponent<Hull>().weaponHolder.transform, "MainWeaponSlot");
+
+			WeaponBase weapon = Part<WeaponBase>("Weapons", StartWeapon, "Dmg", "Rpm", "Rotation").GetComponent<WeaponBase>();
+			weapon.weaponBoost = new WeaponBase.WeaponBoost();
+			weapon.isPlayerWeapon = true;
+			weapon.playerWepaonType = WeaponBase.TYPE.BREWSTER;
+			weapon.shootSoundID = "Shoot";
+			weapon.barrell = Ui.Child(weapon.transform, "Barrel");
+
+			GameObject armor = Part<Armor>("Shields", StartArmor, "Health");
+			// PlayerShip.OnStart takes the armour's first child as the shield flash.
+			Ui.Add<MeshRenderer>(armor.transform, "ShieldFlash");
+
+			Engine engine = Part<Engine>("Engines", StartEngine, "Speed", "Inertia").GetComponent<Engine>();
+			engine.explosionSoundIDPerLevel = new string[] { "Explosion", "Explosion", "Explosion", "Explosion", "Explosion" };
+			engine.explosionParticlePerLevel = new GameObject[0];
+		}
+
+		static GameObject Part<T>(string folder, string name, params string[] values) where T : Component
+		{
+			GameObject go = EngineHost.CreatePrefab(name);
+			UpgradeInfo info = go.GetComponent<UpgradeInfo>() ?? go.AddComponent<UpgradeInfo>();
+			go.AddComponent<T>();
+			info.currentLevel = 0;
+			info.upgrades = new UpgradeInfo.Upgrade[5];
+			for (int i = 0; i < info.upgrades.Length; i++)
+			{
+				info.upgrades[i] = new UpgradeInfo.Upgrade();
+				info.upgrades[i].values = new UpgradeInfo.Upgrade.UpgradeValue[values.Length];
+				for (int v = 0; v < values.Length; v++)
+				{
+					info.upgrades[i].values[v] = new UpgradeInfo.Upgrade.UpgradeValue();
+					info.upgrades[i].values[v].valueName = values[v];
+				}
+			}
+			info.Initialize();
+			EngineHost.RegisterResource("Items/" + folder + "/" + name, go);
+			return go;
+		}
+
+		public static void Build()
+		{
+			Transform uiRoot = BuildUiRoot();
+			AddHangarWindows(uiRoot);
+			AddStoreWindows(uiRoot);
+			AddSettingsWindow(uiRoot);
+			AddMissionWindows(uiRoot);
+			AddMissionEndWindows(uiRoot);
+
+			// The managers are kept across scenes, as the progress manager is.
+			GameObject managers = new GameObject("Managers");
+			managers.AddComponent<DontDestroy>();
+			Ui.Add<SoundManager>(managers.transform, "SoundManager");
+			Ui.Add<ShopManager>(managers.transform, "ShopManager");
+			new GameObject("StoreManager").AddComponent<StoreManager>();
+
+			InitializeGame init = new GameObject("InitializeGame").AddComponent<InitializeGame>();
+			init.player = PlayerPrefab();
+			init.progressManger = EngineHost.CreatePrefab("ProgressManager");
+			init.progressManger.AddComponent<ProgressManager>();
+			init.progressManger.AddComponent<DontDestroy>();
+			init.rules = ScriptableObject.CreateInstance<Rules>();
+		}
+
+		static partial void AddHangarWindows(Transform uiRoot);
+		static partial void AddStoreWindows(Transform uiRoot);
+		static partial void AddSettingsWindow(Transform uiRoot);
+		static partial void AddMissionWindows(Transform uiRoot);
+		static partial void AddMissionEndWindows(Transform uiRoot);
+
+		static Transform BuildUiRoot()
+		{
+			GameObject root = new GameObject("UI Root");
+			root.AddComponent<UIRoot>();
+			root.AddComponent<NGUIManager>();
+			Ui.Add<Camera>(root.transform, "Camera").gameObject.AddComponent<UICamera>();
+
+			StartMenu start = Ui.Window<StartMenu>(root.transform, "Start Menu", true);
+			start.faction = MissionFaction.PLANETARY_GUARD;
+			start.joinPgButton = Ui.Button(start.transform, "JoinPgButton", "Join the Planetary Guard");
+
+			HangarMenu hangar = Ui.Window<HangarMenu>(root.transform, "HangarMenu");
+			hangar.igcLabel = Ui.Label(hangar.transform, "IGC");
+			hangar.bucksLabel = Ui.Label(hangar.transform, "Bucks");
+			hangar.nukesLabel = Ui.Label(hangar.transform, "Nukes");
+			// The part tabs: a tap moves the menu camera to the part (HangarSelection keeps the tab's part).
+			PartTab(hangar.transform, "HullTab", Inventory.ITEM_TYPE.HULL, MainMenuCamera.TargetPoint.HULL);
+			PartTab(hangar.transform, "ShieldsTab", Inventory.ITEM_TYPE.ARMOR, MainMenuCamera.TargetPoint.SHIELDS);
+			PartTab(hangar.transform, "EngineTab", Inventory.ITEM_TYPE.ENGINE, MainMenuCamera.TargetPoint.ENGINE);
+			PartTab(hangar.transform, "WeaponTab", Inventory.ITEM_TYPE.MAIN_WEAPON, MainMenuCamera.TargetPoint.WEAPON);
+			PartTab(hangar.transform, "DefencesTab", Inventory.ITEM_TYPE.BUILDABLE_DEFENCE, MainMenuCamera.TargetPoint.DEFENCES);
+			return root.transform;
+		}
+
+		static void PartTab(Transform parent, string name, Inventory.ITEM_TYPE category, MainMenuCamera.TargetPoint point)
+		{
+			UIButton button = Ui.Button(parent, name);
+			button.gameObject.AddComponent<UIToggle>();
+			button.gameObject.AddComponent<MenuCameraLookAt>().lookAt = point;
+			HangarSelection selection = button.gameObject.AddComponent<HangarSelection>();
+			selection.itemCategory = category;
+			selection.cameraLookAtPoint = point;
+		}
+
+		// The player ship: hull holder with the part slots, the weapon holder, and the parts it starts with.
+		static GameObject PlayerPrefab()
+		{
+			GameObject go = EngineHost.CreatePrefab("PlayerShip");
+			go.AddComponent<Rigidbody>();
+			Stats stats = go.AddComponent<Stats>();
+			stats.isPlayer = true;
+			Effects effects = go.AddComponent<Effects>();
+			effects.explosionSoundID = "Explosion";
+			effects.respawnSoundID = "Respawn";
+			effects.respawnEffect = EngineHost.CreatePrefab("RespawnEffect");
+			effects.respawnEffect.AddComponent<ParticleSystem>();
+			effects.respawnEffect.AddComponent<ParticlePlayer>();
+
+			Inventory inventory = go.AddComponent<Inventory>();
+			inventory.tier = MissionFaction.PLANETARY_GUARD;
+			inventory.items.Add(Owned(Inventory.ITEM_TYPE.MAIN_WEAPON, "Weapons/" + StartWeapon));
+			inventory.items.Add(Owned(Inventory.ITEM_TYPE.HULL, "Hulls/" + StartHull));
+			inventory.items.Add(Owned(Inventory.ITEM_TYPE.ARMOR, "Shields/" + StartArmor));
+			inventory.items.Add(Owned(Inventory.ITEM_TYPE.ENGINE, "Engines/" + StartEngine));
+			inventory.items.Add(Owned(Inventory.ITEM_TYPE.BUILDABLE_DEFENCE, null));
+
+			PlayerShip ship = go.AddComponent<PlayerShip>();
+			ship.shipHullHolder = Ui.Child(go.transform, "HullHolder");
+			ship.partSlots.hullSlot = Ui.Child(ship.shipHullHolder.transform, "HullSlot").transform;
+			ship.partSlots.armorSlot = Ui.Child(ship.shipHullHolder.transform, "ArmorSlot").transform;
+			ship.partSlots.engineSlot = Ui.Child(ship.shipHullHolder.transform, "EngineSlot").transform;
+			ship.partSlots.engineSlot.localPosition = new Vector3(0f, 0f, -1f);
+			ship.mainWeaponHolder = Ui.Child(go.transform, "WeaponHolder");
+			ship.shipHull = Load<Hull>("Hulls/" + StartHull);
+			ship.mainWeapon = Load<WeaponBase>("Weapons/" + StartWeapon);
+			ship.armor = Load<Armor>("Shields/" + StartArmor);
+			ship.engine = Load<Engine>("Engines/" + StartEngine);
+			return go;
+		}
+
+		static T Load<T>(string path) where T : Component
+		{
+			return ((GameObject)Resources.Load("Items/" + path)).GetComponent<T>();
+		}
+
+		// An inventory category holding one owned part at level 0 (none when path is null).
+		static Inventory.InventoryItem Owned(Inventory.ITEM_TYPE category, string path)
+		{
+			Inventory.InventoryItem item = new Inventory.InventoryItem();
+			item.category = category;
+			List<Inventory.InventoryItem.InventoryInfo> infos = new List<Inventory.InventoryItem.InventoryInfo>();
+			if (path != null)
+			{
+				Inventory.InventoryItem.InventoryInfo info = new Inventory.InventoryItem.InventoryInfo();
+				info.item = (GameObject)Resources.Load("Items/" + path);
+				info.maxCount = 1;
+				info.currentCount = 1;
+				infos.Add(info);
+			}
+			item.inventory = infos.ToArray();
+			return item;
+		}
+	}
+}

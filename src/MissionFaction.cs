@@ -1,0 +1,4 @@
+public enum MissionFaction
+{
+	PLANETARY_GUARD = 0
+}

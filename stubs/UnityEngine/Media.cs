@@ -1,0 +1,394 @@
+// Stand-in for Unity 4's renderers, materials, meshes, textures, audio, animation, animator and particles:
+// they draw and sound nothing and keep the state the game sets and reads; playing lasts the clip's length.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material[] shared = { new Material() };
+
+		// A unit cube at the object's world position, scaled by its world scale.
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 scale = Vector3.one;
+				for (Transform t = transform; t != null; t = t.parent)
+					scale = Vector3.Scale(scale, t.localScale);
+				return new Bounds(transform.position, scale);
+			}
+		}
+
+		// Like Unity, the first use gives this renderer its own copies, so instances do not share colours.
+		public Material[] materials
+		{
+			get
+			{
+				for (int i = 0; i < shared.Length; i++)
+					if (shared[i] != null && shared[i].owner != this)
+						shared[i] = new Material(shared[i]) { owner = this };
+				return (Material[])shared.Clone();
+			}
+			set { shared = (Material[])value.Clone(); }
+		}
+
+		public Material material
+		{
+			get { Material[] m = materials; return m.Length > 0 ? m[0] : null; }
+			set
+			{
+				Material[] m = materials;
+				if (m.Length == 0)
+					m = new Material[1];
+				m[0] = value;
+				materials = m;
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class LineRenderer : Renderer
+	{
+		Vector3[] positions = new Vector3[2];
+
+		public void SetPosition(int index, Vector3 position)
+		{
+			if (index >= positions.Length)
+				Array.Resize(ref positions, index + 1);
+			positions[index] = position;
+		}
+	}
+
+	public class ParticleSystemRenderer : Renderer
+	{
+		public Mesh mesh;
+	}
+
+	public class Material : Object
+	{
+		Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+		Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+		internal Renderer owner;
+
+		public Material() { }
+
+		public Material(Material source)
+		{
+			name = source.name;
+			colors = new Dictionary<string, Color>(source.colors);
+			offsets = new Dictionary<string, Vector2>(source.offsets);
+			scales = new Dictionary<string, Vector2>(source.scales);
+		}
+
+		public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : Color.white; }
+		public void SetColor(string property, Color color) { colors[property] = color; }
+		public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
+		public void SetTextureScale(string property, Vector2 scale) { scales[property] = scale; }
+	}
+
+	public class Mesh : Object
+	{
+		public int subMeshCount = 1;
+	}
+
+	public class MeshFilter : Component
+	{
+		Mesh current;
+
+		public Mesh mesh
+		{
+			get { return current ?? (current = new Mesh()); }
+			set { current = value; }
+		}
+	}
+
+	public class Texture : Object { }
+
+	public class Texture2D : Texture { }
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	// Plays in real time at its pitch; a clip ends after its length unless it loops. No clip counts as a 1 s clip.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop;
+		public bool mute;
+		public float volume = 1f;
+		float currentPitch = 1f;
+		bool playing;
+		float position, lastUpdate;
+
+		public float pitch
+		{
+			get { return currentPitch; }
+			set { Advance(); currentPitch = value; }
+		}
+
+		public bool isPlaying { get { Advance(); return playing; } }
+
+		// Starts again from the beginning, or goes on from where Pause left it.
+		public void Play()
+		{
+			Advance();
+			if (playing)
+				position = 0f;
+			lastUpdate = Time.realtimeSinceStartup;
+			playing = true;
+		}
+
+		public void Pause() { Advance(); playing = false; }
+
+		public void Stop() { playing = false; position = 0f; }
+
+		float Length { get { return clip != null ? clip.length : 1f; } }
+
+		void Advance()
+		{
+			if (!playing)
+				return;
+			position += (Time.realtimeSinceStartup - lastUpdate) * Math.Abs(currentPitch);
+			lastUpdate = Time.realtimeSinceStartup;
+			if (position >= Length)
+			{
+				if (loop)
+					position %= Length;
+				else
+					Stop();
+			}
+		}
+	}
+
+	// One clip of a legacy Animation; time runs with Time.time at its speed and the clip stops (rewound) at its end.
+	public class AnimationState
+	{
+		public float length = 1f;
+		public float speed = 1f;
+		bool playing;
+		float baseTime, startedAt;
+
+		public float time
+		{
+			get { return IsPlaying() ? baseTime + (Time.time - startedAt) * speed : baseTime; }
+			set { baseTime = value; startedAt = Time.time; }
+		}
+
+		internal bool IsPlaying()
+		{
+			float t = baseTime + (Time.time - startedAt) * speed;
+			if (playing && (t >= length || t < 0f))
+				Stop();
+			return playing;
+		}
+
+		internal void Play()
+		{
+			if (!IsPlaying())
+				time = baseTime;
+			playing = true;
+		}
+
+		internal void Stop() { playing = false; baseTime = 0f; }
+	}
+
+	public class Animation : Behaviour
+	{
+		Dictionary<string, AnimationState> clips = new Dictionary<string, AnimationState>();
+
+		// Host-facing: the length of a clip (1 s where none is set). The first clip named is the one Play() plays.
+		public void SetClipLength(string clip, float seconds) { this[clip].length = seconds; }
+
+		public AnimationState this[string clip]
+		{
+			get
+			{
+				AnimationState state;
+				if (!clips.TryGetValue(clip, out state))
+					clips[clip] = state = new AnimationState();
+				return state;
+			}
+		}
+
+		public bool isPlaying
+		{
+			get
+			{
+				foreach (AnimationState state in clips.Values)
+					if (state.IsPlaying())
+						return true;
+				return false;
+			}
+		}
+
+		public bool IsPlaying(string clip) { return clips.ContainsKey(clip) && clips[clip].IsPlaying(); }
+
+		public bool Play()
+		{
+			foreach (string clip in clips.Keys)
+				return Play(clip);
+			return Play("");
+		}
+
+		// Stops the other clips, as Unity's default play mode does.
+		public bool Play(string clip)
+		{
+			AnimationState state = this[clip];
+			foreach (AnimationState other in clips.Values)
+				if (other != state)
+					other.Stop();
+			state.Play();
+			return true;
+		}
+
+		public void CrossFade(string clip) { Play(clip); }
+		public void CrossFade(string clip, float fadeLength) { Play(clip); }
+
+		public void Rewind()
+		{
+			foreach (AnimationState state in clips.Values)
+				state.time = 0f;
+		}
+
+		public void Rewind(string clip) { this[clip].time = 0f; }
+
+		public void Stop()
+		{
+			foreach (AnimationState state in clips.Values)
+				state.Stop();
+		}
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string name;
+		public float normalizedTime;
+
+		public bool IsName(string name) { return this.name == name; }
+	}
+
+	public struct AnimationInfo { }
+
+	// Keeps its parameters; a trigger or bool set true enters the state that the parameter leads to (the host
+	// maps parameters to states, else the state has the parameter's name). Each state lasts 1 s of Time.time;
+	// a triggered state then falls back to defaultState, a bool's state stays until the bool is set false.
+	public class Animator : Behaviour
+	{
+		// Host-facing: the state the animator starts and rests in.
+		public string defaultState = "";
+		Dictionary<string, string> statesOf = new Dictionary<string, string>();
+		Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, int> ints = new Dictionary<string, int>();
+		string state;
+		float stateStart;
+		bool triggered;
+
+		// Host-facing: a trigger or bool named parameter leads to this state.
+		public void MapState(string parameter, string state) { statesOf[parameter] = state; }
+
+		public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
+		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
+		public void SetFloat(string name, float value) { floats[name] = value; }
+		public void SetInteger(string name, int value) { ints[name] = value; }
+
+		public void SetBool(string name, bool value)
+		{
+			bools[name] = value;
+			if (value && CurrentState != StateOf(name))
+				Enter(StateOf(name), false);
+			else if (!value && CurrentState == StateOf(name))
+				Enter(defaultState, false);
+		}
+
+		public void SetTrigger(string name) { Enter(StateOf(name), true); }
+
+		public void StopPlayback() { }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+		{
+			string name = CurrentState;
+			return new AnimatorStateInfo { name = name, normalizedTime = Time.time - stateStart };
+		}
+
+		public AnimationInfo[] GetCurrentAnimationClipState(int layer) { return new AnimationInfo[1]; }
+
+		string StateOf(string parameter) { string s; return statesOf.TryGetValue(parameter, out s) ? s : parameter; }
+
+		string CurrentState
+		{
+			get
+			{
+				if (state == null)
+					Enter(defaultState, false);
+				if (triggered && Time.time - stateStart >= 1f)
+				{
+					float end = stateStart + 1f;
+					Enter(defaultState, false);
+					stateStart = end;
+				}
+				return state;
+			}
+		}
+
+		void Enter(string name, bool byTrigger)
+		{
+			state = name;
+			stateStart = Time.time;
+			triggered = byTrigger;
+		}
+	}
+
+	// Plays for duration seconds of Time.time after Play (or on activation, playOnAwake) unless it loops.
+	public class ParticleSystem : Component
+	{
+		public float duration = 1f;
+		public bool loop;
+		public bool playOnAwake = true;
+		public bool enableEmission = true;
+		bool playing;
+		float startedAt;
+
+		public bool isPlaying { get { return playing && (loop || Time.time - startedAt < duration); } }
+
+		public void Play() { Play(true); }
+
+		// A system that is playing goes on.
+		public void Play(bool withChildren)
+		{
+			foreach (ParticleSystem system in Systems(withChildren))
+				if (!system.isPlaying)
+				{
+					system.playing = true;
+					system.startedAt = Time.time;
+				}
+		}
+
+		public void Stop(bool withChildren)
+		{
+			foreach (ParticleSystem system in Systems(withChildren))
+				system.playing = false;
+		}
+
+		// Sets the system to the given time and leaves it paused.
+		public void Simulate(float t) { playing = false; }
+
+		ParticleSystem[] Systems(bool withChildren)
+		{
+			return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
+		}
+
+		void OnEnable()
+		{
+			if (playOnAwake)
+				Play(false);
+		}
+	}
+}

@@ -1,0 +1,82 @@
+// Issue 7's jobs: the boot, the start menu and the hangar home, driven through the typed commands.
+using System.IO;
+using Host;
+using MySDKCaller;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void BootSetsUpTheGameAndLoadsTheMenu()
+		{
+			string output = new GameDriver().Play("screen");
+			Assert.Equal("Chinese", Localization.language);
+			Assert.True(Billing.Instance.AppInitialized);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.Null(Object.FindObjectOfType<InitializeGame>());
+			Assert.NotNull(Object.FindObjectOfType<UIRoot>());
+			Assert.NotNull(ProgressManager.singleton);
+			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
+			Assert.Equal("Duck", ship.shipHull.name);
+			Assert.Contains("Start Menu", output);
+		}
+
+		[Fact]
+		public void JoinOpensTheHangar()
+		{
+			string output = new GameDriver().Play("tap JoinPgButton", "screen");
+			Assert.DoesNotContain("Start Menu", output);
+			Assert.Contains("HangarMenu", output);
+			Assert.True(MainMenuCamera.Instance.animation.isPlaying);
+		}
+
+		[Fact]
+		public void EscapeOnTheStartMenuExitsThroughBilling()
+		{
+			string output = new GameDriver().Play("key Escape", "screen");
+			Assert.True(EngineHost.QuitRequested);
+			Assert.Contains("Billing: exit the game? confirmed", output);
+		}
+
+		[Fact]
+		public void HangarShowsTheSavedBankAndShip()
+		{
+			GameDriver first = new GameDriver();
+			first.Play();
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 1500);
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 250);
+			ProgressManager.singleton.Save();
+			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
+			ship.nukeCount = 5;
+			ship.Save();
+
+			string output = new GameDriver(first.DataDir).Play("tap JoinPgButton", "screen");
+			Assert.Contains("label IGC: 1500", output);
+			Assert.Contains("label Bucks: 250", output);
+			Assert.Contains("label Nukes: 5", output);
+		}
+
+		[Fact]
+		public void PartTabMovesTheMenuCamera()
+		{
+			new GameDriver().Play("tap JoinPgButton", "wait 3");
+			Vector3 before = MainMenuCamera.Instance.transform.position;
+			Commands.Run("tap EngineTab", TextWriter.Null);
+			Commands.Run("wait 3", TextWriter.Null);
+			Assert.Equal(MainMenuCamera.TargetPoint.ENGINE, MainMenuCamera.Instance.Target);
+			Assert.True(Vector3.Distance(before, MainMenuCamera.Instance.transform.position) > 1f);
+		}
+
+		[Fact]
+		public void EscapeInTheHangarGoesBackToTheStartMenu()
+		{
+			string output = new GameDriver().Play("tap JoinPgButton", "wait 3", "key Escape", "screen");
+			Assert.False(EngineHost.QuitRequested);
+			Assert.Contains("Start Menu", output);
+			Assert.DoesNotContain("HangarMenu", output);
+		}
+	}
+}
