@@ -45,9 +45,9 @@ public class LoadingScreen : WindowBehaviour {
 			isTweenFinished = false;
 			tweenPosition.Play(false);
 			
-			SessionManager.Instance.CurrentSessionState = SessionManager.GameState.WarmUp;
-			
 			NGUIManager.singleton.ShowWindow("HUD", true);
+			
+			SessionManager.Instance.CurrentSessionState = SessionManager.GameState.WarmUp;
 			
 			//create the first time the cache build defence button
 			BuildDefenceButton.CreateCaches();//creates a simple thing for build defences

@@ -185,7 +185,7 @@ public class MainMenuCamera : MonoBehaviour
 	void OnLevelWasLoaded (int level)
 	{
 		SetTargetPoint (TargetPoint.HULL);
-		if(!SingletonMonoBehaviour<NGUIManager>.singleton.IsWindowActive("StartMenu"))
+		if(!SingletonMonoBehaviour<NGUIManager>.singleton.IsWindowActive("Start Menu"))
 		{
 			// Snaps straight to the hull view with no easing. The rotation uses the camera
 			// position from before this move.

@@ -87,8 +87,7 @@ public class StoreManager : MonoBehaviour {
             MySDKCaller.Features.Instance.ShowToastMessage (name + Localization.Get("ID_PAYMENT_OK"));
 			GiveProduct(result.BillingIndex);	
 			
-			int amount = Convert.ToInt32(currentItem._PRICE.Remove(0, 1));
-			amount = amount*100;
+			int amount = (int)(Convert.ToDecimal(currentItem._PRICE.Trim('¥', ' '), System.Globalization.CultureInfo.InvariantCulture) * 100);
 			
 			GA.API.Business.NewEvent("Purchase:" + currentItem._MYGAMEZ, "CNY", amount);
         } else if (result.ResultCode == MySDKBillingResult.BILLING_RESULT_CANCELLED) {

@@ -89,7 +89,10 @@ namespace Host.Scenes
 			GameObject root = new GameObject("UI Root");
 			root.AddComponent<UIRoot>();
 			root.AddComponent<NGUIManager>();
-			Ui.Add<Camera>(root.transform, "Camera").gameObject.AddComponent<UICamera>();
+			// The interface camera looks at the windows from in front of them.
+			Camera camera = Ui.Add<Camera>(root.transform, "Camera");
+			camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+			camera.gameObject.AddComponent<UICamera>();
 
 			StartMenu start = Ui.Window<StartMenu>(root.transform, "Start Menu", true);
 			start.faction = MissionFaction.PLANETARY_GUARD;

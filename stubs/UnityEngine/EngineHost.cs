@@ -78,6 +78,7 @@ namespace UnityEngine
 			Input.Reset();
 			Physics.Reset();
 			PlayerPrefs.Reload();
+			Social.Reset();
 		}
 
 		public static void RegisterScene(string name, Action build)

@@ -346,12 +346,11 @@ namespace UnityEngine
 		}
 	}
 
-	// Plays for duration seconds of Time.time after Play (or on activation, playOnAwake) unless it loops.
+	// Plays for duration seconds of Time.time after Play unless it loops.
 	public class ParticleSystem : Component
 	{
 		public float duration = 1f;
 		public bool loop;
-		public bool playOnAwake = true;
 		public bool enableEmission = true;
 		bool playing;
 		float startedAt;
@@ -383,12 +382,6 @@ namespace UnityEngine
 		ParticleSystem[] Systems(bool withChildren)
 		{
 			return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
-		}
-
-		void OnEnable()
-		{
-			if (playOnAwake)
-				Play(false);
 		}
 	}
 }
