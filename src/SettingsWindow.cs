@@ -42,6 +42,7 @@ public class SettingsWindow : WindowBehaviour
 
     void OnDisable()
     {
+        OnHide();
         if (musicVolumeSlider)
         {
             // Removing the same handlers keeps repeated enables from stacking duplicate callbacks.

@@ -25,12 +25,17 @@ namespace Host.Scenes
 			settings.resetProgressPopup = popup;
 			Shows(Ui.Button(t, "ResetProgress_btn", "ID_RESET_PROGRESS").gameObject, popup.gameObject, true);
 
-			// Layout editing: the HUD shows over the hangar with its sticks and buttons draggable, until Done.
-			HUD hud = uiRoot.GetComponentInChildren<HUD>(true);
-			Configurable[] configurables = hud.GetComponentsInChildren<Configurable>(true);
-			settings.showControlConfig = Ui.Button(t, "Controls_btn", "ID_CONTROLS");
-			LayoutEditing(settings.showControlConfig.gameObject, configurables, hud, true);
-			LayoutEditing(Ui.Button(t, "ControlsDone_btn", "ID_DONE").gameObject, configurables, hud, false);
+			GameObject back = Ui.Button(t, "SettingsBack_btn", "ID_BACK").gameObject;
+			// Layout editing (the HUD is built before this window): the HUD shows over the hangar with its
+			// sticks and buttons draggable, until Back.
+			foreach (HUD hud in uiRoot.GetComponentsInChildren<HUD>(true))
+			{
+				Configurable[] configurables = hud.GetComponentsInChildren<Configurable>(true);
+				settings.showControlConfig = Ui.Button(t, "Controls_btn", "ID_CONTROLS");
+				LayoutEditing(settings.showControlConfig.gameObject, configurables, hud, true);
+				LayoutEditing(back, configurables, hud, false);
+			}
+			back.AddComponent<CloseWindow>().windowToClose = settings;
 
 			SignGooglePlay signIn = Ui.Button(t, "SignIn_btn").gameObject.AddComponent<SignGooglePlay>();
 			signIn.icon = Ui.Sprite(signIn.transform, "Icon", "games_controller");
@@ -38,7 +43,6 @@ namespace Host.Scenes
 			Ui.Button(t, "Leaderboards_btn", "ID_LEADERBOARDS").gameObject.AddComponent<ShowGameCenter>().show = ShowGameCenter.Type.LeaderBoards;
 			Ui.Button(t, "Achievements_btn", "ID_ACHIEVEMENTS").gameObject.AddComponent<ShowGameCenter>().show = ShowGameCenter.Type.Achievements;
 
-			Ui.Button(t, "SettingsBack_btn", "ID_BACK").gameObject.AddComponent<CloseWindow>().windowToClose = settings;
 			foreach (WindowBehaviour menu in uiRoot.GetComponentsInChildren<WindowBehaviour>(true))
 			{
 				if (menu is StartMenu || menu is HangarMenu)

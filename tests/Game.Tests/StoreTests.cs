@@ -127,7 +127,7 @@ namespace Game.Tests
 			string popup = Run("screen");
 			Assert.Contains("OutOfLifesPopup", popup);
 			Assert.Contains("label Price: ¥ 1", popup);
-			Assert.InRange(Object.FindObjectOfType<UITimer>().foreground.fillAmount, 0.5f, 0.99f);
+			Assert.InRange(UnityEngine.Object.FindObjectOfType<UITimer>().foreground.fillAmount, 0.5f, 0.99f);
 
 			string output = Run("tap " + answer);
 			if (answer == "Yes_btn")

@@ -1,0 +1,221 @@
+// The rules that the jobs rest on (issues 2-6), each called as the game calls it, in a booted game.
+using System.Collections.Generic;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class RulesTests
+	{
+		static readonly string[] IntoMission1 = { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission1", "wait 1",
+			"tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 1" };
+
+		// Issue 2: the thresholds at which the session hands out health, life and multiplier boxes.
+		[Fact]
+		public void BoxesComeAtTheRulesThresholds()
+		{
+			new GameDriver().Play();
+			Rules rules = Rules.Instance;
+			Assert.True(rules.CanGiveHealthBox(50f, 100f));
+			Assert.False(rules.CanGiveHealthBox(51f, 100f));
+			Assert.False(rules.CanGiveLifeBox(99999));
+			Assert.True(rules.CanGiveLifeBox(100000));
+			Assert.False(rules.CanGiveMultiplier(29999, 3));
+			Assert.True(rules.CanGiveMultiplier(30000, 3));
+		}
+
+		static int[] Report(LocalHighscore board, int score)
+		{
+			board.ReportScore(score);
+			for (int i = 0; i < 300 && (i == 0 || board.IsReportingScore()); i++)
+			{
+				EngineHost.Frame();
+			}
+			Assert.False(board.IsReportingScore());
+			return board.GetScoreBoard();
+		}
+
+		// Issue 2: the ten best scores, best first, kept in PlayerPrefs for the next run.
+		[Fact]
+		public void LocalHighscoreKeepsTheTopTenAcrossRuns()
+		{
+			GameDriver first = new GameDriver();
+			first.Play();
+			LocalHighscore board = new GameObject("HighScores").AddComponent<LocalHighscore>();
+			foreach (int score in new[] { 30, 100, 10, 60, 80, 20, 90, 40, 70, 50 })
+			{
+				Report(board, score);
+			}
+			Assert.Equal(new[] { 100, 90, 80, 70, 60, 50, 40, 30, 20, 10 }, Report(board, 5));
+
+			new GameDriver(first.DataDir).Play();
+			board = new GameObject("HighScores").AddComponent<LocalHighscore>();
+			Assert.Equal(new[] { 100, 90, 80, 70, 60, 55, 50, 40, 30, 20 }, Report(board, 55));
+		}
+
+		// Issue 3: a locked mission's button switches its ShowWindow off, so the tap leaves the description shut.
+		[Fact]
+		public void TapOnALockedMissionLeavesItsDescriptionShut()
+		{
+			new GameDriver().Play("tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission2", "wait 1");
+			MapWindow map = Object.FindObjectOfType<MapWindow>();
+			Assert.False(GameObject.Find("Mission2").GetComponent<ShowWindow>().enabled);
+			Assert.False(map.descriptionPanel.gameObject.activeSelf);
+		}
+
+		// Issue 4: Player.txt written by PlayerShip.Save is read back by PlayerShip.Load on the next start.
+		[Fact]
+		public void ShipSaveIsReadBackOnTheNextStart()
+		{
+			GameDriver first = new GameDriver();
+			first.Play();
+			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
+			ship.GetInventory().PushInventory(Inventory.ITEM_TYPE.HULL, (GameObject)Resources.Load("Items/Hulls/Daisy"), 1, false);
+			ship.GetInventory().GetItem(Inventory.ITEM_TYPE.MAIN_WEAPON, "Brewster").currentLevel = 2;
+			ship.buildables[1] = (GameObject)Resources.Load("Items/Defences/Mine");
+			ship.Save();
+
+			new GameDriver(first.DataDir).Play();
+			ship = Object.FindObjectOfType<PlayerShip>();
+			Assert.NotNull(ship.GetInventory().GetItem(Inventory.ITEM_TYPE.HULL, "Daisy"));
+			Assert.Equal(2, ship.GetInventory().GetItem(Inventory.ITEM_TYPE.MAIN_WEAPON, "Brewster").currentLevel);
+			Assert.Equal(2, ship.mainWeapon.GetComponent<UpgradeInfo>().currentLevel);
+			Assert.Null(ship.buildables[0]);
+			Assert.Equal("Mine", ship.buildables[1].name);
+		}
+
+		// Issue 5: a death takes a life; the respawn refills health and shield and gives no life back.
+		[Fact]
+		public void DeathTakesALifeAndRespawnRefillsTheShield()
+		{
+			new GameDriver().Play(IntoMission1);
+			PlayerShip ship = SessionManager.Instance.PlayerShip;
+			Stats stats = ship.GetStats();
+			Assert.Equal(stats.Lifes, stats.CurrentLifes);
+			float maxShield = stats.GetMaxShieldValue();
+			Assert.True(maxShield > 0f);
+
+			ship.CheckCollision(SessionManager.Instance.gameObject, maxShield, stats.isImmortal);
+			Assert.Equal(0f, stats.health);
+			Assert.Equal(stats.Lifes - 1, stats.CurrentLifes);
+
+			EngineHost.Run(4f);
+			Assert.Equal(maxShield, stats.shield);
+			Assert.Equal(stats.GetMaxHealth(), stats.health);
+			Assert.True(ship.IsAlive());
+			Assert.Equal(stats.Lifes - 1, stats.CurrentLifes);
+		}
+
+		// Issue 5: a ship under way stays on the sphere just outside the planet's shield, upright to it.
+		[Fact]
+		public void ShipMovesOverTheShieldSphere()
+		{
+			new GameDriver().Play(IntoMission1);
+			PlayerShip ship = SessionManager.Instance.PlayerShip;
+			Planet planet = SessionManager.Instance.CurrentPlanet;
+			float radius = SessionManager.Instance.CurrentPlanetShield.radius * planet.transform.localScale.x + 0.09f;
+			Vector3 start = ship.transform.position;
+			ship.SetAcceleration(true);
+			for (int i = 0; i < 60; i++)
+			{
+				EngineHost.Frame();
+				Vector3 fromCenter = ship.transform.position - planet.GetCenter();
+				Assert.Equal(radius, fromCenter.magnitude, 3);
+				Assert.Equal(1f, Vector3.Dot(ship.transform.up, fromCenter.normalized), 3);
+			}
+			Assert.True(Vector3.Distance(start, ship.transform.position) > 1f);
+		}
+
+		// Issue 5: a TriggerCollector gains a target whose collider comes inside its trigger and loses it when it leaves.
+		[Fact]
+		public void TriggerCollectorGainsAndLosesATarget()
+		{
+			new GameDriver().Play(IntoMission1);
+			DestroyableObject colony = SessionManager.Instance.CurrentPlanet.colony;
+			Vector3 away = new Vector3(0f, 0f, -100f);
+			GameObject range = new GameObject("Range");
+			range.transform.position = away;
+			SphereCollider sphere = range.AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = 2f;
+			TriggerCollector collector = range.AddComponent<TriggerCollector>();
+			List<DestroyableObject> added = new List<DestroyableObject>();
+			List<DestroyableObject> removed = new List<DestroyableObject>();
+			collector.TargetAddEvent += added.Add;
+			collector.TargetRemoveEvent += removed.Add;
+
+			range.transform.position = colony.transform.position;
+			EngineHost.Frame();
+			Assert.Contains(colony, collector.collectedList);
+			Assert.Single(added, colony);
+
+			range.transform.position = away;
+			EngineHost.Frame();
+			Assert.DoesNotContain(colony, collector.collectedList);
+			Assert.Single(removed, colony);
+		}
+
+		// Issue 6: a star counts into the medals once, and the progress comes back in the next run.
+		[Fact]
+		public void StarsCountOnceAndProgressSurvivesARestart()
+		{
+			GameDriver first = new GameDriver();
+			first.Play();
+			ProgressManager progress = ProgressManager.singleton;
+			progress.SelectMission(ProgressManager.MissionType.CAMPAIGN, 0);
+			// As SessionManager.CheckStars marks a star met, then counts the pass.
+			progress.selectedMission.stars[2].isPassed = true;
+			progress.UpdateSelectedMissionPassedStatus(true);
+			progress.UpdateSelectedMissionPassedStatus(true);
+			Assert.Equal(1, progress.GetCurrentStarCount());
+			progress.UpdateMissionStatus(ProgressManager.MissionType.CAMPAIGN, 1);
+			progress.Save();
+
+			new GameDriver(first.DataDir).Play();
+			progress = ProgressManager.singleton;
+			List<ProgressManager.MissionConfig.Mission> campaign = progress.SelectMissionSet(ProgressManager.MissionType.CAMPAIGN);
+			Assert.Equal(1, progress.GetCurrentStarCount());
+			Assert.True(campaign[0].isPassed);
+			Assert.False(campaign[0].stars[0].isPassed);
+			Assert.True(campaign[0].stars[2].isPassed);
+			Assert.False(campaign[1].isLocked);
+			Assert.True(campaign[2].isLocked);
+			progress.SelectMission(ProgressManager.MissionType.CAMPAIGN, 0);
+			progress.UpdateSelectedMissionPassedStatus(true);
+			Assert.Equal(1, progress.GetCurrentStarCount());
+		}
+
+		// Issue 6: a withdrawal larger than the bank is refused and takes nothing.
+		[Fact]
+		public void WithdrawalIsRefusedWhenTheBankIsShort()
+		{
+			new GameDriver().Play();
+			ProgressManager progress = ProgressManager.singleton;
+			progress.AddToBank(ShopManager.CurrencyID.IGC, 499);
+			Assert.False(progress.WithdrawFromBank(ShopManager.CurrencyID.IGC, 500));
+			Assert.Equal(499, progress.GetCurrency(ShopManager.CurrencyID.IGC).bank);
+			progress.AddToBank(ShopManager.CurrencyID.IGC, 1);
+			Assert.True(progress.WithdrawFromBank(ShopManager.CurrencyID.IGC, 500));
+			Assert.Equal(0, progress.GetCurrency(ShopManager.CurrencyID.IGC).bank);
+			Assert.False(progress.WithdrawFromBank(ShopManager.CurrencyID.SPACE_BUCK, 1));
+		}
+
+		// Issue 6: a volume change reaches the audio of the Sounds playing and of those played after it.
+		[Fact]
+		public void VolumeChangesReachTheSoundsThatPlay()
+		{
+			new GameDriver().Play();
+			SoundManager sounds = SoundManager.singleton;
+			Sound playing = sounds.PlayPool("Explosion", Vector3.zero);
+			sounds.ChangeSFXVolume(0.4f);
+			sounds.ChangeMusicVolume(0.25f);
+			Sound later = sounds.Play("Shoot");
+			Sound music = sounds.PlayFromPlayList("BossFight");
+			EngineHost.Frame();
+			Assert.Equal(0.4f, playing.audio.volume, 3);
+			Assert.Equal(0.4f, later.audio.volume, 3);
+			Assert.Equal(0.25f, music.audio.volume, 3);
+		}
+	}
+}

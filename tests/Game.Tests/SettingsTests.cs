@@ -1,0 +1,97 @@
+// Issue 10's jobs: the settings window's volumes, progress reset, HUD layout editing and sign-in.
+using System.IO;
+using Host;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class SettingsTests
+	{
+		[Fact]
+		public void VolumesApplyAndAreKeptAcrossRuns()
+		{
+			GameDriver first = new GameDriver();
+			first.Play("tap Settings_btn", "press MusicVolume", "drag -50 0", "release", "press SFXVolume", "drag -70 0", "release");
+			Object[] sounds = Object.FindObjectsOfType(typeof(Sound));
+			Assert.NotEmpty(sounds);
+			foreach (Sound sound in sounds)
+			{
+				Assert.Equal(0.3f, sound.volume, 3);
+			}
+
+			new GameDriver(first.DataDir).Play("tap Settings_btn");
+			SettingsWindow settings = Object.FindObjectOfType<SettingsWindow>();
+			Assert.Equal(0.5f, settings.musicVolumeSlider.value, 3);
+			Assert.Equal(0.3f, settings.sfxVolumeSlider.value, 3);
+			Assert.Equal(0.5f, SoundManager.singleton.musicVolume, 3);
+		}
+
+		[Fact]
+		public void ResetProgressBootsAfresh()
+		{
+			GameDriver first = new GameDriver();
+			first.Play();
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 1500);
+			ProgressManager.singleton.Save();
+			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
+			ship.nukeCount = 5;
+			ship.Save();
+
+			string before = new GameDriver(first.DataDir).Play("tap JoinPgButton", "wait 2", "screen");
+			Assert.Contains("label IGC: 1500", before);
+			Assert.Contains("label Nukes: 5", before);
+			// The window opened twice, as a player may before confirming.
+			Run("tap Settings_btn", "tap SettingsBack_btn", "tap Settings_btn", "tap ResetProgress_btn");
+			Assert.Single(UIEventListener.Get(Object.FindObjectOfType<SettingsWindow>().resetProgress).onClick.GetInvocationList());
+			string after = Run("tap ResetYes_btn", "wait 2", "screen", "tap JoinPgButton", "screen");
+			Assert.Contains("Start Menu", after);
+			Assert.Contains("label IGC: 0", after);
+			Assert.Contains("label Nukes: 3", after);
+			Assert.Equal(0, ProgressManager.singleton.GetCurrency(ShopManager.CurrencyID.IGC).bank);
+			Assert.Single(Object.FindObjectsOfType(typeof(UIRoot)));
+			Assert.Single(Object.FindObjectsOfType(typeof(ProgressManager)));
+			Assert.Single(Object.FindObjectsOfType(typeof(PlayerShip)));
+		}
+
+		[Fact]
+		public void LayoutEditingMovesAStickThatStaysMovedNextTime()
+		{
+			GameDriver first = new GameDriver();
+			first.Play("tap JoinPgButton", "wait 2", "tap Settings_btn", "tap Controls_btn");
+			MoveStick stick = Object.FindObjectOfType<MoveStick>();
+			Vector3 start = UICamera.currentCamera.WorldToScreenPoint(stick.transform.position);
+			Run("press " + stick.name, "drag 100 50", "release", "tap SettingsBack_btn");
+			// The stick follows the finger on the screen.
+			Vector3 end = UICamera.currentCamera.WorldToScreenPoint(stick.transform.position);
+			Assert.Equal(100f, end.x - start.x, 1);
+			Assert.Equal(50f, end.y - start.y, 1);
+			Vector3 moved = stick.transform.localPosition;
+
+			new GameDriver(first.DataDir).Play("tap JoinPgButton", "wait 2", "tap Settings_btn", "tap Controls_btn");
+			Assert.Equal(moved, Object.FindObjectOfType<MoveStick>().transform.localPosition);
+		}
+
+		[Fact]
+		public void SignInOpensLeaderboardsAndAchievements()
+		{
+			string output = new GameDriver().Play("tap Settings_btn", "tap SignIn_btn", "tap Leaderboards_btn", "tap Achievements_btn", "screen");
+			Assert.True(Social.Active.localUser.authenticated);
+			Assert.Contains("Leaderboards: none", output);
+			Assert.Contains("Achievements: none", output);
+			Assert.Contains("label Label: Sign out", output);
+		}
+
+		// Goes on with the game that a driver started.
+		static string Run(params string[] commands)
+		{
+			StringWriter output = new StringWriter();
+			foreach (string command in commands)
+			{
+				Commands.Run(command, output);
+			}
+			return output.ToString();
+		}
+	}
+}
