@@ -20,7 +20,7 @@ public class Buildable : DestroyableObject
 	protected const string DEFENCEDEBLOYID = "DEBLOYID";
 	
 	// StationaryWarfare achievement variables
-	private int draggingFinger;
+	protected int draggingFinger;
 	private GoogleFu.AchievementIDRow fieldEngineerID;
 	private GoogleFu.AchievementIDRow fortificationID;
 	private GoogleFu.AchievementIDRow stationaryWarfare;

@@ -113,8 +113,7 @@ public class BuildableMinigun : BuildableWeapon
 			Camera cam = SessionManager.Instance.MainCamera;
 			float sphereDist = Vector3.Distance (SessionManager.Instance.PlayerShip.transform.position,cam.transform.position);
 			
-			// Reads touchID, not the finger set through SetFingerID.
-			Touch touch = Input.GetTouch(touchID);
+			Touch touch = Input.GetTouch(draggingFinger);
 			Vector3 worldPos = SessionManager.Instance.MainCamera.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, sphereDist));
 			transform.position = worldPos;
 		}

@@ -78,7 +78,7 @@ public class SessionManager : MonoBehaviour
     GameState gameEndState = GameState.WarmUp;
     bool isStarted = false;
 
-    bool didPlayerUsedSpecial;
+    public bool didPlayerUsedSpecial;
     bool didPlayerUsedTower;
     float timeSessionStarted;
     float preWarmupTimer;

@@ -117,6 +117,7 @@ public class ShootSpecialButton : MonoBehaviour
             // Spawns the special if dragging had not, clears it from the ship so it is used once,
             // then activates it.
             playerShip.specialWeapon = null;
+            SessionManager.Instance.didPlayerUsedSpecial = true;
             currentSpecial.SetState(Buildable.STATE.ACTIVATED);
             currentSpecial = null;
             UpdateIcon();

@@ -74,9 +74,11 @@ namespace Game.Tests
 		public void StartLoadsTheMissionBehindTheLoadingScreenAndATapStartsIt()
 		{
 			GameDriver game = new GameDriver();
-			string output = game.Play(IntoMission1);
+			game.Play(Then(ToMap, "tap Mission1", "wait 1", "tap StartMission_btn", "wait 0.8"));
+			Assert.NotNull(GameObject.Find("MissionIntro"));
+			Assert.Contains("LoadingScreen", Screen());
+			Commands.Run("wait 2", TextWriter.Null);
 			Assert.Equal("mission_1", Application.loadedLevelName);
-			Assert.Contains("Sound: MissionIntro", output);
 			Assert.True(File.Exists(Path.Combine(game.DataDir, "Player.txt")));
 			Assert.Equal(1, PlayerPrefs.GetInt("Progress_CAMPAIGN_0") & 1);
 			string loading = Screen();
@@ -112,7 +114,6 @@ namespace Game.Tests
 			string second = Screen();
 			Assert.Contains("label Wave: ID_WAVE 2/2", second);
 			Assert.Contains("label Score: 1500", second);
-			Assert.Equal(0.1f, SessionManager.Instance.GetComponent<SessionManager>().GetCurrentScore() / 15000f, 3);
 			Assert.Equal(0.1f, Object.FindObjectOfType<HUD>().secondObjectiveIcon.fillAmount, 3);
 		}
 

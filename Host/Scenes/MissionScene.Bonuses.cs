@@ -1,0 +1,260 @@
+// A mission's bonus boxes (BonusBoxManager's pools), the special weapons they give, the debris that killed
+// enemies scatter, the special collectable, the colony's ground, and what the defences need in the field.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host.Scenes
+{
+	public static partial class MissionScene
+	{
+		static partial void AddBonusesAndDefences(Transform root)
+		{
+			SpecialWeapon bomb = SpecialBomb<SpecialBomb>("SpecialBomb", 100f);
+			SpecialWeapon emp = SpecialBomb<SpecialEmp>("SpecialEmp", 0f);
+			SpecialWeapon decoy = SpecialDecoy();
+
+			BonusBoxManager boxes = root.GetComponentInChildren<BonusBoxManager>();
+			boxes.lifeBonusBox = Box<LifeBonusBox>("LifeBox");
+			boxes.multiplierBonusBox = Box<MultiplierBonusBox>("MultiplierBox");
+			boxes.healthBonusBox = Box<HealthBonusBox>("HealthBox");
+			boxes.moneyBoxes.Add(Money(MoneyBonusBox.Size.TINY, 1, 3));
+			boxes.moneyBoxes.Add(Money(MoneyBonusBox.Size.SMALL, 3, 6));
+			boxes.moneyBoxes.Add(Money(MoneyBonusBox.Size.MEDIUM, 6, 12));
+			boxes.moneyBoxes.Add(Money(MoneyBonusBox.Size.HIGH, 12, 25));
+			boxes.moneyPoolSize = new int[] { 10, 20, 30, 20 };
+			ScoreBonusBox score = Box<ScoreBonusBox>("ScoreBox");
+			score.minValue = 100;
+			score.maxValue = 500;
+			DecoyBonusBox decoyBox = Box<DecoyBonusBox>("DecoyBox");
+			decoyBox.decoyPrefab = decoy.gameObject;
+			// The pools hand out every kind by its prefab name: the life, multiplier and health boxes too.
+			boxes.specialBonusBoxes = new BonusBox[]
+			{
+				boxes.lifeBonusBox, boxes.multiplierBonusBox, boxes.healthBonusBox, score, Box<WeaponUpgradeBox>("WeaponUpgradeBox"),
+				decoyBox, SpecialBox(bomb), SpecialBox(emp), SpecialBox(decoy), Box<AmmoBonusBox>("AmmoBox"), Box<EMPBonusBox>("EMPBox"),
+			};
+
+			// Debris: a roll of 0..99 picks the last entry at or below it, so below 40 a piece drops nothing.
+			float[] chances = { 0f, 40f, 55f, 65f, 72f, 79f, 86f, 91f, 95f };
+			BonusBox[] drops = { null, score, boxes.specialBonusBoxes[9], boxes.specialBonusBoxes[6], boxes.specialBonusBoxes[7], boxes.specialBonusBoxes[8], boxes.specialBonusBoxes[4], decoyBox, boxes.specialBonusBoxes[10] };
+			Debris.Collactable[] list = new Debris.Collactable[chances.Length];
+			for (int i = 0; i < list.Length; i++)
+			{
+				list[i] = new Debris.Collactable();
+				list[i].bonusBox = drops[i];
+				list[i].probability = chances[i];
+			}
+			GameObject debris = DebrisCollector(list);
+			DebrisCollectorPool pool = root.GetComponentInChildren<DebrisCollectorPool>();
+			pool.collectorPrefabs.Add(debris.GetComponent<DebrisCollector>());
+			pool.bufferSize = new int[] { 10 };
+			Ui.Add<Rigidbody>(root, "DebrisController").gameObject.AddComponent<DebrisController>();
+			foreach (Wave wave in root.GetComponentInChildren<WaveManager>().waves)
+			{
+				foreach (Wave.ObjectsToSpawn spawn in wave.objectsList)
+				{
+					AI ai = spawn.spawn.GetComponent<AI>();
+					if (ai != null && ai.debrisPrefab == null)
+					{
+						ai.debrisPrefab = debris;
+					}
+				}
+			}
+
+			AddCollactable(root);
+			AddGround(root.GetComponentInChildren<Planet>());
+			FitDefences();
+		}
+
+		// A box: a trigger the ship flies into, its graphics, and a time to be picked up in.
+		static T Box<T>(string name) where T : BonusBox
+		{
+			GameObject go = EngineHost.CreatePrefab(name);
+			go.AddComponent<BoxCollider>().isTrigger = true;
+			T box = go.AddComponent<T>();
+			box.graphicsHolder = EngineHost.CreatePrefab("Graphics", go.transform);
+			box.graphicsHolder.AddComponent<MeshRenderer>();
+			box.timer.enable = true;
+			box.timer.timeToPickUp = 20f;
+			return box;
+		}
+
+		static MoneyBonusBox Money(MoneyBonusBox.Size size, int min, int max)
+		{
+			MoneyBonusBox box = Box<MoneyBonusBox>("MoneyBox_" + size);
+			box.size = size;
+			box.minValue = min;
+			box.maxValue = max;
+			return box;
+		}
+
+		static SpecialBonusBox SpecialBox(SpecialWeapon special)
+		{
+			SpecialBonusBox box = Box<SpecialBonusBox>(special.name + "Box");
+			box.specialWeaponObject = special;
+			return box;
+		}
+
+		// An effect that plays when switched on and goes once played.
+		static GameObject Effect(string name)
+		{
+			GameObject go = EngineHost.CreatePrefab(name);
+			go.AddComponent<ParticleSystem>();
+			go.AddComponent<ParticlePlayer>();
+			go.AddComponent<DestroyParticleAfterPlay>();
+			return go;
+		}
+
+		// A trigger sphere that collects what is in reach.
+		static TriggerCollector Reach(GameObject owner, float radius)
+		{
+			SphereCollider sphere = EngineHost.CreatePrefab("Reach", owner.transform).AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = radius;
+			return sphere.gameObject.AddComponent<TriggerCollector>();
+		}
+
+		static T Special<T>(string name) where T : SpecialWeapon
+		{
+			GameObject go = EngineHost.CreatePrefab(name);
+			go.AddComponent<Stats>().isPlayer = true;
+			T special = go.AddComponent<T>();
+			special.timeToActivate = 1.5f;
+			return special;
+		}
+
+		// The bomb blinks, then damages what is in reach; the EMP stuns the ships there instead.
+		static SpecialWeapon SpecialBomb<T>(string name, float damage) where T : SpecialBomb
+		{
+			T bomb = Special<T>(name);
+			bomb.bombGraphics = EngineHost.CreatePrefab("BombGraphics", bomb.transform).AddComponent<MeshRenderer>();
+			bomb.explosionEffect = Effect(name + "Explosion");
+			bomb.triggerCollector = Reach(bomb.gameObject, 6f);
+			bomb.damage = damage;
+			bomb.peepSoundID = "Bomb_Peep";
+			bomb.explosionSoundID = "Explosion_Bomb";
+			return bomb;
+		}
+
+		// The decoy: a copy of the ship that flies over the shield and draws the enemies that come near.
+		static SpecialWeapon SpecialDecoy()
+		{
+			SpecialDecoy special = Special<SpecialDecoy>("SpecialDecoy");
+			special.activateSoundID = "Decoy";
+			GameObject go = special.gameObject;
+			Decoy decoy = go.AddComponent<Decoy>();
+			go.GetComponent<Stats>().speed = 2f;
+			decoy.shipHullHolder = EngineHost.CreatePrefab("HullHolder", go.transform);
+			decoy.hullGraphics = EngineHost.CreatePrefab("Hull", decoy.shipHullHolder.transform);
+			decoy.hullGraphics.AddComponent<MeshRenderer>();
+			decoy.topParticleSystem = EngineHost.CreatePrefab("Top", decoy.hullGraphics.transform).AddComponent<ParticleSystemRenderer>();
+			decoy.bottomParticleSystem = EngineHost.CreatePrefab("Bottom", decoy.hullGraphics.transform).AddComponent<ParticleSystemRenderer>();
+			decoy.closestTargetsCollector = Reach(go, 12f);
+			decoy.particleOnDestory = Effect("DecoyGone");
+			return special;
+		}
+
+		// Four pieces, each shot down for hit score and perhaps a box. Their colliders are points: pieces born at
+		// one spot must not strike each other (Unity's layer matrix keeps them apart).
+		static GameObject DebrisCollector(Debris.Collactable[] drops)
+		{
+			GameObject go = EngineHost.CreatePrefab("Debris");
+			go.AddComponent<DebrisCollector>();
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject piece = EngineHost.CreatePrefab("DebrisPiece" + (i + 1), go.transform);
+				Stats stats = piece.AddComponent<Stats>();
+				stats.health = 10f;
+				stats.score = 10;
+				stats.speed = 1f;
+				stats.rotationSpeed = 30f;
+				piece.AddComponent<Effects>().explosionSoundID = "Explosion";
+				piece.AddComponent<Rigidbody>();
+				piece.AddComponent<SphereCollider>().radius = 0f;
+				Debris debris = piece.AddComponent<Debris>();
+				piece.AddComponent<CollisionInfo>().targetObject = debris;
+				debris.debrisGraphics = EngineHost.CreatePrefab("Graphics", piece.transform);
+				debris.debrisGraphics.AddComponent<MeshRenderer>();
+				debris.collactables.enable = true;
+				debris.collactables.probabilityList = drops;
+			}
+			return go;
+		}
+
+		// A shootable thing circling the planet over the shield; shot down it drops a multiplier box.
+		static void AddCollactable(Transform root)
+		{
+			GameObject go = Ui.Child(root, "SpecialCollactable");
+			go.transform.position = Vector3.back * ShieldRadius;
+			go.AddComponent<Stats>();
+			go.AddComponent<SphereCollider>().isTrigger = true;
+			SpecialCollactable collactable = go.AddComponent<SpecialCollactable>();
+			collactable.collactableType = SpecialCollactable.TYPE.MULTIPLIER;
+			collactable.graphicsObject = Ui.Add<MeshRenderer>(go.transform, "Graphics").gameObject;
+			collactable.explosionParticle = Effect("CollactableExplosion");
+			collactable.explosionSoundID = "Explosion";
+			go.AddComponent<CollisionInfo>().targetObject = collactable;
+		}
+
+		// The planet's ground (layer 10, tagged "Ground") under the shield: the colony and the shield generator
+		// hover one unit over it, on the shield, and are the defences that enemies seek.
+		static void AddGround(Planet planet)
+		{
+			GameObject ground = Ui.Child(planet.transform, "Ground");
+			ground.tag = "Ground";
+			ground.layer = 10;
+			ground.AddComponent<SphereCollider>().radius = ShieldRadius - 1f;
+			foreach (DestroyableObject building in new DestroyableObject[] { planet.colony, planet.shieldGenerator })
+			{
+				building.gameObject.AddComponent<HoverOverSurface>();
+				building.gameObject.AddComponent<AddToBuildable>();
+			}
+		}
+
+		// What the defence prefabs need in the field: they are the player's, and the mine's arming clip ends
+		// with its StopAnimation event.
+		static void FitDefences()
+		{
+			foreach (string name in new string[] { "Cannon_Turret", "Grenade_Turret", "Missile_Turret", "Railgun_Turret", "Minigun_Turret", "Mine", "RecruitTank" })
+			{
+				GameObject prefab = Resources.Load("Items/Defences/" + name) as GameObject;
+				if (prefab == null)
+				{
+					continue;
+				}
+				prefab.GetComponent<Stats>().isPlayer = true;
+				Mine mine = prefab.GetComponent<Mine>();
+				if (mine != null && prefab.GetComponent<ClipEndEvent>() == null)
+				{
+					ClipEndEvent clipEnd = prefab.AddComponent<ClipEndEvent>();
+					clipEnd.clipOwner = mine.animationComponent;
+					clipEnd.clip = "Mine_arm";
+					clipEnd.message = "StopAnimation";
+				}
+			}
+		}
+
+		// Stands in for an animation event at the end of a clip: sends its message when the clip stops playing.
+		sealed class ClipEndEvent : MonoBehaviour
+		{
+			public Animation clipOwner;
+			public string clip;
+			public string message;
+			bool playing;
+
+			void Update()
+			{
+				if (clipOwner == null)
+				{
+					return;
+				}
+				bool now = clipOwner.IsPlaying(clip);
+				if (playing && !now)
+				{
+					gameObject.SendMessage(message);
+				}
+				playing = now;
+			}
+		}
+	}
+}

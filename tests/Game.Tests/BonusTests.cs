@@ -1,0 +1,105 @@
+// Issue 14's jobs: specials, nukes, bonus boxes, defences built on the planet, debris, colony and shield.
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BonusTests
+	{
+		static readonly string[] IntoMission1 = { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission1", "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 4" };
+
+		static string Run(params string[] commands)
+		{
+			StringWriter output = new StringWriter();
+			foreach (string command in commands)
+			{
+				Commands.Run(command, output);
+			}
+			return output.ToString();
+		}
+
+		static PlayerShip Ship { get { return SessionManager.Instance.PlayerShip; } }
+
+		// A box of the pool let out next to the ship: it jumps, lands on the shield and is drawn into the ship.
+		static BonusBox Drop(string name)
+		{
+			BonusBox box = BonusBoxManager.Instance.GetBonusBox(name);
+			box.CachedTransform.position = Ship.CachedTransform.position + Ship.CachedTransform.forward;
+			box.CachedTransform.rotation = Ship.CachedTransform.rotation;
+			box.CachedGameObject.SetActive(true);
+			return box;
+		}
+
+		// Drags from the pressed button to the screen point of a world position, in steps, then releases.
+		static string DragTo(Vector3 world)
+		{
+			Vector3 target = SessionManager.Instance.MainCamera.WorldToScreenPoint(world);
+			Vector2 delta = new Vector2(target.x, target.y) - UICamera.currentTouch.pos;
+			return Run("drag " + delta.x / 2 + " " + delta.y / 2, "drag " + delta.x / 2 + " " + delta.y / 2, "release");
+		}
+
+		// An enemy of the waves, held still at a point of the shield away from the ship.
+		static AI StillEnemy(Vector3 direction)
+		{
+			AI enemy = null;
+			for (int i = 0; i < 20 && enemy == null; i++)
+			{
+				Run("wait 1");
+				enemy = Object.FindObjectsOfType(typeof(AI)).Cast<AI>().FirstOrDefault(a => a.gameObject.activeInHierarchy && a.enabled);
+			}
+			Assert.NotNull(enemy);
+			enemy.enabled = false;
+			enemy.transform.position = SessionManager.Instance.CurrentPlanet.CalculatePosition(direction * 100f);
+			return enemy;
+		}
+
+		[Fact]
+		public void SpecialsAimedWithTheButtonBombStunAndDraw()
+		{
+			new GameDriver().Play(IntoMission1);
+			Assert.False(Object.FindObjectOfType<ShootSpecialButton>().targetButton.isEnabled);
+			Drop("SpecialBombBox");
+			string output = Run("wait 3");
+			Assert.Equal("SpecialBomb", Ship.specialWeapon.name);
+			Assert.Contains("sprite SpecialIcon: Icon_SpecialBomb", Run("screen"));
+
+			AI enemy = StillEnemy(Vector3.right);
+			float shield = enemy.GetStats().shield;
+			Run("press Special_btn");
+			output += DragTo(enemy.transform.position);
+			SpecialBomb bomb = Object.FindObjectOfType<SpecialBomb>();
+			Assert.True((bomb.transform.position - enemy.transform.position).magnitude < 3f);
+			Assert.Null(Ship.specialWeapon);
+			output += Run("wait 3");
+			Assert.True(enemy.GetStats().shield < shield || !enemy.gameObject.activeSelf);
+			Assert.Null(Object.FindObjectOfType<SpecialBomb>());
+
+			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialEmpBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
+			AI stunned = StillEnemy(Vector3.left);
+			stunned.enabled = true;
+			output += Run("wait 0.2", "press Special_btn");
+			output += DragTo(stunned.transform.position);
+			output += Run("wait 2");
+			Assert.NotNull(stunned.GetComponent<AIStunned>());
+			Assert.False(stunned.enabled);
+
+			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialDecoyBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
+			AI drawn = StillEnemy(Vector3.back);
+			output += Run("press Special_btn");
+			output += DragTo(drawn.transform.position);
+			output += Run("wait 2");
+			Assert.NotNull(SessionManager.Instance.decoyShip);
+			Assert.Same(SessionManager.Instance.decoyShip, drawn.Decoy);
+			Assert.DoesNotContain("Error", output);
+
+			ProgressManager.MissionStar star = new ProgressManager.MissionStar();
+			star.starType = ProgressManager.StarType.DONT_USE_SPECIALS;
+			ProgressManager.singleton.selectedMission.stars[2] = star;
+			SessionManager.Instance.CheckStars();
+			Assert.False(star.isPassed);
+		}
+	}
+}
