@@ -46,6 +46,8 @@ public class BuyNuke : MonoBehaviour {
             {
                 nukesLabel.text = SessionManager.Instance.PlayerShip.nukeCount.ToString();
             }
+            SessionManager.Instance.PlayerShip.Save();
+            ProgressManager.singleton.Save();
         }
 	}
 }

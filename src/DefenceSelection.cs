@@ -87,6 +87,7 @@ public class DefenceSelection : PartSelectionWindow
             }
 
             playerShip.buildables[0] = itemInInventory;
+            playerShip.Save();
         }
 
         UpdateSlotIcon(0);
@@ -126,6 +127,7 @@ public class DefenceSelection : PartSelectionWindow
             }
 
             playerShip.buildables[1] = itemInInventory;
+            playerShip.Save();
         }
 
         UpdateSlotIcon(1);
@@ -148,6 +150,7 @@ public class DefenceSelection : PartSelectionWindow
             }
 
             playerShip.buildables[2] = itemInInventory;
+            playerShip.Save();
         }
 
         UpdateSlotIcon(2);

@@ -80,6 +80,7 @@ public class HullSelection : PartSelectionWindow
 		
 		
 		SessionManager.Instance.PlayerShip.UpdateSlots();
+		SessionManager.Instance.PlayerShip.Save();
 	}
 	
 	/// <summary>

@@ -72,6 +72,7 @@ public class PartSelectionWindow : PartSelectionBase
         // Waits so the reparent and destroy above have happened before the slots are read.
         yield return new WaitForEndOfFrame();
         SessionManager.Instance.PlayerShip.UpdateSlots();
+        SessionManager.Instance.PlayerShip.Save();
     }
 
     protected override void OnDisable()
@@ -390,5 +391,6 @@ public class PartSelectionWindow : PartSelectionBase
     {
         p.OnMoveToParentEndedDelegate -= UpdatePlayerSlots;
         SessionManager.Instance.PlayerShip.UpdateSlots();
+        SessionManager.Instance.PlayerShip.Save();
     }
 }

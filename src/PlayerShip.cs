@@ -648,10 +648,10 @@ public class PlayerShip : Ship
         using (ES2Writer writer = ES2Writer.Create("Player.txt"))
         {
             // Format version of the save file. Load reads the optional tail fields only when the
-            // stored number is high enough: the nuke count from 2 and each inventory entry's max
-            // count from 3. Raising this value without adding matching reads in Load shifts every
-            // later field.
-            writer.Write<int>(3);
+            // stored number is high enough: the nuke count from 2, each inventory entry's max
+            // count from 3 and the fitted engine from 4. Raising this value without adding matching
+            // reads in Load shifts every later field.
+            writer.Write<int>(4);
             writer.Write<string>(mainWeapon.name);
             writer.Write<string>(shipHull.name);
             writer.Write<string>(armor.name);
@@ -699,6 +699,7 @@ public class PlayerShip : Ship
                 }
             }
             writer.Write<int>(nukeCount);
+            writer.Write<string>(engine.name);
             writer.Save(false);
 
         }
@@ -846,6 +847,17 @@ public class PlayerShip : Ship
                     if (version >= 2)
                     {
                         nukeCount = reader.Read<int>();
+                    }
+
+                    Inventory.InventoryItem.InventoryInfo engineItem = version >= 4 ? m_Inventory.GetItem(Inventory.ITEM_TYPE.ENGINE, reader.Read<string>()) : null;
+                    if (engineItem != null)
+                    {
+                        if (partSlots.engineSlot.childCount > 0)
+                        {
+                            Destroy(partSlots.engineSlot.GetChild(0).gameObject);
+                        }
+                        engine = engineItem.item.GetComponent<Engine>();
+                        engine.GetComponent<UpgradeInfo>().currentLevel = engineItem.currentLevel;
                     }
 
                     // This must run after the old children are destroyed and the prefab references

@@ -1,4 +1,5 @@
-// The HUD's sticks: the move stick flies the ship, the shoot stick fires the main weapon the way it points.
+// The HUD's sticks: the move stick flies the ship, the shoot stick fires the main weapon the way it points; and
+// what the ship needs to fight.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -28,5 +29,20 @@ namespace Host.Scenes
 
 		// Later helpers: the special, nuke and build buttons of the HUD.
 		static partial void AddHudButtons(Transform hud);
+
+		// The hull holder takes the hits (it is hidden while the ship is dead); the collector holds what the blast of
+		// its explosion reaches.
+		static partial void AddPlayerCombat(PlayerShip ship)
+		{
+			SphereCollider hit = ship.shipHullHolder.AddComponent<SphereCollider>();
+			hit.isTrigger = true;
+			hit.radius = MissionScene.PlayerHitRadius;
+			ship.shipHullHolder.AddComponent<CollisionInfo>().targetObject = ship;
+			SphereCollider reach = EngineHost.CreatePrefab("BlastReach", ship.transform).AddComponent<SphereCollider>();
+			reach.isTrigger = true;
+			reach.radius = 5f;
+			ship.closestTargetsCollector = reach.gameObject.AddComponent<TriggerCollector>();
+			ship.GetComponent<Effects>().dieEffect = MissionScene.PoolEffect("Explosion");
+		}
 	}
 }

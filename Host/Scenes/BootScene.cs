@@ -59,9 +59,9 @@ namespace Host.Scenes
 			Transform uiRoot = BuildUiRoot();
 			AddHangarWindows(uiRoot);
 			AddStoreWindows(uiRoot);
-			AddSettingsWindow(uiRoot);
 			AddMissionWindows(uiRoot);
 			AddMissionEndWindows(uiRoot);
+			AddSettingsWindow(uiRoot);
 
 			// The managers are kept across scenes, as the progress manager is.
 			GameObject managers = new GameObject("Managers");
@@ -92,6 +92,7 @@ namespace Host.Scenes
 			// The interface camera looks at the windows from in front of them.
 			Camera camera = Ui.Add<Camera>(root.transform, "Camera");
 			camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+			camera.orthographic = true;
 			camera.gameObject.AddComponent<UICamera>();
 
 			StartMenu start = Ui.Window<StartMenu>(root.transform, "Start Menu", true);
@@ -154,8 +155,12 @@ namespace Host.Scenes
 			ship.mainWeapon = Load<WeaponBase>("Weapons/" + StartWeapon);
 			ship.armor = Load<Armor>("Shields/" + StartArmor);
 			ship.engine = Load<Engine>("Engines/" + StartEngine);
+			AddPlayerCombat(ship);
 			return go;
 		}
+
+		// Later helpers: what the ship needs to fight (its hit collider, the targets its blast reaches, its explosion).
+		static partial void AddPlayerCombat(PlayerShip ship);
 
 		static T Load<T>(string path) where T : Component
 		{

@@ -96,7 +96,7 @@ namespace Host.Scenes
 		}
 
 		// An effect that plays when switched on and goes once played.
-		static GameObject Effect(string name)
+		static GameObject OnceEffect(string name)
 		{
 			GameObject go = EngineHost.CreatePrefab(name);
 			go.AddComponent<ParticleSystem>();
@@ -128,8 +128,8 @@ namespace Host.Scenes
 		{
 			T bomb = Special<T>(name);
 			bomb.bombGraphics = EngineHost.CreatePrefab("BombGraphics", bomb.transform).AddComponent<MeshRenderer>();
-			bomb.explosionEffect = Effect(name + "Explosion");
-			bomb.triggerCollector = Reach(bomb.gameObject, 6f);
+			bomb.explosionEffect = OnceEffect(name + "Explosion");
+			bomb.triggerCollector = Reach(bomb.gameObject, 3f);
 			bomb.damage = damage;
 			bomb.peepSoundID = "Bomb_Peep";
 			bomb.explosionSoundID = "Explosion_Bomb";
@@ -150,7 +150,7 @@ namespace Host.Scenes
 			decoy.topParticleSystem = EngineHost.CreatePrefab("Top", decoy.hullGraphics.transform).AddComponent<ParticleSystemRenderer>();
 			decoy.bottomParticleSystem = EngineHost.CreatePrefab("Bottom", decoy.hullGraphics.transform).AddComponent<ParticleSystemRenderer>();
 			decoy.closestTargetsCollector = Reach(go, 12f);
-			decoy.particleOnDestory = Effect("DecoyGone");
+			decoy.particleOnDestory = OnceEffect("DecoyGone");
 			return special;
 		}
 
@@ -191,7 +191,7 @@ namespace Host.Scenes
 			SpecialCollactable collactable = go.AddComponent<SpecialCollactable>();
 			collactable.collactableType = SpecialCollactable.TYPE.MULTIPLIER;
 			collactable.graphicsObject = Ui.Add<MeshRenderer>(go.transform, "Graphics").gameObject;
-			collactable.explosionParticle = Effect("CollactableExplosion");
+			collactable.explosionParticle = OnceEffect("CollactableExplosion");
 			collactable.explosionSoundID = "Explosion";
 			go.AddComponent<CollisionInfo>().targetObject = collactable;
 		}

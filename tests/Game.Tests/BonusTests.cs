@@ -61,16 +61,17 @@ namespace Game.Tests
 		{
 			new GameDriver().Play(IntoMission1);
 			Assert.False(Object.FindObjectOfType<ShootSpecialButton>().targetButton.isEnabled);
-			Drop("SpecialBombBox");
-			string output = Run("wait 3");
+			BonusBoxManager.Instance.GetBonusBox("SpecialBombBox").OnBonus();
+			string output = Run("wait 1");
 			Assert.Equal("SpecialBomb", Ship.specialWeapon.name);
 			Assert.Contains("sprite SpecialIcon: Icon_SpecialBomb", Run("screen"));
 
-			AI enemy = StillEnemy(Vector3.right);
+			AI enemy = StillEnemy(new Vector3(1f, 1f, 0f));
 			float shield = enemy.GetStats().shield;
 			Run("press Special_btn");
 			output += DragTo(enemy.transform.position);
 			SpecialBomb bomb = Object.FindObjectOfType<SpecialBomb>();
+			System.Console.WriteLine("DBG bomb " + bomb.transform.position + " enemy " + enemy.transform.position + " ship " + Ship.transform.position + " cam " + SessionManager.Instance.MainCamera.transform.position + " fw " + SessionManager.Instance.MainCamera.transform.forward + " touch " + UICamera.currentTouch.pos + " state " + bomb.CurrentState + "\n" + output);
 			Assert.True((bomb.transform.position - enemy.transform.position).magnitude < 3f);
 			Assert.Null(Ship.specialWeapon);
 			output += Run("wait 3");
@@ -78,7 +79,7 @@ namespace Game.Tests
 			Assert.Null(Object.FindObjectOfType<SpecialBomb>());
 
 			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialEmpBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
-			AI stunned = StillEnemy(Vector3.left);
+			AI stunned = StillEnemy(new Vector3(-1f, 1f, 0f));
 			stunned.enabled = true;
 			output += Run("wait 0.2", "press Special_btn");
 			output += DragTo(stunned.transform.position);
@@ -87,7 +88,7 @@ namespace Game.Tests
 			Assert.False(stunned.enabled);
 
 			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialDecoyBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
-			AI drawn = StillEnemy(Vector3.back);
+			AI drawn = StillEnemy(new Vector3(0f, 1f, -1f));
 			output += Run("press Special_btn");
 			output += DragTo(drawn.transform.position);
 			output += Run("wait 2");

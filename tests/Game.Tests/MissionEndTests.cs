@@ -65,14 +65,21 @@ namespace Game.Tests
 		public void WavesStartOnTheirTimerSpawnAtTheSpawnersAndKillingAllWins()
 		{
 			string output = new GameDriver().Play(Into("Mission1"));
-			for (int i = 0; i < 12; i++) { output += Run("wait 0.5"); foreach (AI ai in Enemies()) System.Console.Error.WriteLine(i + " " + ai.name + " " + ai.transform.position); }
+			// The first wave starts once the mission has started, 3 s after the tap; its enemies are
+			// placed around its spawner, 10 units out, and fly on from there.
+			while (Enemies().Length == 0 && Time.time < 20f)
+			{
+				output += Run("wait 0.02");
+			}
+			output += Run("wait 0.02");
+			Spawner spawner = WaveManager.Instance.waves[0].objectsList[0].spawner;
+			Assert.All(Enemies(), ai => Assert.Equal(10f, Vector3.Distance(ai.transform.position, spawner.transform.position), 0));
+			output += Run("wait 3");
 			WaveManager waves = WaveManager.Instance;
 			Assert.Equal(1, waves.CurrentWave());
 			Assert.Equal(5, waves.GetEnemysCount());
 			AI[] first = Enemies();
 			Assert.Equal(2, first.Length);
-			Spawner spawner = waves.waves[0].objectsList[0].spawner;
-			Assert.All(first, ai => Assert.True(Vector3.Distance(ai.transform.position, spawner.transform.position) <= 10.01f));
 
 			foreach (AI ai in first)
 			{
@@ -102,6 +109,7 @@ namespace Game.Tests
 			GameDriver game = new GameDriver();
 			game.Play();
 			ProgressManager.singleton.AddMedals(1);
+			ProgressManager.singleton.UpdateMissionStatus(ProgressManager.MissionType.CAMPAIGN, 1);
 			ProgressManager.singleton.Save();
 			string output = Run(Into("Mission2"));
 			Assert.Equal("mission_2", Application.loadedLevelName);
@@ -114,6 +122,7 @@ namespace Game.Tests
 			Assert.Equal(2, waves.CurrentWave());
 			output += KillWaves(30f);
 			Assert.Equal(SessionManager.GameState.GameEnd_Win, SessionManager.Instance.SessionEndState);
+			File.WriteAllText("/tmp/h12-m2.txt", output);
 			Assert.Equal("", Errors(output));
 		}
 

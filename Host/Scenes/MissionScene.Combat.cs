@@ -1,0 +1,571 @@
+// The fighting in a mission: the pools (ammo, weapons, effects), a projectile prefab for every weapon kind,
+// each enemy kind's weapons, parts and animation events, and the ammo the shop's weapons and defences fire.
+//
+// No layer matrix keeps shots apart here, so places do it: the planet's sphere only measures the shield (it takes
+// part in no collision); the player's shots leave from ahead of the ship's hull; the enemies' shots fly 0.85 over
+// the shield, clear of the other enemies' hulls and through the player's larger hull.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host.Scenes
+{
+	public static partial class MissionScene
+	{
+		const float ShotRadius = 0.15f, HullRadius = 0.6f;
+		public const float PlayerHitRadius = 0.8f;
+		// Where shots leave a gun: the player's and the defences' ahead of the hull, the enemies' ahead and above it.
+		internal static readonly Vector3 PlayerMuzzle = new Vector3(0f, 0f, 1.4f), EnemyMuzzle = new Vector3(0f, 0.85f, 1.2f);
+
+		// The enemy guns of this scene's prefabs, whose ammo the WeaponPool keeps (filled by DressEnemy, used once).
+		static readonly List<WeaponBase> pooledGuns = new List<WeaponBase>();
+
+		static partial void AddWeaponsAndPools(Transform root)
+		{
+			root.GetComponentInChildren<Planet>().collider.enabled = false;
+			ParticlePool particles = root.GetComponentInChildren<ParticlePool>();
+			foreach (string effect in new[] { "Explosion", "Hit" })
+			{
+				particles.particlePrefabs.Add(PoolEffect(effect).GetComponent<ParticlePlayer>());
+				particles.bufferSize.Add(10);
+			}
+			WeaponPool weapons = Ui.Add<WeaponPool>(root, "WeaponPool");
+			foreach (WeaponBase gun in pooledGuns)
+			{
+				weapons.weapons.Add(gun);
+				weapons.bufferSize.Add(2);
+			}
+			pooledGuns.Clear();
+		}
+
+		// An effect the ParticlePool hands out: a particle system played by a ParticlePlayer.
+		internal static GameObject PoolEffect(string name)
+		{
+			GameObject go = EngineHost.CreatePrefab(name);
+			go.AddComponent<ParticleSystem>();
+			go.AddComponent<ParticlePlayer>();
+			return go;
+		}
+
+		static GameObject Part(GameObject parent, string name, Vector3 at)
+		{
+			GameObject go = EngineHost.CreatePrefab(name, parent.transform);
+			go.transform.localPosition = at;
+			return go;
+		}
+
+		static GameObject Graphics(GameObject parent)
+		{
+			GameObject go = Part(parent, "Graphics", Vector3.zero);
+			go.AddComponent<MeshRenderer>();
+			return go;
+		}
+
+		static T Trigger<T>(GameObject parent, string name, Vector3 at, float radius) where T : Component
+		{
+			GameObject go = Part(parent, name, at);
+			SphereCollider sphere = go.AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = radius;
+			return go.GetComponent<T>() ?? go.AddComponent<T>();
+		}
+
+		// Something that takes hits: its trigger and the CollisionInfo that maps the trigger back to it.
+		static void Hittable(GameObject go, DestroyableObject target, float radius)
+		{
+			SphereCollider sphere = go.GetComponent<SphereCollider>() ?? go.AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = radius;
+			(go.GetComponent<CollisionInfo>() ?? go.AddComponent<CollisionInfo>()).targetObject = target;
+		}
+
+		// A projectile: the moving root with its trigger, and the holder that points the way it flies.
+		static T Shot<T>(string name, float speed) where T : ProjectileBase
+		{
+			GameObject go = EngineHost.CreatePrefab(name);
+			go.AddComponent<SphereCollider>().isTrigger = true;
+			go.GetComponent<SphereCollider>().radius = ShotRadius;
+			T shot = go.AddComponent<T>();
+			shot.projectileHolder = Graphics(go);
+			shot.onHitParticle = PoolEffect("Hit");
+			shot.onHitSoundID = "Explosion";
+			shot.TTL = 1f;
+			shot.speedFactorIncrease = speed;
+			return shot;
+		}
+
+		static GameObject Bullet(float speed)
+		{
+			return Shot<ProjectileBase>("Bullet", speed).gameObject;
+		}
+
+		// The ammo of a shop part: missiles for the bazooka (counting its kills) and the missile turret, arcing
+		// grenades for the grenade turret, bullets for the rest.
+		internal static GameObject Ammo(string part)
+		{
+			switch (part)
+			{
+				case "Bazooka":
+					return Missile(true, false);
+				case "Missile_Turret":
+					return Missile(false, true);
+				case "Grenade_Turret":
+					return ArcGrenade();
+				default:
+					return Bullet(1f);
+			}
+		}
+
+		// A missile that explodes on whatever it meets (or at its end), hurting all its collector holds.
+		static GameObject Missile(bool isPlayer, bool homing)
+		{
+			MissleProjectile missile = Shot<MissleProjectile>("Missile", 1f);
+			missile.TTL = 2f;
+			missile.moveSpeed = 0.3f;
+			missile.isPlayer = isPlayer;
+			missile.homing = homing;
+			missile.collector = Trigger<TriggerCollector>(missile.gameObject, "Blast", Vector3.zero, 0.5f);
+			return missile.gameObject;
+		}
+
+		// A grenade thrown in an arc that bursts on the shield, hurting all its collector holds.
+		static GameObject ArcGrenade()
+		{
+			GrenadeProjectile grenade = Shot<GrenadeProjectile>("Grenade", 1f);
+			grenade.TTL = 3f;
+			grenade.targetCollector = Trigger<TriggerCollector>(grenade.gameObject, "Blast", Vector3.zero, 1.5f);
+			grenade.gameObject.AddComponent<ArcLine>().target = grenade.projectileHolder.transform;
+			return grenade.gameObject;
+		}
+
+		// The tesla gun's boost: a slow ball that zaps up to five targets in its reach with bolts.
+		internal static GameObject LightningBall(GameObject bolt)
+		{
+			BallLighting ball = Shot<BallLighting>("BallLightning", 1f);
+			ball.TTL = 3f;
+			ball.defaultDamage = 1f;
+			ball.teslaProjectileTemplate = bolt.GetComponent<TeslaProjectile>();
+			ball.targetCollector = Trigger<TriggerCollector>(ball.gameObject, "Reach", Vector3.zero, 0.5f);
+			return ball.gameObject;
+		}
+
+		// A gun of an enemy, named for its EnemyWeaponStats rows, turning on its holder and firing (through the
+		// WeaponPool's ammo) from ahead of and above the hull.
+		static T Gun<T>(GameObject holder, string name, GameObject ammo, Vector3 at) where T : WeaponBase
+		{
+			T gun = Part(holder, name, at).AddComponent<T>();
+			gun.GetComponent<UpgradeInfo>().currentLevel = 0;
+			gun.shootAutomatic = true;
+			gun.shootSoundID = "EnemyShoot";
+			gun.barrell = Part(gun.gameObject, "Barrel", EnemyMuzzle);
+			gun.defaultAmmo = ammo;
+			if (ammo != null)
+			{
+				gun.useSharedWeaponPool = true;
+				pooledGuns.Add(gun);
+			}
+			return gun;
+		}
+
+		static WeaponBase Gun(GameObject holder, string name, Vector3 at)
+		{
+			return Gun<WeaponBase>(holder, name, Bullet(0.5f), at);
+		}
+
+		// A launcher firing two rows of two missiles, then reloading.
+		static MissleTurret Launcher(GameObject holder, string name, Vector3 at, bool homing)
+		{
+			MissleTurret launcher = Gun<MissleTurret>(holder, name, Missile(false, homing), at);
+			launcher.misslePositions = new MissleTurret.MissleRow[2];
+			for (int r = 0; r < 2; r++)
+			{
+				launcher.misslePositions[r] = new MissleTurret.MissleRow();
+				launcher.misslePositions[r].missleRowObject = Part(launcher.gameObject, "Row" + r, Vector3.zero);
+				launcher.misslePositions[r].position = new[]
+				{
+					Part(launcher.misslePositions[r].missleRowObject, "Tube", EnemyMuzzle + Vector3.left * 0.3f),
+					Part(launcher.misslePositions[r].missleRowObject, "Tube", EnemyMuzzle + Vector3.right * 0.3f),
+				};
+			}
+			return launcher;
+		}
+
+		// A laser that burns what enters the reach ahead of it.
+		static EnemyLaser Laser(GameObject holder, string name, Vector3 at)
+		{
+			EnemyLaser laser = Gun<EnemyLaser>(holder, name, null, at);
+			laser.shootAutomatic = false;
+			GameObject beam = Part(laser.gameObject, "Beam", Vector3.zero);
+			beam.AddComponent<LineRenderer>();
+			laser.laserEffect = beam.AddComponent<LaserProjectile>();
+			laser.triggerCollector = Trigger<TriggerCollector>(laser.gameObject, "Reach", Vector3.forward * 4f, 3.5f);
+			return laser;
+		}
+
+		// A beam that burns the shield generator or the colony it is set on.
+		static BeamerWeapon Beamer(GameObject holder, string name)
+		{
+			BeamerWeapon beamer = Gun<BeamerWeapon>(holder, name, null, Vector3.zero);
+			beamer.shootAutomatic = false;
+			beamer.damagePerSecond = 5f;
+			beamer.beamer = Part(beamer.gameObject, "Beam", Vector3.zero).AddComponent<LineRenderer>();
+			return beamer;
+		}
+
+		static Animator Animator(GameObject go, string defaultState, params string[] parameterStates)
+		{
+			Animator animator = go.AddComponent<Animator>();
+			animator.defaultState = defaultState;
+			for (int i = 0; i < parameterStates.Length; i += 2)
+			{
+				animator.MapState(parameterStates[i], parameterStates[i + 1]);
+			}
+			return animator;
+		}
+
+		static partial void DressEnemy(GameObject prefab, string kind)
+		{
+			Effects effects = prefab.GetComponent<Effects>();
+			effects.explosionSoundID = "Explosion";
+			effects.dieEffect = PoolEffect("Explosion");
+			CollisionInfo hull = prefab.GetComponentInChildren<CollisionInfo>();
+			hull.GetComponent<SphereCollider>().radius = HullRadius;
+			AI ai = prefab.GetComponent<AI>();
+			GameObject holder = hull.transform.parent.gameObject;
+			switch (kind)
+			{
+				case "Hunter_Fighter":
+					ai.weapons = new[] { Gun(holder, "Hunter_Fighter_Weapon", Vector3.zero) };
+					break;
+				case "Hunter_Diver":
+					ai.weapons = new WeaponBase[] { Gun<Repeater>(holder, "Hunter_Diver_Weapon", Bullet(0.5f), Vector3.zero) };
+					break;
+				case "Kamikaze":
+					((KamiKazeAI)ai).animator = Animator(prefab, "Kamikaze_idle", "Spottedplayer", "Kamikaze_attack");
+					break;
+				case "Defender_Basic":
+					ai.weapons = new[] { Gun(holder, "Defender_Basic_Weapon", Vector3.zero) };
+					break;
+				case "Bomber":
+					// The beam for the planet's buildings, and bombs dropped on the ship ahead.
+					Bomb bomb = Gun<Bomb>(holder, "Bomber_turtle_turrets_Turret", Shot<Grenade>("Bomb", 1f).gameObject, Vector3.zero);
+					bomb.barrell.transform.localPosition = new Vector3(0f, 0.1f, 1.2f);
+					ai.weapons = new WeaponBase[] { Beamer(holder, "Bomber_MainWeapon"), bomb };
+					break;
+				case "Fregate_Ringular":
+					ai.weapons = new WeaponBase[]
+					{
+						Gun<ScatterGun>(holder, "Fregate_Ringular_Cannon_left1", Bullet(0.5f), Vector3.left),
+						Gun<ScatterGun>(holder, "Fregate_Ringular_Cannon_right1", Bullet(0.5f), Vector3.right),
+					};
+					break;
+				case "Bug_Builder":
+					DressBuilder((FregateBuilder)ai, holder);
+					break;
+				case "Fregate_Modular":
+					DressModular((FregateModular)ai, holder);
+					break;
+				case "Boss_HiveBoss":
+					DressHive((HiveBoss)ai, holder);
+					break;
+				case "Boss_Tower":
+					DressTower((TowerBossAI)ai, holder);
+					break;
+				case "Boss_Snake":
+					DressSnake((SnakeBoss)ai, holder);
+					break;
+				case "Boss_Queen":
+					DressQueen(prefab.GetComponent<QueenBoss>(), hull);
+					break;
+			}
+		}
+
+		// Builds larva turrets: a build starts in Builder_idle; the clip sends CreateTurret, then PlaceBuildable at its end.
+		static void DressBuilder(FregateBuilder builder, GameObject holder)
+		{
+			builder.animator = Animator(builder.gameObject, "Builder_idle", "_StartBuild", "Builder_Build");
+			builder.buildableSpawnPosition = Part(holder, "BuildPoint", Vector3.back).transform;
+			ClipEvents events = ClipEvents.Add(builder.gameObject, builder.animator);
+			events.On("Builder_Build", 0.2f, "CreateTurret").On("Builder_Build", -1f, "PlaceBuildable");
+
+			GameObject go = EngineHost.CreatePrefab("Bug_mantis_larva_Level0");
+			go.AddComponent<Stats>().attackRange = 15f;
+			go.AddComponent<Effects>().explosionSoundID = "Explosion";
+			EnemyTurret turret = go.AddComponent<EnemyTurret>();
+			turret.turretGraphics = Graphics(go);
+			turret.hitFlashRenderer = turret.turretGraphics.renderer;
+			turret.weaponObject = Gun(go, "Bug_Turret_weapon", Vector3.zero);
+			Hittable(go, turret, HullRadius);
+			builder.buildablePrefab = turret;
+		}
+
+		// A laser ship whose tail, an own HunterAI, breaks away after a while and hunts on its own.
+		static void DressModular(FregateModular fregate, GameObject holder)
+		{
+			fregate.weapons = new WeaponBase[] { Laser(holder, "Fregate_Modular_laser", Vector3.zero) };
+			GameObject go = Part(fregate.gameObject, "Fregate_Modular_tail", Vector3.back * 2.5f);
+			go.AddComponent<Stats>();
+			go.AddComponent<Effects>().explosionSoundID = "Explosion";
+			go.AddComponent<Rigidbody>();
+			HunterAI tail = go.AddComponent<HunterAI>();
+			tail.shipName = "Fregate_Modular_tail";
+			tail.shipHullHolder = Part(go, "HullHolder", Vector3.zero);
+			tail.hullGraphics = Graphics(tail.shipHullHolder);
+			Hittable(tail.hullGraphics, tail, HullRadius);
+			tail.squadron = new AI.Squadron();
+			tail.squadron.list = new List<Ship>();
+			tail.debrisPrefab = EngineHost.CreatePrefab("Debris");
+			tail.weapons = new[] { Gun(tail.shipHullHolder, "Fregate_Modular_tail_Turret", Vector3.zero) };
+			fregate.tailAI = tail;
+		}
+
+		// Shielded while it moves; HiveBoss_StartLoad ends by opening it up to load the main weapon, HiveBoss_EndLoad
+		// by closing it again.
+		static void DressHive(HiveBoss hive, GameObject holder)
+		{
+			Push push = Gun<Push>(holder, "Boss_HiveBoss_MainWeapon", null, Vector3.zero);
+			push.shootAutomatic = false;
+			UpgradeInfo upgrade = push.GetComponent<UpgradeInfo>();
+			upgrade.upgrades = new[] { new UpgradeInfo.Upgrade() };
+			upgrade.upgrades[0].upgradeObject = Bullet(1f);
+			upgrade.upgrades[0].values = new[] { Value("PushRange", 5f), Value("PushForce", 10f) };
+			WeaponBase left = Gun<Repeater>(holder, "Boss_HiveBoss_Laser_turret", Bullet(0.5f), Vector3.left);
+			WeaponBase right = Gun<Repeater>(holder, "Boss_HiveBoss_Laser_turret", Bullet(0.5f), Vector3.right);
+			left.shootAutomatic = right.shootAutomatic = false;
+			hive.weapons = new[] { push, left, right };
+			hive.leftHandWeapon = left;
+			hive.rightHandWeapon = right;
+			hive.shieldObject = Graphics(holder);
+			hive.loadMainWeaponParticle = Part(holder, "Load", Vector3.zero);
+			hive.loadMainWeaponParticle.AddComponent<ParticleSystem>().duration = 3f;
+			hive.timeToShootMainWeapon = 6f;
+			Animation clips = hive.hullGraphics.AddComponent<Animation>();
+			clips.SetClipLength("HiveBoss_Death", 1.5f);
+			ClipEnd(hive.gameObject, clips, "HiveBoss_StartLoad", "EnableMainWeaponLoading");
+			ClipEnd(hive.gameObject, clips, "HiveBoss_EndLoad", "DisableMainWeaponLoading");
+		}
+
+		static void ClipEnd(GameObject go, Animation clips, string clip, string message)
+		{
+			ClipEndEvent clipEnd = go.AddComponent<ClipEndEvent>();
+			clipEnd.clipOwner = clips;
+			clipEnd.clip = clip;
+			clipEnd.message = message;
+		}
+
+		static UpgradeInfo.Upgrade.UpgradeValue Value(string name, float value)
+		{
+			UpgradeInfo.Upgrade.UpgradeValue v = new UpgradeInfo.Upgrade.UpgradeValue();
+			v.valueName = name;
+			v.upgradeValue = value;
+			return v;
+		}
+
+		// Drives at the shield generator and beams it; its idle clip switches the gun pairs, turns on the four
+		// lasers and sends out the stunning push; a weak point takes hits as the hull does.
+		static void DressTower(TowerBossAI tower, GameObject holder)
+		{
+			tower.attackOnlyToPlayer = true;
+			List<WeaponBase> weapons = new List<WeaponBase>();
+			string[] pairs = { "Boss_Tower_Weapon1", "Boss_Tower_Weapon3", "Boss_Tower_Weapon1", "Boss_Tower_Weapon3" };
+			for (int i = 0; i < pairs.Length; i++)
+			{
+				weapons.Add(Gun(holder, pairs[i], Quaternion.Euler(0f, 90f * i, 0f) * Vector3.forward));
+			}
+			tower.laserProjectile = new ProjectileBase[4];
+			for (int i = 0; i < 4; i++)
+			{
+				EnemyLaser laser = Laser(holder, "Boss_Tower_Laser", Vector3.up * 0.5f);
+				laser.transform.localRotation = Quaternion.Euler(0f, 90f * i, 0f);
+				tower.laserProjectile[i] = laser.laserEffect;
+				weapons.Add(laser);
+			}
+			weapons.Add(Beamer(holder, "Boss_Tower_MainWeapon"));
+			tower.weapons = weapons.ToArray();
+			tower.pushEffect = Part(holder, "Push", Vector3.zero).AddComponent<ParticleSystem>();
+			tower.closestTargetsCollector = Trigger<TriggerCollector>(tower.gameObject, "StunReach", Vector3.zero, 8f);
+			Trigger<WeakPoint>(holder, "WeakPoint", Vector3.forward * 0.6f, 0.4f).ownerShip = tower;
+			tower.animator = Animator(tower.gameObject, "Tower_Idle", "onDie", "Tower_Death", "isRotating_CCW", "Tower_Idle");
+			ClipEvents.Add(tower.gameObject, tower.animator).On("Tower_Idle", 3f, "ChangeBottomWeapons").On("Tower_Idle", 5f, "StopShooting")
+				.On("Tower_Idle", 7f, "ShootSpecial").On("Tower_Idle", 8f, "StartShooting").On("Tower_Idle", 9f, "ChangeRotationDirection");
+		}
+
+		// A head with guns, side turrets and launchers, and a tail whose parts die one after another before the
+		// head can be hurt; it curls up to fire its turrets and missiles.
+		static void DressSnake(SnakeBoss snake, GameObject holder)
+		{
+			snake.GetStats().isImmortal = true;
+			snake.headTransform = holder.transform;
+			snake.animator = Animator(snake.gameObject, "Snake_Move", "Curl", "Snake_Curl", "Dead", "Snake_Death");
+			WeaponBase[] weapons = new WeaponBase[16];
+			weapons[0] = Gun<ScatterGun>(holder, "Boss_Snake_FrontGun", Bullet(0.5f), Vector3.left * 0.5f);
+			weapons[1] = Gun<ScatterGun>(holder, "Boss_Snake_FrontGun", Bullet(0.5f), Vector3.right * 0.5f);
+			for (int i = (int)SnakeBoss.WeaponIndex.SIDETURRET_START; i <= (int)SnakeBoss.WeaponIndex.SIDETURRET_END; i++)
+			{
+				weapons[i] = Gun(holder, "Boss_Snake_SideTurret", new Vector3(i % 2 == 0 ? -1f : 1f, 0f, -i * 0.2f));
+				weapons[i].shootAutomatic = false;
+			}
+			for (int i = (int)SnakeBoss.WeaponIndex.ROCKETLAUNCHER_START; i <= (int)SnakeBoss.WeaponIndex.ROCKETLAUNCHER_END; i++)
+			{
+				weapons[i] = Launcher(holder, "Boss_Snake_Missile_Launcher", Vector3.back, true);
+				weapons[i].shootAutomatic = false;
+			}
+			snake.weapons = weapons;
+			for (int i = 3; i > 0; i--)
+			{
+				DestroyablePart part = TailPart(snake.gameObject, "Boss_Snake_Tailpart", Vector3.back * 1.5f * i);
+				part.GetStats().isImmortal = i < 3;
+				snake.tailParts.Add(part);
+			}
+		}
+
+		static DestroyablePart TailPart(GameObject parent, string name, Vector3 at)
+		{
+			GameObject go = Part(parent, name, at);
+			go.AddComponent<Stats>();
+			go.AddComponent<Effects>().explosionSoundID = "Explosion";
+			DestroyablePart part = go.AddComponent<DestroyablePart>();
+			part.partGraphics = Graphics(go).renderer;
+			part.debrisPrefab = EngineHost.CreatePrefab("Debris");
+			Hittable(go, part, HullRadius);
+			return part;
+		}
+
+		// Rests on the shield; her idle clip fires the right hand, the missiles, the head's guns and gives birth;
+		// the arms must die before the head can be hurt, and the head's death ends her (Dead, then the die event).
+		static void DressQueen(QueenBoss queen, CollisionInfo hull)
+		{
+			GameObject go = queen.gameObject;
+			queen.GetStats().isImmortal = true;
+			go.AddComponent<HoverOverSurface>();
+			queen.leftArm = TailPart(go, "Queen_LeftArm", new Vector3(-2f, 0.1f, 0.5f));
+			queen.rightArm = TailPart(go, "Queen_RightArm", new Vector3(2f, 0.1f, 0.5f));
+			queen.head = TailPart(go, "Queen_Head", new Vector3(0f, 0.1f, 1.5f));
+			queen.rightHandWeapon = Gun(queen.rightArm.gameObject, "Queen_Righthand_weapon", Vector3.zero);
+			queen.missileWeapon = Launcher(go, "Boss_Queen_Missilelauncher_Turret", Vector3.zero, true);
+			queen.headWeapons = new[] { Gun(queen.head.gameObject, "Queen_Head_Gun", Vector3.left * 0.5f), Gun(queen.head.gameObject, "Queen_Head_Gun", Vector3.right * 0.5f) };
+			foreach (WeaponBase gun in go.GetComponentsInChildren<WeaponBase>(true))
+			{
+				// Her guns fire when her clip says, straight ahead: none has an owner to turn by.
+				gun.shootAutomatic = false;
+				gun.allowRotation = false;
+				gun.fireRate = 120f;
+			}
+			queen.leftHandSwing = Trigger<SwingWeapon>(queen.leftArm.gameObject, "Queen_Lefthand_swing", Vector3.forward, 1f);
+			queen.crushTrigger = Trigger<TriggerCollector>(go, "CrushReach", new Vector3(0f, 0.1f, 3f), 1.5f);
+			queen.birthCanal = Part(go, "BirthCanal", Vector3.back).AddComponent<Spawner>();
+			queen.wound = Part(go, "Wound", Vector3.zero).AddComponent<Wave>();
+			Wave.ObjectsToSpawn babies = new Wave.ObjectsToSpawn();
+			babies.spawn = Enemy("Hunter_Fighter");
+			babies.spawner = queen.birthCanal;
+			babies.squadronFormation = AI.Squadron_Formation.NONE;
+			babies.quantity = 2;
+			queen.wound.objectsList.Add(babies);
+			queen.dieEventPatcher = Part(go, "DieEvent", Vector3.zero).AddComponent<QueenDieEvent>();
+			queen.animator = Animator(go, "Queen_Idle", "Crush", "Queen_Crush");
+			ClipEvents.Add(go, queen.animator).On("", 1f, "ShootRightHand").On("", 2f, "ShootMissile").On("", 3f, "GiveBabys")
+				.On("", 4f, "EnableHeadWeapons").On("", 6f, "DisableHeadWeapons").On("Queen_Crush", 0.5f, "EnableCrush").On("Hurt_Head 0", 1f, "Dead");
+		}
+
+		// Stands in for the events that the animator clips of the bosses and the builder send to their scripts: each
+		// entry sends its message once its state has run its time, a negative time as the state ends; an entry with
+		// no state runs on the object's own loop of Cycle seconds.
+		public sealed class ClipEvents : MonoBehaviour
+		{
+			const float Cycle = 8f;
+			public Animator animator;
+			public List<string> states = new List<string>();
+			public List<float> times = new List<float>();
+			public List<string> messages = new List<string>();
+			bool[] fired, running;
+			float[] last;
+			float clock;
+
+			public static ClipEvents Add(GameObject go, Animator animator)
+			{
+				ClipEvents events = go.AddComponent<ClipEvents>();
+				events.animator = animator;
+				return events;
+			}
+
+			public ClipEvents On(string state, float time, string message)
+			{
+				states.Add(state);
+				times.Add(time);
+				messages.Add(message);
+				return this;
+			}
+
+			void Update()
+			{
+				if (fired == null)
+				{
+					fired = new bool[states.Count];
+					running = new bool[states.Count];
+					last = new float[states.Count];
+				}
+				clock += Time.deltaTime;
+				for (int i = 0; i < states.Count; i++)
+				{
+					bool on;
+					float t;
+					if (states[i].Length == 0)
+					{
+						on = true;
+						t = clock % Cycle;
+					}
+					else
+					{
+						AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
+						on = info.IsName(states[i]);
+						t = info.normalizedTime;
+					}
+					if (!on || t < last[i])
+					{
+						fired[i] = false;
+					}
+					if (on && times[i] >= 0f && t >= times[i] && !fired[i])
+					{
+						fired[i] = true;
+						gameObject.SendMessage(messages[i]);
+					}
+					else if (!on && running[i] && times[i] < 0f)
+					{
+						gameObject.SendMessage(messages[i]);
+					}
+					running[i] = on;
+					last[i] = t;
+				}
+			}
+		}
+	}
+
+	public static partial class Catalogue
+	{
+		// The shop's weapons and the defences' guns: the ammo they fire, from a barrel ahead of the hull.
+		static partial void FitForMissions(GameObject part, Inventory.ITEM_TYPE category)
+		{
+			foreach (WeaponBase gun in part.GetComponentsInChildren<WeaponBase>(true))
+			{
+				gun.barrell.transform.localPosition = MissionScene.PlayerMuzzle;
+				TeslaWeapon tesla = gun as TeslaWeapon;
+				MissleTurret launcher = gun as MissleTurret;
+				if (tesla != null)
+				{
+					// The gun's reach, where its bolts find their targets.
+					SphereCollider reach = tesla.gameObject.AddComponent<SphereCollider>();
+					reach.isTrigger = true;
+					reach.radius = 5f;
+					tesla.weaponBoost.boostObject = MissionScene.LightningBall(tesla.defaultAmmo);
+					continue;
+				}
+				if (launcher != null)
+				{
+					launcher.misslePositions = new MissleTurret.MissleRow[] { new MissleTurret.MissleRow() };
+					launcher.misslePositions[0].missleRowObject = gun.barrell;
+					launcher.misslePositions[0].position = new[] { gun.barrell };
+				}
+				gun.defaultAmmo = MissionScene.Ammo(part.name);
+			}
+		}
+	}
+}
