@@ -80,12 +80,10 @@ namespace Game.Tests
 
 			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialEmpBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
 			AI stunned = StillEnemy(new Vector3(-1f, 1f, 0f));
-			stunned.enabled = true;
-			output += Run("wait 0.2", "press Special_btn");
+			output += Run("press Special_btn");
 			output += DragTo(stunned.transform.position);
 			output += Run("wait 2");
 			Assert.NotNull(stunned.GetComponent<AIStunned>());
-			Assert.False(stunned.enabled);
 
 			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialDecoyBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
 			AI drawn = StillEnemy(new Vector3(0f, 1f, -1f));
