@@ -82,7 +82,7 @@ public class MissionEndScreen : WindowBehaviour
 
 		if (missionStateLabel != null)
 		{
-			if (SessionManager.Instance.PlayerShip.GetStats().Lifes <= 0)
+			if (SessionManager.Instance.PlayerShip.GetStats().CurrentLifes <= 0)
 			{
 				missionStateLabel.text = LifesDepletedText;
 			}
@@ -463,14 +463,11 @@ public class MissionEndScreen : WindowBehaviour
 		SessionManager.Instance.PlayerShip.GetStats().ResetLifes();
 		SessionManager.Instance.PlayerShip.GetStats().ResetShield();
 
-		SaveMoney();
-
 		StartCoroutine(StartGameLoading());
 	}
 	
 	/// <summary>
-	/// Banks IGC converted from score plus space bucks, only on a win; calling it more than once in
-	/// a session adds the rewards again.
+	/// Banks IGC converted from score plus space bucks, only on a win; OnShow alone calls it, once.
 	/// </summary>
 	protected void SaveMoney()
 	{
@@ -497,7 +494,6 @@ public class MissionEndScreen : WindowBehaviour
 
 		NGUIManager.singleton.ShowWindow("HUD", false);
 		NGUIManager.singleton.RequestShowWindow("HangarMenu", true);
-		SaveMoney();
 		ProgressManager.singleton.Save();
 		SessionManager.Instance.PlayerShip.Save();
 
@@ -544,7 +540,6 @@ public class MissionEndScreen : WindowBehaviour
 			Application.LoadLevel(Application.loadedLevel);
 		}
 
-		SaveMoney();
 		ProgressManager.singleton.Save();
 		SessionManager.Instance.PlayerShip.Save();
 		loadingScreen.LevelLoaded(true);

@@ -37,10 +37,11 @@ namespace Host.Scenes
 			SphereCollider hit = ship.shipHullHolder.AddComponent<SphereCollider>();
 			hit.isTrigger = true;
 			hit.radius = MissionScene.PlayerHitRadius;
+			hit.gameObject.layer = MissionScene.PlayerHitLayer;
 			ship.shipHullHolder.AddComponent<CollisionInfo>().targetObject = ship;
 			SphereCollider reach = EngineHost.CreatePrefab("BlastReach", ship.transform).AddComponent<SphereCollider>();
 			reach.isTrigger = true;
-			reach.radius = 5f;
+			reach.radius = 3f;
 			ship.closestTargetsCollector = reach.gameObject.AddComponent<TriggerCollector>();
 			ship.GetComponent<Effects>().dieEffect = MissionScene.PoolEffect("Explosion");
 		}

@@ -19,27 +19,27 @@ namespace Host.Scenes
 			{ "Repeater", Weapon(g => g.AddComponent<Repeater>(), WeaponBase.TYPE.REPEATER) },
 			{ "Scattergun", Weapon(g => g.AddComponent<ScatterGun>(), WeaponBase.TYPE.SCATTERGUN) },
 			{ "Railgun", Weapon(g => g.AddComponent<WeaponBase>(), WeaponBase.TYPE.RAILGUN) },
-			{ "Teslagun", Weapon(Tesla, WeaponBase.TYPE.TESALGUN) },
+			{ "Teslagun", Weapon(TeslaPart, WeaponBase.TYPE.TESALGUN) },
 			{ "Bazooka", Weapon(g => g.AddComponent<WeaponBase>(), WeaponBase.TYPE.BAZOOKA) },
-			{ "Duck", Kind(Inventory.ITEM_TYPE.HULL, Hull) },
-			{ "Daisy", Kind(Inventory.ITEM_TYPE.HULL, Hull) },
-			{ "Goose", Kind(Inventory.ITEM_TYPE.HULL, Hull) },
-			{ "Sniper", Kind(Inventory.ITEM_TYPE.HULL, Hull) },
-			{ "Bronson", Kind(Inventory.ITEM_TYPE.HULL, Hull) },
-			{ "Shield_MKI", Kind(Inventory.ITEM_TYPE.ARMOR, Armor) },
-			{ "Shield_MKII", Kind(Inventory.ITEM_TYPE.ARMOR, Armor) },
-			{ "Shield_MKIII", Kind(Inventory.ITEM_TYPE.ARMOR, Armor) },
-			{ "Engine40cyl", Kind(Inventory.ITEM_TYPE.ENGINE, Engine) },
-			{ "Engine50cyl", Kind(Inventory.ITEM_TYPE.ENGINE, Engine) },
-			{ "Engine70cyl", Kind(Inventory.ITEM_TYPE.ENGINE, Engine) },
-			{ "Engine90cyl", Kind(Inventory.ITEM_TYPE.ENGINE, Engine) },
+			{ "Duck", Kind(Inventory.ITEM_TYPE.HULL, HullPart) },
+			{ "Daisy", Kind(Inventory.ITEM_TYPE.HULL, HullPart) },
+			{ "Goose", Kind(Inventory.ITEM_TYPE.HULL, HullPart) },
+			{ "Sniper", Kind(Inventory.ITEM_TYPE.HULL, HullPart) },
+			{ "Bronson", Kind(Inventory.ITEM_TYPE.HULL, HullPart) },
+			{ "Shield_MKI", Kind(Inventory.ITEM_TYPE.ARMOR, ShieldPart) },
+			{ "Shield_MKII", Kind(Inventory.ITEM_TYPE.ARMOR, ShieldPart) },
+			{ "Shield_MKIII", Kind(Inventory.ITEM_TYPE.ARMOR, ShieldPart) },
+			{ "Engine40cyl", Kind(Inventory.ITEM_TYPE.ENGINE, EnginePart) },
+			{ "Engine50cyl", Kind(Inventory.ITEM_TYPE.ENGINE, EnginePart) },
+			{ "Engine70cyl", Kind(Inventory.ITEM_TYPE.ENGINE, EnginePart) },
+			{ "Engine90cyl", Kind(Inventory.ITEM_TYPE.ENGINE, EnginePart) },
 			{ "Cannon_Turret", Defence(g => Turret<WeaponBase>(g)) },
 			{ "Grenade_Turret", Defence(g => Turret<WeaponBase>(g)) },
 			{ "Missile_Turret", Defence(g => Turret<MissleTurret>(g)) },
 			{ "Railgun_Turret", Defence(g => Turret<WeaponBase>(g)) },
-			{ "Minigun_Turret", Defence(Minigun) },
-			{ "Mine", Defence(Mine) },
-			{ "RecruitTank", Defence(Tank) },
+			{ "Minigun_Turret", Defence(MinigunPart) },
+			{ "Mine", Defence(MinePart) },
+			{ "RecruitTank", Defence(TankPart) },
 		};
 
 		// Later setups add what the mission needs (ammo, effects) to a part here.
@@ -95,7 +95,7 @@ namespace Host.Scenes
 					}
 					info.upgrades[i] = new UpgradeInfo.Upgrade();
 					info.upgrades[i].values = values.ToArray();
-					// Every level of a weapon fires its own ammo.
+					// Each level fires the weapon's ammo (TeslaWeapon reads its bolts from the level).
 					WeaponBase weapon = go.GetComponent<WeaponBase>();
 					info.upgrades[i].upgradeObject = weapon != null ? weapon.defaultAmmo : null;
 				}
@@ -140,7 +140,6 @@ namespace Host.Scenes
 				ShopManager.ShopList.ShopItem.Item item = new ShopManager.ShopList.ShopItem.Item();
 				item.item = (GameObject)Resources.Load("Items/" + Folder(category) + "/" + name);
 				item.desc = "ID_" + name.ToUpper() + "_DESC";
-				item.prizesPerUpgrade = new ShopManager.Currency[0];
 				// Defences are built from a stock of three a mission, refilled at its start.
 				item.isConsumable = category == Inventory.ITEM_TYPE.BUILDABLE_DEFENCE;
 				item.maxCountInInventory = item.isConsumable ? 3 : 1;
@@ -173,7 +172,7 @@ namespace Host.Scenes
 		}
 
 		// The tesla gun's bolts: one TeslaProjectile per level plus one, drawn by a line.
-		static WeaponBase Tesla(GameObject g)
+		static WeaponBase TeslaPart(GameObject g)
 		{
 			TeslaWeapon tesla = g.AddComponent<TeslaWeapon>();
 			tesla.defaultAmmo = EngineHost.CreatePrefab("TeslaBolt");
@@ -183,7 +182,7 @@ namespace Host.Scenes
 		}
 
 		// A hull renders itself; its first child is the weapon mount, whose first child the weapon sits in.
-		static void Hull(GameObject g)
+		static void HullPart(GameObject g)
 		{
 			g.AddComponent<MeshRenderer>();
 			Hull hull = g.AddComponent<Hull>();
@@ -192,13 +191,13 @@ namespace Host.Scenes
 		}
 
 		// PlayerShip takes the armour's first child as the shield flash.
-		static void Armor(GameObject g)
+		static void ShieldPart(GameObject g)
 		{
 			g.AddComponent<Armor>();
 			Child(g.transform, "ShieldFlash").AddComponent<MeshRenderer>();
 		}
 
-		static void Engine(GameObject g)
+		static void EnginePart(GameObject g)
 		{
 			Engine engine = g.AddComponent<Engine>();
 			engine.explosionSoundIDPerLevel = new string[] { "Explosion", "Explosion", "Explosion", "Explosion", "Explosion" };
@@ -229,7 +228,7 @@ namespace Host.Scenes
 		}
 
 		// Two barrels on a turning base, firing while the animator is in Minigun_fire.
-		static void Minigun(GameObject g)
+		static void MinigunPart(GameObject g)
 		{
 			BuildableMinigun minigun = g.AddComponent<BuildableMinigun>();
 			minigun.turretBaseTransform = Child(g.transform, "TurretBase").transform;
@@ -240,7 +239,7 @@ namespace Host.Scenes
 			minigun.turretAnimator.MapState("Target", "Minigun_fire");
 		}
 
-		static void Mine(GameObject g)
+		static void MinePart(GameObject g)
 		{
 			Mine mine = g.AddComponent<Mine>();
 			mine.animationComponent = g.AddComponent<Animation>();
@@ -250,7 +249,7 @@ namespace Host.Scenes
 		}
 
 		// The allied tank: a ship with a gun, placed as a Buildable.
-		static void Tank(GameObject g)
+		static void TankPart(GameObject g)
 		{
 			g.AddComponent<Effects>().explosionSoundID = "Explosion";
 			RecruitTank tank = g.AddComponent<RecruitTank>();

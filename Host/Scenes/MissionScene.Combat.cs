@@ -1,9 +1,10 @@
 // The fighting in a mission: the pools (ammo, weapons, effects), a projectile prefab for every weapon kind,
 // each enemy kind's weapons, parts and animation events, and the ammo the shop's weapons and defences fire.
 //
-// No layer matrix keeps shots apart here, so places do it: the planet's sphere only measures the shield (it takes
-// part in no collision); the player's shots leave from ahead of the ship's hull; the enemies' shots fly 0.85 over
-// the shield, clear of the other enemies' hulls and through the player's larger hull.
+// The project's collision matrix lets a shot touch only what the other side is hit on: the player's shots (layer
+// 12, WeaponBase's default) the enemies' hit colliders (layer 9), the enemies' shots (13) the player's (8); every
+// reach and every other shot stays out of their way. The planet's sphere only measures the shield (it takes part
+// in no collision).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,10 +12,11 @@ namespace Host.Scenes
 {
 	public static partial class MissionScene
 	{
+		public const int PlayerHitLayer = 8, EnemyHitLayer = 9, EnemyShotLayer = 13;
 		const float ShotRadius = 0.15f, HullRadius = 0.6f;
 		public const float PlayerHitRadius = 0.8f;
-		// Where shots leave a gun: the player's and the defences' ahead of the hull, the enemies' ahead and above it.
-		internal static readonly Vector3 PlayerMuzzle = new Vector3(0f, 0f, 1.4f), EnemyMuzzle = new Vector3(0f, 0.85f, 1.2f);
+		// Where shots leave a gun: ahead of the hull, the enemies' a little over the shield (their ships fly on it).
+		internal static readonly Vector3 PlayerMuzzle = new Vector3(0f, 0f, 1.4f), EnemyMuzzle = new Vector3(0f, 0.3f, 1.2f);
 
 		// The enemy guns of this scene's prefabs, whose ammo the WeaponPool keeps (filled by DressEnemy, used once).
 		static readonly List<WeaponBase> pooledGuns = new List<WeaponBase>();
@@ -69,19 +71,22 @@ namespace Host.Scenes
 			return go.GetComponent<T>() ?? go.AddComponent<T>();
 		}
 
-		// Something that takes hits: its trigger and the CollisionInfo that maps the trigger back to it.
+		// Something of the enemies' that takes hits: its trigger and the CollisionInfo that maps the trigger back to it.
 		static void Hittable(GameObject go, DestroyableObject target, float radius)
 		{
+			go.layer = EnemyHitLayer;
 			SphereCollider sphere = go.GetComponent<SphereCollider>() ?? go.AddComponent<SphereCollider>();
 			sphere.isTrigger = true;
 			sphere.radius = radius;
 			(go.GetComponent<CollisionInfo>() ?? go.AddComponent<CollisionInfo>()).targetObject = target;
 		}
 
-		// A projectile: the moving root with its trigger, and the holder that points the way it flies.
+		// A projectile: the moving root with its trigger, and the holder that points the way it flies. Its body makes
+		// its blast collector's touches its own.
 		static T Shot<T>(string name, float speed) where T : ProjectileBase
 		{
 			GameObject go = EngineHost.CreatePrefab(name);
+			go.AddComponent<Rigidbody>();
 			go.AddComponent<SphereCollider>().isTrigger = true;
 			go.GetComponent<SphereCollider>().radius = ShotRadius;
 			T shot = go.AddComponent<T>();
@@ -143,6 +148,7 @@ namespace Host.Scenes
 			BallLighting ball = Shot<BallLighting>("BallLightning", 1f);
 			ball.TTL = 3f;
 			ball.defaultDamage = 1f;
+			ball.penetrating = true;
 			ball.teslaProjectileTemplate = bolt.GetComponent<TeslaProjectile>();
 			ball.targetCollector = Trigger<TriggerCollector>(ball.gameObject, "Reach", Vector3.zero, 0.5f);
 			return ball.gameObject;
@@ -156,6 +162,7 @@ namespace Host.Scenes
 			gun.GetComponent<UpgradeInfo>().currentLevel = 0;
 			gun.shootAutomatic = true;
 			gun.shootSoundID = "EnemyShoot";
+			gun.collisionLayer = EnemyShotLayer;
 			gun.barrell = Part(gun.gameObject, "Barrel", EnemyMuzzle);
 			gun.defaultAmmo = ammo;
 			if (ammo != null)
@@ -189,15 +196,18 @@ namespace Host.Scenes
 			return launcher;
 		}
 
-		// A laser that burns what enters the reach ahead of it.
-		static EnemyLaser Laser(GameObject holder, string name, Vector3 at)
+		// A laser that burns its target: what enters the reach ahead of it, or else the target its ship gives it.
+		static EnemyLaser Laser(GameObject holder, string name, Vector3 at, bool reach)
 		{
 			EnemyLaser laser = Gun<EnemyLaser>(holder, name, null, at);
 			laser.shootAutomatic = false;
 			GameObject beam = Part(laser.gameObject, "Beam", Vector3.zero);
 			beam.AddComponent<LineRenderer>();
 			laser.laserEffect = beam.AddComponent<LaserProjectile>();
-			laser.triggerCollector = Trigger<TriggerCollector>(laser.gameObject, "Reach", Vector3.forward * 4f, 3.5f);
+			if (reach)
+			{
+				laser.triggerCollector = Trigger<TriggerCollector>(laser.gameObject, "Reach", Vector3.forward * 4f, 3.5f);
+			}
 			return laser;
 		}
 
@@ -229,6 +239,7 @@ namespace Host.Scenes
 			effects.dieEffect = PoolEffect("Explosion");
 			CollisionInfo hull = prefab.GetComponentInChildren<CollisionInfo>();
 			hull.GetComponent<SphereCollider>().radius = HullRadius;
+			hull.gameObject.layer = EnemyHitLayer;
 			AI ai = prefab.GetComponent<AI>();
 			GameObject holder = hull.transform.parent.gameObject;
 			switch (kind)
@@ -301,7 +312,7 @@ namespace Host.Scenes
 		// A laser ship whose tail, an own HunterAI, breaks away after a while and hunts on its own.
 		static void DressModular(FregateModular fregate, GameObject holder)
 		{
-			fregate.weapons = new WeaponBase[] { Laser(holder, "Fregate_Modular_laser", Vector3.zero) };
+			fregate.weapons = new WeaponBase[] { Laser(holder, "Fregate_Modular_laser", Vector3.zero, true) };
 			GameObject go = Part(fregate.gameObject, "Fregate_Modular_tail", Vector3.back * 2.5f);
 			go.AddComponent<Stats>();
 			go.AddComponent<Effects>().explosionSoundID = "Explosion";
@@ -360,8 +371,9 @@ namespace Host.Scenes
 			return v;
 		}
 
-		// Drives at the shield generator and beams it; its idle clip switches the gun pairs, turns on the four
-		// lasers and sends out the stunning push; a weak point takes hits as the hull does.
+		// Drives at the shield generator and beams it; its idle clip switches the gun pairs, turns the four lasers
+		// (set on the ship's target) on and off and stuns the ships in its reach; a weak point takes hits as the hull
+		// does.
 		static void DressTower(TowerBossAI tower, GameObject holder)
 		{
 			tower.attackOnlyToPlayer = true;
@@ -374,7 +386,7 @@ namespace Host.Scenes
 			tower.laserProjectile = new ProjectileBase[4];
 			for (int i = 0; i < 4; i++)
 			{
-				EnemyLaser laser = Laser(holder, "Boss_Tower_Laser", Vector3.up * 0.5f);
+				EnemyLaser laser = Laser(holder, "Boss_Tower_Laser", Vector3.up * 0.5f, false);
 				laser.transform.localRotation = Quaternion.Euler(0f, 90f * i, 0f);
 				tower.laserProjectile[i] = laser.laserEffect;
 				weapons.Add(laser);
@@ -383,7 +395,9 @@ namespace Host.Scenes
 			tower.weapons = weapons.ToArray();
 			tower.pushEffect = Part(holder, "Push", Vector3.zero).AddComponent<ParticleSystem>();
 			tower.closestTargetsCollector = Trigger<TriggerCollector>(tower.gameObject, "StunReach", Vector3.zero, 8f);
-			Trigger<WeakPoint>(holder, "WeakPoint", Vector3.forward * 0.6f, 0.4f).ownerShip = tower;
+			WeakPoint weakPoint = Trigger<WeakPoint>(holder, "WeakPoint", Vector3.forward * 0.6f, 0.4f);
+			weakPoint.ownerShip = tower;
+			weakPoint.gameObject.layer = EnemyHitLayer;
 			tower.animator = Animator(tower.gameObject, "Tower_Idle", "onDie", "Tower_Death", "isRotating_CCW", "Tower_Idle");
 			ClipEvents.Add(tower.gameObject, tower.animator).On("Tower_Idle", 3f, "ChangeBottomWeapons").On("Tower_Idle", 5f, "StopShooting")
 				.On("Tower_Idle", 7f, "ShootSpecial").On("Tower_Idle", 8f, "StartShooting").On("Tower_Idle", 9f, "ChangeRotationDirection");
@@ -451,7 +465,7 @@ namespace Host.Scenes
 				gun.fireRate = 120f;
 			}
 			queen.leftHandSwing = Trigger<SwingWeapon>(queen.leftArm.gameObject, "Queen_Lefthand_swing", Vector3.forward, 1f);
-			queen.crushTrigger = Trigger<TriggerCollector>(go, "CrushReach", new Vector3(0f, 0.1f, 3f), 1.5f);
+			queen.crushTrigger = Trigger<TriggerCollector>(go, "CrushReach", Vector3.forward * 3f, 1.5f);
 			queen.birthCanal = Part(go, "BirthCanal", Vector3.back).AddComponent<Spawner>();
 			queen.wound = Part(go, "Wound", Vector3.zero).AddComponent<Wave>();
 			Wave.ObjectsToSpawn babies = new Wave.ObjectsToSpawn();

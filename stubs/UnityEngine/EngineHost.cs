@@ -141,8 +141,9 @@ namespace UnityEngine
 			Resume(Coroutine.Wait.Frame);
 			RunInvokes();
 			Each(Message.LateUpdate);
-			Resume(Coroutine.Wait.EndOfFrame);
+			// As in Unity: what Destroy marked is gone before rendering, so before WaitForEndOfFrame resumes.
 			DestroyDue();
+			Resume(Coroutine.Wait.EndOfFrame);
 			if (pendingLevel >= 0)
 				LoadPending();
 			Time.now += FrameTime * Time.timeScale;

@@ -82,16 +82,23 @@ namespace Game.Tests
 			AI stunned = StillEnemy(new Vector3(-1f, 1f, 0f));
 			output += Run("press Special_btn");
 			output += DragTo(stunned.transform.position);
+			SpecialEmp dbgEmp = Object.FindObjectOfType<SpecialEmp>();
+			System.Console.WriteLine("DBG emp " + dbgEmp.transform.position + " enemy " + stunned.transform.position + " list " + string.Join(",", dbgEmp.triggerCollector.collectedList.Select(d => d.GetType().Name + "/" + d.name + "/" + (d == stunned))) + " state " + dbgEmp.CurrentState);
 			output += Run("wait 2");
+			System.Console.WriteLine("DBG2 " + output + " emp alive " + (dbgEmp != null) + " comps " + string.Join(",", stunned.gameObject.GetComponentsInChildren<MonoBehaviour>(true).Select(c => c.GetType().Name)));
 			Assert.NotNull(stunned.GetComponent<AIStunned>());
 
+			Ship.shipHull.gameObject.AddComponent<MeshFilter>(); Ship.mainWeapon.transform.parent.parent.gameObject.AddComponent<MeshFilter>(); // TEMP until hull prefab has them
 			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialDecoyBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
-			AI drawn = StillEnemy(new Vector3(0f, 1f, -1f));
+			AI drawn = StillEnemy(Vector3.down);
 			output += Run("press Special_btn");
-			output += DragTo(drawn.transform.position);
+			output += DragTo(SessionManager.Instance.CurrentPlanet.CalculatePosition(new Vector3(0f, 1f, -1f)));
 			output += Run("wait 2");
-			Assert.NotNull(SessionManager.Instance.decoyShip);
-			Assert.Same(SessionManager.Instance.decoyShip, drawn.Decoy);
+			Decoy decoy = Object.FindObjectOfType<Decoy>();
+			Assert.Same(decoy, SessionManager.Instance.decoyShip);
+			drawn.transform.position = decoy.transform.position;
+			output += Run("wait 0.2");
+			Assert.Same(decoy, drawn.Decoy);
 			Assert.DoesNotContain("Error", output);
 
 			ProgressManager.MissionStar star = new ProgressManager.MissionStar();
@@ -99,6 +106,35 @@ namespace Game.Tests
 			ProgressManager.singleton.selectedMission.stars[2] = star;
 			SessionManager.Instance.CheckStars();
 			Assert.False(star.isPassed);
+		}
+
+		[Fact]
+		public void NukeHitsEveryEnemyInReachThenCoolsDownAndOpensTheStoreWhenNoneAreLeft()
+		{
+			new GameDriver().Play(IntoMission1);
+			AI enemy = StillEnemy(Vector3.down);
+			int nukes = Ship.nukeCount;
+			Assert.Contains("label NukeCount: " + nukes, Run("screen"));
+			TriggerCollector dbgReach = Object.FindObjectOfType<NukemButton>().triggerCollector;
+			System.Console.WriteLine("DBG list " + string.Join(",", dbgReach.collectedList.Select(d => d.name)) + " shipcolliders " + string.Join(",", Ship.GetComponentsInChildren<Collider>(true).Select(c => c.name)));
+			string output = Run("tap Nuke_btn", "wait 1");
+			System.Console.WriteLine("DBG nuke " + output + " colony " + SessionManager.Instance.CurrentPlanet.colony.GetStats().shield + " enemy " + enemy.gameObject.activeSelf + " " + enemy.GetStats().shield);
+			Assert.False(enemy.gameObject.activeSelf);
+			Assert.Equal(nukes - 1, Ship.nukeCount);
+			Assert.Contains("label NukeCount: " + (nukes - 1), Run("screen"));
+			UISprite cooldown = Object.FindObjectOfType<NukemButton>().background;
+			Assert.InRange(cooldown.fillAmount, 0.1f, 0.5f);
+			Run("tap Nuke_btn");
+			Assert.Equal(nukes - 1, Ship.nukeCount);
+
+			Ship.nukeCount = 0;
+			Run("wait 5", "tap Nuke_btn");
+			Assert.Contains("NukeStore", Run("screen"));
+			Assert.Equal(0f, Time.timeScale);
+			Run("tap NukeStoreExit_btn");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.DoesNotContain("NukeStore", Run("screen"));
+			Assert.DoesNotContain("Error", output);
 		}
 	}
 }

@@ -1,71 +1,129 @@
+// Issue 8's jobs: ship building, the defence loadout and nukes bought with game currency, driven through
+// the typed commands, and what the game keeps of them after a restart.
 using System.IO;
 using Host;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
 	public class HangarTests
 	{
-		readonly ITestOutputHelper log;
-		public HangarTests(ITestOutputHelper log) { this.log = log; }
-
 		static string Run(params string[] commands)
 		{
 			StringWriter output = new StringWriter();
-			foreach (string c in commands) { output.WriteLine("> " + c); Commands.Run(c, output); }
+			foreach (string command in commands)
+			{
+				Commands.Run(command, output);
+			}
 			return output.ToString();
 		}
 
-		static string Ship()
+		static PlayerShip Ship()
 		{
-			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
-			return "ship: " + ship.shipHull.name + ":" + ship.shipHull.GetComponent<UpgradeInfo>().currentLevel + " " + ship.mainWeapon.name + ":" + ship.mainWeapon.GetComponent<UpgradeInfo>().currentLevel + " " + ship.armor.name + ":" + ship.armor.GetComponent<UpgradeInfo>().currentLevel + " " + ship.engine.name + ":" + ship.engine.GetComponent<UpgradeInfo>().currentLevel + " [" + ship.buildables[0] + "," + ship.buildables[1] + "," + ship.buildables[2] + "] nukes " + ship.nukeCount
-				+ " bank " + ProgressManager.singleton.GetCurrency(ShopManager.CurrencyID.SPACE_BUCK).bank + "/" + ProgressManager.singleton.GetCurrency(ShopManager.CurrencyID.IGC).bank;
+			return Object.FindObjectOfType<PlayerShip>();
+		}
+
+		static int Level(Component part)
+		{
+			return part.GetComponent<UpgradeInfo>().currentLevel;
+		}
+
+		static int Bucks()
+		{
+			return ProgressManager.singleton.GetCurrency(ShopManager.CurrencyID.SPACE_BUCK).bank;
 		}
 
 		[Fact]
-		public void Explore2()
+		public void PartsAreBoughtUpgradedFittedAndKept()
 		{
 			GameDriver game = new GameDriver();
 			game.Play("tap JoinPgButton", "wait 3");
-			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 50000);
-			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 5000);
-			string o = Run("tap HullTab", "wait 2", "tap Daisy", "wait 2", "tap Buy_btn", "wait 2");
-			log.WriteLine(o + Ship());
-			new GameDriver(game.DataDir).Play("tap JoinPgButton", "wait 3");
-			log.WriteLine("restart " + Ship());
-			o = Run("tap EngineTab", "wait 2", "tap Buy_btn", "wait 2", "tap Engine70cyl", "wait 2", "tap Buy_btn", "wait 2");
-			log.WriteLine(o + Ship());
-			new GameDriver(game.DataDir).Play("tap JoinPgButton", "wait 3");
-			log.WriteLine("restart " + Ship());
-			o = Run("tap DefencesTab", "wait 2", "tap Buy_btn", "wait 2", "tap Mine", "wait 2", "tap Buy_btn", "wait 2", "tap Slot1_btn", "wait 1", "tap BuyNuke_btn", "wait 1");
-			log.WriteLine(o + Ship());
-			new GameDriver(game.DataDir).Play("tap JoinPgButton", "wait 3");
-			log.WriteLine("restart " + Ship());
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 7000);
+
+			string weapon = Run("tap WeaponTab", "wait 2", "screen");
+			Assert.Contains("label PartName: ID_BREWSTER_NAME", weapon);
+			Assert.Contains("label Stats_0: 6\n190\n", weapon);
+			Assert.Contains("label Cost: 900", weapon);
+			Assert.Contains("label Bank_Bucks: 7000", weapon);
+			Assert.Contains("button Teslagun", weapon);
+			string upgraded = Run("tap Buy_btn", "wait 1", "screen");
+			Assert.Contains("label Level_0: ID_LEVEL2", upgraded);
+			Assert.Contains("label Stats_0: 8\n220\n", upgraded);
+			Assert.Contains("label Cost: 2250", upgraded);
+			Assert.Contains("label Bank_Bucks: 6100", upgraded);
+
+			// A new hull, the shield's upgrade and a new engine; then a hull the bank cannot pay for.
+			string output = Run("tap HullTab", "wait 2", "tap Daisy", "wait 2", "tap Buy_btn", "wait 2",
+				"tap ShieldsTab", "wait 2", "tap Buy_btn", "wait 1",
+				"tap EngineTab", "wait 2", "tap Engine50cyl", "wait 2", "tap Buy_btn", "wait 2",
+				"tap HullTab", "wait 2", "tap Goose", "wait 2", "tap Buy_btn", "wait 1", "screen");
+			Assert.Equal(800, Bucks());
+			Assert.Contains("label Text: ID_SHORT_OF_MONEY", output);
+			Assert.DoesNotContain("OutOfMoneyPopup", Run("tap OutOfMoneyPopup", "screen"));
+			Assert.DoesNotContain("Error", output);
+			Assert.Equal("Daisy", Ship().shipHull.name);
+			Assert.Equal("Engine50cyl", Ship().engine.name);
+
+			output = new GameDriver(game.DataDir).Play("tap JoinPgButton", "wait 3", "tap WeaponTab", "wait 2", "screen");
+			Assert.Contains("label Level_0: ID_LEVEL2", output);
+			Assert.Contains("label Bank_Bucks: 800", output);
+			PlayerShip ship = Ship();
+			Assert.Equal("Daisy", ship.shipHull.name);
+			Assert.Equal(1, Level(ship.mainWeapon));
+			Assert.Equal(1, Level(ship.armor));
+			Assert.Equal("Engine50cyl", ship.engine.name);
 		}
 
 		[Fact]
-		public void Explore()
+		public void DefencesAreBoughtUpgradedEquippedAndKept()
 		{
 			GameDriver game = new GameDriver();
-			string o = game.Play("tap JoinPgButton", "wait 3");
-			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 5000);
-			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 5000);
-			o += Run("tap WeaponTab", "wait 2", "tap Buy_btn", "wait 1", "screen", "tap Repeater", "wait 2", "tap Buy_btn", "wait 2", "screen",
-				"tap HullTab", "wait 2", "tap Daisy", "wait 2", "tap Buy_btn", "wait 2", "screen",
-				"tap EngineTab", "wait 2", "tap Buy_btn", "wait 1", "tap Engine50cyl", "wait 2", "tap Buy_btn", "wait 2", "screen",
-				"tap ShieldsTab", "wait 2", "tap Shield_MKII", "wait 2", "tap Buy_btn", "wait 2", "screen",
-				"tap DefencesTab", "wait 2", "tap Buy_btn", "wait 2", "tap Mine", "wait 2", "tap Buy_btn", "wait 2", "tap Slot1_btn", "wait 1", "screen",
-				"tap BuyNuke_btn", "wait 1", "screen");
-			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
-			log.WriteLine(o);
-			log.WriteLine("ship: " + ship.shipHull.name + " " + ship.mainWeapon.name + " " + ship.armor.name + " " + ship.engine.name + " " + ship.buildables[0] + ship.buildables[1] + ship.buildables[2]);
-			o = new GameDriver(game.DataDir).Play("tap JoinPgButton", "wait 3", "tap WeaponTab", "wait 2", "screen");
-			ship = Object.FindObjectOfType<PlayerShip>();
-			log.WriteLine(o);
-			log.WriteLine("ship: " + ship.shipHull.name + " " + ship.mainWeapon.name + " " + ship.armor.name + " " + ship.engine.name + " " + ship.buildables[0] + ship.buildables[1] + ship.buildables[2]);
+			game.Play("tap JoinPgButton", "wait 3");
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 2500);
+
+			string output = Run("tap DefencesTab", "wait 2", "screen");
+			Assert.Contains("label PartName: ID_CANNON_TURRET_NAME", output);
+			Assert.Contains("label Cost: 1250", output);
+			output = Run("tap Buy_btn", "wait 1", "tap Mine", "wait 2", "tap Buy_btn", "wait 1", "screen");
+			Assert.Contains("sprite Slot1_icon: Icon_Cannon_Turret", output);
+			Assert.Contains("sprite Slot2_icon: Icon_Mine", output);
+			// Equipping the shown Mine into slot 1 swaps it with the cannon; the next tap upgrades it.
+			output = Run("tap Slot1_btn", "wait 1", "tap Buy_btn", "wait 1", "screen");
+			Assert.Contains("sprite Slot1_icon: Icon_Mine", output);
+			Assert.Contains("sprite Slot2_icon: Icon_Cannon_Turret", output);
+			Assert.Contains("label Level_0: ID_LEVEL2", output);
+			Assert.Equal(0, Bucks());
+			Assert.DoesNotContain("Error", output);
+
+			output = new GameDriver(game.DataDir).Play("tap JoinPgButton", "wait 3", "tap DefencesTab", "wait 2", "screen");
+			Assert.Contains("sprite Slot1_icon: Icon_Mine", output);
+			Assert.Contains("sprite Slot2_icon: Icon_Cannon_Turret", output);
+			PlayerShip ship = Ship();
+			Assert.Equal("Mine", ship.buildables[0].name);
+			Assert.Equal("Cannon_Turret", ship.buildables[1].name);
+			Assert.Null(ship.buildables[2]);
+			Assert.Equal(1, ship.GetInventory().GetItem(Inventory.ITEM_TYPE.BUILDABLE_DEFENCE, "Mine").currentLevel);
+		}
+
+		[Fact]
+		public void NukesAreBoughtWithGameCurrencyAndKept()
+		{
+			GameDriver game = new GameDriver();
+			game.Play();
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 1200);
+			string output = Run("tap JoinPgButton", "wait 3", "screen");
+			Assert.Contains("label NukePrice: 500", output);
+			Assert.Contains("label Nukes: 3", output);
+
+			// Two sets of five; the third is more than the bank holds.
+			output = Run("tap BuyNuke_btn", "tap BuyNuke_btn", "tap BuyNuke_btn", "screen");
+			Assert.Contains("label IGC: 200", output);
+			Assert.Contains("label Nukes: 13", output);
+
+			output = new GameDriver(game.DataDir).Play("tap JoinPgButton", "wait 3", "screen");
+			Assert.Contains("label IGC: 200", output);
+			Assert.Contains("label Nukes: 13", output);
 		}
 	}
 }

@@ -71,9 +71,10 @@ namespace Game.Tests
 			{
 				output += Run("wait 0.02");
 			}
-			output += Run("wait 0.02");
+			AI[] spawned = Enemies();
+			output += Run("wait 0.1");
 			Spawner spawner = WaveManager.Instance.waves[0].objectsList[0].spawner;
-			Assert.All(Enemies(), ai => Assert.Equal(10f, Vector3.Distance(ai.transform.position, spawner.transform.position), 0));
+			Assert.All(spawned, ai => Assert.Equal(10f, Vector3.Distance(ai.transform.position, spawner.transform.position), 0));
 			output += Run("wait 3");
 			WaveManager waves = WaveManager.Instance;
 			Assert.Equal(1, waves.CurrentWave());
@@ -139,6 +140,144 @@ namespace Game.Tests
 			Assert.NotEqual(SessionManager.GameState.GameSessionEnded, SessionManager.Instance.CurrentSessionState);
 			output += Run("wait 15");
 			Assert.Equal(SessionManager.GameState.GameEnd_Win, SessionManager.Instance.SessionEndState);
+		}
+	
+		[Fact]
+		public void WinningMission1CountsTheMedalsBanksOnceAndOpensMission2()
+		{
+			GameDriver game = new GameDriver();
+			string output = game.Play(Into("Mission1"));
+			output += KillWaves(60f);
+			ulong score = SessionManager.Instance.GetCurrentScore();
+			Assert.True(score >= 1000UL);
+			output += Run("wait 11");
+			string end = Run("screen");
+			Assert.Contains("MissionEndScreen", end);
+			Assert.DoesNotContain("HUD", end);
+			Assert.Contains("label MissionName: ID_MISSION_1_TITLE", end);
+			// Three lives and the unharmed colony add their bonuses to the score reported and banked.
+			Assert.Contains("label Value: 10000 X 3", end);
+			Assert.Contains("label Total: 30000", end);
+			Assert.Contains("label Value: 10000 X 100.0", end);
+			int final = PlayerPrefs.GetInt("mission_1Local_HighScore_0");
+			Assert.InRange((ulong)final, score + 40000, SessionManager.Instance.GetCurrentScore());
+			int igc = final / 1000;
+			Assert.Equal(igc, Bank(ShopManager.CurrencyID.IGC));
+			Assert.Equal(igc, PlayerPrefs.GetInt("Progress_IGC"));
+			Assert.Equal(3, ProgressManager.singleton.GetCurrentStarCount());
+			Assert.True(ProgressManager.singleton.selectedMission.isPassed);
+
+			output += Run("tap BonusScoreWindow", "wait 12");
+			end = Run("screen");
+			Assert.Contains("label IGCEarned: ", end);
+			Assert.Contains("sprite MedalIcon: Icon_Medal_DONT_DIE", end);
+			Assert.All(Object.FindObjectOfType<MissionEndScreen>().medals, m => Assert.Equal(Color.white, m.medalIcon.color));
+			Assert.Contains("label RankScore: " + final, end);
+
+			output += Run("tap MainMenu_btn", "wait 2");
+			Assert.Equal("Menu", Application.loadedLevelName);
+			string menu = Run("screen");
+			Assert.Contains("HangarMenu", menu);
+			Assert.Contains("label IGC: " + igc, menu);
+			Assert.Equal(igc, Bank(ShopManager.CurrencyID.IGC));
+
+			menu = Run("tap Map_btn", "wait 1", "screen");
+			Assert.Contains("label Medals: 3", menu);
+			Assert.Contains("sprite Planet: Planet_Gold_active", menu);
+			// Enough medals: the first tap on mission 2 unlocks it, the next selects it.
+			output += Run("tap Mission2", "wait 1");
+			Assert.False(ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.CAMPAIGN)[1].isLocked);
+			Assert.False(Object.FindObjectOfType<MapWindow>().GetComponentsInChildren<MissionSelectButton>()[1].lockImage.activeSelf);
+			output += Run("tap Mission2", "wait 1");
+			Assert.Equal("mission_2", ProgressManager.singleton.selectedMission.sceneToLoad);
+			Assert.Equal("", Errors(output));
+
+			// A new start finds the bank, the medals and the high score saved.
+			new GameDriver(game.DataDir).Play();
+			Assert.Equal(igc, Bank(ShopManager.CurrencyID.IGC));
+			Assert.Equal(3, ProgressManager.singleton.GetCurrentStarCount());
+			Assert.Equal(final, PlayerPrefs.GetInt("mission_1Local_HighScore_0"));
+			Assert.True(ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.CAMPAIGN)[0].isPassed);
+		}
+
+		[Fact]
+		public void RestartingAWonMissionDoesNotBankItAgain()
+		{
+			new GameDriver().Play(Into("Mission1"));
+			KillWaves(60f);
+			Run("wait 11");
+			int igc = Bank(ShopManager.CurrencyID.IGC);
+			Assert.True(igc >= 41);
+			Run("tap RestartButton", "wait 3");
+			Assert.Equal("mission_1", Application.loadedLevelName);
+			Assert.Contains("label PushToPlay", Run("screen"));
+			Assert.Equal(igc, Bank(ShopManager.CurrencyID.IGC));
+			Run("tap LoadingScreen", "wait 5");
+			Assert.Equal(0UL, SessionManager.Instance.GetCurrentScore());
+			Assert.Equal(3, SessionManager.Instance.PlayerShip.GetStats().CurrentLifes);
+		}
+	
+		// The player ship shot down, as an enemy projectile would, then the respawn awaited.
+		static string LoseShip()
+		{
+			PlayerShip ship = SessionManager.Instance.PlayerShip;
+			ship.CheckCollision(ship.gameObject, ship.GetStats().shield + ship.GetStats().health, false);
+			return Run("wait 5");
+		}
+
+		[Fact]
+		public void LosingTheLastLifeShowsTheFailScreenWithItsWaysOut()
+		{
+			string output = new GameDriver().Play(Into("Mission1"));
+			output += Run("wait 5");
+			output += LoseShip() + LoseShip();
+			Assert.Equal(1, SessionManager.Instance.PlayerShip.GetStats().CurrentLifes);
+			output += LoseShip();
+			Assert.Equal(0, SessionManager.Instance.PlayerShip.GetStats().CurrentLifes);
+			Assert.Contains("OutOfLifesPopup", Run("screen"));
+			output += Run("tap No_btn", "wait 1");
+			Assert.Equal(SessionManager.GameState.GameEnd_Lose, SessionManager.Instance.SessionEndState);
+			Assert.DoesNotContain("MissionFailScreen", Run("screen"));
+			output += Run("wait 3");
+			string fail = Run("screen");
+			Assert.Contains("MissionFailScreen", fail);
+			Assert.DoesNotContain("MissionEndScreen", fail);
+			Assert.DoesNotContain("HUD", fail);
+			Assert.Contains("label MissionState:  Apparently getting destroyed is a bad thing, somehow ?", fail);
+			Assert.Contains("button RestartButton", fail);
+			Assert.Contains("button NextMission_btn", fail);
+			Assert.Equal(0, Bank(ShopManager.CurrencyID.IGC));
+			Assert.Equal(0, ProgressManager.singleton.GetCurrentStarCount());
+			Assert.False(ProgressManager.singleton.selectedMission.isPassed);
+
+			output += Run("tap NextMission_btn", "wait 2");
+			string map = Run("screen");
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.Contains("MapPanel", map);
+			Assert.DoesNotContain("MissionFailScreen", map);
+			Assert.True(ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.CAMPAIGN)[1].isLocked);
+			Assert.Equal(0, Bank(ShopManager.CurrencyID.IGC));
+			Assert.Equal("", Errors(output));
+		}
+
+		[Fact]
+		public void LosingTheDefendedColonyLosesTheMission()
+		{
+			string output = new GameDriver().Play(Into("Mission1"));
+			output += Run("wait 5");
+			Colony colony = (Colony)SessionManager.Instance.CurrentPlanet.colony;
+			colony.CheckCollision(Enemies()[0].gameObject, colony.GetStats().shield, false);
+			output += Run("wait 1");
+			Assert.Empty(WaveManager.Instance.winLoseConfig.objectToDefend);
+			Assert.Equal(SessionManager.GameState.GameEnd_Lose, SessionManager.Instance.SessionEndState);
+			output += Run("wait 3");
+			string fail = Run("screen");
+			Assert.Contains("label MissionState:  All Defendables are destroyed ! ", fail);
+
+			output += Run("tap MainMenu_btn", "wait 2");
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.Contains("HangarMenu", Run("screen"));
+			Assert.Equal("", Errors(output));
 		}
 	}
 }
