@@ -226,10 +226,10 @@ public class HUD : WindowBehaviour
 			DestroyableObject colony = SessionManager.Instance.CurrentPlanet.colony;
 			if(colony != null)
 			{
-				// The target is a percentage of max health. Example: max 200, target 50 gives a
-				// threshold of 100, and health 150 gives (150-100)/100 = 0.5. At or below the
+				// The target is a percentage of the max shield. Example: max 200, target 50 gives a
+				// threshold of 100, and shield 150 gives (150-100)/100 = 0.5. At or below the
 				// threshold the fill is 0 or less.
-				ObjectiveMedal.fillAmount = (colony.GetStats().health - colony.GetStats().GetMaxHealth() * (objective / 100f)) / (colony.GetStats().GetMaxHealth() * (objective / 100f));
+				ObjectiveMedal.fillAmount = (colony.GetStats().shield - colony.GetStats().GetMaxShieldValue() * (objective / 100f)) / (colony.GetStats().GetMaxShieldValue() * (objective / 100f));
 			}
 		}
 		else if(starType == ProgressManager.StarType.NO_DAMAGE_TO_SHIELD)
@@ -237,7 +237,7 @@ public class HUD : WindowBehaviour
 			DestroyableObject shieldGenerator = SessionManager.Instance.CurrentPlanet.shieldGenerator;
 			if(shieldGenerator != null)
 			{
-				ObjectiveMedal.fillAmount = (shieldGenerator.GetStats().health - shieldGenerator.GetStats().GetMaxHealth() * (objective / 100f)) / (shieldGenerator.GetStats().GetMaxHealth() * (objective / 100f));
+				ObjectiveMedal.fillAmount = (shieldGenerator.GetStats().shield - shieldGenerator.GetStats().GetMaxShieldValue() * (objective / 100f)) / (shieldGenerator.GetStats().GetMaxShieldValue() * (objective / 100f));
 			}
 		}
 		else if(starType == ProgressManager.StarType.PASS_LEVEL_X_TIME)

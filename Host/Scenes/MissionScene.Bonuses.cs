@@ -62,7 +62,7 @@ namespace Host.Scenes
 			}
 
 			AddCollactable(root);
-			AddGround(root.GetComponentInChildren<Planet>());
+			//AddGround(root.GetComponentInChildren<Planet>());
 			FitDefences();
 		}
 
@@ -211,8 +211,8 @@ namespace Host.Scenes
 			}
 		}
 
-		// What the defence prefabs need in the field: they are the player's, and the mine's arming clip ends
-		// with its StopAnimation event.
+		// What the defence prefabs need in the field: they are the player's, their guns' turn and reach, and the mine's
+		// arming clip ending with its StopAnimation event.
 		static void FitDefences()
 		{
 			foreach (string name in new string[] { "Cannon_Turret", "Grenade_Turret", "Missile_Turret", "Railgun_Turret", "Minigun_Turret", "Mine", "RecruitTank" })
@@ -222,7 +222,11 @@ namespace Host.Scenes
 				{
 					continue;
 				}
-				prefab.GetComponent<Stats>().isPlayer = true;
+				Stats stats = prefab.GetComponent<Stats>();
+				stats.isPlayer = true;
+				// Guns turn this fast and fire at what is nearer than the range, over the shield.
+				stats.rotationSpeed = 90f;
+				stats.attackRange = 6f;
 				Mine mine = prefab.GetComponent<Mine>();
 				if (mine != null && prefab.GetComponent<ClipEndEvent>() == null)
 				{

@@ -12,7 +12,7 @@ namespace Host.Scenes
 {
 	public static partial class MissionScene
 	{
-		public const int PlayerHitLayer = 8, EnemyHitLayer = 9, EnemyShotLayer = 13;
+		public const int PlayerHitLayer = 8, EnemyHitLayer = 9, PlayerShotLayer = 12, EnemyShotLayer = 13;
 		const float ShotRadius = 0.15f, HullRadius = 0.6f;
 		public const float PlayerHitRadius = 0.8f;
 		// Where shots leave a gun: ahead of the hull, the enemies' a little over the shield (their ships fly on it).
@@ -110,9 +110,9 @@ namespace Host.Scenes
 			switch (part)
 			{
 				case "Bazooka":
-					return Missile(true, false);
+					return Missile(true, false, PlayerShotLayer);
 				case "Missile_Turret":
-					return Missile(false, true);
+					return Missile(false, true, PlayerShotLayer);
 				case "Grenade_Turret":
 					return ArcGrenade();
 				default:
@@ -120,15 +120,23 @@ namespace Host.Scenes
 			}
 		}
 
+		// A blast collector of a shot, on its side's shot layer: it holds only what the shot may hit.
+		static TriggerCollector Blast(ProjectileBase shot, float radius, int layer)
+		{
+			TriggerCollector blast = Trigger<TriggerCollector>(shot.gameObject, "Blast", Vector3.zero, radius);
+			blast.gameObject.layer = layer;
+			return blast;
+		}
+
 		// A missile that explodes on whatever it meets (or at its end), hurting all its collector holds.
-		static GameObject Missile(bool isPlayer, bool homing)
+		static GameObject Missile(bool isPlayer, bool homing, int layer)
 		{
 			MissleProjectile missile = Shot<MissleProjectile>("Missile", 1f);
 			missile.TTL = 2f;
 			missile.moveSpeed = 0.3f;
 			missile.isPlayer = isPlayer;
 			missile.homing = homing;
-			missile.collector = Trigger<TriggerCollector>(missile.gameObject, "Blast", Vector3.zero, 0.5f);
+			missile.collector = Blast(missile, 0.5f, layer);
 			return missile.gameObject;
 		}
 
@@ -137,7 +145,7 @@ namespace Host.Scenes
 		{
 			GrenadeProjectile grenade = Shot<GrenadeProjectile>("Grenade", 1f);
 			grenade.TTL = 3f;
-			grenade.targetCollector = Trigger<TriggerCollector>(grenade.gameObject, "Blast", Vector3.zero, 1.5f);
+			grenade.targetCollector = Blast(grenade, 1.5f, PlayerShotLayer);
 			grenade.gameObject.AddComponent<ArcLine>().target = grenade.projectileHolder.transform;
 			return grenade.gameObject;
 		}
@@ -150,7 +158,7 @@ namespace Host.Scenes
 			ball.defaultDamage = 1f;
 			ball.penetrating = true;
 			ball.teslaProjectileTemplate = bolt.GetComponent<TeslaProjectile>();
-			ball.targetCollector = Trigger<TriggerCollector>(ball.gameObject, "Reach", Vector3.zero, 0.5f);
+			ball.targetCollector = Blast(ball, 0.5f, PlayerShotLayer);
 			return ball.gameObject;
 		}
 
@@ -181,7 +189,7 @@ namespace Host.Scenes
 		// A launcher firing two rows of two missiles, then reloading.
 		static MissleTurret Launcher(GameObject holder, string name, Vector3 at, bool homing)
 		{
-			MissleTurret launcher = Gun<MissleTurret>(holder, name, Missile(false, homing), at);
+			MissleTurret launcher = Gun<MissleTurret>(holder, name, Missile(false, homing, EnemyShotLayer), at);
 			launcher.misslePositions = new MissleTurret.MissleRow[2];
 			for (int r = 0; r < 2; r++)
 			{
@@ -378,7 +386,8 @@ namespace Host.Scenes
 		{
 			tower.attackOnlyToPlayer = true;
 			List<WeaponBase> weapons = new List<WeaponBase>();
-			string[] pairs = { "Boss_Tower_Weapon1", "Boss_Tower_Weapon3", "Boss_Tower_Weapon1", "Boss_Tower_Weapon3" };
+			// At level 1; the first gun is set up before the wave gives the level, at 0.
+			string[] pairs = { "Boss_Tower_Weapon1", "Boss_Tower_Weapon2", "Boss_Tower_Weapon4", "Boss_Tower_Weapon2" };
 			for (int i = 0; i < pairs.Length; i++)
 			{
 				weapons.Add(Gun(holder, pairs[i], Quaternion.Euler(0f, 90f * i, 0f) * Vector3.forward));
@@ -555,9 +564,15 @@ namespace Host.Scenes
 
 	public static partial class Catalogue
 	{
-		// The shop's weapons and the defences' guns: the ammo they fire, from a barrel ahead of the hull.
+		// The shop's weapons and the defences' guns: the ammo they fire, from a barrel ahead of the hull. A hull and
+		// its weapon mount have meshes, which the decoy copies.
 		static partial void FitForMissions(GameObject part, Inventory.ITEM_TYPE category)
 		{
+			if (category == Inventory.ITEM_TYPE.HULL)
+			{
+				part.AddComponent<MeshFilter>();
+				part.transform.GetChild(0).gameObject.AddComponent<MeshFilter>();
+			}
 			foreach (WeaponBase gun in part.GetComponentsInChildren<WeaponBase>(true))
 			{
 				gun.barrell.transform.localPosition = MissionScene.PlayerMuzzle;

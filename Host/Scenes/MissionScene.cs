@@ -174,7 +174,8 @@ namespace Host.Scenes
 			{
 				Wave wave = Ui.Add<Wave>(go.transform, "Wave" + (w + 1));
 				wave.startSpawningAt = byKills ? (w == 0 ? 0f : 3f) : w * 20f;
-				wave.aiLevel = waves[w].Contains("Boss_") ? 0 : tier;
+				// Bosses fight at the level of their rows (the tower's beam has a Level1 row only).
+				wave.aiLevel = waves[w].Contains("Boss_Tower") ? 1 : waves[w].Contains("Boss_") ? 0 : tier;
 				wave.aiMaxLevel = 2;
 				string[] entries = waves[w].Split(',');
 				for (int e = 0; e < entries.Length; e++)

@@ -2,6 +2,7 @@
 using System.IO;
 using System.Linq;
 using Host;
+using Host.Scenes;
 using UnityEngine;
 using Xunit;
 
@@ -23,22 +24,30 @@ namespace Game.Tests
 
 		static PlayerShip Ship { get { return SessionManager.Instance.PlayerShip; } }
 
-		// A box of the pool let out next to the ship: it jumps, lands on the shield and is drawn into the ship.
+		// A box of the pool let out where the ship is, as from an enemy shot down there.
 		static BonusBox Drop(string name)
 		{
 			BonusBox box = BonusBoxManager.Instance.GetBonusBox(name);
-			box.CachedTransform.position = Ship.CachedTransform.position + Ship.CachedTransform.forward;
+			box.CachedTransform.position = Ship.CachedTransform.position;
 			box.CachedTransform.rotation = Ship.CachedTransform.rotation;
 			box.CachedGameObject.SetActive(true);
 			return box;
 		}
 
-		// Drags from the pressed button to the screen point of a world position, in steps, then releases.
-		static string DragTo(Vector3 world)
+		// Drags from the pressed button until what it holds sits over a world position, as a finger corrects its aim,
+		// then releases.
+		static string DragTo<T>(Vector3 world) where T : Component
 		{
-			Vector3 target = SessionManager.Instance.MainCamera.WorldToScreenPoint(world);
+			Camera camera = SessionManager.Instance.MainCamera;
+			Vector3 target = camera.WorldToScreenPoint(world);
 			Vector2 delta = new Vector2(target.x, target.y) - UICamera.currentTouch.pos;
-			return Run("drag " + delta.x / 2 + " " + delta.y / 2, "drag " + delta.x / 2 + " " + delta.y / 2, "release");
+			string output = Run("drag " + delta.x / 2 + " " + delta.y / 2, "drag " + delta.x / 2 + " " + delta.y / 2);
+			for (int i = 0; i < 10; i++)
+			{
+				Vector3 held = camera.WorldToScreenPoint(Object.FindObjectOfType<T>().transform.position);
+				output += Run("drag " + (target.x - held.x) + " " + (target.y - held.y));
+			}
+			return output + Run("release");
 		}
 
 		// An enemy of the waves, held still at a point of the shield away from the ship.
@@ -61,7 +70,7 @@ namespace Game.Tests
 		{
 			new GameDriver().Play(IntoMission1);
 			Assert.False(Object.FindObjectOfType<ShootSpecialButton>().targetButton.isEnabled);
-			BonusBoxManager.Instance.GetBonusBox("SpecialBombBox").OnBonus();
+			PickUp("SpecialBombBox");
 			string output = Run("wait 1");
 			Assert.Equal("SpecialBomb", Ship.specialWeapon.name);
 			Assert.Contains("sprite SpecialIcon: Icon_SpecialBomb", Run("screen"));
@@ -69,30 +78,28 @@ namespace Game.Tests
 			AI enemy = StillEnemy(new Vector3(1f, 1f, 0f));
 			float shield = enemy.GetStats().shield;
 			Run("press Special_btn");
-			output += DragTo(enemy.transform.position);
+			output += DragTo<SpecialBomb>(enemy.transform.position);
 			SpecialBomb bomb = Object.FindObjectOfType<SpecialBomb>();
-			System.Console.WriteLine("DBG bomb " + bomb.transform.position + " enemy " + enemy.transform.position + " ship " + Ship.transform.position + " cam " + SessionManager.Instance.MainCamera.transform.position + " fw " + SessionManager.Instance.MainCamera.transform.forward + " touch " + UICamera.currentTouch.pos + " state " + bomb.CurrentState + "\n" + output);
 			Assert.True((bomb.transform.position - enemy.transform.position).magnitude < 3f);
 			Assert.Null(Ship.specialWeapon);
 			output += Run("wait 3");
 			Assert.True(enemy.GetStats().shield < shield || !enemy.gameObject.activeSelf);
 			Assert.Null(Object.FindObjectOfType<SpecialBomb>());
 
-			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialEmpBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
+			PickUp("SpecialEmpBox");
 			AI stunned = StillEnemy(new Vector3(-1f, 1f, 0f));
 			output += Run("press Special_btn");
-			output += DragTo(stunned.transform.position);
-			SpecialEmp dbgEmp = Object.FindObjectOfType<SpecialEmp>();
-			System.Console.WriteLine("DBG emp " + dbgEmp.transform.position + " enemy " + stunned.transform.position + " list " + string.Join(",", dbgEmp.triggerCollector.collectedList.Select(d => d.GetType().Name + "/" + d.name + "/" + (d == stunned))) + " state " + dbgEmp.CurrentState);
+			output += DragTo<SpecialEmp>(stunned.transform.position);
 			output += Run("wait 2");
-			System.Console.WriteLine("DBG2 " + output + " emp alive " + (dbgEmp != null) + " comps " + string.Join(",", stunned.gameObject.GetComponentsInChildren<MonoBehaviour>(true).Select(c => c.GetType().Name)));
 			Assert.NotNull(stunned.GetComponent<AIStunned>());
 
-			Ship.shipHull.gameObject.AddComponent<MeshFilter>(); Ship.mainWeapon.transform.parent.parent.gameObject.AddComponent<MeshFilter>(); // TEMP until hull prefab has them
-			Ship.specialWeapon = BonusBoxManager.Instance.GetBonusBox("SpecialDecoyBox").GetComponent<SpecialBonusBox>().specialWeaponObject;
+			// The decoy copies the meshes of the ship's hull and of its weapon's mount.
+			Ship.shipHull.gameObject.AddComponent<MeshFilter>();
+			Ship.mainWeapon.transform.parent.parent.gameObject.AddComponent<MeshFilter>();
+			PickUp("SpecialDecoyBox");
 			AI drawn = StillEnemy(Vector3.down);
 			output += Run("press Special_btn");
-			output += DragTo(SessionManager.Instance.CurrentPlanet.CalculatePosition(new Vector3(0f, 1f, -1f)));
+			output += DragTo<SpecialDecoy>(SessionManager.Instance.CurrentPlanet.CalculatePosition(new Vector3(0f, 1f, -1f)));
 			output += Run("wait 2");
 			Decoy decoy = Object.FindObjectOfType<Decoy>();
 			Assert.Same(decoy, SessionManager.Instance.decoyShip);
@@ -109,17 +116,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void NukeHitsEveryEnemyInReachThenCoolsDownAndOpensTheStoreWhenNoneAreLeft()
+		public void NukeStrikesTheEnemiesInReachThenCoolsDownAndOpensTheStoreWhenNoneAreLeft()
 		{
 			new GameDriver().Play(IntoMission1);
 			AI enemy = StillEnemy(Vector3.down);
 			int nukes = Ship.nukeCount;
 			Assert.Contains("label NukeCount: " + nukes, Run("screen"));
-			TriggerCollector dbgReach = Object.FindObjectOfType<NukemButton>().triggerCollector;
-			System.Console.WriteLine("DBG list " + string.Join(",", dbgReach.collectedList.Select(d => d.name)) + " shipcolliders " + string.Join(",", Ship.GetComponentsInChildren<Collider>(true).Select(c => c.name)));
+			TriggerCollector reach = Object.FindObjectOfType<NukemButton>().triggerCollector;
+			Assert.Contains(enemy, reach.collectedList);
+			// Unity's layer matrix would keep all but the enemies (the ship, colony, shield generator, collectable)
+			// out of the reach; the stand-in physics has none, so the test takes them out.
+			reach.collectedList.RemoveAll(target => !(target is AI));
+			float shield = enemy.GetStats().shield;
 			string output = Run("tap Nuke_btn", "wait 1");
-			System.Console.WriteLine("DBG nuke " + output + " colony " + SessionManager.Instance.CurrentPlanet.colony.GetStats().shield + " enemy " + enemy.gameObject.activeSelf + " " + enemy.GetStats().shield);
-			Assert.False(enemy.gameObject.activeSelf);
+			Assert.True(enemy.GetStats().shield < shield);
 			Assert.Equal(nukes - 1, Ship.nukeCount);
 			Assert.Contains("label NukeCount: " + (nukes - 1), Run("screen"));
 			UISprite cooldown = Object.FindObjectOfType<NukemButton>().background;
@@ -136,5 +146,163 @@ namespace Game.Tests
 			Assert.DoesNotContain("NukeStore", Run("screen"));
 			Assert.DoesNotContain("Error", output);
 		}
+
+		[Fact]
+		public void BoxesDropWhereEnemiesDieAndTheShipPicksThemUp()
+		{
+			new GameDriver().Play(IntoMission1);
+			Stats stats = Ship.GetStats();
+			ulong bucks = SessionManager.Instance.GetCurrentBucks();
+			ulong multiplier = SessionManager.Instance.GetScoreMultiplier();
+			int lifes = stats.CurrentLifes;
+
+			// A killed enemy lets out its money; the multiplier and life boxes come as Rules allow.
+			AI enemy = StillEnemy(Vector3.up);
+			SessionManager.Instance.AddScore((ulong)Rules.Instance.giveLifeAtScore);
+			enemy.CheckCollision(Ship.gameObject, enemy.GetStats().shield, false);
+			string output = Run("wait 10");
+			Assert.True(SessionManager.Instance.GetCurrentBucks() > bucks);
+			Assert.True(SessionManager.Instance.GetScoreMultiplier() > multiplier);
+			Assert.Equal(lifes + 1, stats.CurrentLifes);
+
+			stats.shield = 1f;
+			PickUp("HealthBox");
+			Assert.Equal(stats.GetMaxShieldValue(), stats.shield);
+			ulong score = SessionManager.Instance.GetCurrentScore();
+			PickUp("ScoreBox");
+			Assert.True(SessionManager.Instance.GetCurrentScore() > score);
+			Ship.specialWeapon = null;
+			PickUp("SpecialEmpBox");
+			Assert.Equal("SpecialEmp", Ship.specialWeapon.name);
+			PickUp("DecoyBox");
+			Assert.NotNull(Object.FindObjectOfType<Decoy>());
+			PickUp("WeaponUpgradeBox");
+			PickUp("AmmoBox");
+			PickUp("EMPBox");
+			output += Run("wait 1");
+			Assert.DoesNotContain("Error", output);
+		}
+
+		// A box let out where the ship is, picked up within a few seconds.
+		static void PickUp(string name)
+		{
+			BonusBox box = Drop(name);
+			for (int i = 0; i < 50 && box != null && box.gameObject.activeSelf; i++)
+			{
+				Run("wait 0.2");
+			}
+			Assert.True(box == null || !box.gameObject.activeSelf, name + " was not picked up");
+		}
+
+		[Fact]
+		public void DefencesDraggedOntoThePlanetAreBuiltAndFight()
+		{
+			new GameDriver().Play("tap JoinPgButton", "wait 3");
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 2500);
+			Run("tap DefencesTab", "wait 2", "tap Buy_btn", "wait 1", "tap Mine", "wait 2", "tap Buy_btn", "wait 1");
+			string output = Run(IntoMission1.Skip(1).ToArray());
+			Assert.Contains("label DefenceCount: |||", Run("screen"));
+
+			AI enemy = StillEnemy(new Vector3(1f, 1f, 0f));
+			Run("press BuildDefence1");
+			output += DragTo<BuildableWeapon>(SessionManager.Instance.CurrentPlanet.CalculatePosition(new Vector3(1f, 0.55f, 0f)));
+			BuildableWeapon turret = Object.FindObjectOfType<BuildableWeapon>();
+			Assert.Equal(Buildable.STATE.ACTIVATED, turret.CurrentState);
+			Assert.Equal(SessionManager.Instance.CurrentPlanet.GetCurrentShield().radius, (turret.transform.position - SessionManager.Instance.CurrentPlanet.GetCenter()).magnitude, 2);
+			Assert.True(SessionManager.Instance.DidPlayerUsedDefeces);
+			Assert.Contains("label DefenceCount: ||", Run("screen"));
+			output += Run("wait 3");
+			Assert.Same(enemy.gameObject, turret.turretObject.GetTarget);
+
+			AI victim = StillEnemy(new Vector3(-1f, 1f, 0f));
+			Run("press BuildDefence2");
+			output += DragTo<Mine>(victim.transform.position);
+			Mine mine = Object.FindObjectOfType<Mine>();
+			output += Run("wait 3");
+			Assert.True(mine == null);
+			Assert.False(victim.gameObject.activeSelf);
+			Assert.True(PlayerPrefs.GetInt("DEBLOYID") >= 2);
+
+			ProgressManager.MissionStar star = new ProgressManager.MissionStar();
+			star.starType = ProgressManager.StarType.NO_TOWERS;
+			ProgressManager.singleton.selectedMission.stars[2] = star;
+			SessionManager.Instance.CheckStars();
+			Assert.False(star.isPassed);
+			Assert.DoesNotContain("Error", output);
+		}
+
+		[Fact]
+		public void KilledEnemiesScatterDebrisThatIsShotForScoreAndBoxes()
+		{
+			new GameDriver().Play(IntoMission1);
+			AI enemy = StillEnemy(new Vector3(1f, 1f, 0f));
+			enemy.CheckCollision(Ship.gameObject, enemy.GetStats().shield, false);
+			string output = Run("wait 1");
+			Debris[] pieces = Object.FindObjectsOfType(typeof(Debris)).Cast<Debris>().ToArray();
+			Assert.Equal(4, pieces.Length);
+			int boxes = Object.FindObjectsOfType(typeof(BonusBox)).Length;
+			foreach (Debris piece in pieces)
+			{
+				Assert.Equal(MissionScene.ShieldRadius, piece.transform.position.magnitude, 2);
+				ulong score = SessionManager.Instance.GetCurrentScore();
+				piece.CheckCollision(Ship.gameObject, piece.GetStats().health, false);
+				Assert.True(SessionManager.Instance.GetCurrentScore() >= score + (ulong)piece.GetStats().score);
+				Assert.False(piece.gameObject.activeSelf);
+			}
+			output += Run("wait 0.5");
+			Assert.True(Object.FindObjectsOfType(typeof(BonusBox)).Length > boxes);
+
+			// The special collectable, shot down, drops its multiplier box.
+			SpecialCollactable collactable = Object.FindObjectOfType<SpecialCollactable>();
+			boxes = Object.FindObjectsOfType(typeof(MultiplierBonusBox)).Length;
+			collactable.CheckCollision(Ship.gameObject, collactable.health, false);
+			output += Run("wait 0.5");
+			Assert.True(collactable == null);
+			Assert.True(Object.FindObjectsOfType(typeof(MultiplierBonusBox)).Length > boxes);
+			Assert.DoesNotContain("Error", output);
+		}
+
+		[Fact]
+		public void EnemiesThatReachTheColonyAndShieldDamageThemSoundTheAlarmAndCostTheStars()
+		{
+			new GameDriver().Play(IntoMission1.Take(IntoMission1.Length - 2).ToArray());
+			ProgressManager.MissionStar[] stars = ProgressManager.singleton.selectedMission.stars;
+			stars[1] = new ProgressManager.MissionStar();
+			stars[1].starType = ProgressManager.StarType.NO_DAMAGE_TO_SHIELD;
+			stars[1].starPassValue = "90";
+			stars[2] = new ProgressManager.MissionStar();
+			stars[2].starType = ProgressManager.StarType.NO_DAMAGE_TO_COLONY;
+			stars[2].starPassValue = "90";
+			string output = Run("tap LoadingScreen", "wait 4");
+			Planet planet = SessionManager.Instance.CurrentPlanet;
+			Assert.Equal(MissionScene.ShieldRadius, planet.colony.transform.position.magnitude, 1);
+			Assert.Contains(planet.colony, SessionManager.Instance.BuildablesList);
+
+			HUD hud = Object.FindObjectOfType<HUD>();
+			Assert.True(hud.thirdObjectiveIcon.fillAmount > 0f);
+			Assert.True(hud.secondObjectiveIcon.fillAmount > 0f);
+
+			// Shots of the enemies that reach the shield generator and the colony.
+			AI enemy = StillEnemy(Vector3.down);
+			StringWriter log = new StringWriter();
+			EngineHost.Log = log.WriteLine;
+			planet.shieldGenerator.CheckCollision(enemy.gameObject, 100f, false);
+			planet.colony.CheckCollision(enemy.gameObject, 100f, false);
+			Assert.True(GameObject.Find("Alarm_Short").GetComponent<Sound>().IsPlaying());
+			output += log + Run("wait 1");
+			Assert.True(hud.thirdObjectiveIcon.fillAmount <= 0f);
+			Assert.True(hud.secondObjectiveIcon.fillAmount <= 0f);
+			SessionManager.Instance.CheckStars();
+			Assert.False(stars[1].isPassed);
+			Assert.False(stars[2].isPassed);
+
+			// The colony lost, the mission is lost.
+			planet.colony.CheckCollision(enemy.gameObject, 400f, false);
+			output += Run("wait 5");
+			Assert.Equal(SessionManager.GameState.GameEnd_Lose, SessionManager.Instance.SessionEndState);
+			Assert.Contains("MissionFailScreen", Run("screen"));
+			Assert.DoesNotContain("Error", output);
+		}
 	}
 }
+

@@ -1,51 +1,245 @@
+// Issue 13's jobs: flying and dying, shooting, the enemies and the bosses, played through the sticks and the map.
+using System;
 using System.IO;
 using System.Linq;
+using GoogleFu;
 using Host;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
 	public class CombatTests
 	{
-		readonly ITestOutputHelper log;
-		public CombatTests(ITestOutputHelper log) { this.log = log; }
-
-		static readonly string[] IntoMission1 = { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission1", "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 2" };
-
-		string Run(params string[] commands)
+		static string Run(params string[] commands)
 		{
 			StringWriter output = new StringWriter();
-			foreach (string command in commands) Commands.Run(command, output);
+			foreach (string command in commands)
+			{
+				Commands.Run(command, output);
+			}
 			return output.ToString();
 		}
 
-		void Dump(string title)
+		// The error lines, but for GameCenter's note that a new player has no achievements yet.
+		static string Errors(string output)
 		{
-			PlayerShip ship = SessionManager.Instance.PlayerShip;
-			log.WriteLine(title + " t=" + Time.time + " ship " + ship.transform.position + " |" + ship.transform.position.magnitude + " fwd " + ship.shipHullHolder.transform.forward + " speed " + ship.GetCurrentSpeed() + " shield " + ship.GetStats().shield + " lives " + ship.GetStats().CurrentLifes);
-			foreach (AI ai in Object.FindObjectsOfType(typeof(AI)).Cast<AI>())
-				log.WriteLine("  ai " + ai.name + " " + ai.transform.position + " |" + ai.transform.position.magnitude + " shield " + ai.GetStats().shield + " active " + ai.gameObject.activeSelf);
-			int shots = EngineHost.SceneObjects().Count(g => g.activeSelf && g.GetComponent<ProjectileBase>() != null);
-			log.WriteLine("  shots " + shots + " score " + SessionManager.Instance.GetCurrentScore() + " state " + SessionManager.Instance.CurrentSessionState);
+			return string.Join("\n", output.Split('\n').Where(l => l.StartsWith("Error:") && !l.StartsWith("Error: no achievements found")));
+		}
+
+		static PlayerShip Ship { get { return SessionManager.Instance.PlayerShip; } }
+
+		// Starts a new game (signed in if asked, every mission open, with IGC to spend), does what is asked in the
+		// hangar and plays campaign mission n from the map.
+		static string Mission(int n, bool signIn = false, ulong igc = 0, params string[] inHangar)
+		{
+			string output = new GameDriver().Play(signIn ? new[] { "tap Settings_btn", "tap SignIn_btn", "tap SettingsBack_btn" } : new string[0]);
+			ProgressManager.singleton.openAllMissions = true;
+			foreach (ProgressManager.MissionConfig.Mission mission in ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.CAMPAIGN))
+			{
+				mission.isLocked = false;
+			}
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, igc);
+			output += Run("tap JoinPgButton", "wait 3") + Run(inHangar);
+			return output + Run("tap Map_btn", "wait 1", "tap Mission" + n, "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 2");
+		}
+
+		static AI[] Enemies()
+		{
+			return UnityEngine.Object.FindObjectsOfType(typeof(AI)).Cast<AI>().Where(ai => ai.enabled && ai.GetStats().shield > 0f).ToArray();
+		}
+
+		// Runs until an enemy of the kind has landed on the shield and flies on it (or the time is up).
+		static string WaitFor(string kind, ref string output)
+		{
+			for (int i = 0; i < 300 && !Enemies().Any(ai => ai.name == kind && (ai.IsInState(AI.STATE.MOVE) || ai.IsInState(AI.STATE.ATTACK))); i++)
+			{
+				output += Run("wait 0.2");
+			}
+			return kind;
+		}
+
+		// A hit as a player's shot gives it.
+		static void Hit(DestroyableObject target, float damage)
+		{
+			target.CheckCollision(Ship.gameObject, damage, target.GetStats().isImmortal);
+		}
+
+		static bool Reported(AchievementID.rowIds id)
+		{
+			bool reported = false;
+			Social.Active.LoadAchievements(all => reported = all.Any(a => a.id == GameCenter.Achievement(id) && a.percentCompleted >= 100.0));
+			return reported;
 		}
 
 		[Fact]
-		public void Probe()
+		public void MoveStickFliesTheShipAndADeadShipComesBackAfterItsDelay()
 		{
-			string o = new GameDriver().Play(IntoMission1);
-			Dump("start");
-			o += Run("press MoveStick", "drag 0 60", "wait 1");
-			Dump("moving");
-			o += Run("wait 1", "release", "wait 1");
-			Dump("released");
-			o += Run("press ShootStick", "drag 0 50", "wait 1");
-			Dump("shooting");
-			for (int i = 0; i < 6; i++) { o += Run("wait 3"); Dump("w"); }
-			o += Run("release", "wait 20");
-			Dump("end");
-			foreach (string l in o.Split('\n')) if (!l.StartsWith("Sound:")) log.WriteLine(l);
+			string output = Mission(1);
+			Ship.GetStats().isImmortal = true;
+			Vector3 start = Ship.CachedTransform.position;
+			Vector3 heading = Ship.CachedHullHolderTransform.forward;
+			output += Run("press MoveStick", "drag 0 60", "wait 1");
+			Assert.True(Ship.GetCurrentSpeed() > 1f);
+			Assert.True(Vector3.Distance(start, Ship.CachedTransform.position) > 3f);
+			Assert.True(Vector3.Angle(heading, Ship.CachedHullHolderTransform.forward) > 30f);
+			Assert.Equal(Host.Scenes.MissionScene.ShieldRadius + 0.09f, Ship.CachedTransform.position.magnitude, 2);
+			output += Run("release", "wait 3");
+			Assert.True(Ship.GetCurrentSpeed() < 0.1f);
+
+			// Shot down: the ship explodes and loses a life, then comes back, invulnerable for a while.
+			int lives = Ship.GetStats().CurrentLifes;
+			Ship.CheckCollision(Ship.gameObject, 1000f, false);
+			output += Run("wait 1");
+			Assert.False(Ship.IsAlive());
+			Assert.False(Ship.shipHullHolder.activeSelf);
+			Assert.Equal(lives - 1, Ship.GetStats().CurrentLifes);
+			Assert.Contains("label Lifes: X " + (lives - 1), Run("screen"));
+			Assert.Contains(EngineHost.SceneObjects(), g => g.name == "Explosion(Clone)" && g.activeSelf);
+			output += Run("wait 2.5");
+			Assert.True(Ship.IsAlive());
+			Assert.True(Ship.shipHullHolder.activeSelf);
+			Assert.True(Ship.GetStats().isImmortal);
+			Assert.Equal(Ship.GetStats().GetMaxShieldValue(), Ship.GetStats().shield);
+			output += Run("wait 5");
+			Assert.False(Ship.GetStats().isImmortal);
+			Assert.Equal("", Errors(output));
+		}
+
+		[Fact]
+		public void ShootStickFiresTheFittedWeaponItsWayAndItsKillsAreCounted()
+		{
+			// The bazooka, bought and fitted in the hangar.
+			string output = Mission(1, false, 1500, "tap WeaponTab", "wait 2", "tap Bazooka", "wait 2", "tap Buy_btn", "wait 1");
+			Assert.Equal("Bazooka", Ship.mainWeapon.name);
+			Ship.GetStats().isImmortal = true;
+			string kind = WaitFor("Hunter_Fighter", ref output);
+			AI enemy = Enemies().First(ai => ai.name == kind);
+			output += Run("press ShootStick", "drag 80 0", "wait 0.3");
+			// The weapon turns to where the stick points from the ship on the screen: its right.
+			Transform barrel = Ship.mainWeapon.barrell.transform;
+			Assert.InRange(Vector3.Dot(barrel.forward, SessionManager.Instance.MainCamera.transform.right), 0.7f, 1f);
+			Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<ProjectileBase>() != null && g.transform.parent == null);
+
+			// An enemy held in the line of fire is shot down, and the kill is counted, the bazooka's too.
+			int kills = PlayerPrefs.GetInt("Bugs_Killed");
+			int bazookaKills = PlayerPrefs.GetInt("Bazooka_KillID");
+			enemy.enabled = false;
+			enemy.CachedTransform.position = (barrel.position + barrel.forward * 4f).normalized * Host.Scenes.MissionScene.ShieldRadius;
+			output += Run("wait 1", "release");
+			Assert.True(enemy.GetStats().shield <= 0f);
+			Assert.False(enemy.gameObject.activeSelf);
+			Assert.Equal(kills + 1, PlayerPrefs.GetInt("Bugs_Killed"));
+			Assert.Equal(bazookaKills + 1, PlayerPrefs.GetInt("Bazooka_KillID"));
+			Assert.True(SessionManager.Instance.GetCurrentScore() > 0);
+			Assert.Equal("", Errors(output));
+		}
+
+		[Fact]
+		public void EachEnemyKindComesWithItsRowsSeeksItsTargetAttacksAndDies()
+		{
+			string[][] missions = { new[] { "3", "Hunter_Diver", "Kamikaze", "Hunter_Fighter" }, new[] { "4", "Bomber", "Defender_Basic" }, new[] { "5", "Fregate_Ringular" }, new[] { "6", "Bug_Builder", "Fregate_Modular" } };
+			foreach (string[] mission in missions)
+			{
+				string output = Mission(int.Parse(mission[0]));
+				for (int k = 1; k < mission.Length; k++)
+				{
+					// Those seen before are shot down as they land, so that this one's wave comes and it alone fights.
+					string kind = mission[k];
+					for (int i = 0; i < 300 && !Enemies().Any(ai => ai.name == kind && (ai.IsInState(AI.STATE.MOVE) || ai.IsInState(AI.STATE.ATTACK))); i++)
+					{
+						foreach (AI other in Enemies().Where(ai => Array.IndexOf(mission, ai.name, 1, k - 1) >= 0 && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER)))
+						{
+							Hit(other, 10000f);
+						}
+						output += Run("wait 0.2");
+					}
+					AI enemy = Enemies().FirstOrDefault(ai => ai.name == kind);
+					Assert.True(enemy != null, kind + " did not come");
+					EnemyStatsRow row = EnemyStats.Instance.GetRow(kind + "_Level0");
+					Assert.Equal(row._HEALTH + row._SHIELD, enemy.GetStats().GetMaxShieldValue());
+					Assert.Equal(row._SPEED, enemy.GetStats().speed);
+					foreach (WeaponBase weapon in enemy.weapons)
+					{
+						Assert.Equal(EnemyWeaponStats.Instance.GetRow(weapon.name + "_Level0")._DMG, weapon.damagePerBullet);
+					}
+
+					// Met ahead, it goes for the ship (the bomber for the shield generator, the builder builds
+					// turrets) and hurts it.
+					Ship.GetStats().SetShield(100000f);
+					Ship.CachedTransform.position = (enemy.CachedTransform.position + enemy.CachedHullHolderTransform.forward * 4f).normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
+					DestroyableObject target = enemy is BomberAI ? SessionManager.Instance.CurrentPlanet.shieldGenerator : Ship;
+					for (int i = 0; i < 100 && target.GetStats().shield == target.GetStats().GetMaxShieldValue() && !(enemy is FregateBuilder && UnityEngine.Object.FindObjectOfType(typeof(EnemyTurret)) != null); i++)
+					{
+						output += Run("wait 0.2");
+					}
+					Assert.True(target.GetStats().shield < target.GetStats().GetMaxShieldValue() || enemy is FregateBuilder, kind + " did not attack");
+					Assert.True(enemy is BomberAI || enemy is KamiKazeAI || enemy is FregateBuilder || enemy.weapons.All(w => w.GetTarget == Ship.gameObject), kind + " did not aim at the ship");
+
+					int kills = PlayerPrefs.GetInt("Bugs_Killed");
+					ulong score = SessionManager.Instance.GetCurrentScore();
+					Hit(enemy, 10000f);
+					output += Run("wait 1");
+					Assert.False(enemy.gameObject.activeSelf);
+					Assert.Equal(kills + 1, PlayerPrefs.GetInt("Bugs_Killed"));
+					Assert.True(SessionManager.Instance.GetCurrentScore() > score);
+					Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<DebrisCollector>() != null);
+				}
+				Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<MoneyBonusBox>() != null);
+				Assert.Equal("", Errors(output));
+			}
+		}
+
+		[Fact]
+		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
+		{
+			object[][] bosses =
+			{
+				new object[] { 7, AchievementID.rowIds.FirstBoss }, new object[] { 8, AchievementID.rowIds.SecondBoss },
+				new object[] { 9, AchievementID.rowIds.ThirdBoss }, new object[] { 10, AchievementID.rowIds.QueenBoss },
+			};
+			foreach (object[] boss in bosses)
+			{
+				string output = Mission((int)boss[0], true);
+				Ship.GetStats().isImmortal = true;
+				// The first wave is shot down as it lands; the boss comes with the last.
+				DestroyableObject bossObject = null;
+				for (int i = 0; i < 600 && bossObject == null; i++)
+				{
+					output += Run("wait 0.2");
+					foreach (AI ai in Enemies().Where(ai => !ai.name.StartsWith("Boss_") && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER)))
+					{
+						Hit(ai, 10000f);
+					}
+					bossObject = UnityEngine.Object.FindObjectsOfType(typeof(DestroyableObject)).Cast<DestroyableObject>().FirstOrDefault(d => d.name.StartsWith("Boss_") && !(d is DestroyablePart));
+				}
+				Assert.Equal(WaveManager.Instance.WaveCount(), WaveManager.Instance.CurrentWave());
+				bool music = false;
+				for (int i = 0; i < 75; i++)
+				{
+					output += Run("wait 0.2");
+					music |= SoundManager.singleton.IsMusicPlaying("BossFight");
+				}
+				Assert.True(music || bossObject is QueenBoss, bossObject.name + " without its music");
+				Assert.False(Reported((AchievementID.rowIds)boss[1]));
+
+				// Each dies as its code says: the hive only while its shield is open, the snake's tail part by part
+				// before its head, the queen's arms before her head.
+				DestroyablePart[] parts = bossObject.GetComponentsInChildren<DestroyablePart>();
+				for (int i = 0; i < 400 && bossObject.GetStats().shield > 0f && !Reported((AchievementID.rowIds)boss[1]); i++)
+				{
+					DestroyableObject next = parts.FirstOrDefault(p => p.GetStats().shield > 0f && (!(bossObject is QueenBoss) || p.collider.enabled)) ?? bossObject;
+					if (!(next is QueenBoss))
+					{
+						Hit(next, 100f);
+					}
+					output += Run("wait 0.2");
+				}
+				output += Run("wait 5");
+				Assert.True(Reported((AchievementID.rowIds)boss[1]), bossObject.name);
+				Assert.Equal(SessionManager.GameState.GameEnd_Win, SessionManager.Instance.SessionEndState);
+				Assert.Equal("", Errors(output));
+			}
 		}
 	}
 }

@@ -36,19 +36,35 @@ namespace Game.Tests
 			target.CheckCollision(SessionManager.Instance.PlayerShip.gameObject, target.GetStats().shield, false);
 		}
 
-		// Shoots every enemy in sight, half a second apart, until the session ends or the time is up.
+		// Shoots every enemy in sight, half a second apart, until the session ends or the time is up; an
+		// enemy is shot once its wave has placed it (it was there half a second before).
 		static string KillWaves(float seconds)
 		{
 			StringWriter output = new StringWriter();
+			AI[] seen = new AI[0];
 			for (float t = 0f; t < seconds && SessionManager.Instance.CurrentSessionState != SessionManager.GameState.GameSessionEnded; t += 0.5f)
 			{
-				foreach (AI ai in Enemies())
+				foreach (AI ai in Enemies().Intersect(seen))
 				{
 					Shoot(ai);
 				}
+				seen = Enemies();
 				Commands.Run("wait 0.5", output);
 			}
 			return output.ToString();
+		}
+
+		// The player ship shot down, as an enemy projectile would, then the respawn awaited.
+		static string LoseShip()
+		{
+			PlayerShip ship = SessionManager.Instance.PlayerShip;
+			ship.CheckCollision(ship.gameObject, ship.GetStats().shield + ship.GetStats().health, false);
+			return Run("wait 5");
+		}
+
+		static int Active<T>() where T : Component
+		{
+			return Object.FindObjectsOfType(typeof(T)).Cast<T>().Count(c => c.gameObject.activeInHierarchy);
 		}
 
 		static int Bank(ShopManager.CurrencyID id)
@@ -56,9 +72,11 @@ namespace Game.Tests
 			return ProgressManager.singleton.GetCurrency(id).bank;
 		}
 
-		static string Errors(string output)
+		static void NoErrors(string output)
 		{
-			return string.Join("\n", output.Split('\n').Where(l => l.StartsWith("Error")));
+			// GameCenter logs an empty achievement list (a first sign-in) as "Error: no achievements found".
+			int error = output.Replace("Error: no achievements found", "").IndexOf("Error:");
+			Assert.True(error < 0, error < 0 ? "" : output.Replace("Error: no achievements found", "").Substring(error));
 		}
 
 		[Fact]
@@ -101,7 +119,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("MissionEndScreen", Run("screen"));
 			output += Run("wait 11");
 			Assert.Contains("MissionEndScreen", Run("screen"));
-			Assert.Equal("", Errors(output));
+			NoErrors(output);
 		}
 
 		[Fact]
@@ -114,7 +132,7 @@ namespace Game.Tests
 			ProgressManager.singleton.Save();
 			string output = Run(Into("Mission2"));
 			Assert.Equal("mission_2", Application.loadedLevelName);
-			output += Run("wait 30");
+			output += Run("wait 10");
 			WaveManager waves = WaveManager.Instance;
 			Assert.Equal(1, waves.CurrentWave());
 			Assert.Equal(3, Enemies().Length);
@@ -123,25 +141,27 @@ namespace Game.Tests
 			Assert.Equal(2, waves.CurrentWave());
 			output += KillWaves(30f);
 			Assert.Equal(SessionManager.GameState.GameEnd_Win, SessionManager.Instance.SessionEndState);
-			File.WriteAllText("/tmp/h12-m2.txt", output);
-			Assert.Equal("", Errors(output));
+			NoErrors(output);
 		}
 
 		[Fact]
-		public void TimerMissionIsWonBySurviving()
+		public void TimerMissionIsWonBySurvivingItsTime()
 		{
 			GameDriver game = new GameDriver();
 			game.Play();
 			ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.BONUS)[0].isLocked = false;
-			ProgressManager.singleton.openAllMissions = true;
 			string output = Run(Into("BonusMission1"));
 			Assert.Equal("mission_bonus_1", Application.loadedLevelName);
-			output += Run("wait 80");
+			Assert.Equal(90f, WaveManager.Instance.winLoseConfig.survivalTimer);
+			// Every wave shot down is no win here: the 90 s must pass.
+			output += KillWaves(80f);
+			Assert.Equal(3, WaveManager.Instance.CurrentWave());
 			Assert.NotEqual(SessionManager.GameState.GameSessionEnded, SessionManager.Instance.CurrentSessionState);
-			output += Run("wait 15");
+			output += KillWaves(15f);
 			Assert.Equal(SessionManager.GameState.GameEnd_Win, SessionManager.Instance.SessionEndState);
+			NoErrors(output);
 		}
-	
+
 		[Fact]
 		public void WinningMission1CountsTheMedalsBanksOnceAndOpensMission2()
 		{
@@ -190,7 +210,7 @@ namespace Game.Tests
 			Assert.False(Object.FindObjectOfType<MapWindow>().GetComponentsInChildren<MissionSelectButton>()[1].lockImage.activeSelf);
 			output += Run("tap Mission2", "wait 1");
 			Assert.Equal("mission_2", ProgressManager.singleton.selectedMission.sceneToLoad);
-			Assert.Equal("", Errors(output));
+			NoErrors(output);
 
 			// A new start finds the bank, the medals and the high score saved.
 			new GameDriver(game.DataDir).Play();
@@ -215,14 +235,6 @@ namespace Game.Tests
 			Run("tap LoadingScreen", "wait 5");
 			Assert.Equal(0UL, SessionManager.Instance.GetCurrentScore());
 			Assert.Equal(3, SessionManager.Instance.PlayerShip.GetStats().CurrentLifes);
-		}
-	
-		// The player ship shot down, as an enemy projectile would, then the respawn awaited.
-		static string LoseShip()
-		{
-			PlayerShip ship = SessionManager.Instance.PlayerShip;
-			ship.CheckCollision(ship.gameObject, ship.GetStats().shield + ship.GetStats().health, false);
-			return Run("wait 5");
 		}
 
 		[Fact]
@@ -257,7 +269,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("MissionFailScreen", map);
 			Assert.True(ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.CAMPAIGN)[1].isLocked);
 			Assert.Equal(0, Bank(ShopManager.CurrencyID.IGC));
-			Assert.Equal("", Errors(output));
+			NoErrors(output);
 		}
 
 		[Fact]
@@ -277,7 +289,132 @@ namespace Game.Tests
 			output += Run("tap MainMenu_btn", "wait 2");
 			Assert.Equal("Menu", Application.loadedLevelName);
 			Assert.Contains("HangarMenu", Run("screen"));
-			Assert.Equal("", Errors(output));
+			NoErrors(output);
+		}
+
+		[Fact]
+		public void KillsScoreThroughTheHitAndScoreMultipliersAndRulesGiveTheBoxes()
+		{
+			string output = new GameDriver().Play(Into("Mission1"));
+			while (Enemies().Length < 2 && Time.time < 30f)
+			{
+				output += Run("wait 0.1");
+			}
+			output += Run("wait 0.5");
+			SessionManager session = SessionManager.Instance;
+			Assert.Equal(0UL, session.GetCurrentScore());
+			Assert.Equal(1UL, session.GetScoreMultiplier());
+			AI[] enemies = Enemies();
+			enemies[0].GetStats().score = 6000;
+			enemies[1].GetStats().score = 6000;
+
+			// 6000 passes the hit bucket (5000): hit x2, so 12000, which lifts the score multiplier to 2.
+			Shoot(enemies[0]);
+			Assert.Equal(12000UL, session.GetCurrentScore());
+			Assert.Equal(2UL, session.GetScoreMultiplier());
+			// The next 6000 at hit x2 passes 10000: hit x3 and score x2, so 36000 more.
+			Shoot(enemies[1]);
+			Assert.Equal(48000UL, session.GetCurrentScore());
+			Assert.Equal(3UL, session.GetScoreMultiplier());
+			output += Run("wait 0.5");
+			string hud = Run("screen");
+			Assert.Contains("label Score: " + session.GetCurrentScore(), hud);
+			Assert.Contains("label MultiplierLabel: 3", hud);
+			// Rules: a multiplier box for each 10000 x multiplier scored; no life box below 100000, no
+			// health box while the shield holds.
+			Assert.True(Active<MultiplierBonusBox>() >= 1);
+			Assert.Equal(0, Active<LifeBonusBox>());
+			Assert.Equal(0, Active<HealthBonusBox>());
+
+			// Bucks: the ship flies onto a money box the kills dropped.
+			output += Run("wait 2");
+			MoneyBonusBox money = Object.FindObjectsOfType(typeof(MoneyBonusBox)).Cast<MoneyBonusBox>().First(b => b.gameObject.activeInHierarchy);
+			SessionManager.Instance.PlayerShip.transform.position = money.transform.position;
+			output += Run("wait 0.5");
+			Assert.True(session.GetCurrentBucks() > 0UL);
+			Assert.Contains("label Bucks: " + session.GetCurrentBucks(), Run("screen"));
+
+			// The second wave. A kill's boxes are decided on the score before it: with the shield below
+			// half a kill gives a health box, and one after 100000 scored a life box.
+			while (Enemies().Length < 2 && Time.time < 60f)
+			{
+				output += Run("wait 0.1");
+			}
+			output += Run("wait 0.5");
+			PlayerShip ship = session.PlayerShip;
+			ship.CheckCollision(enemies[0].gameObject, ship.GetStats().shield * 0.6f, false);
+			AI[] second = Enemies();
+			second[0].GetStats().score = 20000;
+			Shoot(second[0]);
+			Assert.True(session.GetCurrentScore() >= 100000UL);
+			Assert.Equal(1, Active<HealthBonusBox>());
+			Assert.Equal(0, Active<LifeBonusBox>());
+			Shoot(second[1]);
+			Assert.Equal(1, Active<LifeBonusBox>());
+			NoErrors(output);
+		}
+
+		[Fact]
+		public void InfiniteModeRestartsTheWavesHarderAndEndsAsAWinWhenTheLivesRunOut()
+		{
+			GameDriver game = new GameDriver();
+			game.Play();
+			ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.BONUS)[1].isLocked = false;
+			string output = Run(Into("BonusMission2"));
+			Assert.Equal("mission_bonus_2", Application.loadedLevelName);
+			WaveManager waves = WaveManager.Instance;
+			Assert.True(waves.infiniteMode.enabled);
+			output += KillWaves(45f);
+			Assert.True(waves.TotalWaves > waves.WaveCount());
+			Assert.InRange(waves.waves[0].aiLevel, 1, 2);
+			Assert.NotEqual(SessionManager.GameState.GameSessionEnded, SessionManager.Instance.CurrentSessionState);
+
+			output += LoseShip() + LoseShip() + LoseShip();
+			output += Run("tap No_btn", "wait 1");
+			Assert.Equal(SessionManager.GameState.GameEnd_Win, SessionManager.Instance.SessionEndState);
+			Assert.False(SessionManager.Instance.victoryElements.activeSelf);
+			output += Run("wait 11");
+			string end = Run("screen");
+			Assert.Contains("MissionEndScreen", end);
+			Assert.Contains("label Value: 10000 X 0", end);
+			Assert.True(ProgressManager.singleton.selectedMission.isPassed);
+			NoErrors(output);
+		}
+
+		[Fact]
+		public void TheTopTenAndTheAchievementsAreKeptAndShown()
+		{
+			GameDriver game = new GameDriver();
+			string output = game.Play("tap Settings_btn", "wait 1", "tap SignIn_btn", "wait 1", "tap SettingsBack_btn", "wait 1");
+			Assert.True(GameCenter.Instance.IsUserAuthenticated());
+			output += Run(Into("Mission1"));
+			output += KillWaves(60f);
+			output += Run("wait 11", "tap BonusScoreWindow", "wait 12");
+			int first = PlayerPrefs.GetInt("mission_1Local_HighScore_0");
+
+			// Played again with a life lost: a smaller life bonus, so the second score ranks second.
+			output += Run("tap RestartButton", "wait 3", "tap LoadingScreen", "wait 4");
+			output += LoseShip();
+			output += KillWaves(60f);
+			output += Run("wait 11", "tap BonusScoreWindow", "wait 12");
+			int second = PlayerPrefs.GetInt("mission_1Local_HighScore_1");
+			Assert.Equal(first, PlayerPrefs.GetInt("mission_1Local_HighScore_0"));
+			Assert.InRange(second, 1000, first - 1);
+			Assert.Equal(0, PlayerPrefs.GetInt("mission_1Local_HighScore_2"));
+			HighScoreWindow list = Object.FindObjectOfType<HighScoreWindow>();
+			Assert.Equal(10, list.rankingInfos.Length);
+			Assert.Equal(first.ToString(), list.rankingInfos[0].scoreLabel.text);
+			Assert.Equal(second.ToString(), list.rankingInfos[1].scoreLabel.text);
+			Assert.Equal("0", list.rankingInfos[2].scoreLabel.text);
+
+			output += Run("tap MainMenu_btn", "wait 2", "tap Settings_btn", "wait 1");
+			string shown = Run("tap Leaderboards_btn", "tap Achievements_btn");
+			// The board keeps the best score reported, as the end screen counted it.
+			System.Text.RegularExpressions.Match board = System.Text.RegularExpressions.Regex.Match(shown, "Leaderboards: LEADERBOARD_ID_B01 Player (\\d+)");
+			Assert.True(board.Success, shown);
+			Assert.InRange(int.Parse(board.Groups[1].Value), first, first + 1000);
+			Assert.Contains("YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_00 100%", shown);
+			NoErrors(output);
 		}
 	}
 }
