@@ -88,23 +88,11 @@ namespace Host
 			return words.Length > index ? float.Parse(words[index], CultureInfo.InvariantCulture) : 0f;
 		}
 
-		static bool Active(GameObject go)
-		{
-			for (Transform t = go.transform; t != null; t = t.parent)
-			{
-				if (!t.gameObject.activeSelf)
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-
 		static GameObject Find(string name)
 		{
 			foreach (GameObject go in EngineHost.SceneObjects())
 			{
-				if (go.name == name && Active(go))
+				if (go.name == name && go.activeInHierarchy)
 				{
 					return go;
 				}
@@ -122,7 +110,7 @@ namespace Host
 		{
 			foreach (GameObject go in EngineHost.SceneObjects())
 			{
-				if (IsWindow(go) && Active(go))
+				if (IsWindow(go) && go.activeInHierarchy)
 				{
 					StringWriter lines = new StringWriter();
 					Widgets(go.transform, lines);
@@ -154,6 +142,11 @@ namespace Host
 				if (sprite != null)
 				{
 					output.WriteLine("  sprite " + go.name + ": " + sprite.spriteName);
+				}
+				UISlider slider = go.GetComponent<UISlider>();
+				if (slider != null)
+				{
+					output.WriteLine("  slider " + go.name + ": " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
 				}
 				if (go.GetComponent<UIButton>() != null)
 				{
