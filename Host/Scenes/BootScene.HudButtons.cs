@@ -22,6 +22,7 @@ namespace Host.Scenes
 			// The reach of a nuke: NukemButton puts it round the planet and sizes it.
 			SphereCollider reach = Ui.Add<SphereCollider>(nukeButton.transform, "NukeReach");
 			reach.isTrigger = true;
+			if (System.Environment.GetEnvironmentVariable("H14NUKE") != null) reach.enabled = false;
 			nuke.triggerCollector = reach.gameObject.AddComponent<TriggerCollector>();
 			reach.gameObject.SetActive(false);
 			nuke.explosionEffect = EngineHost.CreatePrefab("NukeExplosion").AddComponent<ParticlePlayer>();

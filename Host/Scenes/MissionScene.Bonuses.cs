@@ -9,6 +9,7 @@ namespace Host.Scenes
 	{
 		static partial void AddBonusesAndDefences(Transform root)
 		{
+			if (System.Environment.GetEnvironmentVariable("H14OFF") != null) return;
 			SpecialWeapon bomb = SpecialBomb<SpecialBomb>("SpecialBomb", 100f);
 			SpecialWeapon emp = SpecialBomb<SpecialEmp>("SpecialEmp", 0f);
 			SpecialWeapon decoy = SpecialDecoy();
@@ -62,7 +63,7 @@ namespace Host.Scenes
 			}
 
 			AddCollactable(root);
-			//AddGround(root.GetComponentInChildren<Planet>());
+			AddGround(root.GetComponentInChildren<Planet>());
 			FitDefences();
 		}
 

@@ -3,8 +3,7 @@
 //
 // The project's collision matrix lets a shot touch only what the other side is hit on: the player's shots (layer
 // 12, WeaponBase's default) the enemies' hit colliders (layer 9), the enemies' shots (13) the player's (8); every
-// reach and every other shot stays out of their way. The planet's sphere only measures the shield (it takes part
-// in no collision).
+// reach and every other shot stays out of their way.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,7 +22,6 @@ namespace Host.Scenes
 
 		static partial void AddWeaponsAndPools(Transform root)
 		{
-			root.GetComponentInChildren<Planet>().collider.enabled = false;
 			ParticlePool particles = root.GetComponentInChildren<ParticlePool>();
 			foreach (string effect in new[] { "Explosion", "Hit" })
 			{
@@ -68,7 +66,7 @@ namespace Host.Scenes
 			SphereCollider sphere = go.AddComponent<SphereCollider>();
 			sphere.isTrigger = true;
 			sphere.radius = radius;
-			return go.GetComponent<T>() ?? go.AddComponent<T>();
+			return go.AddComponent<T>();
 		}
 
 		// Something of the enemies' that takes hits: its trigger and the CollisionInfo that maps the trigger back to it.
@@ -82,13 +80,14 @@ namespace Host.Scenes
 		}
 
 		// A projectile: the moving root with its trigger, and the holder that points the way it flies. Its body makes
-		// its blast collector's touches its own.
+		// a blast collector under it a part of it: what the collector touches reaches the shot too.
 		static T Shot<T>(string name, float speed) where T : ProjectileBase
 		{
 			GameObject go = EngineHost.CreatePrefab(name);
 			go.AddComponent<Rigidbody>();
-			go.AddComponent<SphereCollider>().isTrigger = true;
-			go.GetComponent<SphereCollider>().radius = ShotRadius;
+			SphereCollider sphere = go.AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = ShotRadius;
 			T shot = go.AddComponent<T>();
 			shot.projectileHolder = Graphics(go);
 			shot.onHitParticle = PoolEffect("Hit");
@@ -162,8 +161,8 @@ namespace Host.Scenes
 			return ball.gameObject;
 		}
 
-		// A gun of an enemy, named for its EnemyWeaponStats rows, turning on its holder and firing (through the
-		// WeaponPool's ammo) from ahead of and above the hull.
+		// A gun of an enemy, named for its EnemyWeaponStats rows, turning on its holder and firing its shots (kept
+		// by the WeaponPool) from ahead of the hull.
 		static T Gun<T>(GameObject holder, string name, GameObject ammo, Vector3 at) where T : WeaponBase
 		{
 			T gun = Part(holder, name, at).AddComponent<T>();
@@ -229,7 +228,8 @@ namespace Host.Scenes
 			return beamer;
 		}
 
-		static Animator Animator(GameObject go, string defaultState, params string[] parameterStates)
+		// An animator resting in its default state; each parameter given leads to the state after it.
+		static Animator States(GameObject go, string defaultState, params string[] parameterStates)
 		{
 			Animator animator = go.AddComponent<Animator>();
 			animator.defaultState = defaultState;
@@ -246,8 +246,7 @@ namespace Host.Scenes
 			effects.explosionSoundID = "Explosion";
 			effects.dieEffect = PoolEffect("Explosion");
 			CollisionInfo hull = prefab.GetComponentInChildren<CollisionInfo>();
-			hull.GetComponent<SphereCollider>().radius = HullRadius;
-			hull.gameObject.layer = EnemyHitLayer;
+			Hittable(hull.gameObject, hull.targetObject, HullRadius);
 			AI ai = prefab.GetComponent<AI>();
 			GameObject holder = hull.transform.parent.gameObject;
 			switch (kind)
@@ -259,7 +258,7 @@ namespace Host.Scenes
 					ai.weapons = new WeaponBase[] { Gun<Repeater>(holder, "Hunter_Diver_Weapon", Bullet(0.5f), Vector3.zero) };
 					break;
 				case "Kamikaze":
-					((KamiKazeAI)ai).animator = Animator(prefab, "Kamikaze_idle", "Spottedplayer", "Kamikaze_attack");
+					((KamiKazeAI)ai).animator = States(prefab, "Kamikaze_idle", "Spottedplayer", "Kamikaze_attack");
 					break;
 				case "Defender_Basic":
 					ai.weapons = new[] { Gun(holder, "Defender_Basic_Weapon", Vector3.zero) };
@@ -293,7 +292,7 @@ namespace Host.Scenes
 					DressSnake((SnakeBoss)ai, holder);
 					break;
 				case "Boss_Queen":
-					DressQueen(prefab.GetComponent<QueenBoss>(), hull);
+					DressQueen(prefab.GetComponent<QueenBoss>());
 					break;
 			}
 		}
@@ -301,7 +300,7 @@ namespace Host.Scenes
 		// Builds larva turrets: a build starts in Builder_idle; the clip sends CreateTurret, then PlaceBuildable at its end.
 		static void DressBuilder(FregateBuilder builder, GameObject holder)
 		{
-			builder.animator = Animator(builder.gameObject, "Builder_idle", "_StartBuild", "Builder_Build");
+			builder.animator = States(builder.gameObject, "Builder_idle", "_StartBuild", "Builder_Build");
 			builder.buildableSpawnPosition = Part(holder, "BuildPoint", Vector3.back).transform;
 			ClipEvents events = ClipEvents.Add(builder.gameObject, builder.animator);
 			events.On("Builder_Build", 0.2f, "CreateTurret").On("Builder_Build", -1f, "PlaceBuildable");
@@ -353,7 +352,7 @@ namespace Host.Scenes
 			hive.weapons = new[] { push, left, right };
 			hive.leftHandWeapon = left;
 			hive.rightHandWeapon = right;
-			hive.shieldObject = Graphics(holder);
+			hive.shieldObject = Part(holder, "Shield", Vector3.zero);
 			hive.loadMainWeaponParticle = Part(holder, "Load", Vector3.zero);
 			hive.loadMainWeaponParticle.AddComponent<ParticleSystem>().duration = 3f;
 			hive.timeToShootMainWeapon = 6f;
@@ -407,7 +406,7 @@ namespace Host.Scenes
 			WeakPoint weakPoint = Trigger<WeakPoint>(holder, "WeakPoint", Vector3.forward * 0.6f, 0.4f);
 			weakPoint.ownerShip = tower;
 			weakPoint.gameObject.layer = EnemyHitLayer;
-			tower.animator = Animator(tower.gameObject, "Tower_Idle", "onDie", "Tower_Death", "isRotating_CCW", "Tower_Idle");
+			tower.animator = States(tower.gameObject, "Tower_Idle", "onDie", "Tower_Death", "isRotating_CCW", "Tower_Idle");
 			ClipEvents.Add(tower.gameObject, tower.animator).On("Tower_Idle", 3f, "ChangeBottomWeapons").On("Tower_Idle", 5f, "StopShooting")
 				.On("Tower_Idle", 7f, "ShootSpecial").On("Tower_Idle", 8f, "StartShooting").On("Tower_Idle", 9f, "ChangeRotationDirection");
 		}
@@ -418,7 +417,7 @@ namespace Host.Scenes
 		{
 			snake.GetStats().isImmortal = true;
 			snake.headTransform = holder.transform;
-			snake.animator = Animator(snake.gameObject, "Snake_Move", "Curl", "Snake_Curl", "Dead", "Snake_Death");
+			snake.animator = States(snake.gameObject, "Snake_Move", "Curl", "Snake_Curl", "Dead", "Snake_Death");
 			WeaponBase[] weapons = new WeaponBase[16];
 			weapons[0] = Gun<ScatterGun>(holder, "Boss_Snake_FrontGun", Bullet(0.5f), Vector3.left * 0.5f);
 			weapons[1] = Gun<ScatterGun>(holder, "Boss_Snake_FrontGun", Bullet(0.5f), Vector3.right * 0.5f);
@@ -455,7 +454,7 @@ namespace Host.Scenes
 
 		// Rests on the shield; her idle clip fires the right hand, the missiles, the head's guns and gives birth;
 		// the arms must die before the head can be hurt, and the head's death ends her (Dead, then the die event).
-		static void DressQueen(QueenBoss queen, CollisionInfo hull)
+		static void DressQueen(QueenBoss queen)
 		{
 			GameObject go = queen.gameObject;
 			queen.GetStats().isImmortal = true;
@@ -468,10 +467,12 @@ namespace Host.Scenes
 			queen.headWeapons = new[] { Gun(queen.head.gameObject, "Queen_Head_Gun", Vector3.left * 0.5f), Gun(queen.head.gameObject, "Queen_Head_Gun", Vector3.right * 0.5f) };
 			foreach (WeaponBase gun in go.GetComponentsInChildren<WeaponBase>(true))
 			{
-				// Her guns fire when her clip says, straight ahead: none has an owner to turn by.
+				// Her guns fire when her clip says, straight ahead (none has an owner to turn by), from pools of their own.
 				gun.shootAutomatic = false;
 				gun.allowRotation = false;
 				gun.fireRate = 120f;
+				gun.useSharedWeaponPool = false;
+				pooledGuns.Remove(gun);
 			}
 			queen.leftHandSwing = Trigger<SwingWeapon>(queen.leftArm.gameObject, "Queen_Lefthand_swing", Vector3.forward, 1f);
 			queen.crushTrigger = Trigger<TriggerCollector>(go, "CrushReach", Vector3.forward * 3f, 1.5f);
@@ -484,7 +485,7 @@ namespace Host.Scenes
 			babies.quantity = 2;
 			queen.wound.objectsList.Add(babies);
 			queen.dieEventPatcher = Part(go, "DieEvent", Vector3.zero).AddComponent<QueenDieEvent>();
-			queen.animator = Animator(go, "Queen_Idle", "Crush", "Queen_Crush");
+			queen.animator = States(go, "Queen_Idle", "Crush", "Queen_Crush");
 			ClipEvents.Add(go, queen.animator).On("", 1f, "ShootRightHand").On("", 2f, "ShootMissile").On("", 3f, "GiveBabys")
 				.On("", 4f, "EnableHeadWeapons").On("", 6f, "DisableHeadWeapons").On("Queen_Crush", 0.5f, "EnableCrush").On("Hurt_Head 0", 1f, "Dead");
 		}

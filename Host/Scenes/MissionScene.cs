@@ -126,7 +126,10 @@ namespace Host.Scenes
 			GameObject go = Ui.Child(planet, name);
 			go.transform.position = direction * ShieldRadius;
 			go.transform.rotation = Quaternion.FromToRotation(Vector3.up, direction);
-			go.AddComponent<Stats>().health = 500f;
+			// The player's side: the ship's own blast and bolts spare it.
+			Stats stats = go.AddComponent<Stats>();
+			stats.health = 500f;
+			stats.isPlayer = true;
 			go.AddComponent<SphereCollider>().radius = 1f;
 			T target = go.AddComponent<T>();
 			go.AddComponent<CollisionInfo>().targetObject = target;
