@@ -12,6 +12,12 @@ namespace Host
 		public static void Start()
 		{
 			EngineHost.Reset();
+			// The project's collision matrix: a shot touches only what the other side is hit on.
+			for (int layer = 0; layer < 32; layer++)
+			{
+				Physics.IgnoreLayerCollision(MissionScene.PlayerShotLayer, layer, layer != MissionScene.EnemyHitLayer);
+				Physics.IgnoreLayerCollision(MissionScene.EnemyShotLayer, layer, layer != MissionScene.PlayerHitLayer);
+			}
 			EngineHost.RegisterScene("Boot", BootScene.Build);
 			EngineHost.RegisterScene("Menu", MenuScene.Build);
 			MissionScene.Register();

@@ -19,10 +19,10 @@ namespace Host.Scenes
 			NukemButton nuke = nukeButton.gameObject.AddComponent<NukemButton>();
 			nuke.amountLabel = Ui.Label(nukeButton.transform, "NukeCount", "0");
 			nuke.background = Ui.Sprite(nukeButton.transform, "NukeCooldown", "NukeFill");
-			// The reach of a nuke: NukemButton puts it round the planet and sizes it.
+			// The reach of a nuke, meeting what the player's shots meet: NukemButton puts it round the planet and sizes it.
 			SphereCollider reach = Ui.Add<SphereCollider>(nukeButton.transform, "NukeReach");
 			reach.isTrigger = true;
-			if (System.Environment.GetEnvironmentVariable("H14NUKE") != null) reach.enabled = false;
+			reach.gameObject.layer = MissionScene.PlayerShotLayer;
 			nuke.triggerCollector = reach.gameObject.AddComponent<TriggerCollector>();
 			reach.gameObject.SetActive(false);
 			nuke.explosionEffect = EngineHost.CreatePrefab("NukeExplosion").AddComponent<ParticlePlayer>();

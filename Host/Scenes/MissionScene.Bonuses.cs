@@ -9,7 +9,6 @@ namespace Host.Scenes
 	{
 		static partial void AddBonusesAndDefences(Transform root)
 		{
-			if (System.Environment.GetEnvironmentVariable("H14OFF") != null) return;
 			SpecialWeapon bomb = SpecialBomb<SpecialBomb>("SpecialBomb", 100f);
 			SpecialWeapon emp = SpecialBomb<SpecialEmp>("SpecialEmp", 0f);
 			SpecialWeapon decoy = SpecialDecoy();
@@ -106,12 +105,13 @@ namespace Host.Scenes
 			return go;
 		}
 
-		// A trigger sphere that collects what is in reach.
+		// A trigger sphere that collects the enemies in reach: it meets what the player's shots meet.
 		static TriggerCollector Reach(GameObject owner, float radius)
 		{
 			SphereCollider sphere = EngineHost.CreatePrefab("Reach", owner.transform).AddComponent<SphereCollider>();
 			sphere.isTrigger = true;
 			sphere.radius = radius;
+			sphere.gameObject.layer = PlayerShotLayer;
 			return sphere.gameObject.AddComponent<TriggerCollector>();
 		}
 
@@ -172,6 +172,7 @@ namespace Host.Scenes
 				piece.AddComponent<Effects>().explosionSoundID = "Explosion";
 				piece.AddComponent<Rigidbody>();
 				piece.AddComponent<SphereCollider>().radius = 0f;
+				piece.layer = EnemyHitLayer;
 				Debris debris = piece.AddComponent<Debris>();
 				piece.AddComponent<CollisionInfo>().targetObject = debris;
 				debris.debrisGraphics = EngineHost.CreatePrefab("Graphics", piece.transform);
@@ -189,6 +190,7 @@ namespace Host.Scenes
 			go.transform.position = Vector3.back * ShieldRadius;
 			go.AddComponent<Stats>();
 			go.AddComponent<SphereCollider>().isTrigger = true;
+			go.layer = EnemyHitLayer;
 			SpecialCollactable collactable = go.AddComponent<SpecialCollactable>();
 			collactable.collactableType = SpecialCollactable.TYPE.MULTIPLIER;
 			collactable.graphicsObject = Ui.Add<MeshRenderer>(go.transform, "Graphics").gameObject;

@@ -86,6 +86,13 @@ namespace UnityEngine
 
 		static readonly Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
 		static readonly Dictionary<Type, bool> listeners = new Dictionary<Type, bool>();
+		static readonly bool[,] ignored = new bool[32, 32];
+
+		// Unity's layer collision matrix (the project's physics settings): colliders on these two layers never touch.
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
+		}
 
 		static List<Body> Bodies(bool forStep)
 		{
@@ -165,7 +172,7 @@ namespace UnityEngine
 				for (int j = 0; j < bodies.Count; j++)
 				{
 					Body b = bodies[j];
-					if (j == i || (b.listens && j < i) || ReferenceEquals(a.owner, b.owner) || !Overlap(a, b))
+					if (j == i || (b.listens && j < i) || ReferenceEquals(a.owner, b.owner) || ignored[a.collider.go.layer, b.collider.go.layer] || !Overlap(a, b))
 						continue;
 					long key = a.collider.id < b.collider.id ? ((long)a.collider.id << 32) | (uint)b.collider.id : ((long)b.collider.id << 32) | (uint)a.collider.id;
 					Collider[] pair = { a.collider, b.collider };

@@ -93,9 +93,6 @@ namespace Game.Tests
 			output += Run("wait 2");
 			Assert.NotNull(stunned.GetComponent<AIStunned>());
 
-			// The decoy copies the meshes of the ship's hull and of its weapon's mount.
-			Ship.shipHull.gameObject.AddComponent<MeshFilter>();
-			Ship.mainWeapon.transform.parent.parent.gameObject.AddComponent<MeshFilter>();
 			PickUp("SpecialDecoyBox");
 			AI drawn = StillEnemy(Vector3.down);
 			output += Run("press Special_btn");
