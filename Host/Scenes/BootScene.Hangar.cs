@@ -9,10 +9,6 @@ namespace Host.Scenes
 	{
 		static partial void AddHangarWindows(Transform uiRoot)
 		{
-			Catalogue.Register();
-			// Created before the ShopManager, so its list is filled before ShopManager.Awake prices it.
-			Ui.Add<ShopListSetup>(uiRoot, "ShopListSetup");
-
 			Popup popup = Ui.Window<Popup>(uiRoot, "OutOfMoneyPopup");
 			popup.gameObject.AddComponent<UIPanel>();
 			popup.gameObject.AddComponent<BoxCollider>();
@@ -50,16 +46,6 @@ namespace Host.Scenes
 			nuke.igcLabel = hangar.igcLabel;
 			nuke.bucksLabel = hangar.bucksLabel;
 			nuke.nukesLabel = hangar.nukesLabel;
-		}
-
-		// Stands in for the ShopManager's serialised shop list.
-		sealed class ShopListSetup : MonoBehaviour
-		{
-			void Awake()
-			{
-				Catalogue.Fill(ShopManager.singleton);
-				Destroy(gameObject);
-			}
 		}
 
 		// A grid button: its icon from the part icons, its level label.

@@ -9,49 +9,10 @@ namespace Host.Scenes
 		// The ship's starting parts, by their Resources folder under "Items/" (PlayerShip.Load's folders).
 		const string StartHull = "Duck", StartWeapon = "Brewster", StartArmor = "Shield_MKI", StartEngine = "Engine40cyl";
 
-		// The part prefabs, loaded by PlayerShip.Load from Resources; values from the ShopItemStats rows.
+		// The part prefabs, loaded by PlayerShip.Load from Resources: the shop catalogue's.
 		public static void RegisterResources()
 		{
-			GameObject hull = Part<Hull>("Hulls", StartHull, "Speed", "Rotation", "Health", "Inertia");
-			hull.GetComponent<Hull>().weaponHolder = Ui.Child(hull.transform, "WeaponMount");
-			Ui.Child(hull.GetComponent<Hull>().weaponHolder.transform, "MainWeaponSlot");
-
-			WeaponBase weapon = Part<WeaponBase>("Weapons", StartWeapon, "Dmg", "Rpm", "Rotation").GetComponent<WeaponBase>();
-			weapon.weaponBoost = new WeaponBase.WeaponBoost();
-			weapon.isPlayerWeapon = true;
-			weapon.playerWepaonType = WeaponBase.TYPE.BREWSTER;
-			weapon.shootSoundID = "Shoot";
-			weapon.barrell = Ui.Child(weapon.transform, "Barrel");
-
-			GameObject armor = Part<Armor>("Shields", StartArmor, "Health");
-			// PlayerShip.OnStart takes the armour's first child as the shield flash.
-			Ui.Add<MeshRenderer>(armor.transform, "ShieldFlash");
-
-			Engine engine = Part<Engine>("Engines", StartEngine, "Speed", "Inertia").GetComponent<Engine>();
-			engine.explosionSoundIDPerLevel = new string[] { "Explosion", "Explosion", "Explosion", "Explosion", "Explosion" };
-			engine.explosionParticlePerLevel = new GameObject[0];
-		}
-
-		static GameObject Part<T>(string folder, string name, params string[] values) where T : Component
-		{
-			GameObject go = EngineHost.CreatePrefab(name);
-			UpgradeInfo info = go.GetComponent<UpgradeInfo>() ?? go.AddComponent<UpgradeInfo>();
-			go.AddComponent<T>();
-			info.currentLevel = 0;
-			info.upgrades = new UpgradeInfo.Upgrade[5];
-			for (int i = 0; i < info.upgrades.Length; i++)
-			{
-				info.upgrades[i] = new UpgradeInfo.Upgrade();
-				info.upgrades[i].values = new UpgradeInfo.Upgrade.UpgradeValue[values.Length];
-				for (int v = 0; v < values.Length; v++)
-				{
-					info.upgrades[i].values[v] = new UpgradeInfo.Upgrade.UpgradeValue();
-					info.upgrades[i].values[v].valueName = values[v];
-				}
-			}
-			info.Initialize();
-			EngineHost.RegisterResource("Items/" + folder + "/" + name, go);
-			return go;
+			Catalogue.Register();
 		}
 
 		public static void Build()
@@ -67,7 +28,7 @@ namespace Host.Scenes
 			GameObject managers = new GameObject("Managers");
 			managers.AddComponent<DontDestroy>();
 			Ui.Add<SoundManager>(managers.transform, "SoundManager");
-			Ui.Add<ShopManager>(managers.transform, "ShopManager");
+			Catalogue.Fill(Ui.Add<ShopManager>(managers.transform, "ShopManager"));
 			new GameObject("StoreManager").AddComponent<StoreManager>();
 
 			InitializeGame init = new GameObject("InitializeGame").AddComponent<InitializeGame>();
