@@ -1,6 +1,5 @@
 // A mission's bonus boxes (BonusBoxManager's pools), the special weapons they give, the debris that killed
 // enemies scatter, the special collectable, the colony's ground, and what the defences need in the field.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host.Scenes
@@ -27,16 +26,17 @@ namespace Host.Scenes
 			score.maxValue = 500;
 			DecoyBonusBox decoyBox = Box<DecoyBonusBox>("DecoyBox");
 			decoyBox.decoyPrefab = decoy.gameObject;
+			BonusBox upgrade = Box<WeaponUpgradeBox>("WeaponUpgradeBox"), ammo = Box<AmmoBonusBox>("AmmoBox"), empBox = Box<EMPBonusBox>("EMPBox");
+			BonusBox bombSpecial = SpecialBox(bomb), empSpecial = SpecialBox(emp), decoySpecial = SpecialBox(decoy);
 			// The pools hand out every kind by its prefab name: the life, multiplier and health boxes too.
 			boxes.specialBonusBoxes = new BonusBox[]
 			{
-				boxes.lifeBonusBox, boxes.multiplierBonusBox, boxes.healthBonusBox, score, Box<WeaponUpgradeBox>("WeaponUpgradeBox"),
-				decoyBox, SpecialBox(bomb), SpecialBox(emp), SpecialBox(decoy), Box<AmmoBonusBox>("AmmoBox"), Box<EMPBonusBox>("EMPBox"),
+				boxes.lifeBonusBox, boxes.multiplierBonusBox, boxes.healthBonusBox, score, upgrade, decoyBox, bombSpecial, empSpecial, decoySpecial, ammo, empBox,
 			};
 
 			// Debris: a roll of 0..99 picks the last entry at or below it, so below 40 a piece drops nothing.
 			float[] chances = { 0f, 40f, 55f, 65f, 72f, 79f, 86f, 91f, 95f };
-			BonusBox[] drops = { null, score, boxes.specialBonusBoxes[9], boxes.specialBonusBoxes[6], boxes.specialBonusBoxes[7], boxes.specialBonusBoxes[8], boxes.specialBonusBoxes[4], decoyBox, boxes.specialBonusBoxes[10] };
+			BonusBox[] drops = { null, score, ammo, bombSpecial, empSpecial, decoySpecial, upgrade, decoyBox, empBox };
 			Debris.Collactable[] list = new Debris.Collactable[chances.Length];
 			for (int i = 0; i < list.Length; i++)
 			{
@@ -188,7 +188,8 @@ namespace Host.Scenes
 		{
 			GameObject go = Ui.Child(root, "SpecialCollactable");
 			go.transform.position = Vector3.back * ShieldRadius;
-			go.AddComponent<Stats>();
+			// As hard as its health: a nuke's blow (its max health) brings it down.
+			go.AddComponent<Stats>().SetHealth(35f);
 			go.AddComponent<SphereCollider>().isTrigger = true;
 			go.layer = EnemyHitLayer;
 			SpecialCollactable collactable = go.AddComponent<SpecialCollactable>();
@@ -200,7 +201,7 @@ namespace Host.Scenes
 		}
 
 		// The planet's ground (layer 10, tagged "Ground") under the shield: the colony and the shield generator
-		// hover one unit over it, on the shield, and are the defences that enemies seek.
+		// hover one unit over it, on the shield, are the defences that enemies seek, and take their shots.
 		static void AddGround(Planet planet)
 		{
 			GameObject ground = Ui.Child(planet.transform, "Ground");
@@ -209,27 +210,28 @@ namespace Host.Scenes
 			ground.AddComponent<SphereCollider>().radius = ShieldRadius - 1f;
 			foreach (DestroyableObject building in new DestroyableObject[] { planet.colony, planet.shieldGenerator })
 			{
+				building.gameObject.layer = PlayerHitLayer;
 				building.gameObject.AddComponent<HoverOverSurface>();
 				building.gameObject.AddComponent<AddToBuildable>();
 			}
 		}
 
-		// What the defence prefabs need in the field: they are the player's, their guns' turn and reach, and the mine's
-		// arming clip ending with its StopAnimation event.
+		// What the defence prefabs need in the field: they are the player's, their guns' turn and reach, ranges that
+		// meet the enemies as the player's shots do, and the mine's arming clip ending with its StopAnimation event.
 		static void FitDefences()
 		{
 			foreach (string name in new string[] { "Cannon_Turret", "Grenade_Turret", "Missile_Turret", "Railgun_Turret", "Minigun_Turret", "Mine", "RecruitTank" })
 			{
-				GameObject prefab = Resources.Load("Items/Defences/" + name) as GameObject;
-				if (prefab == null)
-				{
-					continue;
-				}
+				GameObject prefab = (GameObject)Resources.Load("Items/Defences/" + name);
 				Stats stats = prefab.GetComponent<Stats>();
 				stats.isPlayer = true;
 				// Guns turn this fast and fire at what is nearer than the range, over the shield.
 				stats.rotationSpeed = 90f;
 				stats.attackRange = 6f;
+				foreach (TriggerCollector range in prefab.GetComponentsInChildren<TriggerCollector>(true))
+				{
+					range.gameObject.layer = PlayerShotLayer;
+				}
 				Mine mine = prefab.GetComponent<Mine>();
 				if (mine != null && prefab.GetComponent<ClipEndEvent>() == null)
 				{
@@ -251,10 +253,6 @@ namespace Host.Scenes
 
 			void Update()
 			{
-				if (clipOwner == null)
-				{
-					return;
-				}
 				bool now = clipOwner.IsPlaying(clip);
 				if (playing && !now)
 				{

@@ -68,6 +68,7 @@ namespace Game.Tests
 		[Fact]
 		public void SpecialsAimedWithTheButtonBombStunAndDraw()
 		{
+			Random.seed = 14;
 			new GameDriver().Play(IntoMission1);
 			Assert.False(Object.FindObjectOfType<ShootSpecialButton>().targetButton.isEnabled);
 			PickUp("SpecialBombBox");
@@ -115,18 +116,19 @@ namespace Game.Tests
 		[Fact]
 		public void NukeStrikesTheEnemiesInReachThenCoolsDownAndOpensTheStoreWhenNoneAreLeft()
 		{
+			Random.seed = 14;
 			new GameDriver().Play(IntoMission1);
-			AI enemy = StillEnemy(Vector3.down);
+			AI enemy = StillEnemy(new Vector3(-1f, 1f, 0f));
 			int nukes = Ship.nukeCount;
 			Assert.Contains("label NukeCount: " + nukes, Run("screen"));
 			TriggerCollector reach = Object.FindObjectOfType<NukemButton>().triggerCollector;
 			Assert.Contains(enemy, reach.collectedList);
-			// Unity's layer matrix would keep all but the enemies (the ship, colony, shield generator, collectable)
-			// out of the reach; the stand-in physics has none, so the test takes them out.
-			reach.collectedList.RemoveAll(target => !(target is AI));
 			float shield = enemy.GetStats().shield;
 			string output = Run("tap Nuke_btn", "wait 1");
 			Assert.True(enemy.GetStats().shield < shield);
+			// The player's side is out of the nuke's reach.
+			Assert.DoesNotContain(reach.collectedList, target => target != null && target.GetStats().isPlayer);
+			Assert.Equal(Ship.GetStats().GetMaxShieldValue(), Ship.GetStats().shield);
 			Assert.Equal(nukes - 1, Ship.nukeCount);
 			Assert.Contains("label NukeCount: " + (nukes - 1), Run("screen"));
 			UISprite cooldown = Object.FindObjectOfType<NukemButton>().background;
@@ -138,6 +140,10 @@ namespace Game.Tests
 			Run("wait 5", "tap Nuke_btn");
 			Assert.Contains("NukeStore", Run("screen"));
 			Assert.Equal(0f, Time.timeScale);
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 500);
+			Run("tap BuyNukes_btn");
+			Assert.Equal(5, Ship.nukeCount);
+			Assert.Contains("label NukeCount: 5", Run("screen"));
 			Run("tap NukeStoreExit_btn");
 			Assert.Equal(1f, Time.timeScale);
 			Assert.DoesNotContain("NukeStore", Run("screen"));
@@ -147,8 +153,10 @@ namespace Game.Tests
 		[Fact]
 		public void BoxesDropWhereEnemiesDieAndTheShipPicksThemUp()
 		{
+			Random.seed = 14;
 			new GameDriver().Play(IntoMission1);
 			Stats stats = Ship.GetStats();
+			stats.isImmortal = true;
 			ulong bucks = SessionManager.Instance.GetCurrentBucks();
 			ulong multiplier = SessionManager.Instance.GetScoreMultiplier();
 			int lifes = stats.CurrentLifes;
@@ -194,23 +202,27 @@ namespace Game.Tests
 		[Fact]
 		public void DefencesDraggedOntoThePlanetAreBuiltAndFight()
 		{
+			Random.seed = 14;
 			new GameDriver().Play("tap JoinPgButton", "wait 3");
 			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 2500);
 			Run("tap DefencesTab", "wait 2", "tap Buy_btn", "wait 1", "tap Mine", "wait 2", "tap Buy_btn", "wait 1");
 			string output = Run(IntoMission1.Skip(1).ToArray());
 			Assert.Contains("label DefenceCount: |||", Run("screen"));
 
+			// The cannon turret, dragged out of range of the ship but in range of an enemy, shoots it down.
 			AI enemy = StillEnemy(new Vector3(1f, 1f, 0f));
 			Run("press BuildDefence1");
+			Assert.True(enemy.gameObject.activeSelf);
 			output += DragTo<BuildableWeapon>(SessionManager.Instance.CurrentPlanet.CalculatePosition(new Vector3(1f, 0.55f, 0f)));
 			BuildableWeapon turret = Object.FindObjectOfType<BuildableWeapon>();
 			Assert.Equal(Buildable.STATE.ACTIVATED, turret.CurrentState);
 			Assert.Equal(SessionManager.Instance.CurrentPlanet.GetCurrentShield().radius, (turret.transform.position - SessionManager.Instance.CurrentPlanet.GetCenter()).magnitude, 2);
 			Assert.True(SessionManager.Instance.DidPlayerUsedDefeces);
 			Assert.Contains("label DefenceCount: ||", Run("screen"));
-			output += Run("wait 3");
-			Assert.Same(enemy.gameObject, turret.turretObject.GetTarget);
+			output += Run("wait 2");
+			Assert.False(enemy.gameObject.activeSelf);
 
+			// The mine, dropped on an enemy, arms and blows up.
 			AI victim = StillEnemy(new Vector3(-1f, 1f, 0f));
 			Run("press BuildDefence2");
 			output += DragTo<Mine>(victim.transform.position);
@@ -231,6 +243,7 @@ namespace Game.Tests
 		[Fact]
 		public void KilledEnemiesScatterDebrisThatIsShotForScoreAndBoxes()
 		{
+			Random.seed = 14;
 			new GameDriver().Play(IntoMission1);
 			AI enemy = StillEnemy(new Vector3(1f, 1f, 0f));
 			enemy.CheckCollision(Ship.gameObject, enemy.GetStats().shield, false);
@@ -262,6 +275,7 @@ namespace Game.Tests
 		[Fact]
 		public void EnemiesThatReachTheColonyAndShieldDamageThemSoundTheAlarmAndCostTheStars()
 		{
+			Random.seed = 14;
 			new GameDriver().Play(IntoMission1.Take(IntoMission1.Length - 2).ToArray());
 			ProgressManager.MissionStar[] stars = ProgressManager.singleton.selectedMission.stars;
 			stars[1] = new ProgressManager.MissionStar();

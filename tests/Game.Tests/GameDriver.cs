@@ -26,6 +26,8 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 			StringWriter output = new StringWriter();
 			EngineHost.Log = output.WriteLine;
+			// The same numbers every run, so that what a test plays is what it checks.
+			UnityEngine.Random.seed = 1;
 			Commands.Start();
 			foreach (string command in commands)
 			{
