@@ -5,22 +5,13 @@ using Host;
 using Host.Scenes;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameDriver;
 
 namespace Game.Tests
 {
 	public class BonusTests
 	{
 		static readonly string[] IntoMission1 = { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission1", "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 4" };
-
-		static string Run(params string[] commands)
-		{
-			StringWriter output = new StringWriter();
-			foreach (string command in commands)
-			{
-				Commands.Run(command, output);
-			}
-			return output.ToString();
-		}
 
 		static PlayerShip Ship { get { return SessionManager.Instance.PlayerShip; } }
 

@@ -6,21 +6,12 @@ using GoogleFu;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameDriver;
 
 namespace Game.Tests
 {
 	public class CombatTests
 	{
-		static string Run(params string[] commands)
-		{
-			StringWriter output = new StringWriter();
-			foreach (string command in commands)
-			{
-				Commands.Run(command, output);
-			}
-			return output.ToString();
-		}
-
 		// The error lines, but for GameCenter's note that a new player has no achievements yet.
 		static string Errors(string output)
 		{

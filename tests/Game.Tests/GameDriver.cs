@@ -38,5 +38,16 @@ namespace Game.Tests
 			}
 			return output.ToString();
 		}
+
+		// Goes on with the game that runs now: more commands, and what they printed.
+		public static string Run(params string[] commands)
+		{
+			StringWriter output = new StringWriter();
+			foreach (string command in commands)
+			{
+				Commands.Run(command, output);
+			}
+			return output.ToString();
+		}
 	}
 }

@@ -4,21 +4,12 @@ using System.IO;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameDriver;
 
 namespace Game.Tests
 {
 	public class HangarTests
 	{
-		static string Run(params string[] commands)
-		{
-			StringWriter output = new StringWriter();
-			foreach (string command in commands)
-			{
-				Commands.Run(command, output);
-			}
-			return output.ToString();
-		}
-
 		static PlayerShip Ship()
 		{
 			return Object.FindObjectOfType<PlayerShip>();

@@ -5,6 +5,7 @@ using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameDriver;
 
 namespace Game.Tests
 {
@@ -13,16 +14,6 @@ namespace Game.Tests
 		static string[] Into(string button)
 		{
 			return new[] { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap " + button, "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 1" };
-		}
-
-		static string Run(params string[] commands)
-		{
-			StringWriter output = new StringWriter();
-			foreach (string command in commands)
-			{
-				Commands.Run(command, output);
-			}
-			return output.ToString();
 		}
 
 		static AI[] Enemies()

@@ -4,6 +4,7 @@ using Host;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
+using static Game.Tests.GameDriver;
 
 namespace Game.Tests
 {
@@ -81,17 +82,6 @@ namespace Game.Tests
 			Assert.Contains("Leaderboards: none", output);
 			Assert.Contains("Achievements: none", output);
 			Assert.Contains("label Label: Sign out", output);
-		}
-
-		// Goes on with the game that a driver started.
-		static string Run(params string[] commands)
-		{
-			StringWriter output = new StringWriter();
-			foreach (string command in commands)
-			{
-				Commands.Run(command, output);
-			}
-			return output.ToString();
 		}
 	}
 }

@@ -7,6 +7,7 @@ using Host;
 using MySDKCaller;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameDriver;
 
 namespace Game.Tests
 {
@@ -14,16 +15,6 @@ namespace Game.Tests
 	{
 		static readonly string[] ToStore = { "tap JoinPgButton", "wait 3", "tap Store_btn", "wait 1" };
 		static readonly string[] IntoMission1 = { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission1", "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 3" };
-
-		static string Run(params string[] commands)
-		{
-			StringWriter output = new StringWriter();
-			foreach (string command in commands)
-			{
-				Commands.Run(command, output);
-			}
-			return output.ToString();
-		}
 
 		static string Saves(GameDriver game)
 		{
