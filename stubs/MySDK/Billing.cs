@@ -5,19 +5,7 @@ namespace MySDKCaller
 {
 	public class Billing
 	{
-		private static Billing instance;
-
-		public static Billing Instance
-		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = new Billing();
-				}
-				return instance;
-			}
-		}
+		public static Billing Instance { get; } = new Billing();
 
 		// Host-facing: true once InitializeApp has run.
 		public bool AppInitialized { get; private set; }

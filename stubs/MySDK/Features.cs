@@ -5,19 +5,7 @@ namespace MySDKCaller
 {
 	public class Features
 	{
-		private static Features instance;
-
-		public static Features Instance
-		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = new Features();
-				}
-				return instance;
-			}
-		}
+		public static Features Instance { get; } = new Features();
 
 		public void ShowToastMessage(string msg)
 		{

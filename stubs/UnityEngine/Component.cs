@@ -53,11 +53,9 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			IEnumerator routine = EngineHost.Call(this, methodName, value, value != null, false) as IEnumerator;
+			IEnumerator routine = EngineHost.Call(this, methodName, null, false, false) as IEnumerator;
 			if (routine == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");

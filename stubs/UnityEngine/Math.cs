@@ -9,15 +9,11 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
@@ -97,7 +93,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.999999e-11f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -354,7 +349,6 @@ namespace UnityEngine
 		public float r, g, b, a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
@@ -407,18 +401,8 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 extents;
-
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-	}
+	public struct LayerMask { }
 }

@@ -10,17 +10,8 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material[] shared = { new Material() };
 
-		// A unit cube at the object's world position, scaled by its world scale.
-		public Bounds bounds
-		{
-			get
-			{
-				Vector3 scale = Vector3.one;
-				for (Transform t = transform; t != null; t = t.parent)
-					scale = Vector3.Scale(scale, t.localScale);
-				return new Bounds(transform.position, scale);
-			}
-		}
+		// A unit cube scaled by the object's world scale.
+		public Bounds bounds { get { return new Bounds { extents = transform.lossyScale * 0.5f }; } }
 
 		// Like Unity, the first use gives this renderer its own copies, so instances do not share colours.
 		public Material[] materials
@@ -51,16 +42,10 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
+	// Nothing reads a line's points back, so they are not kept.
 	public class LineRenderer : Renderer
 	{
-		Vector3[] positions = new Vector3[2];
-
-		public void SetPosition(int index, Vector3 position)
-		{
-			if (index >= positions.Length)
-				Array.Resize(ref positions, index + 1);
-			positions[index] = position;
-		}
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public class ParticleSystemRenderer : Renderer
@@ -71,8 +56,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 		internal Renderer owner;
 
 		public Material() { }
@@ -81,14 +64,13 @@ namespace UnityEngine
 		{
 			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors);
-			offsets = new Dictionary<string, Vector2>(source.offsets);
-			scales = new Dictionary<string, Vector2>(source.scales);
 		}
 
 		public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : Color.white; }
 		public void SetColor(string property, Color color) { colors[property] = color; }
-		public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
-		public void SetTextureScale(string property, Vector2 scale) { scales[property] = scale; }
+		// Texture offset and scale only move the picture, which nothing reads back.
+		public void SetTextureOffset(string property, Vector2 offset) { }
+		public void SetTextureScale(string property, Vector2 scale) { }
 	}
 
 	public class Mesh : Object
@@ -111,15 +93,12 @@ namespace UnityEngine
 
 	public class Texture2D : Texture { }
 
-	public class AudioClip : Object
-	{
-		public float length = 1f;
-	}
+	public class AudioClip : Object { }
 
-	// Plays in real time at its pitch; a clip ends after its length unless it loops. No clip counts as a 1 s clip.
+	// Plays in real time at its pitch; its (placeholder) clip ends after 1 s unless it loops.
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
+		const float Length = 1f;
 		public bool loop;
 		public bool mute;
 		public float volume = 1f;
@@ -148,8 +127,6 @@ namespace UnityEngine
 		public void Pause() { Advance(); playing = false; }
 
 		public void Stop() { playing = false; position = 0f; }
-
-		float Length { get { return clip != null ? clip.length : 1f; } }
 
 		void Advance()
 		{
@@ -286,7 +263,6 @@ namespace UnityEngine
 		Dictionary<string, string> statesOf = new Dictionary<string, string>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
-		Dictionary<string, int> ints = new Dictionary<string, int>();
 		string state;
 		float stateStart;
 		bool triggered;
@@ -297,7 +273,8 @@ namespace UnityEngine
 		public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public void SetInteger(string name, int value) { ints[name] = value; }
+		// Nothing reads an integer parameter back.
+		public void SetInteger(string name, int value) { }
 
 		public void SetBool(string name, bool value)
 		{

@@ -6,10 +6,8 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool enabledValue = true;
+		public bool enabled = true;
 		public bool isTrigger;
-
-		public bool enabled { get { return enabledValue; } set { enabledValue = value; } }
 
 		// The world-space shape: a sphere (radius in half.x) or an axis-aligned box around the collider.
 		internal virtual bool Shape(out Vector3 centre, out Vector3 half) { centre = transform.position; half = Vector3.zero; return false; }

@@ -12,8 +12,8 @@ namespace UnityEngine
 		static Dictionary<string, object> prefs;
 		static string file;
 
-		// Host-facing: drops the cache, so the next access reads the file again (EngineHost.Reset).
-		public static void Reload() { prefs = null; }
+		// Drops the cache, so the next access reads the file again (EngineHost.Reset).
+		internal static void Reload() { prefs = null; }
 
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 

@@ -13,8 +13,8 @@ namespace UnityEngine
 
 		public static ISocialPlatform Active { get { return platform; } }
 
-		// Host-facing: forgets the sign-in, the scores and the achievements (EngineHost.Reset).
-		public static void Reset() { platform = new LocalPlatform(); }
+		// Forgets the sign-in, the scores and the achievements (EngineHost.Reset).
+		internal static void Reset() { platform = new LocalPlatform(); }
 
 		internal static LocalPlatform Local { get { return platform; } }
 	}
@@ -71,7 +71,7 @@ namespace UnityEngine.SocialPlatforms
 		void ShowLeaderboardUI();
 	}
 
-	public class LocalUser : ILocalUser
+	class LocalUser : ILocalUser
 	{
 		public string id { get { return "local"; } }
 		public string userName { get { return "Player"; } }
@@ -87,14 +87,14 @@ namespace UnityEngine.SocialPlatforms
 		}
 	}
 
-	public class LocalAchievement : IAchievement
+	class LocalAchievement : IAchievement
 	{
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
 		public bool completed { get { return percentCompleted >= 100.0; } }
 	}
 
-	public class LocalPlatform : ISocialPlatform
+	class LocalPlatform : ISocialPlatform
 	{
 		readonly LocalUser user = new LocalUser();
 		readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();

@@ -4,11 +4,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double now, realNow;
-		static float scale = 1f;
 
 		public static float time { get { return (float)now; } }
-		public static float deltaTime { get { return EngineHost.FrameTime * scale; } }
-		public static float timeScale { get { return scale; } set { scale = value; } }
+		public static float deltaTime { get { return EngineHost.FrameTime * timeScale; } }
+		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get { return (float)realNow; } }
 	}
 }

@@ -67,11 +67,7 @@ namespace UnityEngine
 			set { localRot = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
 		}
 
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
-		}
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 right
 		{
