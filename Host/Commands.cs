@@ -21,7 +21,8 @@ namespace Host
 			EngineHost.RegisterScene("Boot", BootScene.Build);
 			EngineHost.RegisterScene("Menu", MenuScene.Build);
 			MissionScene.Register();
-			BootScene.RegisterResources();
+			// The part prefabs that PlayerShip.Load reads from Resources.
+			Catalogue.Register();
 			Application.LoadLevel(0);
 			// The boot loads scene 1 by itself; the second it is given lets both scenes settle.
 			EngineHost.Run(1f);
@@ -106,7 +107,7 @@ namespace Host
 			return null;
 		}
 
-		// A window: an active WindowBehaviour, or an active UIPanel outside any window.
+		// A window: an object with a WindowBehaviour or a UIPanel; each is printed on its own.
 		static bool IsWindow(GameObject go)
 		{
 			return go.GetComponent<WindowBehaviour>() != null || go.GetComponent<UIPanel>() != null;

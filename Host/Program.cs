@@ -8,7 +8,6 @@ namespace Host
 	{
 		public static int Main()
 		{
-			EngineHost.Log = Console.WriteLine;
 			Commands.Start();
 			string line;
 			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)

@@ -1,15 +1,11 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Keeps finished objects, such as killed wave enemies, switched off for reuse instead of
-/// destroying them.
+/// Switches finished objects, such as killed wave enemies, off instead of destroying them.
 /// </summary>
 public class ObjectPool : MonoBehaviour
 {
 	public static ObjectPool instance;
-
-	private List<GameObject> pooledObjects = new List<GameObject>();
 
 	void Awake()
 	{
@@ -19,9 +15,5 @@ public class ObjectPool : MonoBehaviour
 	public void PoolObject(GameObject go)
 	{
 		go.SetActive(false);
-		if (!pooledObjects.Contains(go))
-		{
-			pooledObjects.Add(go);
-		}
 	}
 }

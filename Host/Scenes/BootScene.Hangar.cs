@@ -1,5 +1,5 @@
 // The hangar's part windows (hull, weapon, shields, engine, defences) opened by its part tabs, the
-// out-of-money popup, the nuke purchase, and the shop catalogue they sell from.
+// out-of-money popup and the nuke purchase (the parts and the shop list they sell come from Catalogue.cs).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +7,7 @@ namespace Host.Scenes
 {
 	public static partial class BootScene
 	{
-		static partial void AddHangarWindows(Transform uiRoot)
+		static void AddHangarWindows(Transform uiRoot)
 		{
 			Popup popup = Ui.Window<Popup>(uiRoot, "OutOfMoneyPopup");
 			popup.gameObject.AddComponent<UIPanel>();
@@ -38,14 +38,21 @@ namespace Host.Scenes
 			}
 
 			// Five nukes for game currency; the hangar's labels show the bank and the nukes after it.
-			BuyNuke nuke = Ui.Button(hangar.transform, "BuyNuke_btn").gameObject.AddComponent<BuyNuke>();
+			BuyNuke nuke = NukeOffer(hangar.transform, "BuyNuke_btn");
+			nuke.igcLabel = hangar.igcLabel;
+			nuke.bucksLabel = hangar.bucksLabel;
+			nuke.nukesLabel = hangar.nukesLabel;
+		}
+
+		// A nuke purchase: the button, its price in game currency, its title and price labels.
+		static BuyNuke NukeOffer(Transform parent, string name)
+		{
+			BuyNuke nuke = Ui.Button(parent, name).gameObject.AddComponent<BuyNuke>();
 			nuke.currency.currency = ShopManager.CurrencyID.IGC;
 			nuke.currency.bank = 500;
 			nuke.title = Ui.Label(nuke.transform, "NukeTitle", "ID_NUKES");
 			nuke.prize = Ui.Label(nuke.transform, "NukePrice");
-			nuke.igcLabel = hangar.igcLabel;
-			nuke.bucksLabel = hangar.bucksLabel;
-			nuke.nukesLabel = hangar.nukesLabel;
+			return nuke;
 		}
 
 		// A grid button: its icon from the part icons, its level label.
@@ -53,12 +60,9 @@ namespace Host.Scenes
 		{
 			UIAtlas atlas = EngineHost.CreatePrefab("PartIcons").AddComponent<UIAtlas>();
 			atlas.spriteNames.Add("Icon_Default");
-			foreach (string name in GoogleFu.ShopItemStats.Instance.rowNames)
+			foreach (string part in Catalogue.Parts())
 			{
-				if (name.EndsWith("_Level_0"))
-				{
-					atlas.spriteNames.Add("Icon_" + name.Substring(0, name.Length - "_Level_0".Length));
-				}
+				atlas.spriteNames.Add("Icon_" + part);
 			}
 			GameObject go = EngineHost.CreatePrefab("PartButton");
 			go.AddComponent<BoxCollider>();

@@ -6,7 +6,7 @@ namespace Host.Scenes
 {
 	public static partial class BootScene
 	{
-		static partial void AddHudButtons(Transform hud)
+		static void AddHudButtons(Transform hud)
 		{
 			UIButton specialButton = Ui.Button(hud, "Special_btn");
 			specialButton.transform.localPosition = new Vector3(0.8f, -0.2f, 0f);
@@ -25,17 +25,12 @@ namespace Host.Scenes
 			reach.gameObject.layer = MissionScene.PlayerShotLayer;
 			nuke.triggerCollector = reach.gameObject.AddComponent<TriggerCollector>();
 			reach.gameObject.SetActive(false);
-			nuke.explosionEffect = EngineHost.CreatePrefab("NukeExplosion").AddComponent<ParticlePlayer>();
-			nuke.explosionEffect.gameObject.AddComponent<ParticleSystem>();
+			nuke.explosionEffect = MissionScene.PoolEffect("NukeExplosion").GetComponent<ParticlePlayer>();
 
 			// The nuke store, opened by the nuke button with no nukes left; the game waits while it is open.
 			GameObject store = Ui.Child(hud.parent, "NukeStore");
 			store.AddComponent<UIPanel>();
-			BuyNuke buy = Ui.Button(store.transform, "BuyNukes_btn").gameObject.AddComponent<BuyNuke>();
-			buy.currency.currency = ShopManager.CurrencyID.IGC;
-			buy.currency.bank = 500;
-			buy.title = Ui.Label(buy.transform, "NukesTitle", "ID_NUKES");
-			buy.prize = Ui.Label(buy.transform, "NukesPrice");
+			BuyNuke buy = NukeOffer(store.transform, "BuyNukes_btn");
 			buy.nukesLabel = nuke.amountLabel;
 			nuke.nukeStore = store;
 			nuke.exitNukeStore = Ui.Button(store.transform, "NukeStoreExit_btn", "ID_BACK").gameObject;

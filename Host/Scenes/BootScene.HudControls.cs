@@ -9,7 +9,7 @@ namespace Host.Scenes
 		// A finger this many pixels from a stick's centre gives full speed or full aim.
 		const float StickReach = 100f;
 
-		static partial void AddHudControls(Transform hud)
+		static void AddHudControls(Transform hud)
 		{
 			MoveStick move = Ui.Add<MoveStick>(hud, "MoveStick");
 			move.gameObject.AddComponent<BoxCollider>();
@@ -27,12 +27,9 @@ namespace Host.Scenes
 			AddHudButtons(hud);
 		}
 
-		// Later helpers: the special, nuke and build buttons of the HUD.
-		static partial void AddHudButtons(Transform hud);
-
 		// The hull holder takes the hits (it is hidden while the ship is dead); the collector holds what the blast of
 		// its explosion reaches.
-		static partial void AddPlayerCombat(PlayerShip ship)
+		static void AddPlayerCombat(PlayerShip ship)
 		{
 			SphereCollider hit = ship.shipHullHolder.AddComponent<SphereCollider>();
 			hit.isTrigger = true;

@@ -7,16 +7,11 @@ namespace Host.Scenes
 {
 	public static partial class BootScene
 	{
-		// Later helpers: the sticks and buttons that fly and fight from the HUD.
-		static partial void AddHudControls(Transform hud);
-
-		static partial void AddMissionWindows(Transform uiRoot)
+		static void AddMissionWindows(Transform uiRoot)
 		{
 			GameObject map = AddMap(uiRoot);
-			foreach (HangarMenu hangar in uiRoot.GetComponentsInChildren<HangarMenu>(true))
-			{
-				Shows(Ui.Button(hangar.transform, "Map_btn", "ID_MAP").gameObject, map, true);
-			}
+			HangarMenu hangar = uiRoot.GetComponentsInChildren<HangarMenu>(true)[0];
+			Shows(Ui.Button(hangar.transform, "Map_btn", "ID_MAP").gameObject, map, true);
 
 			LoadingScreen loading = Ui.Window<LoadingScreen>(uiRoot, "LoadingScreen");
 			loading.gameObject.AddComponent<BoxCollider>();

@@ -7,7 +7,7 @@ namespace Host.Scenes
 {
 	public static partial class BootScene
 	{
-		static partial void AddMissionEndWindows(Transform uiRoot)
+		static void AddMissionEndWindows(Transform uiRoot)
 		{
 			MissionEndScreen end = EndWindow(uiRoot, "MissionEndScreen");
 			Transform t = end.transform;

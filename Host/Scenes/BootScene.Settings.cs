@@ -7,7 +7,7 @@ namespace Host.Scenes
 {
 	public static partial class BootScene
 	{
-		static partial void AddSettingsWindow(Transform uiRoot)
+		static void AddSettingsWindow(Transform uiRoot)
 		{
 			SettingsWindow settings = Ui.Window<SettingsWindow>(uiRoot, "SettingsWindow");
 			Transform t = settings.transform;
@@ -28,13 +28,11 @@ namespace Host.Scenes
 			GameObject back = Ui.Button(t, "SettingsBack_btn", "ID_BACK").gameObject;
 			// Layout editing (the HUD is built before this window): the HUD shows over the hangar with its
 			// sticks and buttons draggable, until Back.
-			foreach (HUD hud in uiRoot.GetComponentsInChildren<HUD>(true))
-			{
-				Configurable[] configurables = hud.GetComponentsInChildren<Configurable>(true);
-				settings.showControlConfig = Ui.Button(t, "Controls_btn", "ID_CONTROLS");
-				LayoutEditing(settings.showControlConfig.gameObject, configurables, hud, true);
-				LayoutEditing(back, configurables, hud, false);
-			}
+			HUD hud = uiRoot.GetComponentsInChildren<HUD>(true)[0];
+			Configurable[] configurables = hud.GetComponentsInChildren<Configurable>(true);
+			settings.showControlConfig = Ui.Button(t, "Controls_btn", "ID_CONTROLS");
+			LayoutEditing(settings.showControlConfig.gameObject, configurables, hud, true);
+			LayoutEditing(back, configurables, hud, false);
 			back.AddComponent<CloseWindow>().windowToClose = settings;
 
 			SignGooglePlay signIn = Ui.Button(t, "SignIn_btn").gameObject.AddComponent<SignGooglePlay>();

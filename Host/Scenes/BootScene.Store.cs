@@ -8,7 +8,7 @@ namespace Host.Scenes
 {
 	public static partial class BootScene
 	{
-		static partial void AddStoreWindows(Transform uiRoot)
+		static void AddStoreWindows(Transform uiRoot)
 		{
 			IAPWindow iap = Ui.Window<IAPWindow>(uiRoot, "IAPWindow");
 			foreach (INAPPS.rowIds id in Enum.GetValues(typeof(INAPPS.rowIds)))
@@ -25,14 +25,10 @@ namespace Host.Scenes
 			iap.backButton.AddComponent<CloseWindow>().windowToClose = iap;
 
 			// The hangar's store button hides the hangar; IAPWindow shows it again when it closes.
-			foreach (HangarMenu hangar in uiRoot.GetComponentsInChildren<HangarMenu>(true))
-			{
-				GameObject button = Ui.Button(hangar.transform, "Store_btn", "ID_STORE").gameObject;
-				ShowWindow open = button.AddComponent<ShowWindow>();
-				open.elementToShow = iap.gameObject;
-				open.show = true;
-				button.AddComponent<ShowWindow>().elementToShow = hangar.gameObject;
-			}
+			HangarMenu hangar = uiRoot.GetComponentsInChildren<HangarMenu>(true)[0];
+			GameObject button = Ui.Button(hangar.transform, "Store_btn", "ID_STORE").gameObject;
+			Shows(button, iap.gameObject, true);
+			Shows(button, hangar.gameObject, false);
 
 			OutOfLifesPopup popup = Ui.Window<OutOfLifesPopup>(uiRoot, "OutOfLifesPopup");
 			TweenScale scale = popup.gameObject.AddComponent<TweenScale>();

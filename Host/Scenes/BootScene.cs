@@ -9,12 +9,6 @@ namespace Host.Scenes
 		// The ship's starting parts, by their Resources folder under "Items/" (PlayerShip.Load's folders).
 		const string StartHull = "Duck", StartWeapon = "Brewster", StartArmor = "Shield_MKI", StartEngine = "Engine40cyl";
 
-		// The part prefabs, loaded by PlayerShip.Load from Resources: the shop catalogue's.
-		public static void RegisterResources()
-		{
-			Catalogue.Register();
-		}
-
 		public static void Build()
 		{
 			Transform uiRoot = BuildUiRoot();
@@ -38,12 +32,6 @@ namespace Host.Scenes
 			init.progressManger.AddComponent<DontDestroy>();
 			init.rules = ScriptableObject.CreateInstance<Rules>();
 		}
-
-		static partial void AddHangarWindows(Transform uiRoot);
-		static partial void AddStoreWindows(Transform uiRoot);
-		static partial void AddSettingsWindow(Transform uiRoot);
-		static partial void AddMissionWindows(Transform uiRoot);
-		static partial void AddMissionEndWindows(Transform uiRoot);
 
 		static Transform BuildUiRoot()
 		{
@@ -93,9 +81,7 @@ namespace Host.Scenes
 			Effects effects = go.AddComponent<Effects>();
 			effects.explosionSoundID = "Explosion";
 			effects.respawnSoundID = "Respawn";
-			effects.respawnEffect = EngineHost.CreatePrefab("RespawnEffect");
-			effects.respawnEffect.AddComponent<ParticleSystem>();
-			effects.respawnEffect.AddComponent<ParticlePlayer>();
+			effects.respawnEffect = MissionScene.PoolEffect("RespawnEffect");
 
 			Inventory inventory = go.AddComponent<Inventory>();
 			inventory.tier = MissionFaction.PLANETARY_GUARD;
@@ -119,9 +105,6 @@ namespace Host.Scenes
 			AddPlayerCombat(ship);
 			return go;
 		}
-
-		// Later helpers: what the ship needs to fight (its hit collider, the targets its blast reaches, its explosion).
-		static partial void AddPlayerCombat(PlayerShip ship);
 
 		static T Load<T>(string path) where T : Component
 		{

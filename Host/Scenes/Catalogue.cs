@@ -42,9 +42,6 @@ namespace Host.Scenes
 			{ "RecruitTank", Defence(TankPart) },
 		};
 
-		// Later setups add what the mission needs (ammo, effects) to a part here.
-		static partial void FitForMissions(GameObject part, Inventory.ITEM_TYPE category);
-
 		public static string Folder(Inventory.ITEM_TYPE category)
 		{
 			switch (category)
@@ -58,7 +55,7 @@ namespace Host.Scenes
 		}
 
 		// The part names of the table in its order, each row name "<part>_Level_0" giving one part.
-		static IEnumerable<string> Parts()
+		public static IEnumerable<string> Parts()
 		{
 			foreach (string row in ShopItemStats.Instance.rowNames)
 			{
@@ -100,6 +97,7 @@ namespace Host.Scenes
 					info.upgrades[i].upgradeObject = weapon != null ? weapon.defaultAmmo : null;
 				}
 				info.Initialize();
+				// What the part needs in a mission (ammo, barrel, meshes): MissionScene.Combat.cs.
 				FitForMissions(go, kind.Key);
 				EngineHost.RegisterResource("Items/" + Folder(kind.Key) + "/" + name, go);
 			}

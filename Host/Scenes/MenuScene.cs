@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Host.Scenes
 {
-	public static partial class MenuScene
+	public static class MenuScene
 	{
 		public static void Build()
 		{
@@ -28,10 +28,7 @@ namespace Host.Scenes
 				View(root, MainMenuCamera.TargetPoint.WEAPON, new Vector3(0f, 0.5f, 1f)),
 				View(root, MainMenuCamera.TargetPoint.DEFENCES, new Vector3(3f, 0f, 0f))
 			};
-			AddHangarObjects(root);
 		}
-
-		static partial void AddHangarObjects(Transform root);
 
 		// A camera point: the part's pivot in the hangar and the camera's offset from it.
 		static MainMenuCamera.Config View(Transform root, MainMenuCamera.TargetPoint point, Vector3 position)

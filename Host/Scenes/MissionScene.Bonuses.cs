@@ -6,7 +6,7 @@ namespace Host.Scenes
 {
 	public static partial class MissionScene
 	{
-		static partial void AddBonusesAndDefences(Transform root)
+		static void AddBonusesAndDefences(Transform root)
 		{
 			SpecialWeapon bomb = SpecialBomb<SpecialBomb>("SpecialBomb", 100f);
 			SpecialWeapon emp = SpecialBomb<SpecialEmp>("SpecialEmp", 0f);
@@ -72,8 +72,7 @@ namespace Host.Scenes
 			GameObject go = EngineHost.CreatePrefab(name);
 			go.AddComponent<BoxCollider>().isTrigger = true;
 			T box = go.AddComponent<T>();
-			box.graphicsHolder = EngineHost.CreatePrefab("Graphics", go.transform);
-			box.graphicsHolder.AddComponent<MeshRenderer>();
+			box.graphicsHolder = Graphics(go);
 			box.timer.enable = true;
 			box.timer.timeToPickUp = 20f;
 			return box;
@@ -98,21 +97,9 @@ namespace Host.Scenes
 		// An effect that plays when switched on and goes once played.
 		static GameObject OnceEffect(string name)
 		{
-			GameObject go = EngineHost.CreatePrefab(name);
-			go.AddComponent<ParticleSystem>();
-			go.AddComponent<ParticlePlayer>();
+			GameObject go = PoolEffect(name);
 			go.AddComponent<DestroyParticleAfterPlay>();
 			return go;
-		}
-
-		// A trigger sphere that collects the enemies in reach: it meets what the player's shots meet.
-		static TriggerCollector Reach(GameObject owner, float radius)
-		{
-			SphereCollider sphere = EngineHost.CreatePrefab("Reach", owner.transform).AddComponent<SphereCollider>();
-			sphere.isTrigger = true;
-			sphere.radius = radius;
-			sphere.gameObject.layer = PlayerShotLayer;
-			return sphere.gameObject.AddComponent<TriggerCollector>();
 		}
 
 		static T Special<T>(string name) where T : SpecialWeapon
@@ -130,7 +117,7 @@ namespace Host.Scenes
 			T bomb = Special<T>(name);
 			bomb.bombGraphics = EngineHost.CreatePrefab("BombGraphics", bomb.transform).AddComponent<MeshRenderer>();
 			bomb.explosionEffect = OnceEffect(name + "Explosion");
-			bomb.triggerCollector = Reach(bomb.gameObject, 3f);
+			bomb.triggerCollector = Collector(bomb.gameObject, "Reach", 3f, PlayerShotLayer);
 			bomb.damage = damage;
 			bomb.peepSoundID = "Bomb_Peep";
 			bomb.explosionSoundID = "Explosion_Bomb";
@@ -150,7 +137,7 @@ namespace Host.Scenes
 			decoy.hullGraphics.AddComponent<MeshRenderer>();
 			decoy.topParticleSystem = EngineHost.CreatePrefab("Top", decoy.hullGraphics.transform).AddComponent<ParticleSystemRenderer>();
 			decoy.bottomParticleSystem = EngineHost.CreatePrefab("Bottom", decoy.hullGraphics.transform).AddComponent<ParticleSystemRenderer>();
-			decoy.closestTargetsCollector = Reach(go, 12f);
+			decoy.closestTargetsCollector = Collector(go, "Reach", 12f, PlayerShotLayer);
 			decoy.particleOnDestory = OnceEffect("DecoyGone");
 			return special;
 		}
@@ -175,8 +162,7 @@ namespace Host.Scenes
 				piece.layer = EnemyHitLayer;
 				Debris debris = piece.AddComponent<Debris>();
 				piece.AddComponent<CollisionInfo>().targetObject = debris;
-				debris.debrisGraphics = EngineHost.CreatePrefab("Graphics", piece.transform);
-				debris.debrisGraphics.AddComponent<MeshRenderer>();
+				debris.debrisGraphics = Graphics(piece);
 				debris.collactables.enable = true;
 				debris.collactables.probabilityList = drops;
 			}
@@ -235,10 +221,7 @@ namespace Host.Scenes
 				Mine mine = prefab.GetComponent<Mine>();
 				if (mine != null && prefab.GetComponent<ClipEndEvent>() == null)
 				{
-					ClipEndEvent clipEnd = prefab.AddComponent<ClipEndEvent>();
-					clipEnd.clipOwner = mine.animationComponent;
-					clipEnd.clip = "Mine_arm";
-					clipEnd.message = "StopAnimation";
+					ClipEnd(prefab, mine.animationComponent, "Mine_arm", "StopAnimation");
 				}
 			}
 		}

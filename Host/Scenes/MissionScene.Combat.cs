@@ -20,7 +20,7 @@ namespace Host.Scenes
 		// The enemy guns of this scene's prefabs, whose ammo the WeaponPool keeps (filled by DressEnemy, used once).
 		static readonly List<WeaponBase> pooledGuns = new List<WeaponBase>();
 
-		static partial void AddWeaponsAndPools(Transform root)
+		static void AddWeaponsAndPools(Transform root)
 		{
 			ParticlePool particles = root.GetComponentInChildren<ParticlePool>();
 			foreach (string effect in new[] { "Explosion", "Hit" })
@@ -122,9 +122,15 @@ namespace Host.Scenes
 		// A blast collector of a shot, on its side's shot layer: it holds only what the shot may hit.
 		static TriggerCollector Blast(ProjectileBase shot, float radius, int layer)
 		{
-			TriggerCollector blast = Trigger<TriggerCollector>(shot.gameObject, "Blast", Vector3.zero, radius);
-			blast.gameObject.layer = layer;
-			return blast;
+			return Collector(shot.gameObject, "Blast", radius, layer);
+		}
+
+		// A trigger sphere on a shot layer that collects what that side's shots may hit.
+		static TriggerCollector Collector(GameObject owner, string name, float radius, int layer)
+		{
+			TriggerCollector collector = Trigger<TriggerCollector>(owner, name, Vector3.zero, radius);
+			collector.gameObject.layer = layer;
+			return collector;
 		}
 
 		// A missile that explodes on whatever it meets (or at its end), hurting all its collector holds.
@@ -240,7 +246,7 @@ namespace Host.Scenes
 			return animator;
 		}
 
-		static partial void DressEnemy(GameObject prefab, string kind)
+		static void DressEnemy(GameObject prefab, string kind)
 		{
 			Effects effects = prefab.GetComponent<Effects>();
 			effects.explosionSoundID = "Explosion";
@@ -329,8 +335,6 @@ namespace Host.Scenes
 			tail.shipHullHolder = Part(go, "HullHolder", Vector3.zero);
 			tail.hullGraphics = Graphics(tail.shipHullHolder);
 			Hittable(tail.hullGraphics, tail, HullRadius);
-			tail.squadron = new AI.Squadron();
-			tail.squadron.list = new List<Ship>();
 			tail.debrisPrefab = EngineHost.CreatePrefab("Debris");
 			tail.weapons = new[] { Gun(tail.shipHullHolder, "Fregate_Modular_tail_Turret", Vector3.zero) };
 			fregate.tailAI = tail;
@@ -567,7 +571,7 @@ namespace Host.Scenes
 	{
 		// The shop's weapons and the defences' guns: the ammo they fire, from a barrel ahead of the hull. A hull and
 		// its weapon mount have meshes, which the decoy copies.
-		static partial void FitForMissions(GameObject part, Inventory.ITEM_TYPE category)
+		static void FitForMissions(GameObject part, Inventory.ITEM_TYPE category)
 		{
 			if (category == Inventory.ITEM_TYPE.HULL)
 			{

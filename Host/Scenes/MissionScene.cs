@@ -95,17 +95,11 @@ namespace Host.Scenes
 			Ui.Child(root, "VictoryElements");
 			Ui.Add<ObjectPool>(root, "ObjectPool");
 			Ui.Add<ParticlePool>(root, "ParticlePool");
-			Ui.Add<DebrisCollectorPool>(root, "DebrisCollectorPool").bufferSize = new int[0];
-			Ui.Add<BonusBoxManager>(root, "BonusBoxManager").specialBonusBoxes = new BonusBox[0];
+			Ui.Add<DebrisCollectorPool>(root, "DebrisCollectorPool");
+			Ui.Add<BonusBoxManager>(root, "BonusBoxManager");
 			AddWeaponsAndPools(root);
 			AddBonusesAndDefences(root);
 		}
-
-		// Later helpers: the weapon and ammo pools, and the bonus boxes and defences, of every mission scene.
-		static partial void AddWeaponsAndPools(Transform root);
-		static partial void AddBonusesAndDefences(Transform root);
-		// Later helpers: weapons, parts and effects of an enemy prefab of the given kind (an EnemyKinds key).
-		static partial void DressEnemy(GameObject prefab, string kind);
 
 		// The planet: its shield sphere, the shield generator and the colony on the surface.
 		static Planet BuildPlanet(Transform root)
@@ -149,9 +143,7 @@ namespace Host.Scenes
 			WaveManager waveManager = go.AddComponent<WaveManager>();
 			waveManager.defendBeam = Ui.Child(root, "DefendBeam").transform;
 			waveManager.startNextWaveByKillCount = byKills;
-			waveManager.winLoseConfig = new WaveManager.WinLoseConfig();
 			waveManager.winLoseConfig.objectToDefend.Add(planet.colony);
-			waveManager.infiniteMode = new WaveManager.InfiniteMode();
 			if (timer)
 			{
 				waveManager.winLoseConfig.winByKillingAll = false;
@@ -171,7 +163,6 @@ namespace Host.Scenes
 			}
 
 			Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-			waveManager.waves = new List<Wave>();
 			string[] waves = plan.Split('|');
 			for (int w = 0; w < waves.Length; w++)
 			{
@@ -220,11 +211,11 @@ namespace Host.Scenes
 		{
 			GameObject go = EngineHost.CreatePrefab(kind);
 			go.AddComponent<Stats>();
-			go.AddComponent<Effects>().explosionSoundID = string.Empty;
+			go.AddComponent<Effects>();
 			go.AddComponent<Rigidbody>();
 			DestroyableObject enemy = EnemyKinds[kind](go);
-			GameObject holder = Ui.Child(go.transform, "HullHolder");
-			GameObject hull = Ui.Child(holder.transform, "Hull");
+			GameObject holder = Part(go, "HullHolder", Vector3.zero);
+			GameObject hull = Part(holder, "Hull", Vector3.zero);
 			hull.AddComponent<MeshRenderer>();
 			hull.AddComponent<SphereCollider>().isTrigger = true;
 			hull.AddComponent<CollisionInfo>().targetObject = enemy;
@@ -234,9 +225,6 @@ namespace Host.Scenes
 				ai.shipName = kind;
 				ai.shipHullHolder = holder;
 				ai.hullGraphics = hull;
-				ai.weapons = new WeaponBase[0];
-				ai.squadron = new AI.Squadron();
-				ai.squadron.list = new List<Ship>();
 			}
 			DressEnemy(go, kind);
 			return go;
