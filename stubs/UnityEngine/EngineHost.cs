@@ -293,7 +293,7 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
-				if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(o) != null)
+				if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(o) != null)
 					continue;
 				Type t = f.FieldType;
 				object v = null;
