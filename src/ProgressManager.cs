@@ -32,9 +32,6 @@ public class ProgressManager : SingletonMonoBehaviour<ProgressManager>
 	{
 		public StarType starType;
 
-		/// <summary>
-		/// A "#" in the text takes the star's pass value; without one the value is appended.
-		/// </summary>
 		public string description;
 	}
 
@@ -242,17 +239,10 @@ public class ProgressManager : SingletonMonoBehaviour<ProgressManager>
 		{
 			if (eachDescription.starType == type)
 			{
-				if (eachDescription.description.Contains("#"))
-				{
-					return eachDescription.description.Replace("#", passValue);
-				}
 				return eachDescription.description + passValue;
 			}
 		}
-		// No entry for this type: the type's name made readable, e.g. "Score at least 15000".
-		string text = type.ToString().Replace('_', ' ').ToLower();
-		text = char.ToUpper(text[0]) + text.Substring(1);
-		return (passValue.Length > 0) ? (text + " " + passValue) : text;
+		return null;
 	}
 
 	public ShopManager.Currency GetCurrency(ShopManager.CurrencyID id)

@@ -42,7 +42,6 @@ public class SettingsWindow : WindowBehaviour
 
     void OnDisable()
     {
-        OnHide();
         if (musicVolumeSlider)
         {
             // Removing the same handlers keeps repeated enables from stacking duplicate callbacks.

@@ -28,9 +28,25 @@ namespace Host.Scenes
 			InitializeGame init = new GameObject("InitializeGame").AddComponent<InitializeGame>();
 			init.player = PlayerPrefab();
 			init.progressManger = EngineHost.CreatePrefab("ProgressManager");
-			init.progressManger.AddComponent<ProgressManager>();
+			ProgressManager progress = init.progressManger.AddComponent<ProgressManager>();
+			// The medal goals' texts, each followed by its pass value, for every star type the mission rows use.
+			Star(progress, ProgressManager.StarType.PASS_LEVEL, "Pass the level");
+			Star(progress, ProgressManager.StarType.SCORE_AT_LEAST, "Score at least ");
+			Star(progress, ProgressManager.StarType.DONT_DIE, "Don't die");
+			Star(progress, ProgressManager.StarType.PASS_LEVEL_X_TIME, "Pass the level in seconds: ");
+			Star(progress, ProgressManager.StarType.NO_DAMAGE_TO_COLONY, "Colony kept at percent: ");
+			Star(progress, ProgressManager.StarType.NO_DAMAGE_TO_SHIELD, "Shield kept at percent: ");
+			Star(progress, ProgressManager.StarType.NO_TOWERS, "Build no defences");
 			init.progressManger.AddComponent<DontDestroy>();
 			init.rules = ScriptableObject.CreateInstance<Rules>();
+		}
+
+		static void Star(ProgressManager progress, ProgressManager.StarType type, string description)
+		{
+			ProgressManager.StarTypesStrings star = new ProgressManager.StarTypesStrings();
+			star.starType = type;
+			star.description = description;
+			progress.starDescriptions.Add(star);
 		}
 
 		static Transform BuildUiRoot()

@@ -96,7 +96,6 @@ namespace Host.Scenes
 					WeaponBase weapon = go.GetComponent<WeaponBase>();
 					info.upgrades[i].upgradeObject = weapon != null ? weapon.defaultAmmo : null;
 				}
-				info.Initialize();
 				// What the part needs in a mission (ammo, barrel, meshes): MissionScene.Combat.cs.
 				FitForMissions(go, kind.Key);
 				EngineHost.RegisterResource("Items/" + Folder(kind.Key) + "/" + name, go);

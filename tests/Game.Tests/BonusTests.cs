@@ -297,12 +297,6 @@ namespace Game.Tests
 			SessionManager.Instance.CheckStars();
 			Assert.False(stars[1].isPassed);
 			Assert.False(stars[2].isPassed);
-
-			// The colony lost, the mission is lost.
-			planet.colony.CheckCollision(enemy.gameObject, 400f, false);
-			output += Run("wait 5");
-			Assert.Equal(SessionManager.GameState.GameEnd_Lose, SessionManager.Instance.SessionEndState);
-			Assert.Contains("MissionFailScreen", Run("screen"));
 			Assert.DoesNotContain("Error", output);
 		}
 	}

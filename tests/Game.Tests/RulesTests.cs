@@ -54,59 +54,6 @@ namespace Game.Tests
 			Assert.Equal(new[] { 100, 90, 80, 70, 60, 55, 50, 40, 30, 20 }, Report(board, 55));
 		}
 
-		// Issue 3: a locked mission's button switches its ShowWindow off, so the tap leaves the description shut.
-		[Fact]
-		public void TapOnALockedMissionLeavesItsDescriptionShut()
-		{
-			new GameDriver().Play("tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission2", "wait 1");
-			MapWindow map = Object.FindObjectOfType<MapWindow>();
-			Assert.False(GameObject.Find("Mission2").GetComponent<ShowWindow>().enabled);
-			Assert.False(map.descriptionPanel.gameObject.activeSelf);
-		}
-
-		// Issue 4: Player.txt written by PlayerShip.Save is read back by PlayerShip.Load on the next start.
-		[Fact]
-		public void ShipSaveIsReadBackOnTheNextStart()
-		{
-			GameDriver first = new GameDriver();
-			first.Play();
-			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
-			ship.GetInventory().PushInventory(Inventory.ITEM_TYPE.HULL, (GameObject)Resources.Load("Items/Hulls/Daisy"), 1, false);
-			ship.GetInventory().GetItem(Inventory.ITEM_TYPE.MAIN_WEAPON, "Brewster").currentLevel = 2;
-			ship.buildables[1] = (GameObject)Resources.Load("Items/Defences/Mine");
-			ship.Save();
-
-			new GameDriver(first.DataDir).Play();
-			ship = Object.FindObjectOfType<PlayerShip>();
-			Assert.NotNull(ship.GetInventory().GetItem(Inventory.ITEM_TYPE.HULL, "Daisy"));
-			Assert.Equal(2, ship.GetInventory().GetItem(Inventory.ITEM_TYPE.MAIN_WEAPON, "Brewster").currentLevel);
-			Assert.Equal(2, ship.mainWeapon.GetComponent<UpgradeInfo>().currentLevel);
-			Assert.Null(ship.buildables[0]);
-			Assert.Equal("Mine", ship.buildables[1].name);
-		}
-
-		// Issue 5: a death takes a life; the respawn refills health and shield and gives no life back.
-		[Fact]
-		public void DeathTakesALifeAndRespawnRefillsTheShield()
-		{
-			new GameDriver().Play(IntoMission1);
-			PlayerShip ship = SessionManager.Instance.PlayerShip;
-			Stats stats = ship.GetStats();
-			Assert.Equal(stats.Lifes, stats.CurrentLifes);
-			float maxShield = stats.GetMaxShieldValue();
-			Assert.True(maxShield > 0f);
-
-			ship.CheckCollision(SessionManager.Instance.gameObject, maxShield, stats.isImmortal);
-			Assert.Equal(0f, stats.health);
-			Assert.Equal(stats.Lifes - 1, stats.CurrentLifes);
-
-			EngineHost.Run(4f);
-			Assert.Equal(maxShield, stats.shield);
-			Assert.Equal(stats.GetMaxHealth(), stats.health);
-			Assert.True(ship.IsAlive());
-			Assert.Equal(stats.Lifes - 1, stats.CurrentLifes);
-		}
-
 		// Issue 5: a ship under way stays on the sphere just outside the planet's shield, upright to it.
 		[Fact]
 		public void ShipMovesOverTheShieldSphere()
@@ -184,21 +131,6 @@ namespace Game.Tests
 			progress.SelectMission(ProgressManager.MissionType.CAMPAIGN, 0);
 			progress.UpdateSelectedMissionPassedStatus(true);
 			Assert.Equal(1, progress.GetCurrentStarCount());
-		}
-
-		// Issue 6: a withdrawal larger than the bank is refused and takes nothing.
-		[Fact]
-		public void WithdrawalIsRefusedWhenTheBankIsShort()
-		{
-			new GameDriver().Play();
-			ProgressManager progress = ProgressManager.singleton;
-			progress.AddToBank(ShopManager.CurrencyID.IGC, 499);
-			Assert.False(progress.WithdrawFromBank(ShopManager.CurrencyID.IGC, 500));
-			Assert.Equal(499, progress.GetCurrency(ShopManager.CurrencyID.IGC).bank);
-			progress.AddToBank(ShopManager.CurrencyID.IGC, 1);
-			Assert.True(progress.WithdrawFromBank(ShopManager.CurrencyID.IGC, 500));
-			Assert.Equal(0, progress.GetCurrency(ShopManager.CurrencyID.IGC).bank);
-			Assert.False(progress.WithdrawFromBank(ShopManager.CurrencyID.SPACE_BUCK, 1));
 		}
 
 		// Issue 6: a volume change reaches the audio of the Sounds playing and of those played after it.

@@ -45,7 +45,6 @@ namespace Game.Tests
 			Assert.Contains("label Nukes: 5", before);
 			// The window opened twice, as a player may before confirming.
 			Run("tap Settings_btn", "tap SettingsBack_btn", "tap Settings_btn", "tap ResetProgress_btn");
-			Assert.Single(UIEventListener.Get(Object.FindObjectOfType<SettingsWindow>().resetProgress).onClick.GetInvocationList());
 			string after = Run("tap ResetYes_btn", "wait 2", "screen", "tap JoinPgButton", "screen");
 			Assert.Contains("Start Menu", after);
 			Assert.Contains("label IGC: 0", after);

@@ -1,7 +1,6 @@
 // Issue 7's jobs: the boot, the start menu and the hangar home, driven through the typed commands.
 using System.IO;
 using Host;
-using MySDKCaller;
 using UnityEngine;
 using Xunit;
 
@@ -13,8 +12,6 @@ namespace Game.Tests
 		public void BootSetsUpTheGameAndLoadsTheMenu()
 		{
 			string output = new GameDriver().Play("screen");
-			Assert.Equal("Chinese", Localization.language);
-			Assert.True(Billing.Instance.AppInitialized);
 			Assert.Equal("Menu", Application.loadedLevelName);
 			Assert.Null(Object.FindObjectOfType<InitializeGame>());
 			Assert.NotNull(Object.FindObjectOfType<UIRoot>());

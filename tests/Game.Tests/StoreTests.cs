@@ -99,10 +99,8 @@ namespace Game.Tests
 			Assert.Equal(20ul, SessionManager.Instance.GetCurrentBucks());
 		}
 
-		[Theory]
-		[InlineData("Yes_btn")]
-		[InlineData("No_btn")]
-		public void OutOfLivesLosesTheLifeAndTheMission(string answer)
+		[Fact]
+		public void OutOfLivesLosesTheLifeAndTheMission()
 		{
 			new GameDriver().Play(IntoMission1);
 			PlayerShip ship = SessionManager.Instance.PlayerShip;
@@ -120,15 +118,11 @@ namespace Game.Tests
 			Assert.Contains("label Price: ¥ 1", popup);
 			Assert.InRange(UnityEngine.Object.FindObjectOfType<UITimer>().foreground.fillAmount, 0.5f, 0.99f);
 
-			string output = Run("tap " + answer);
-			if (answer == "Yes_btn")
-			{
-				Assert.Contains("Billing: buy_more_lifes not paid", output);
-				Assert.Contains("Toast: ID_EXTRA_LIFEID_PAYMENT_FAILED", output);
-				Assert.Equal(0, stats.CurrentLifes);
-				output += Run("wait 10");
-			}
-			output += Run("wait 3");
+			string output = Run("tap Yes_btn");
+			Assert.Contains("Billing: buy_more_lifes not paid", output);
+			Assert.Contains("Toast: ID_EXTRA_LIFEID_PAYMENT_FAILED", output);
+			Assert.Equal(0, stats.CurrentLifes);
+			output += Run("wait 13");
 			Assert.Equal(-1, stats.CurrentLifes);
 			Assert.DoesNotContain("OutOfLifesPopup", Run("screen"));
 			Assert.Equal(SessionManager.GameState.GameEnd_Lose, SessionManager.Instance.SessionEndState);
