@@ -22,7 +22,7 @@ namespace Host.Scenes
 			MainMenuCamera menuCamera = cameraObject.AddComponent<MainMenuCamera>();
 			menuCamera.pointConfigs = new MainMenuCamera.Config[]
 			{
-				View(root, MainMenuCamera.TargetPoint.HULL, new Vector3(0f, 0f, 0f)),
+				View(root, MainMenuCamera.TargetPoint.HULL, new Vector3(0f, 0.3f, 0f)),
 				View(root, MainMenuCamera.TargetPoint.SHIELDS, new Vector3(0f, 0.5f, 0f)),
 				View(root, MainMenuCamera.TargetPoint.ENGINE, new Vector3(0f, 0f, -1f)),
 				View(root, MainMenuCamera.TargetPoint.WEAPON, new Vector3(0f, 0.5f, 1f)),

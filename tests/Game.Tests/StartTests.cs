@@ -59,12 +59,17 @@ namespace Game.Tests
 		[Fact]
 		public void PartTabMovesTheMenuCamera()
 		{
-			new GameDriver().Play("tap JoinPgButton", "wait 3");
-			Vector3 before = MainMenuCamera.Instance.transform.position;
+			// Entering the hangar brings the camera to the hull view, 4 to the side of and 1.5 above the hull.
+			new GameDriver().Play("tap JoinPgButton", "wait 5");
+			Vector3 hullView = new Vector3(-4f, 1.8f, 0f);
+			Assert.True(Vector3.Distance(hullView, MainMenuCamera.Instance.transform.position) < 0.1f);
 			Commands.Run("tap EngineTab", TextWriter.Null);
 			Commands.Run("wait 3", TextWriter.Null);
 			Assert.Equal(MainMenuCamera.TargetPoint.ENGINE, MainMenuCamera.Instance.Target);
-			Assert.True(Vector3.Distance(before, MainMenuCamera.Instance.transform.position) > 1f);
+			Assert.True(Vector3.Distance(hullView, MainMenuCamera.Instance.transform.position) > 1f);
+			Commands.Run("tap HullTab", TextWriter.Null);
+			Commands.Run("wait 3", TextWriter.Null);
+			Assert.True(Vector3.Distance(hullView, MainMenuCamera.Instance.transform.position) < 0.1f);
 		}
 
 		[Fact]
