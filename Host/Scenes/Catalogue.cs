@@ -206,6 +206,8 @@ namespace Host.Scenes
 			SphereCollider sphere = Child(g.transform, "Range").AddComponent<SphereCollider>();
 			sphere.isTrigger = true;
 			sphere.radius = radius;
+			// A defence's range meets what the player's shots meet.
+			sphere.gameObject.layer = MissionScene.PlayerShotLayer;
 			return sphere.gameObject.AddComponent<TriggerCollector>();
 		}
 

@@ -202,8 +202,8 @@ namespace Host.Scenes
 			}
 		}
 
-		// What the defence prefabs need in the field: they are the player's, their guns' turn and reach, ranges that
-		// meet the enemies as the player's shots do, and the mine's arming clip ending with its StopAnimation event.
+		// What the defence prefabs need in the field: they are the player's, their guns' turn and reach, and the mine's
+		// arming clip ending with its StopAnimation event.
 		static void FitDefences()
 		{
 			foreach (string name in new string[] { "Cannon_Turret", "Grenade_Turret", "Missile_Turret", "Railgun_Turret", "Minigun_Turret", "Mine", "RecruitTank" })
@@ -214,10 +214,6 @@ namespace Host.Scenes
 				// Guns turn this fast and fire at what is nearer than the range, over the shield.
 				stats.rotationSpeed = 90f;
 				stats.attackRange = 6f;
-				foreach (TriggerCollector range in prefab.GetComponentsInChildren<TriggerCollector>(true))
-				{
-					range.gameObject.layer = PlayerShotLayer;
-				}
 				Mine mine = prefab.GetComponent<Mine>();
 				if (mine != null && prefab.GetComponent<ClipEndEvent>() == null)
 				{

@@ -73,9 +73,11 @@ namespace Game.Tests
 			game.Play("tap JoinPgButton", "wait 3");
 			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 2500);
 
+			// The turrets on show pick no target in the hangar, so they throw nothing.
 			string output = Run("tap DefencesTab", "wait 2", "screen");
 			Assert.Contains("label PartName: ID_CANNON_TURRET_NAME", output);
 			Assert.Contains("label Cost: 1250", output);
+			Assert.DoesNotContain("Error", output);
 			output = Run("tap Buy_btn", "wait 1", "tap Mine", "wait 2", "tap Buy_btn", "wait 1", "screen");
 			Assert.Contains("sprite Slot1_icon: Icon_Cannon_Turret", output);
 			Assert.Contains("sprite Slot2_icon: Icon_Mine", output);
