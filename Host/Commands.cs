@@ -15,9 +15,10 @@ namespace Host
 			// The project's collision matrix: a shot touches only what the other side is hit on.
 			for (int layer = 0; layer < 32; layer++)
 			{
-				Physics.IgnoreLayerCollision(MissionScene.PlayerShotLayer, layer, layer != MissionScene.EnemyHitLayer);
+				Physics.IgnoreLayerCollision(MissionScene.PlayerShotLayer, layer, layer != MissionScene.EnemyHitLayer && layer != MissionScene.DebrisLayer);
 				Physics.IgnoreLayerCollision(MissionScene.EnemyShotLayer, layer, layer != MissionScene.PlayerHitLayer);
 			}
+			Physics.IgnoreLayerCollision(MissionScene.DebrisLayer, MissionScene.DebrisLayer, true);
 			EngineHost.RegisterScene("Boot", BootScene.Build);
 			EngineHost.RegisterScene("Menu", MenuScene.Build);
 			MissionScene.Register();

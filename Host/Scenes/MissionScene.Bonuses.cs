@@ -142,8 +142,8 @@ namespace Host.Scenes
 			return special;
 		}
 
-		// Four pieces, each shot down for hit score and perhaps a box. Their colliders are points: pieces born at
-		// one spot must not strike each other (Unity's layer matrix keeps them apart).
+		// Four pieces, each shot down for hit score and perhaps a box, on the debris layer: pieces born at one spot
+		// must not strike each other (the layer matrix keeps them apart).
 		static GameObject DebrisCollector(Debris.Collactable[] drops)
 		{
 			GameObject go = EngineHost.CreatePrefab("Debris");
@@ -158,8 +158,8 @@ namespace Host.Scenes
 				stats.rotationSpeed = 30f;
 				piece.AddComponent<Effects>().explosionSoundID = "Explosion";
 				piece.AddComponent<Rigidbody>();
-				piece.AddComponent<SphereCollider>().radius = 0f;
-				piece.layer = EnemyHitLayer;
+				piece.AddComponent<SphereCollider>().radius = 0.3f;
+				piece.layer = DebrisLayer;
 				Debris debris = piece.AddComponent<Debris>();
 				piece.AddComponent<CollisionInfo>().targetObject = debris;
 				debris.debrisGraphics = Graphics(piece);

@@ -2,8 +2,8 @@
 // each enemy kind's weapons, parts and animation events, and the ammo the shop's weapons and defences fire.
 //
 // The project's collision matrix lets a shot touch only what the other side is hit on: the player's shots (layer
-// 12, WeaponBase's default) the enemies' hit colliders (layer 9), the enemies' shots (13) the player's (8); every
-// reach and every other shot stays out of their way.
+// 12, WeaponBase's default) the enemies' hit colliders (layer 9) and debris (14), the enemies' shots (13) the
+// player's (8); every reach and every other shot stays out of their way, and debris out of debris's.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,7 +11,7 @@ namespace Host.Scenes
 {
 	public static partial class MissionScene
 	{
-		public const int PlayerHitLayer = 8, EnemyHitLayer = 9, PlayerShotLayer = 12, EnemyShotLayer = 13;
+		public const int PlayerHitLayer = 8, EnemyHitLayer = 9, PlayerShotLayer = 12, EnemyShotLayer = 13, DebrisLayer = 14;
 		const float ShotRadius = 0.15f, HullRadius = 0.6f;
 		public const float PlayerHitRadius = 0.8f;
 		// Where shots leave a gun: ahead of the hull, the enemies' a little over the shield (their ships fly on it).

@@ -242,15 +242,22 @@ namespace Game.Tests
 			Debris[] pieces = Object.FindObjectsOfType(typeof(Debris)).Cast<Debris>().ToArray();
 			Assert.Equal(4, pieces.Length);
 			int boxes = Object.FindObjectsOfType(typeof(BonusBox)).Length;
+			// Each piece, held in the line of fire of the shoot stick, is shot down for its hit score.
+			output += Run("press ShootStick", "drag 80 0", "wait 0.3");
+			Transform barrel = Ship.mainWeapon.barrell.transform;
 			foreach (Debris piece in pieces)
 			{
 				Assert.Equal(MissionScene.ShieldRadius, piece.transform.position.magnitude, 2);
 				ulong score = SessionManager.Instance.GetCurrentScore();
-				piece.CheckCollision(Ship.gameObject, piece.GetStats().health, false);
+				for (int i = 0; i < 30 && piece.gameObject.activeSelf; i++)
+				{
+					piece.transform.position = (barrel.position + barrel.forward * 2f).normalized * MissionScene.ShieldRadius;
+					output += Run("wait 0.1");
+				}
 				Assert.True(SessionManager.Instance.GetCurrentScore() >= score + (ulong)piece.GetStats().score);
 				Assert.False(piece.gameObject.activeSelf);
 			}
-			output += Run("wait 0.5");
+			output += Run("release", "wait 0.5");
 			Assert.True(Object.FindObjectsOfType(typeof(BonusBox)).Length > boxes);
 
 			// The special collectable, shot down, drops its multiplier box.
