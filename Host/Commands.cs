@@ -149,7 +149,9 @@ namespace Host
 				UISprite sprite = go.GetComponent<UISprite>();
 				if (sprite != null)
 				{
-					output.WriteLine("  sprite " + go.name + ": " + sprite.spriteName);
+					// A gauge drawn as a fill shows how much of it is filled; a full sprite shows no fill.
+					string fill = sprite.fillAmount < 1f ? " (fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + ")" : "";
+					output.WriteLine("  sprite " + go.name + ": " + sprite.spriteName + fill);
 				}
 				UISlider slider = go.GetComponent<UISlider>();
 				if (slider != null)

@@ -114,7 +114,8 @@ namespace Game.Tests
 			string second = Screen();
 			Assert.Contains("label Wave: ID_WAVE 2/2", second);
 			Assert.Contains("label Score: 1500", second);
-			Assert.Equal(0.1f, Object.FindObjectOfType<HUD>().secondObjectiveIcon.fillAmount, 3);
+			// The score goal's gauge is drawn as a fill: 1500 of 15000.
+			Assert.Contains("sprite MedalGoal2: Icon_Medal_SCORE_AT_LEAST (fill 0.10)", second);
 		}
 
 		[Fact]
