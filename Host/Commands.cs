@@ -17,8 +17,9 @@ namespace Host
 			{
 				Physics.IgnoreLayerCollision(MissionScene.PlayerShotLayer, layer, layer != MissionScene.EnemyHitLayer && layer != MissionScene.DebrisLayer);
 				Physics.IgnoreLayerCollision(MissionScene.EnemyShotLayer, layer, layer != MissionScene.PlayerHitLayer);
+				// Debris meets the player's shots and the player's side alone.
+				Physics.IgnoreLayerCollision(MissionScene.DebrisLayer, layer, layer != MissionScene.PlayerShotLayer && layer != MissionScene.PlayerHitLayer);
 			}
-			Physics.IgnoreLayerCollision(MissionScene.DebrisLayer, MissionScene.DebrisLayer, true);
 			EngineHost.RegisterScene("Boot", BootScene.Build);
 			EngineHost.RegisterScene("Menu", MenuScene.Build);
 			MissionScene.Register();

@@ -3,7 +3,7 @@
 //
 // The project's collision matrix lets a shot touch only what the other side is hit on: the player's shots (layer
 // 12, WeaponBase's default) the enemies' hit colliders (layer 9) and debris (14), the enemies' shots (13) the
-// player's (8); every reach and every other shot stays out of their way, and debris out of debris's.
+// player's (8); every reach and every other shot stays out of their way, and debris meets only the player's side.
 using System.Collections.Generic;
 using UnityEngine;
 
