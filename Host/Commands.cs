@@ -64,7 +64,7 @@ namespace Host
 					EngineHost.Frame();
 					break;
 				case "release":
-					UICamera.Release();
+					UICamera.Release(rest.Length > 0 ? rest : null);
 					EngineHost.Run(2 * EngineHost.FrameTime);
 					break;
 				case "key":

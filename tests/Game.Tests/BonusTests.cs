@@ -114,9 +114,12 @@ namespace Game.Tests
 			Assert.Contains("label NukeCount: " + nukes, Run("screen"));
 			TriggerCollector reach = Object.FindObjectOfType<NukemButton>().triggerCollector;
 			Assert.Contains(enemy, reach.collectedList);
+			Assert.Contains(Object.FindObjectOfType<SpecialCollactable>(), reach.collectedList);
 			float shield = enemy.GetStats().shield;
 			string output = Run("tap Nuke_btn", "wait 1");
 			Assert.True(enemy.GetStats().shield < shield);
+			// The special collectable is struck down once, for one box.
+			Assert.Single(Object.FindObjectsOfType(typeof(MultiplierBonusBox)));
 			// The player's side is out of the nuke's reach.
 			Assert.DoesNotContain(reach.collectedList, target => target != null && target.GetStats().isPlayer);
 			Assert.Equal(Ship.GetStats().GetMaxShieldValue(), Ship.GetStats().shield);

@@ -75,6 +75,12 @@ namespace Game.Tests
 			Assert.True(Vector3.Distance(start, Ship.CachedTransform.position) > 3f);
 			Assert.True(Vector3.Angle(heading, Ship.CachedHullHolderTransform.forward) > 30f);
 			Assert.Equal(Host.Scenes.MissionScene.ShieldRadius + 0.09f, Ship.CachedTransform.position.magnitude, 2);
+			// A second finger shoots while the first flies; each stick lets go on its own.
+			output += Run("press ShootStick", "drag 80 0", "wait 0.3");
+			Assert.True(Ship.GetCurrentSpeed() > 1f);
+			Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<ProjectileBase>() != null && g.transform.parent == null);
+			output += Run("release ShootStick", "wait 1");
+			Assert.True(Ship.GetCurrentSpeed() > 1f);
 			output += Run("release", "wait 3");
 			Assert.True(Ship.GetCurrentSpeed() < 0.1f);
 
