@@ -1,5 +1,6 @@
 // Issue 10's jobs: the settings window's volumes, progress reset, HUD layout editing and sign-in.
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -59,18 +60,31 @@ namespace Game.Tests
 		public void LayoutEditingMovesAStickThatStaysMovedNextTime()
 		{
 			GameDriver first = new GameDriver();
-			first.Play("tap JoinPgButton", "wait 2", "tap Settings_btn", "tap Controls_btn");
-			MoveStick stick = Object.FindObjectOfType<MoveStick>();
-			Vector3 start = UICamera.currentCamera.WorldToScreenPoint(stick.transform.position);
-			Run("press " + stick.name, "drag 100 50", "release", "tap SettingsBack_btn");
-			// The stick follows the finger on the screen.
-			Vector3 end = UICamera.currentCamera.WorldToScreenPoint(stick.transform.position);
-			Assert.Equal(100f, end.x - start.x, 1);
-			Assert.Equal(50f, end.y - start.y, 1);
-			Vector3 moved = stick.transform.localPosition;
+			string output = first.Play("tap JoinPgButton", "wait 2", "tap Settings_btn", "tap Controls_btn");
+			// A stick, a HUD button and the build buttons' grid (its buttons are off until a mission fills them).
+			Component[] dragged = { Object.FindObjectOfType<MoveStick>(), Object.FindObjectOfType<NukemButton>(), Object.FindObjectOfType<ConfigurableGrid>() };
+			Vector3[] moved = new Vector3[dragged.Length];
+			for (int i = 0; i < dragged.Length; i++)
+			{
+				// Each follows the finger on the screen, the build buttons together with their grid.
+				Transform[] parts = dragged[i].GetComponentsInChildren<Transform>();
+				Vector3[] start = parts.Select(p => UICamera.currentCamera.WorldToScreenPoint(p.position)).ToArray();
+				output += Run("press " + dragged[i].name, "drag 100 50", "release");
+				for (int j = 0; j < parts.Length; j++)
+				{
+					Vector3 end = UICamera.currentCamera.WorldToScreenPoint(parts[j].position);
+					Assert.Equal(100f, end.x - start[j].x, 1);
+					Assert.Equal(50f, end.y - start[j].y, 1);
+				}
+				moved[i] = dragged[i].transform.localPosition;
+			}
+			output += Run("tap SettingsBack_btn");
+			Assert.DoesNotContain("Exception", output);
 
 			new GameDriver(first.DataDir).Play("tap JoinPgButton", "wait 2", "tap Settings_btn", "tap Controls_btn");
-			Assert.Equal(moved, Object.FindObjectOfType<MoveStick>().transform.localPosition);
+			Assert.Equal(moved[0], Object.FindObjectOfType<MoveStick>().transform.localPosition);
+			Assert.Equal(moved[1], Object.FindObjectOfType<NukemButton>().transform.localPosition);
+			Assert.Equal(moved[2], Object.FindObjectOfType<ConfigurableGrid>().transform.localPosition);
 		}
 
 		[Fact]
