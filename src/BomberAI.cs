@@ -101,11 +101,10 @@ public class BomberAI : AI
             _targetShip = null;
         }
 
-        // Index 1 is used on the assumption that the leaving target is still at index 0 of the
-        // list.
-        if (closestTargetsCollector.collectedList.Count > 1)
+        // The collector has already taken the leaving target out of the list.
+        if (closestTargetsCollector.collectedList.Count > 0)
         {
-            EnemyInRange(closestTargetsCollector.collectedList[1]);
+            EnemyInRange(closestTargetsCollector.collectedList[0]);
         }
     }
 

@@ -118,14 +118,14 @@ public class BonusScoreWindow : MonoBehaviour {
             // Assumes defenceBonus has at least as many rows as there are objects to defend.
             for (int i = 0; i < defendableObjs.Count; i++)
             {
-                // Bonus scales with remaining health; e.g. 50 of 200 health at 1000 gives 0.25 *
+                // Bonus scales with remaining shield; e.g. 50 of 200 shield at 1000 gives 0.25 *
                 // 1000 = 250, truncated by the ulong cast.
-                var finalScore = (ulong)((defendableObjs[i].GetStats().health / defendableObjs[i].GetStats().GetMaxHealth()) * Rules.Instance.defendableBonusScore);
+                var finalScore = (ulong)((defendableObjs[i].GetStats().shield / defendableObjs[i].GetStats().GetMaxShieldValue()) * Rules.Instance.defendableBonusScore);
                 defenceBonus[i].bonusObject.SetActive(true);
 
                 defenceBonus[i].titleLabel.text = Localization.Get("ID_DEFENCE_BONUS");
-                // Shows the health fraction as a percentage with one decimal, e.g. 25.0.
-                defenceBonus[i].valueLabel.text = Rules.Instance.defendableBonusScore.ToString() + " X " + ((defendableObjs[i].GetStats().health / defendableObjs[i].GetStats().GetMaxHealth()) * 100f).ToString("0.0");
+                // Shows the shield fraction as a percentage with one decimal, e.g. 25.0.
+                defenceBonus[i].valueLabel.text = Rules.Instance.defendableBonusScore.ToString() + " X " + ((defendableObjs[i].GetStats().shield / defendableObjs[i].GetStats().GetMaxShieldValue()) * 100f).ToString("0.0");
                 defenceBonus[i].totalValueLabel.text = finalScore.ToString();
             }
         }

@@ -146,10 +146,8 @@ public class MissionEndScreen : WindowBehaviour
 				System.Collections.Generic.List<DestroyableObject> defendables = WaveManager.Instance.winLoseConfig.objectToDefend;
 				for (int i = 0; i < defendables.Count; ++i)
 				{
-					// Each defendable adds defendableBonusScore scaled by its health ratio; if
-					// health and max health are integer types the division truncates, so only
-					// full-health objects add anything.
-					SessionManager.Instance.AddScoreNoMultipliers((ulong)(Rules.Instance.defendableBonusScore * (defendables[i].GetStats().health / defendables[i].GetStats().GetMaxHealth())));
+					// Each defendable adds defendableBonusScore scaled by the shield it has left.
+					SessionManager.Instance.AddScoreNoMultipliers((ulong)(Rules.Instance.defendableBonusScore * (defendables[i].GetStats().shield / defendables[i].GetStats().GetMaxShieldValue())));
 				}
 			}
 

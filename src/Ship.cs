@@ -180,8 +180,8 @@ public class Ship : DestroyableObject
 
 	/// <summary>
 	/// Ships take damage on the shield and start the hit flash: the shield indicator while shield
-	/// above the health part is left, the hull otherwise. A ship does not die here: its OnHit sees
-	/// the shield at zero and handles the death once.
+	/// above the health part is left, the hull otherwise; below it, health follows the shield. A
+	/// ship does not die here: its OnHit sees the shield at zero and handles the death once.
 	/// </summary>
 	public override void CheckCollision(GameObject other, float damage, bool isImmortal)
 	{
@@ -193,6 +193,7 @@ public class Ship : DestroyableObject
 			{
 				shieldImpactIndicator.SetActive(true);
 			}
+			m_stats.health = Mathf.Min(m_stats.health, m_stats.shield);
 			OnHit(other.transform, isImmortal);
 		}
 	}

@@ -158,6 +158,9 @@ namespace Game.Tests
 		{
 			GameDriver game = new GameDriver();
 			string output = game.Play(Into("Mission1"));
+			// The colony bombed to half its shield.
+			Colony colony = (Colony)SessionManager.Instance.CurrentPlanet.colony;
+			colony.CheckCollision(colony.gameObject, colony.GetStats().shield / 2f, false);
 			output += KillWaves(60f);
 			ulong score = SessionManager.Instance.GetCurrentScore();
 			Assert.True(score >= 1000UL);
@@ -166,12 +169,16 @@ namespace Game.Tests
 			Assert.Contains("MissionEndScreen", end);
 			Assert.DoesNotContain("HUD", end);
 			Assert.Contains("label MissionName: ID_MISSION_1_TITLE", end);
-			// Three lives and the unharmed colony add their bonuses to the score reported and banked.
+			// Three lives and the colony at about half (a shot or two more hit it in the fight) add their bonuses to
+			// the score reported and banked.
 			Assert.Contains("label Value: 10000 X 3", end);
 			Assert.Contains("label Total: 30000", end);
-			Assert.Contains("label Value: 10000 X 100.0", end);
+			System.Text.RegularExpressions.Match defence = System.Text.RegularExpressions.Regex.Match(end, "label Value: 10000 X \\d+\\.\\d\\s+label Total: (\\d+)");
+			Assert.True(defence.Success, end);
+			ulong bonus = ulong.Parse(defence.Groups[1].Value);
+			Assert.InRange(bonus, 4500UL, 5000UL);
 			int final = PlayerPrefs.GetInt("mission_1Local_HighScore_0");
-			Assert.InRange((ulong)final, score + 40000, SessionManager.Instance.GetCurrentScore());
+			Assert.InRange((ulong)final, score + 30000 + bonus, SessionManager.Instance.GetCurrentScore());
 			int igc = final / 1000;
 			Assert.Equal(igc, Bank(ShopManager.CurrencyID.IGC));
 			Assert.Equal(igc, PlayerPrefs.GetInt("Progress_IGC"));

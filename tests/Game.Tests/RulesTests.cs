@@ -1,5 +1,7 @@
-// The rules that the jobs rest on (issues 2-6), each called as the game calls it, in a booted game.
+// The rules that the jobs rest on (issues 2-6, 18), each called as the game calls it, in a booted game.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -148,6 +150,103 @@ namespace Game.Tests
 			Assert.Equal(0.4f, playing.audio.volume, 3);
 			Assert.Equal(0.4f, later.audio.volume, 3);
 			Assert.Equal(0.25f, music.audio.volume, 3);
+		}
+
+		// Campaign mission n, opened, played from the map after what is asked in the hangar.
+		static void Mission(int n, params string[] inHangar)
+		{
+			ProgressManager.singleton.InitMissionDatabase(true);
+			GameDriver.Run("tap JoinPgButton", "wait 3");
+			GameDriver.Run(inHangar);
+			GameDriver.Run("tap Map_btn", "wait 1", "tap Mission" + n, "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 2");
+		}
+
+		// Runs until an enemy that the test wants has landed and flies over the shield.
+		static T Landed<T>(Func<AI, bool> wanted) where T : AI
+		{
+			for (int i = 0; i < 300; i++)
+			{
+				AI ai = UnityEngine.Object.FindObjectsOfType(typeof(AI)).Cast<AI>().FirstOrDefault(a => a.enabled && wanted(a) && (a.IsInState(AI.STATE.MOVE) || a.IsInState(AI.STATE.ATTACK)));
+				if (ai != null)
+				{
+					return (T)ai;
+				}
+				GameDriver.Run("wait 0.2");
+			}
+			throw new Xunit.Sdk.XunitException("no enemy landed");
+		}
+
+		// Issue 18: below its health part a ship's health follows its shield, so one shot down has none left: the
+		// tesla counts the kill towards Zzap, and the hive boss shot as its shield closes stops attacking and dies
+		// instead of closing it again.
+		[Fact]
+		public void AShipShotDownHasNoHealthLeft()
+		{
+			new GameDriver().Play("tap Settings_btn", "tap SignIn_btn", "tap SettingsBack_btn");
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 1000);
+			PlayerPrefs.SetInt("TeslaKill_ID", 499);
+			Mission(7, "tap WeaponTab", "wait 2", "tap Teslagun", "wait 2", "tap Buy_btn", "wait 1");
+			PlayerShip ship = SessionManager.Instance.PlayerShip;
+			ship.GetStats().isImmortal = true;
+			AI fighter = Landed<AI>(a => !(a is HiveBoss));
+			fighter.enabled = false;
+			fighter.CachedTransform.position = ship.CachedTransform.position + ship.CachedHullHolderTransform.forward * 2f;
+			GameDriver.Run("press ShootStick", "drag 80 0");
+			for (int i = 0; i < 60 && fighter.gameObject.activeSelf; i++)
+			{
+				EngineHost.Frame();
+			}
+			// Counted as it dies (its debris, zapped after, count on their own).
+			Assert.False(fighter.IsAlive());
+			Assert.Equal(500, PlayerPrefs.GetInt("TeslaKill_ID"));
+			GameDriver.Run("release");
+			bool zapped = false;
+			Social.Active.LoadAchievements(all => zapped = all.Any(a => a.id == GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Zzap) && a.percentCompleted >= 100.0));
+			Assert.True(zapped);
+
+			HiveBoss hive = Landed<HiveBoss>(a => a is HiveBoss);
+			for (int i = 0; i < 300 && !hive.hullGraphics.animation.IsPlaying("HiveBoss_EndLoad"); i++)
+			{
+				GameDriver.Run("wait 0.1");
+			}
+			hive.CheckCollision(ship.gameObject, hive.GetStats().shield, false);
+			GameDriver.Run("wait 0.5");
+			Assert.True(hive.GetStats().health <= 0f);
+			Assert.False(hive.IsInState(AI.STATE.MOVE) || hive.IsInState(AI.STATE.ATTACK));
+			Assert.False(hive.shieldObject.activeSelf || hive.GetStats().isImmortal);
+			Assert.True(hive.hullGraphics.animation.IsPlaying("HiveBoss_Death"));
+		}
+
+		// Issue 18: when the first target leaves a bomber's reach, its bombs turn to the first one left.
+		[Fact]
+		public void BomberTurnsToTheFirstTargetLeftInItsReach()
+		{
+			new GameDriver().Play();
+			Mission(4);
+			// The reach of the bomber's prefab, meeting what the enemies' shots meet.
+			BomberAI prefab = WaveManager.Instance.waves[0].objectsList[0].spawn.GetComponent<BomberAI>();
+			GameObject reach = EngineHost.CreatePrefab("Reach", prefab.transform);
+			reach.layer = Host.Scenes.MissionScene.EnemyShotLayer;
+			reach.AddComponent<SphereCollider>().isTrigger = true;
+			prefab.closestTargetsCollector = reach.AddComponent<TriggerCollector>();
+
+			BomberAI bomber = Landed<BomberAI>(a => a is BomberAI);
+			bomber.enabled = false;
+			bomber.CachedTransform.position = Vector3.up * (Host.Scenes.MissionScene.ShieldRadius + 0.5f);
+			Planet planet = SessionManager.Instance.CurrentPlanet;
+			DestroyableObject[] targets = { SessionManager.Instance.PlayerShip, planet.shieldGenerator, planet.colony };
+			foreach (DestroyableObject target in targets)
+			{
+				target.gameObject.layer = Host.Scenes.MissionScene.PlayerHitLayer;
+				target.CachedTransform.position = bomber.CachedTransform.position;
+				GameDriver.Run("wait 0.1");
+			}
+			TriggerCollector collector = bomber.closestTargetsCollector;
+			Assert.Equal(targets, collector.collectedList);
+			targets[0].CachedTransform.position = -bomber.CachedTransform.position;
+			GameDriver.Run("wait 0.1");
+			Assert.Equal(targets.Skip(1), collector.collectedList);
+			Assert.Equal(targets[1].gameObject, bomber.weapons[1].GetTarget);
 		}
 	}
 }
