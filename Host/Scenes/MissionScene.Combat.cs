@@ -274,6 +274,8 @@ namespace Host.Scenes
 					Bomb bomb = Gun<Bomb>(holder, "Bomber_turtle_turrets_Turret", Shot<Grenade>("Bomb", 1f).gameObject, Vector3.zero);
 					bomb.barrell.transform.localPosition = new Vector3(0f, 0.1f, 1.2f);
 					ai.weapons = new WeaponBase[] { Beamer(holder, "Bomber_MainWeapon"), bomb };
+					// The bombs' reach, meeting what the enemies' shots meet.
+					ai.closestTargetsCollector = Collector(prefab, "Reach", 2f, EnemyShotLayer);
 					break;
 				case "Fregate_Ringular":
 					ai.weapons = new WeaponBase[]

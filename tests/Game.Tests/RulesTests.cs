@@ -223,13 +223,6 @@ namespace Game.Tests
 		{
 			new GameDriver().Play();
 			Mission(4);
-			// The reach of the bomber's prefab, meeting what the enemies' shots meet.
-			BomberAI prefab = WaveManager.Instance.waves[0].objectsList[0].spawn.GetComponent<BomberAI>();
-			GameObject reach = EngineHost.CreatePrefab("Reach", prefab.transform);
-			reach.layer = Host.Scenes.MissionScene.EnemyShotLayer;
-			reach.AddComponent<SphereCollider>().isTrigger = true;
-			prefab.closestTargetsCollector = reach.AddComponent<TriggerCollector>();
-
 			BomberAI bomber = Landed<BomberAI>(a => a is BomberAI);
 			bomber.enabled = false;
 			bomber.CachedTransform.position = Vector3.up * (Host.Scenes.MissionScene.ShieldRadius + 0.5f);
