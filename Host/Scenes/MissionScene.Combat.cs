@@ -14,6 +14,16 @@ namespace Host.Scenes
 		public const int PlayerHitLayer = 8, EnemyHitLayer = 9, PlayerShotLayer = 12, EnemyShotLayer = 13;
 		const float ShotRadius = 0.15f, HullRadius = 0.6f;
 		public const float PlayerHitRadius = 0.8f;
+		// The hit spheres of the kinds (and boss parts) bigger than a fighter's hull, as their models would be: a
+		// frigate's reaches its side guns, a boss's covers what it carries, the hive's the muzzle of a ship it sits on,
+		// and the snake's tail parts (held straight behind it, so rising off the shield) the shots passing under them.
+		// The rest take HullRadius.
+		static readonly Dictionary<string, float> HitRadii = new Dictionary<string, float>
+		{
+			{ "Bomber", 1f }, { "Fregate_Ringular", 1.2f }, { "Bug_Builder", 1.2f }, { "Fregate_Modular", 1.2f },
+			{ "Boss_HiveBoss", 2f }, { "Boss_Tower", 1.5f }, { "Boss_Snake", 1.2f }, { "Boss_Snake_Tailpart", 1f },
+			{ "Boss_Queen", 1.5f }, { "Queen_LeftArm", 1f }, { "Queen_RightArm", 1f }, { "Queen_Head", 1.2f },
+		};
 		// Where shots leave a gun: ahead of the hull, the enemies' a little over the shield (their ships fly on it).
 		internal static readonly Vector3 PlayerMuzzle = new Vector3(0f, 0f, 1.4f), EnemyMuzzle = new Vector3(0f, 0.3f, 1.2f);
 
@@ -77,6 +87,12 @@ namespace Host.Scenes
 			sphere.isTrigger = true;
 			sphere.radius = radius;
 			(go.GetComponent<CollisionInfo>() ?? go.AddComponent<CollisionInfo>()).targetObject = target;
+		}
+
+		static float HitRadius(string kind)
+		{
+			float radius;
+			return HitRadii.TryGetValue(kind, out radius) ? radius : HullRadius;
 		}
 
 		// A projectile: the moving root with its trigger, and the holder that points the way it flies. Its body makes
@@ -252,7 +268,7 @@ namespace Host.Scenes
 			effects.explosionSoundID = "Explosion";
 			effects.dieEffect = PoolEffect("Explosion");
 			CollisionInfo hull = prefab.GetComponentInChildren<CollisionInfo>();
-			Hittable(hull.gameObject, hull.targetObject, HullRadius);
+			Hittable(hull.gameObject, hull.targetObject, HitRadius(kind));
 			AI ai = prefab.GetComponent<AI>();
 			GameObject holder = hull.transform.parent.gameObject;
 			switch (kind)
@@ -452,7 +468,7 @@ namespace Host.Scenes
 			DestroyablePart part = go.AddComponent<DestroyablePart>();
 			part.partGraphics = Graphics(go).renderer;
 			part.debrisPrefab = EngineHost.CreatePrefab("Debris");
-			Hittable(go, part, HullRadius);
+			Hittable(go, part, HitRadius(name));
 			return part;
 		}
 

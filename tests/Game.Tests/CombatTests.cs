@@ -1,5 +1,6 @@
 // Issue 13's jobs: flying and dying, shooting, the enemies and the bosses, played through the sticks and the map.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using GoogleFu;
@@ -54,6 +55,51 @@ namespace Game.Tests
 		static void Hit(DestroyableObject target, float damage)
 		{
 			target.CheckCollision(Ship.gameObject, damage, target.GetStats().isImmortal);
+		}
+
+		// The railgun, bought and upgraded in the hangar.
+		static readonly string[] Railgun = { "tap WeaponTab", "wait 2", "tap Railgun", "wait 2", "tap Buy_btn", "wait 1", "tap Buy_btn", "wait 1" };
+
+		// Shoots at the enemy as a player does, until done (or the time is up): the shoot stick held far out toward it on
+		// the screen, ahead of it as it moves (a shot flies 30 units a second), turned by what the shots miss it by. Out
+		// of reach, or where nothing lands for a while (something in the way), the ship flies to it or round it first:
+		// one touch is held at a time.
+		static string ShootAt(DestroyableObject enemy, Func<bool> done)
+		{
+			Transform target = enemy.GetComponentsInChildren<CollisionInfo>(true)[0].transform;
+			Stats stats = enemy.GetStats();
+			string output = "";
+			Vector3 held = Vector3.zero, last = target.position;
+			float turn = 0f, shield = stats.shield;
+			for (int i = 0; i < 150 && !done(); i++)
+			{
+				Camera camera = SessionManager.Instance.MainCamera;
+				Vector3 ship = Ship.CachedTransform.position;
+				Vector3 ahead = target.position + (target.position - last) / 0.2f * Vector3.Distance(target.position, ship) / 30f;
+				Vector3 way = (camera.WorldToScreenPoint(ahead) - camera.WorldToScreenPoint(ship)).normalized;
+				bool far = Vector3.Distance(target.position, ship) > 10f, stuck = i % 15 == 14 && stats.shield >= shield && !stats.isImmortal;
+				shield = i % 15 == 14 ? stats.shield : shield;
+				last = target.position;
+				if (i == 0 || far || stuck)
+				{
+					output += Run("release") + (i == 0 ? "" : Run("press MoveStick", Drag((far ? way : new Vector3(-way.y, way.x, 0f)) * 60f), "wait 0.5", "release"));
+					output += Run("press ShootStick");
+					held = Vector3.zero;
+					last = target.position;
+					continue;
+				}
+				Vector3 aim = Quaternion.Euler(0f, 0f, turn) * way * 200f;
+				output += Run(Drag(aim - held), "wait 0.2");
+				held = aim;
+				Vector3 gun = Ship.mainWeapon.barrell.transform.forward;
+				turn -= Mathf.Atan2(Vector3.Dot(ship.normalized, Vector3.Cross(gun, ahead - ship)), Vector3.Dot(gun, ahead - ship)) * Mathf.Rad2Deg;
+			}
+			return output + Run("release");
+		}
+
+		static string Drag(Vector3 by)
+		{
+			return string.Format(CultureInfo.InvariantCulture, "drag {0} {1}", by.x, by.y);
 		}
 
 		static bool Reported(AchievementID.rowIds id)
@@ -132,14 +178,16 @@ namespace Game.Tests
 			string[][] missions = { new[] { "3", "Hunter_Diver", "Kamikaze", "Hunter_Fighter" }, new[] { "4", "Bomber", "Defender_Basic" }, new[] { "5", "Fregate_Ringular" }, new[] { "6", "Bug_Builder", "Fregate_Modular" } };
 			foreach (string[] mission in missions)
 			{
-				string output = Mission(int.Parse(mission[0]));
+				string output = Mission(int.Parse(mission[0]), false, 2600, Railgun);
 				for (int k = 1; k < mission.Length; k++)
 				{
-					// Those seen before are shot down as they land, so that this one's wave comes and it alone fights.
+					// Those seen before (and the builder's turrets) are shot down as they land, so that this one's wave
+					// comes and it alone fights.
 					string kind = mission[k];
 					for (int i = 0; i < 300 && !Enemies().Any(ai => ai.name == kind && (ai.IsInState(AI.STATE.MOVE) || ai.IsInState(AI.STATE.ATTACK))); i++)
 					{
-						foreach (AI other in Enemies().Where(ai => Array.IndexOf(mission, ai.name, 1, k - 1) >= 0 && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER)))
+						foreach (DestroyableObject other in Enemies().Where(ai => Array.IndexOf(mission, ai.name, 1, k - 1) >= 0 && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER))
+							.Concat<DestroyableObject>(UnityEngine.Object.FindObjectsOfType(typeof(EnemyTurret)).Cast<EnemyTurret>()))
 						{
 							Hit(other, 10000f);
 						}
@@ -160,20 +208,21 @@ namespace Game.Tests
 					Ship.GetStats().SetShield(100000f);
 					Ship.CachedTransform.position = (enemy.CachedTransform.position + enemy.CachedHullHolderTransform.forward * 4f).normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
 					DestroyableObject target = enemy is BomberAI ? SessionManager.Instance.CurrentPlanet.shieldGenerator : Ship;
-					for (int i = 0; i < 100 && target.GetStats().shield == target.GetStats().GetMaxShieldValue() && !(enemy is FregateBuilder && UnityEngine.Object.FindObjectOfType(typeof(EnemyTurret)) != null); i++)
+					Func<bool> aimed = () => enemy is BomberAI || enemy is KamiKazeAI || enemy is FregateBuilder || enemy.weapons.All(w => w.GetTarget == Ship.gameObject);
+					for (int i = 0; i < 100 && (target.GetStats().shield == target.GetStats().GetMaxShieldValue() || !aimed()) && !(enemy is FregateBuilder && UnityEngine.Object.FindObjectOfType(typeof(EnemyTurret)) != null); i++)
 					{
 						output += Run("wait 0.2");
 					}
 					Assert.True(target.GetStats().shield < target.GetStats().GetMaxShieldValue() || enemy is FregateBuilder, kind + " did not attack");
-					Assert.True(enemy is BomberAI || enemy is KamiKazeAI || enemy is FregateBuilder || enemy.weapons.All(w => w.GetTarget == Ship.gameObject), kind + " did not aim at the ship");
-
+					Assert.True(aimed(), kind + " did not aim at the ship");
+					// Then shot down through the shoot stick (a kamikaze has died in its ram): the kill is counted and
+					// scored, and it leaves debris.
 					int kills = PlayerPrefs.GetInt("Bugs_Killed");
 					ulong score = SessionManager.Instance.GetCurrentScore();
-					Hit(enemy, 10000f);
-					output += Run("wait 1");
-					Assert.False(enemy.gameObject.activeSelf);
-					Assert.Equal(kills + 1, PlayerPrefs.GetInt("Bugs_Killed"));
-					Assert.True(SessionManager.Instance.GetCurrentScore() > score);
+					output += (enemy is KamiKazeAI ? "" : ShootAt(enemy, () => !enemy.gameObject.activeSelf)) + Run("wait 1");
+					Assert.False(enemy.gameObject.activeSelf, kind + " was not shot down");
+					Assert.True(PlayerPrefs.GetInt("Bugs_Killed") > kills || enemy is KamiKazeAI);
+					Assert.True(SessionManager.Instance.GetCurrentScore() > score || enemy is KamiKazeAI);
 					Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<DebrisCollector>() != null);
 				}
 				Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<MoneyBonusBox>() != null);
@@ -191,7 +240,7 @@ namespace Game.Tests
 			};
 			foreach (object[] boss in bosses)
 			{
-				string output = Mission((int)boss[0], true);
+				string output = Mission((int)boss[0], true, 2600, Railgun);
 				Ship.GetStats().isImmortal = true;
 				// The first wave is shot down as it lands; the boss comes with the last.
 				DestroyableObject bossObject = null;
@@ -217,14 +266,10 @@ namespace Game.Tests
 				// Each dies as its code says: the hive only while its shield is open, the snake's tail part by part
 				// before its head, the queen's arms before her head.
 				DestroyablePart[] parts = bossObject.GetComponentsInChildren<DestroyablePart>();
-				for (int i = 0; i < 400 && bossObject.GetStats().shield > 0f && !Reported((AchievementID.rowIds)boss[1]); i++)
+				for (int i = 0; i < 10 && !Reported((AchievementID.rowIds)boss[1]); i++)
 				{
 					DestroyableObject next = parts.FirstOrDefault(p => p.GetStats().shield > 0f && (!(bossObject is QueenBoss) || p.collider.enabled)) ?? bossObject;
-					if (!(next is QueenBoss))
-					{
-						Hit(next, 100f);
-					}
-					output += Run("wait 0.2");
+					output += ShootAt(next, () => next.GetStats().shield <= 0f || Reported((AchievementID.rowIds)boss[1]));
 				}
 				output += Run("wait 5");
 				Assert.True(Reported((AchievementID.rowIds)boss[1]), bossObject.name);
