@@ -54,9 +54,9 @@ namespace Host.Scenes
 			GameObject root = new GameObject("UI Root");
 			root.AddComponent<UIRoot>();
 			root.AddComponent<NGUIManager>();
-			// The interface camera looks at the windows from in front of them.
+			// The interface camera sits in the windows' plane, as NGUI's does: a widget is on screen at depth 0, so the
+			// shoot stick's offset from its centre is a flat one.
 			Camera camera = Ui.Add<Camera>(root.transform, "Camera");
-			camera.transform.localPosition = new Vector3(0f, 0f, -10f);
 			camera.orthographic = true;
 			camera.gameObject.AddComponent<UICamera>();
 

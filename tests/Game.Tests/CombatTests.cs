@@ -161,7 +161,7 @@ namespace Game.Tests
 			output += Run("press ShootStick", "drag 80 0", "wait 0.3");
 			// The weapon turns to where the stick points from the ship on the screen: its right.
 			Transform barrel = Ship.mainWeapon.barrell.transform;
-			Assert.InRange(Vector3.Dot(barrel.forward, SessionManager.Instance.MainCamera.transform.right), 0.7f, 1f);
+			Assert.InRange(Vector3.Dot(barrel.forward, SessionManager.Instance.MainCamera.transform.right), 0.98f, 1f);
 			Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<ProjectileBase>() != null && g.transform.parent == null);
 
 			// An enemy held in the line of fire is shot down, and the kill is counted, the bazooka's too.
