@@ -263,7 +263,7 @@ namespace UnityEngine
 		Dictionary<string, string> statesOf = new Dictionary<string, string>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
-		string state;
+		string state, lastBool;
 		float stateStart;
 		bool triggered;
 
@@ -279,6 +279,8 @@ namespace UnityEngine
 		public void SetBool(string name, bool value)
 		{
 			bools[name] = value;
+			if (value || lastBool == name)
+				lastBool = value ? name : null;
 			if (value && CurrentState != StateOf(name))
 				Enter(StateOf(name), false);
 			else if (!value && CurrentState == StateOf(name))
@@ -305,10 +307,11 @@ namespace UnityEngine
 			{
 				if (state == null)
 					Enter(defaultState, false);
+				// A triggered state ends in the state of the bool set last (still set), else the default one.
 				if (triggered && Time.time - stateStart >= 1f)
 				{
 					float end = stateStart + 1f;
-					Enter(defaultState, false);
+					Enter(lastBool != null ? StateOf(lastBool) : defaultState, false);
 					stateStart = end;
 				}
 				return state;
