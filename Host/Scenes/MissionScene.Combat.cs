@@ -280,7 +280,9 @@ namespace Host.Scenes
 					ai.weapons = new WeaponBase[] { Gun<Repeater>(holder, "Hunter_Diver_Weapon", Bullet(0.5f), Vector3.zero) };
 					break;
 				case "Kamikaze":
-					((KamiKazeAI)ai).animator = States(prefab, "Kamikaze_idle", "Spottedplayer", "Kamikaze_attack");
+					// It brakes while its spotted clip plays, then attacks.
+					((KamiKazeAI)ai).animator = States(prefab, "Kamikaze_idle", "Spottedplayer", "Kamikaze_spotted");
+					((KamiKazeAI)ai).animator.ChainState("Kamikaze_spotted", "Kamikaze_attack");
 					break;
 				case "Defender_Basic":
 					ai.weapons = new[] { Gun(holder, "Defender_Basic_Weapon", Vector3.zero) };

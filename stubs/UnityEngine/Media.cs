@@ -260,7 +260,7 @@ namespace UnityEngine
 	{
 		// Host-facing: the state the animator starts and rests in.
 		public string defaultState = "";
-		Dictionary<string, string> statesOf = new Dictionary<string, string>();
+		Dictionary<string, string> statesOf = new Dictionary<string, string>(), nextOf = new Dictionary<string, string>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 		string state, lastBool;
@@ -269,6 +269,9 @@ namespace UnityEngine
 
 		// Host-facing: a trigger or bool named parameter leads to this state.
 		public void MapState(string parameter, string state) { statesOf[parameter] = state; }
+
+		// Host-facing: this state's clip (1 s) leads on to the next state.
+		public void ChainState(string state, string next) { nextOf[state] = next; }
 
 		public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
@@ -314,6 +317,9 @@ namespace UnityEngine
 					Enter(lastBool != null ? StateOf(lastBool) : defaultState, false);
 					stateStart = end;
 				}
+				string next;
+				if (nextOf.TryGetValue(state, out next) && Time.time - stateStart >= 1f)
+					Enter(next, false);
 				return state;
 			}
 		}
