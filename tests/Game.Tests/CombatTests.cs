@@ -23,7 +23,7 @@ namespace Game.Tests
 
 		// Starts a new game (signed in if asked, every mission open, with IGC to spend), does what is asked in the
 		// hangar and plays campaign mission n from the map.
-		static string Mission(int n, bool signIn = false, ulong igc = 0, params string[] inHangar)
+		internal static string Mission(int n, bool signIn = false, ulong igc = 0, params string[] inHangar)
 		{
 			string output = new GameDriver().Play(signIn ? new[] { "tap Settings_btn", "tap SignIn_btn", "tap SettingsBack_btn" } : new string[0]);
 			ProgressManager.singleton.openAllMissions = true;
@@ -41,14 +41,16 @@ namespace Game.Tests
 			return UnityEngine.Object.FindObjectsOfType(typeof(AI)).Cast<AI>().Where(ai => ai.enabled && ai.GetStats().shield > 0f).ToArray();
 		}
 
-		// Runs until an enemy of the kind has landed on the shield and flies on it (or the time is up).
-		static string WaitFor(string kind, ref string output)
+		// Runs until an enemy that the test wants has landed on the shield and flies on it (or the time is up), and
+		// returns it.
+		internal static AI WaitFor(Func<AI, bool> wanted, ref string output)
 		{
-			for (int i = 0; i < 300 && !Enemies().Any(ai => ai.name == kind && (ai.IsInState(AI.STATE.MOVE) || ai.IsInState(AI.STATE.ATTACK))); i++)
+			Func<AI, bool> landed = ai => wanted(ai) && (ai.IsInState(AI.STATE.MOVE) || ai.IsInState(AI.STATE.ATTACK));
+			for (int i = 0; i < 300 && !Enemies().Any(landed); i++)
 			{
 				output += Run("wait 0.2");
 			}
-			return kind;
+			return Enemies().FirstOrDefault(landed);
 		}
 
 		// A hit as a player's shot gives it.
@@ -156,8 +158,7 @@ namespace Game.Tests
 			string output = Mission(1, false, 1500, "tap WeaponTab", "wait 2", "tap Bazooka", "wait 2", "tap Buy_btn", "wait 1");
 			Assert.Equal("Bazooka", Ship.mainWeapon.name);
 			Ship.GetStats().isImmortal = true;
-			string kind = WaitFor("Hunter_Fighter", ref output);
-			AI enemy = Enemies().First(ai => ai.name == kind);
+			AI enemy = WaitFor(ai => ai.name == "Hunter_Fighter", ref output);
 			output += Run("press ShootStick", "drag 80 0", "wait 0.3");
 			// The weapon turns to where the stick points from the ship on the screen: its right.
 			Transform barrel = Ship.mainWeapon.barrell.transform;

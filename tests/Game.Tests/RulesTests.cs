@@ -1,5 +1,4 @@
 // The rules that the jobs rest on (issues 2-6, 18), each called as the game calls it, in a booted game.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Host;
@@ -152,43 +151,17 @@ namespace Game.Tests
 			Assert.Equal(0.25f, music.audio.volume, 3);
 		}
 
-		// Campaign mission n, opened, played from the map after what is asked in the hangar.
-		static void Mission(int n, params string[] inHangar)
-		{
-			ProgressManager.singleton.InitMissionDatabase(true);
-			GameDriver.Run("tap JoinPgButton", "wait 3");
-			GameDriver.Run(inHangar);
-			GameDriver.Run("tap Map_btn", "wait 1", "tap Mission" + n, "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 2");
-		}
-
-		// Runs until an enemy that the test wants has landed and flies over the shield.
-		static T Landed<T>(Func<AI, bool> wanted) where T : AI
-		{
-			for (int i = 0; i < 300; i++)
-			{
-				AI ai = UnityEngine.Object.FindObjectsOfType(typeof(AI)).Cast<AI>().FirstOrDefault(a => a.enabled && wanted(a) && (a.IsInState(AI.STATE.MOVE) || a.IsInState(AI.STATE.ATTACK)));
-				if (ai != null)
-				{
-					return (T)ai;
-				}
-				GameDriver.Run("wait 0.2");
-			}
-			throw new Xunit.Sdk.XunitException("no enemy landed");
-		}
-
 		// Issue 18: below its health part a ship's health follows its shield, so one shot down has none left: the
 		// tesla counts the kill towards Zzap, and the hive boss shot as its shield closes stops attacking and dies
 		// instead of closing it again.
 		[Fact]
 		public void AShipShotDownHasNoHealthLeft()
 		{
-			new GameDriver().Play("tap Settings_btn", "tap SignIn_btn", "tap SettingsBack_btn");
-			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 1000);
+			string output = CombatTests.Mission(7, true, 1000, "tap WeaponTab", "wait 2", "tap Teslagun", "wait 2", "tap Buy_btn", "wait 1");
 			PlayerPrefs.SetInt("TeslaKill_ID", 499);
-			Mission(7, "tap WeaponTab", "wait 2", "tap Teslagun", "wait 2", "tap Buy_btn", "wait 1");
 			PlayerShip ship = SessionManager.Instance.PlayerShip;
 			ship.GetStats().isImmortal = true;
-			AI fighter = Landed<AI>(a => !(a is HiveBoss));
+			AI fighter = CombatTests.WaitFor(a => !(a is HiveBoss), ref output);
 			fighter.enabled = false;
 			fighter.CachedTransform.position = ship.CachedTransform.position + ship.CachedHullHolderTransform.forward * 2f;
 			GameDriver.Run("press ShootStick", "drag 80 0");
@@ -204,7 +177,7 @@ namespace Game.Tests
 			Social.Active.LoadAchievements(all => zapped = all.Any(a => a.id == GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Zzap) && a.percentCompleted >= 100.0));
 			Assert.True(zapped);
 
-			HiveBoss hive = Landed<HiveBoss>(a => a is HiveBoss);
+			HiveBoss hive = (HiveBoss)CombatTests.WaitFor(a => a is HiveBoss, ref output);
 			for (int i = 0; i < 300 && !hive.hullGraphics.animation.IsPlaying("HiveBoss_EndLoad"); i++)
 			{
 				GameDriver.Run("wait 0.1");
@@ -221,9 +194,8 @@ namespace Game.Tests
 		[Fact]
 		public void BomberTurnsToTheFirstTargetLeftInItsReach()
 		{
-			new GameDriver().Play();
-			Mission(4);
-			BomberAI bomber = Landed<BomberAI>(a => a is BomberAI);
+			string output = CombatTests.Mission(4);
+			BomberAI bomber = (BomberAI)CombatTests.WaitFor(a => a is BomberAI, ref output);
 			bomber.enabled = false;
 			bomber.CachedTransform.position = Vector3.up * (Host.Scenes.MissionScene.ShieldRadius + 0.5f);
 			Planet planet = SessionManager.Instance.CurrentPlanet;
