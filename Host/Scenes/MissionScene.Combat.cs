@@ -281,8 +281,9 @@ namespace Host.Scenes
 					break;
 				case "Kamikaze":
 					// It brakes while its spotted clip plays, then attacks.
-					((KamiKazeAI)ai).animator = States(prefab, "Kamikaze_idle", "Spottedplayer", "Kamikaze_spotted");
-					((KamiKazeAI)ai).animator.ChainState("Kamikaze_spotted", "Kamikaze_attack");
+					Animator spotting = States(prefab, "Kamikaze_idle", "Spottedplayer", "Kamikaze_spotted");
+					spotting.ChainState("Kamikaze_spotted", "Kamikaze_attack");
+					((KamiKazeAI)ai).animator = spotting;
 					break;
 				case "Defender_Basic":
 					ai.weapons = new[] { Gun(holder, "Defender_Basic_Weapon", Vector3.zero) };

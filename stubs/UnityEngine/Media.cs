@@ -310,16 +310,17 @@ namespace UnityEngine
 			{
 				if (state == null)
 					Enter(defaultState, false);
-				// A triggered state ends in the state of the bool set last (still set), else the default one.
-				if (triggered && Time.time - stateStart >= 1f)
+				// After its clip (1 s) a chained state goes on to the next one, a triggered state to the state of the
+				// bool set last (still set), else to the default one.
+				string next;
+				if (!nextOf.TryGetValue(state, out next) && triggered)
+					next = lastBool != null ? StateOf(lastBool) : defaultState;
+				if (next != null && Time.time - stateStart >= 1f)
 				{
 					float end = stateStart + 1f;
-					Enter(lastBool != null ? StateOf(lastBool) : defaultState, false);
+					Enter(next, false);
 					stateStart = end;
 				}
-				string next;
-				if (nextOf.TryGetValue(state, out next) && Time.time - stateStart >= 1f)
-					Enter(next, false);
 				return state;
 			}
 		}
