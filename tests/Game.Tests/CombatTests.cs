@@ -59,8 +59,8 @@ namespace Game.Tests
 			target.CheckCollision(Ship.gameObject, damage, target.GetStats().isImmortal);
 		}
 
-		// The railgun, bought and upgraded in the hangar.
-		static readonly string[] Railgun = { "tap WeaponTab", "wait 2", "tap Railgun", "wait 2", "tap Buy_btn", "wait 1", "tap Buy_btn", "wait 1" };
+		// The railgun, bought and upgraded twice in the hangar.
+		static readonly string[] Railgun = { "tap WeaponTab", "wait 2", "tap Railgun", "wait 2", "tap Buy_btn", "wait 1", "tap Buy_btn", "wait 1", "tap Buy_btn", "wait 1" };
 
 		// Shoots at the enemy as a player does, until done (or the time is up): the shoot stick held far out toward it on
 		// the screen, ahead of it as it moves (a shot flies 30 units a second), turned by what the shots miss it by. Out
@@ -97,6 +97,24 @@ namespace Game.Tests
 				turn -= Mathf.Atan2(Vector3.Dot(ship.normalized, Vector3.Cross(gun, ahead - ship)), Vector3.Dot(gun, ahead - ship)) * Mathf.Rad2Deg;
 			}
 			return output + Run("release");
+		}
+
+		// Shot down through the shoot stick: the kill is counted and scored, and it leaves debris.
+		static string ShootDown(AI enemy)
+		{
+			int kills = PlayerPrefs.GetInt("Bugs_Killed");
+			ulong score = SessionManager.Instance.GetCurrentScore();
+			string output = ShootAt(enemy, () => !enemy.gameObject.activeSelf) + Run("wait 1");
+			Assert.False(enemy.gameObject.activeSelf, enemy.name + " was not shot down");
+			Assert.True(PlayerPrefs.GetInt("Bugs_Killed") > kills);
+			Assert.True(SessionManager.Instance.GetCurrentScore() > score);
+			Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<DebrisCollector>() != null);
+			return output;
+		}
+
+		static Vector3 Ahead(AI enemy, float distance)
+		{
+			return (enemy.CachedTransform.position + enemy.CachedHullHolderTransform.forward * distance).normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
 		}
 
 		static string Drag(Vector3 by)
@@ -186,14 +204,23 @@ namespace Game.Tests
 			string[][] missions = { new[] { "3", "Hunter_Diver", "Kamikaze", "Hunter_Fighter" }, new[] { "4", "Bomber", "Defender_Basic" }, new[] { "5", "Fregate_Ringular" }, new[] { "6", "Bug_Builder", "Fregate_Modular" } };
 			foreach (string[] mission in missions)
 			{
-				string output = Mission(int.Parse(mission[0]), false, 2600, Railgun);
+				string output = Mission(int.Parse(mission[0]), false, 4400, Railgun);
 				for (int k = 1; k < mission.Length; k++)
 				{
 					// Those seen before (and the builder's turrets) are shot down as they land, so that this one's wave
-					// comes and it alone fights.
+					// comes and it alone fights. A kamikaze spots the ship from 20 units: the ship keeps to the far side
+					// of the planet until one has landed.
 					string kind = mission[k];
-					for (int i = 0; i < 300 && !Enemies().Any(ai => ai.name == kind && (ai.IsInState(AI.STATE.MOVE) || ai.IsInState(AI.STATE.ATTACK))); i++)
+					Func<AI, bool> landed = ai => ai.name == kind && (ai.IsInState(AI.STATE.MOVE) || ai.IsInState(AI.STATE.ATTACK))
+						&& (!(ai is KamiKazeAI) || ((KamiKazeAI)ai).animator.GetCurrentAnimatorStateInfo(0).IsName("Kamikaze_idle"));
+					for (int i = 0; i < 300 && !Enemies().Any(landed); i++)
 					{
+						Vector3 kamikazes = kind != "Kamikaze" ? Vector3.zero : Enemies().Where(ai => ai is KamiKazeAI && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER))
+							.Aggregate(Vector3.zero, (sum, ai) => sum + ai.CachedTransform.position.normalized);
+						if (kamikazes != Vector3.zero)
+						{
+							Ship.CachedTransform.position = -kamikazes.normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
+						}
 						foreach (DestroyableObject other in Enemies().Where(ai => Array.IndexOf(mission, ai.name, 1, k - 1) >= 0 && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER))
 							.Concat<DestroyableObject>(UnityEngine.Object.FindObjectsOfType(typeof(EnemyTurret)).Cast<EnemyTurret>()))
 						{
@@ -201,7 +228,7 @@ namespace Game.Tests
 						}
 						output += Run("wait 0.2");
 					}
-					AI enemy = Enemies().FirstOrDefault(ai => ai.name == kind);
+					AI enemy = Enemies().FirstOrDefault(landed);
 					Assert.True(enemy != null, kind + " did not come");
 					EnemyStatsRow row = EnemyStats.Instance.GetRow(kind + "_Level0");
 					Assert.Equal(row._HEALTH + row._SHIELD, enemy.GetStats().GetMaxShieldValue());
@@ -211,10 +238,21 @@ namespace Game.Tests
 						Assert.Equal(EnemyWeaponStats.Instance.GetRow(weapon.name + "_Level0")._DMG, weapon.damagePerBullet);
 					}
 
+					// A kamikaze brakes as it spots the ship, and is shot down then; the other of its wave rams the ship.
+					Ship.GetStats().SetShield(100000f);
+					if (enemy is KamiKazeAI)
+					{
+						AI other = Enemies().First(ai => ai is KamiKazeAI && ai != enemy);
+						Ship.CachedTransform.position = Ahead(enemy, 6f);
+						output += ShootDown(enemy);
+						// A ram leaves its shield at zero, a shot below.
+						Assert.True(enemy.GetStats().shield < 0f, "the kamikaze was not shot down but rammed");
+						enemy = other;
+					}
+
 					// Met ahead, it goes for the ship (the bomber for the shield generator, the builder builds
 					// turrets) and hurts it.
-					Ship.GetStats().SetShield(100000f);
-					Ship.CachedTransform.position = (enemy.CachedTransform.position + enemy.CachedHullHolderTransform.forward * 4f).normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
+					Ship.CachedTransform.position = Ahead(enemy, 4f);
 					DestroyableObject target = enemy is BomberAI ? SessionManager.Instance.CurrentPlanet.shieldGenerator : Ship;
 					Func<bool> aimed = () => enemy is BomberAI || enemy is KamiKazeAI || enemy is FregateBuilder || enemy.weapons.All(w => w.GetTarget == Ship.gameObject);
 					for (int i = 0; i < 100 && (target.GetStats().shield == target.GetStats().GetMaxShieldValue() || !aimed()) && !(enemy is FregateBuilder && UnityEngine.Object.FindObjectOfType(typeof(EnemyTurret)) != null); i++)
@@ -223,15 +261,9 @@ namespace Game.Tests
 					}
 					Assert.True(target.GetStats().shield < target.GetStats().GetMaxShieldValue() || enemy is FregateBuilder, kind + " did not attack");
 					Assert.True(aimed(), kind + " did not aim at the ship");
-					// Then shot down through the shoot stick (a kamikaze has died in its ram): the kill is counted and
-					// scored, and it leaves debris.
-					int kills = PlayerPrefs.GetInt("Bugs_Killed");
-					ulong score = SessionManager.Instance.GetCurrentScore();
-					output += (enemy is KamiKazeAI ? "" : ShootAt(enemy, () => !enemy.gameObject.activeSelf)) + Run("wait 1");
-					Assert.False(enemy.gameObject.activeSelf, kind + " was not shot down");
-					Assert.True(PlayerPrefs.GetInt("Bugs_Killed") > kills || enemy is KamiKazeAI);
-					Assert.True(SessionManager.Instance.GetCurrentScore() > score || enemy is KamiKazeAI);
-					Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<DebrisCollector>() != null);
+					// Then shot down (a kamikaze dies in its ram).
+					output += enemy is KamiKazeAI ? Run("wait 1") : ShootDown(enemy);
+					Assert.False(enemy.gameObject.activeSelf, kind + " did not die in its ram");
 				}
 				Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<MoneyBonusBox>() != null);
 				Assert.Equal("", Errors(output));
@@ -248,7 +280,7 @@ namespace Game.Tests
 			};
 			foreach (object[] boss in bosses)
 			{
-				string output = Mission((int)boss[0], true, 2600, Railgun);
+				string output = Mission((int)boss[0], true, 4400, Railgun);
 				Ship.GetStats().isImmortal = true;
 				// The first wave is shot down as it lands; the boss comes with the last.
 				DestroyableObject bossObject = null;
