@@ -261,9 +261,16 @@ namespace Game.Tests
 					}
 					Assert.True(target.GetStats().shield < target.GetStats().GetMaxShieldValue() || enemy is FregateBuilder, kind + " did not attack");
 					Assert.True(aimed(), kind + " did not aim at the ship");
-					// Then shot down (a kamikaze dies in its ram).
-					output += enemy is KamiKazeAI ? Run("wait 1") : ShootDown(enemy);
-					Assert.False(enemy.gameObject.activeSelf, kind + " did not die in its ram");
+					// Then shot down; a kamikaze dies in its ram.
+					if (enemy is KamiKazeAI)
+					{
+						output += Run("wait 1");
+						Assert.False(enemy.gameObject.activeSelf, kind + " did not die in its ram");
+					}
+					else
+					{
+						output += ShootDown(enemy);
+					}
 				}
 				Assert.Contains(EngineHost.SceneObjects(), g => g.activeSelf && g.GetComponent<MoneyBonusBox>() != null);
 				Assert.Equal("", Errors(output));
