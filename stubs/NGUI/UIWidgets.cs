@@ -32,7 +32,14 @@ public class UISprite : UIWidget
 {
 	public UIAtlas atlas;
 	public string spriteName;
-	public float fillAmount = 1f;
+	float fill = 1f;
+
+	// NGUI keeps the fill between 0 and 1.
+	public float fillAmount
+	{
+		get { return fill; }
+		set { fill = Mathf.Clamp01(value); }
+	}
 }
 
 public class UITexture : UIWidget

@@ -234,8 +234,9 @@ namespace UnityEngine
 			}
 			foreach (AsyncOperation op in ops)
 				op.done = true;
-			int count = behaviours.Count;
-			for (int i = 0; i < count; i++)
+			// Unity fixes no order for OnLevelWasLoaded; the newest behaviour is served first, so the kept player ship
+			// sets what the older UI Root's windows read in theirs.
+			for (int i = behaviours.Count - 1; i >= 0; i--)
 			{
 				MonoBehaviour b = behaviours[i];
 				if (!b.destroyed && b.awoken && b.go.Live)

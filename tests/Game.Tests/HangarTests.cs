@@ -64,6 +64,15 @@ namespace Game.Tests
 			Assert.Equal(1, Level(ship.mainWeapon));
 			Assert.Equal(1, Level(ship.armor));
 			Assert.Equal("Engine50cyl", ship.engine.name);
+
+			// Back from a lost mission through its end screen, the part tab that was open lists its parts again.
+			output = Run("tap Map_btn", "wait 1", "tap Mission1", "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 1");
+			Colony colony = (Colony)SessionManager.Instance.CurrentPlanet.colony;
+			colony.CheckCollision(colony.gameObject, colony.GetStats().shield, false);
+			output += Run("wait 6", "tap MainMenu_btn", "wait 2", "screen");
+			Assert.Contains("WeaponSelection", output);
+			Assert.Contains("button Railgun", output);
+			Assert.DoesNotContain("Error", output);
 		}
 
 		[Fact]
