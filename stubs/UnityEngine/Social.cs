@@ -116,7 +116,8 @@ namespace UnityEngine.SocialPlatforms
 			LocalAchievement a;
 			if (!achievements.TryGetValue(achievementID, out a))
 				achievements[achievementID] = a = new LocalAchievement { id = achievementID };
-			a.percentCompleted = Math.Min(progress, 100.0); // a service keeps an achievement at no more than 100%
+			// A service keeps an achievement at no more than 100%.
+			a.percentCompleted = Math.Min(progress, 100.0);
 			callback(true);
 		}
 
