@@ -53,10 +53,12 @@ public class PartSelectionWindow : PartSelectionBase
         {
             Destroy( ownedItem );
         }
-        // The previewed part becomes the owned one and is attached to the slot.
+        // The previewed part becomes the owned one and is attached to the slot; nothing is left on
+        // preview, so showing the next part does not remove it.
         ownedItem = currentItemToShow;
         currentItemToShow.transform.parent = selectedPartSlot;
         currentItemToShow.BroadcastMessage( "ChangeMaterialTo", 1, SendMessageOptions.DontRequireReceiver );
+        currentItemToShow = null;
         StartCoroutine( WaitForFrameUpdateSlots() );
         UpdateBankLabels();
         // Index 1 is the price of the first upgrade after buying.
