@@ -498,7 +498,7 @@ public class HullSelection : PartSelectionWindow
 		
 		// A coroutine cannot start on an inactive object, so the slots are updated right away in
 		// that case.
-		if(gameObject.activeSelf)
+		if(gameObject.activeInHierarchy)
 		{
 			StartCoroutine(WaitForFrameUpdate());
 		}
