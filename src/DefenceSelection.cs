@@ -392,8 +392,9 @@ public class DefenceSelection : PartSelectionWindow
 
             UpdateDescLabels(shopItem.item.name, shopItem.desc, itemInfo != null ? itemInfo.currentLevel.ToString() : "1");
 
-            // Stops the running label coroutine so an earlier item's stats do not overwrite this
-            // one.
+            // Stopping by name reaches only fills started by name; one started from an IEnumerator
+            // stops itself once the next fill starts, so an earlier item's stats do not overwrite
+            // this one.
             StopCoroutine("UpdateInfoLabels");
 
             UpgradeInfo itemInfoToUse = itemInfo != null ? itemInfo.item.GetComponent<UpgradeInfo>() : shopItem.item.GetComponent<UpgradeInfo>();

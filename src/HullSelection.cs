@@ -234,8 +234,8 @@ public class HullSelection : PartSelectionWindow
 				}
 				
 				UpdateDescLabels(currentShopItem.item.name, currentShopItem.desc, currIteminInventory != null ? currIteminInventory.currentLevel.ToString() : "1");
-				// Stopping by name only affects coroutines that were started by name, so the
-				// coroutine started from an IEnumerator below is not stopped by this call.
+				// Stopping by name only affects coroutines that were started by name; a fill started
+				// from an IEnumerator stops itself once the one below starts.
 				StopCoroutine("UpdateInfoLabels");
 				iteminfo = currIteminInventory != null ? currIteminInventory.item.GetComponent<UpgradeInfo>() : currentShopItem.item.GetComponent<UpgradeInfo>();
 				StartCoroutine(UpdateInfoLabels(iteminfo, currIteminInventory != null ? currIteminInventory.currentLevel : 0, currIteminInventory != null ? true : false));

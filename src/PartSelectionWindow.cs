@@ -17,6 +17,10 @@ public class PartSelectionWindow : PartSelectionBase
     protected GameObject currentItemToShow = null;
     protected GameObject ownedItem = null;
     protected bool savingAllowed = false;
+    /// <summary>
+    /// Counts the stats fills started; a fill stops once a newer one has started.
+    /// </summary>
+    private int infoLabelsFill = 0;
 
     protected override void OnEnable()
     {
@@ -272,7 +276,8 @@ public class PartSelectionWindow : PartSelectionBase
 
             UpdatePartCostLabel(currency);
             UpdateDescLabels(sitem.item.name, sitem.desc, iinfo != null ? iinfo.currentLevel.ToString() : "1");
-            // Stops any stats fill still running so two coroutines do not add to the same labels.
+            // Stopping by name reaches only fills started by name; one started from an IEnumerator
+            // stops itself once the next fill starts, so two do not add to the same labels.
             StopCoroutine("UpdateInfoLabels");
             UpgradeInfo toShow = iinfo != null ? iinfo.item.GetComponent<UpgradeInfo>() : sitem.item.GetComponent<UpgradeInfo>();
             StartCoroutine(UpdateInfoLabels(toShow, iinfo != null ? iinfo.currentLevel : 0, iinfo != null ? true : false));
@@ -310,6 +315,7 @@ public class PartSelectionWindow : PartSelectionBase
     //upgrade displaying information 
     protected IEnumerator UpdateInfoLabels( UpgradeInfo upgradeInfo, int currentLevel, bool owned )
     {
+        int fill = ++infoLabelsFill;
         // currentLevel must be a valid index into upgrades.
         UpgradeInfo.Upgrade upgrade = upgradeInfo.upgrades[currentLevel];
 
@@ -371,6 +377,10 @@ public class PartSelectionWindow : PartSelectionBase
             }
 
             yield return null;
+            if( fill != infoLabelsFill )
+            {
+                yield break;
+            }
         }
 
         //if it's owned and it's not the last level show next upgrade level
@@ -382,6 +392,10 @@ public class PartSelectionWindow : PartSelectionBase
                 statsLabels[1].stats.text += value.upgradeValue.ToString() + "\n";
 
                 yield return null;
+                if( fill != infoLabelsFill )
+                {
+                    yield break;
+                }
             }
         }
     }
