@@ -108,6 +108,44 @@ namespace Game.Tests
 			Assert.Equal(1, ship.GetInventory().GetItem(Inventory.ITEM_TYPE.BUILDABLE_DEFENCE, "Mine").currentLevel);
 		}
 
+		// A part picked while the stats of the one before are still being filled shows its own stats alone.
+		[Fact]
+		public void StatsShowOnlyThePartPickedLast()
+		{
+			new GameDriver().Play("tap JoinPgButton", "wait 3");
+			string output = Run("tap WeaponTab", "wait 2", "tap Teslagun", "tap Railgun", "wait 1", "screen");
+			Assert.Contains("label StatNames_0: ID_DMG\nID_RPM\n\n", output);
+			Assert.Contains("label Stats_1: 25\n120\n\n", output);
+			output = Run("tap DefencesTab", "wait 2", "tap Cannon_Turret", "wait 0.07", "tap Mine", "wait 1", "screen");
+			Assert.Contains("label StatNames_0: ID_DMG\nID_SPEED\nID_INERTIA\nID_DAMAGERANGE\nID_RANGE\n\n", output);
+			Assert.Contains("label Stats_1: 50\n28\n10\n1\n2\n\n", output);
+		}
+
+		// A part bought on preview stays fitted while the next one is looked at, and after the tab closes.
+		[Fact]
+		public void ABoughtPartStaysFittedWhenAnotherIsShown()
+		{
+			new GameDriver().Play("tap JoinPgButton", "wait 3");
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.IGC, 1200);
+			string output = Run("tap WeaponTab", "wait 2", "tap Railgun", "wait 2", "tap Buy_btn", "wait 2",
+				"tap Scattergun", "wait 2", "tap ShieldsTab", "wait 2");
+			Assert.True(Ship().mainWeapon != null);
+			Assert.Equal("Railgun", Ship().mainWeapon.name);
+			Assert.DoesNotContain("Error", output);
+		}
+
+		// An owned hull picked just before the hangar is left for the map is still fitted when it arrives.
+		[Fact]
+		public void AHullPickedAsTheHangarClosesIsFitted()
+		{
+			new GameDriver().Play("tap JoinPgButton", "wait 3");
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 5000);
+			string output = Run("tap HullTab", "wait 2", "tap Daisy", "wait 2", "tap Buy_btn", "wait 2",
+				"tap Duck", "tap Map_btn", "wait 2");
+			Assert.Equal("Duck", Ship().shipHull.name);
+			Assert.DoesNotContain("Error", output);
+		}
+
 		[Fact]
 		public void NukesAreBoughtWithGameCurrencyAndKept()
 		{
