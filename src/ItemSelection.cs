@@ -126,12 +126,13 @@ public class ItemSelection : UIDragObject
 	public void ItemSelectionPressed(GameObject go)
 	{
 		itemChooserBox.CurrentSelectedItem = go;
+		currentItemSelected = go;
 	}
 	
 	public void SelectNextItem(GameObject go)
 	{
-		// currentItemSelected is reset to null and never assigned here, so IndexOf gives -1. Next
-		// then picks index 0, and an empty cache throws.
+		// With nothing selected since the buttons were made, IndexOf gives -1 and Next picks index
+		// 0; an empty cache throws.
 		int index = itemButtonCache.IndexOf(currentItemSelected);
 		
 		if((index) == (itemButtonCache.Count-1))
@@ -145,6 +146,7 @@ public class ItemSelection : UIDragObject
 		
 		//assign this shop item to set the shop
 		itemChooserBox.CurrentSelectedItem = itemButtonCache[index];
+		currentItemSelected = itemButtonCache[index];
 	}
 	
 	public void SetItemAtIndex(int index)
@@ -152,6 +154,7 @@ public class ItemSelection : UIDragObject
 		if(index < itemButtonCache.Count)
 		{
 			itemChooserBox.CurrentSelectedItem = itemButtonCache[index];
+			currentItemSelected = itemButtonCache[index];
 		}
 	}
 	
@@ -162,6 +165,7 @@ public class ItemSelection : UIDragObject
 			if(((Object)go).name == name)
 			{
 				itemChooserBox.CurrentSelectedItem = go;
+				currentItemSelected = go;
 				break;
 			}
 		}
@@ -183,6 +187,7 @@ public class ItemSelection : UIDragObject
 
 		//assign this shop item to set the shop
 		itemChooserBox.CurrentSelectedItem = itemButtonCache[index];
+		currentItemSelected = itemButtonCache[index];
 	}
 	
 	public void CalculateNextSelection()
@@ -223,6 +228,7 @@ public class ItemSelection : UIDragObject
 			}
 			
 			itemChooserBox.CurrentSelectedItem = itemButtonCache[index];
+			currentItemSelected = itemButtonCache[index];
 		}
 	}
 }
