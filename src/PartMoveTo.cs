@@ -9,7 +9,7 @@ public class PartMoveTo : MonoBehaviour
 {
 	public delegate void OnMoveToEnded(PartMoveTo partToMove);
 
-	public float animationTime = 0.25f;
+	public float animationTime = 0.5f;
 	public OnMoveToEnded OnMoveToEndedDelegate;
 	private Vector3 vStartPosition;
 	private Vector3 vEndPosition;
@@ -43,9 +43,9 @@ public class PartMoveTo : MonoBehaviour
 		float lerpTime = 0f;
 		while (lerpTime < 1f)
 		{
-			// A fixed 0.5 s is used here, not animationTime. The last step may push lerpTime past
-			// 1; whether the position overshoots depends on MathS.Vector3Lerp.
-			lerpTime += Time.deltaTime / 0.5f;
+			// The move lasts animationTime seconds. The last step may push lerpTime past 1; whether
+			// the position overshoots depends on MathS.Vector3Lerp.
+			lerpTime += Time.deltaTime / animationTime;
 			_transform.position = MathS.Vector3Lerp(vStartPosition, vEndPosition, lerpTime);
 			yield return null;
 		}
