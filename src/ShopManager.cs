@@ -197,7 +197,7 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>
         ShopList.ShopItem.Item item = GetItemFromGategory(faction, itemType, itemName);
         // Index 0 is the purchase price; later indices are the cost of reaching that upgrade
         // level.
-        if (item != null && item.prizesPerUpgrade[0] != null)
+        if (item != null && item.prizesPerUpgrade.Length > 0 && item.prizesPerUpgrade[0] != null)
         {
             Currency currency = item.prizesPerUpgrade[0];
             if (ProgressManager.singleton.WithdrawFromBank(currency.currency, currency.bank))
