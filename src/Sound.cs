@@ -132,7 +132,6 @@ public class Sound : MonoBehaviour {
 
             if (m_fadeStep >= 1.0f)
             {
-                volume = audioSourceComp.volume;
                 audioSourceComp.Stop();
             }
         }
@@ -155,11 +154,11 @@ public class Sound : MonoBehaviour {
             else if (fadingOut)
             {
                 fadingOut = false;
-            }
 
-            if (removeOnComplete)
-            {
-                Destroy(_cachedGameObject);
+                if (removeOnComplete)
+                {
+                    Destroy(_cachedGameObject);
+                }
             }
 
             m_fadeStep = 0.0f;

@@ -28,6 +28,11 @@ public class SoundPool : MonoBehaviour
 	
 	public Sound GetSound(int index)
 	{
+		if(cache == null || cache.Count == 0)
+		{
+			return null;
+		}
+		
 		if(index >= cache.Count)
 		{
 			index = 0;
@@ -77,8 +82,7 @@ public class SoundPool : MonoBehaviour
 		{
 			for(int i=0; i<count; i++)
 			{
-				// Each pass replaces the cache with the returned list instead of appending to it.
-				cache = SoundManager.singleton.CreateSound(prefabName, _transform);
+				cache.AddRange(SoundManager.singleton.CreateSound(prefabName, _transform));
 			}
 		}
 	}
