@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Jitters the position by a random offset each frame and reduces the intensity by the decay amount
-/// per frame until it reaches zero.
+/// Jitters the position by a random offset from where the shake began each frame and reduces the
+/// intensity by the decay amount per frame until it reaches zero, then puts the position back.
 /// </summary>
 public class CameraShake : MonoBehaviour
 {
@@ -20,20 +20,31 @@ public class CameraShake : MonoBehaviour
 		}
 		if (shake_intensity > 0)
 		{
-			// The offsets add up and are never undone, so the camera drifts from where it started.
-			transform.position += Random.insideUnitSphere * shake_intensity;
+			transform.localPosition = vOrig_position + Random.insideUnitSphere * shake_intensity;
 			shake_intensity -= shake_decay;
+			if (shake_intensity <= 0)
+			{
+				transform.localPosition = vOrig_position;
+			}
 		}
 	}
 
 	public void Shake (float intensity, float decay)
 	{
+		if (shake_intensity <= 0)
+		{
+			vOrig_position = transform.localPosition;
+		}
 		shake_intensity = intensity;
 		shake_decay = decay;
 	}
 
 	public void Shake ()
 	{
+		if (shake_intensity <= 0)
+		{
+			vOrig_position = transform.localPosition;
+		}
 		shake_intensity = .3f;
 		// 0.3 / 0.002 gives a shake of about 150 frames.
 		shake_decay = 0.002f;

@@ -51,10 +51,13 @@ public class MainCamera : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		// The first step only caches the planet and skips moving the camera.
+		// Steps before Start has cached the planet, and the first one after, leave the camera where it is.
 		if (playerArea == null)
 		{
-			playerArea = SessionManager.Instance.CurrentPlanet.gameObject;
+			if (currentPlanet != null)
+			{
+				playerArea = currentPlanet.gameObject;
+			}
 			return;
 		}
 		
