@@ -29,6 +29,7 @@ public class UpgradeInfo : MonoBehaviour {
 		} else if(currentLevel > MaxLevel()) {
 			currentLevel = MaxLevel();
 		}
+		levelAtStart = currentLevel;
 	}
 
 	public void Initialize() {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 namespace GoogleFu {
   /// <summary>
@@ -13,20 +14,20 @@ namespace GoogleFu {
     
     /// <summary>
     /// A value that fails to parse is logged and left at its default of 0, so construction never
-    /// throws on bad numeric text. float.TryParse uses the current culture, so "1.5" may fail where
-    /// the decimal separator is a comma.
+    /// throws on bad numeric text. The sheet's numbers are read with a dot as the decimal separator,
+    /// whatever the machine's culture.
     /// </summary>
     public WeaponsStatsRow(string __NAME, string __DMG, string __RPM) {
       _NAME = __NAME;
       float __DMGval;
-      if (float.TryParse(__DMG, out __DMGval)) {
+      if (float.TryParse(__DMG, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __DMGval)) {
         _DMG = __DMGval;
       }
       else {
         Debug.LogError("Failed To Convert DMG string: " + __DMG + " to float");
       }
       float __RPMval;
-      if (float.TryParse(__RPM, out __RPMval)) {
+      if (float.TryParse(__RPM, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __RPMval)) {
         _RPM = __RPMval;
       }
       else {
