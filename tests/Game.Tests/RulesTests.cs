@@ -1,5 +1,6 @@
 // The rules that the jobs rest on (issues 2-6, 18), each called as the game calls it, in a booted game.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -149,6 +150,83 @@ namespace Game.Tests
 			Assert.Equal(0.4f, playing.audio.volume, 3);
 			Assert.Equal(0.4f, later.audio.volume, 3);
 			Assert.Equal(0.25f, music.audio.volume, 3);
+		}
+
+		// A sound faded out plays again at its volume; one that fades in on play and goes when complete plays on
+		// after its fade-in; a sound pool not filled yet gives no sound.
+		[Fact]
+		public void FadedSoundsPlayOnAtTheirVolume()
+		{
+			new GameDriver().Play();
+			SoundManager sounds = SoundManager.singleton;
+			sounds.ChangeSFXVolume(0.4f);
+			Sound faded = sounds.Play("Shoot");
+			faded.FadeOut(0.5f);
+			EngineHost.Run(1f);
+			faded.Play();
+			EngineHost.Frame();
+			Assert.Equal(0.4f, faded.audio.volume, 3);
+
+			Sound fadedIn = sounds.Play("Shoot");
+			fadedIn.fadeInOnPlay = fadedIn.removeOnComplete = true;
+			fadedIn.Play();
+			EngineHost.Run(0.7f);
+			Assert.True(fadedIn != null && fadedIn.IsPlaying());
+			Assert.Equal(0.4f, fadedIn.audio.volume, 3);
+
+			SoundPool pool = new GameObject("SoundPool").AddComponent<SoundPool>();
+			pool.FillUpCache("Explosion_Bomb", 1);
+			Assert.Null(pool.GetSound(0));
+		}
+
+		// A mission camera waits without error for a session with a planet (the hangar's has none), and a shake
+		// puts it back where it was.
+		[Fact]
+		public void CamerasWaitForThePlanetAndComeBackFromAShake()
+		{
+			new GameDriver().Play();
+			GameObject cameraObject = new GameObject("Main Camera");
+			cameraObject.AddComponent<MainCamera>();
+			cameraObject.AddComponent<CameraShake>();
+			Vector3 start = cameraObject.transform.position;
+			string output = GameDriver.Run("key Space", "wait 1");
+			Assert.NotEqual(start, cameraObject.transform.position);
+			output += GameDriver.Run("wait 5");
+			Assert.Equal(start, cameraObject.transform.position);
+			Assert.DoesNotContain("Exception", output);
+		}
+
+		// A part levels up one level from the level it started at.
+		[Fact]
+		public void APartLevelsUpOneLevel()
+		{
+			new GameDriver().Play();
+			GameObject engine = (GameObject)Object.Instantiate(Resources.Load("Items/Engines/Engine50cyl"));
+			UpgradeInfo upgrade = engine.GetComponent<UpgradeInfo>();
+			upgrade.currentLevel = 2;
+			EngineHost.Frame();
+			Assert.Equal(3, upgrade.LevelUpLevel());
+			upgrade.LevelUp();
+			Assert.Equal(3, upgrade.currentLevel);
+		}
+
+		// A sheet's numbers, written with a dot, read the same on a machine whose culture writes a comma.
+		[Fact]
+		public void SheetNumbersReadAlikeInEveryCulture()
+		{
+			new GameDriver().Play();
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				GoogleFu.WeaponsStatsRow row = new GoogleFu.WeaponsStatsRow("Brewster", "6.5", "190");
+				Assert.Equal(6.5f, row._DMG);
+				Assert.Equal(190f, row._RPM);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		// Issue 18: below its health part a ship's health follows its shield, so one shot down has none left: the
