@@ -106,8 +106,8 @@ public class GameCenter {
 		if (Social.Active == null || IsFetchingFriends)
 			return;
 		
-		isFetchingFriends = true;
 		if (IsUserAuthenticated()) {
+			isFetchingFriends = true;
 			Social.Active.LoadFriends(Social.Active.localUser, OnFriendsLoaded);
 		}
 	}
@@ -180,18 +180,16 @@ public class GameCenter {
 		if (IsUserAuthenticated()) {
 			if ( !IsAchievementComplete(achievementID)) {
 				
-				bool success = false;
+				// The service answers later, in the callback; true says the progress was sent.
 				Social.Active.ReportProgress(achievementID, progressCompleted, result => {
 					if (result) {
-						success = true;
 						LoadAchievements();
 					}
 					else {
-						success = false;
 						Debug.Log("Failed to report progress");
 					}
 				});
-				return success;
+				return true;
 			}
 			return true;
 		} else {
@@ -204,18 +202,16 @@ public class GameCenter {
 	public bool ReportAchievementProgress(IAchievement achievement, float progressCompleted) {
 		if (IsUserAuthenticated()) {
 			if ( achievement.completed == false) {
-				bool success = false;
+				// The service answers later, in the callback; true says the progress was sent.
 				Social.Active.ReportProgress(achievement.id, progressCompleted, result => {
 					if (result) {
-						success = true;
 						LoadAchievements();
 					}
 					else {
-						success = false;
 						Debug.Log("Failed to report progress");
 					}
 				});
-				return success;
+				return true;
 			}
 			return true;
 		} else {

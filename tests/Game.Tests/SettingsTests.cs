@@ -96,5 +96,17 @@ namespace Game.Tests
 			Assert.Contains("Achievements: none", output);
 			Assert.Contains("label Label: Sign out", output);
 		}
+
+		// Friends asked for before sign-in are not waited for ever, and they load after it.
+		[Fact]
+		public void FriendsLoadBeforeAndAfterSignIn()
+		{
+			new GameDriver().Play();
+			GameCenter.Instance.LoadFriends();
+			Assert.False(GameCenter.Instance.IsFetchingFriends);
+			Run("tap Settings_btn", "tap SignIn_btn");
+			GameCenter.Instance.LoadFriends();
+			Assert.False(GameCenter.Instance.IsFetchingFriends);
+		}
 	}
 }
