@@ -250,7 +250,7 @@ namespace GoogleFu
             Rows.Add(new AchievementIDRow("PG.Achievement.NoSalary", "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_40", "Spend at least 50000 Bucks", "50000"));
             Rows.Add(new AchievementIDRow("PG.Achievement.Morenisation", "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_41", "Spend at least 200000 Bucks", "200000"));
             Rows.Add(new AchievementIDRow("PG.Achievement.Muahhaa", "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_42", "Have a weapon boost for over 20 seconds", "20"));
-            Rows.Add(new AchievementIDRow("PG.Achievement.PGSupporter", "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_43", "Purchace something from the In App Store", "30000"));
+            Rows.Add(new AchievementIDRow("PG.Achievement.PGSupporter", "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_43", "Purchace something from the In App Store", "0"));
 
         }
         
