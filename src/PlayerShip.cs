@@ -234,7 +234,7 @@ public class PlayerShip : Ship
 
         // Assumes the armor prefab's first child has its own first child, which becomes the shield
         // flash object.
-        if (partSlots.armorSlot != null && partSlots.armorSlot.GetChild(0) != null)
+        if (partSlots.armorSlot != null && partSlots.armorSlot.childCount > 0)
         {
             shieldImpactIndicator = partSlots.armorSlot.GetChild(0).GetChild(0).gameObject;
         }
@@ -809,11 +809,11 @@ public class PlayerShip : Ship
                     {
                         if (partSlots.hullSlot.transform.childCount > 0)
                         {
-                            Destroy(partSlots.hullSlot.transform.GetChild(0).gameObject);
+                            DestroyImmediate(partSlots.hullSlot.transform.GetChild(0).gameObject);
                         }
                         if (mainWeaponHolder && mainWeaponHolder.transform.childCount > 0)
                         {
-                            Destroy(mainWeaponHolder.transform.GetChild(0).gameObject);
+                            DestroyImmediate(mainWeaponHolder.transform.GetChild(0).gameObject);
                         }
                         // These assignments point at the prefab loaded from Resources, not at a
                         // scene object. UpdateSlots below instantiates a copy into the emptied
@@ -826,7 +826,7 @@ public class PlayerShip : Ship
                     {
                         if (partSlots.armorSlot.transform.childCount > 0)
                         {
-                            Destroy(partSlots.armorSlot.transform.GetChild(0).gameObject);
+                            DestroyImmediate(partSlots.armorSlot.transform.GetChild(0).gameObject);
                         }
                         this.armor = armorItem.item.GetComponent<Armor>();
                         this.armor.GetComponent<UpgradeInfo>().currentLevel = armorItem.currentLevel;
@@ -836,7 +836,7 @@ public class PlayerShip : Ship
                     {
                         if (partSlots.mainWeaponSlot != null && partSlots.mainWeaponSlot.childCount > 0)
                         {
-                            Destroy(partSlots.mainWeaponSlot.GetChild(0).gameObject);
+                            DestroyImmediate(partSlots.mainWeaponSlot.GetChild(0).gameObject);
                         }
                         mainWeapon = mainItem.item.GetComponent<WeaponBase>();
                         mainWeapon.GetComponent<UpgradeInfo>().currentLevel = mainItem.currentLevel;
@@ -854,15 +854,15 @@ public class PlayerShip : Ship
                     {
                         if (partSlots.engineSlot.childCount > 0)
                         {
-                            Destroy(partSlots.engineSlot.GetChild(0).gameObject);
+                            DestroyImmediate(partSlots.engineSlot.GetChild(0).gameObject);
                         }
                         engine = engineItem.item.GetComponent<Engine>();
                         engine.GetComponent<UpgradeInfo>().currentLevel = engineItem.currentLevel;
                     }
 
                     // This must run after the old children are destroyed and the prefab references
-                    // are set. Destroy takes effect at the end of the frame, so UpdateSlots still
-                    // sees childCount > 0 here and uses the existing-child branch.
+                    // are set. They are destroyed at once, so UpdateSlots finds the loaded slots
+                    // empty and fits copies of the loaded parts.
                     UpdateSlots();
 
                 }

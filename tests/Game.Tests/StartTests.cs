@@ -80,5 +80,29 @@ namespace Game.Tests
 			Assert.Contains("Start Menu", output);
 			Assert.DoesNotContain("HangarMenu", output);
 		}
+
+		// Loading the save over the fitted parts, as the boot does, refits the ship with live copies of them;
+		// a ship with no armour fitted starts as well.
+		[Fact]
+		public void LoadRefitsTheShipOverItsParts()
+		{
+			new GameDriver().Play();
+			PlayerShip ship = Object.FindObjectOfType<PlayerShip>();
+			StringWriter log = new StringWriter();
+			EngineHost.Log = log.WriteLine;
+			ship.Save();
+			ship.Load();
+			ship.StartCoroutine("Start");
+			EngineHost.Run(1f);
+			Assert.True(ship.shipHull != null && ship.armor != null && ship.engine != null && ship.mainWeapon != null);
+			Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { ship.partSlots.hullSlot.childCount, ship.partSlots.armorSlot.childCount,
+				ship.partSlots.engineSlot.childCount, ship.mainWeaponHolder.transform.childCount, ship.partSlots.mainWeaponSlot.childCount });
+
+			Object.DestroyImmediate(ship.armor.gameObject);
+			ship.armor = null;
+			ship.StartCoroutine("Start");
+			EngineHost.Run(1f);
+			Assert.DoesNotContain("Exception", log.ToString());
+		}
 	}
 }
