@@ -155,7 +155,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 			sound = this.CreateSound(id, base.transform)[0];
 		}
 		pool.Add(sound);
-		// A fade-out leaves its end volume in the Sound, so the effect volume is set again.
+		// The sound plays at the effect volume set now.
 		sound.volume = this.sfxVolume;
 		sound.CachedTransform.position = position;
 		sound.Play();

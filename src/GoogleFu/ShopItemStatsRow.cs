@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace GoogleFu {
 	/// <summary>
 	/// This holds one shop item's stats. Every value comes in as text and is parsed here.
@@ -19,10 +21,9 @@ namespace GoogleFu {
 		
 		// Constructor:
 		public ShopItemStatsRow(string __DMG, string __RPM, string __ROTATION, string __HEALTH, string __SPEED, string __INERTIA, string __DAMAGERANGE, string __RANGE, string __CURRENCY, string __PRIZE) {
-			// float.TryParse uses the current culture. Text like "1.5" can be read differently on
-			// systems that use a comma as the decimal separator.
+			// The sheet writes numbers with a dot as the decimal separator, whatever the machine's culture.
 			float __DMGFloatResult;
-			if (float.TryParse(__DMG, out __DMGFloatResult))
+			if (float.TryParse(__DMG, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __DMGFloatResult))
 			{
 				this._DMG = __DMGFloatResult;
 			}
@@ -33,7 +34,7 @@ namespace GoogleFu {
 				UnityEngine.Debug.LogError("Failed To Convert DMG string: " + __DMG + " to float");
 			}
 			float __RPMFloatResult;
-			if (float.TryParse(__RPM, out __RPMFloatResult))
+			if (float.TryParse(__RPM, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __RPMFloatResult))
 			{
 				this._RPM = __RPMFloatResult;
 			}
@@ -42,7 +43,7 @@ namespace GoogleFu {
 				UnityEngine.Debug.LogError("Failed To Convert RPM string: " + __RPM + " to float");
 			}
 			float __ROTATIONFloatResult;
-			if (float.TryParse(__ROTATION, out __ROTATIONFloatResult))
+			if (float.TryParse(__ROTATION, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __ROTATIONFloatResult))
 			{
 				this._ROTATION = __ROTATIONFloatResult;
 			}
@@ -51,7 +52,7 @@ namespace GoogleFu {
 				UnityEngine.Debug.LogError("Failed To Convert ROTATION string: " + __ROTATION + " to float");
 			}
 			float __HEALTHFloatResult;
-			if (float.TryParse(__HEALTH, out __HEALTHFloatResult))
+			if (float.TryParse(__HEALTH, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __HEALTHFloatResult))
 			{
 				this._HEALTH = __HEALTHFloatResult;
 			}
@@ -60,7 +61,7 @@ namespace GoogleFu {
 				UnityEngine.Debug.LogError("Failed To Convert HEALTH string: " + __HEALTH + " to float");
 			}
 			float __SPEEDFloatResult;
-			if (float.TryParse(__SPEED, out __SPEEDFloatResult))
+			if (float.TryParse(__SPEED, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __SPEEDFloatResult))
 			{
 				this._SPEED = __SPEEDFloatResult;
 			}
@@ -69,7 +70,7 @@ namespace GoogleFu {
 				UnityEngine.Debug.LogError("Failed To Convert SPEED string: " + __SPEED + " to float");
 			}
 			float __INERTIAFloatResult;
-			if (float.TryParse(__INERTIA, out __INERTIAFloatResult))
+			if (float.TryParse(__INERTIA, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __INERTIAFloatResult))
 			{
 				this._INERTIA = __INERTIAFloatResult;
 			}
@@ -78,7 +79,7 @@ namespace GoogleFu {
 				UnityEngine.Debug.LogError("Failed To Convert INERTIA string: " + __INERTIA + " to float");
 			}
 			float __DAMAGERANGEFloatResult;
-			if (float.TryParse(__DAMAGERANGE, out __DAMAGERANGEFloatResult))
+			if (float.TryParse(__DAMAGERANGE, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __DAMAGERANGEFloatResult))
 			{
 				this._DAMAGERANGE = __DAMAGERANGEFloatResult;
 			}
@@ -87,7 +88,7 @@ namespace GoogleFu {
 				UnityEngine.Debug.LogError("Failed To Convert DAMAGERANGE string: " + __DAMAGERANGE + " to float");
 			}
 			float __RANGEFloatResult;
-			if (float.TryParse(__RANGE, out __RANGEFloatResult))
+			if (float.TryParse(__RANGE, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out __RANGEFloatResult))
 			{
 				this._RANGE = __RANGEFloatResult;
 			}

@@ -222,6 +222,9 @@ namespace Game.Tests
 				GoogleFu.WeaponsStatsRow row = new GoogleFu.WeaponsStatsRow("Brewster", "6.5", "190");
 				Assert.Equal(6.5f, row._DMG);
 				Assert.Equal(190f, row._RPM);
+				// An upgrade's stats are read back from a shop row as UpgradeInfo.Initialize reads them.
+				GoogleFu.ShopItemStatsRow shopRow = new GoogleFu.ShopItemStatsRow("6.5", "190", "0", "0", "0", "0", "0", "0", "SPACE_BUCK", "0");
+				Assert.Equal(6.5f, System.Convert.ToSingle(shopRow.GetStringData("DMG")));
 			}
 			finally
 			{
