@@ -75,14 +75,16 @@ public class BallLighting : ProjectileBase
 		// second.
 		speedFactorIncrease = Mathf.Lerp(speedFactorIncrease, 0.15f, Time.deltaTime * 3);
 			
-		if(targetCollector.collectedList.Count > 0)
+		if(teslaProjectiles.Count > 0)
 		{	
-			// Bolts map by index to collected targets; targets past the fifth get none.
+			// Bolts map by index to collected targets; targets past the fifth get none, and bolts past
+			// the last target are hidden.
 			for(int i = 0 ; i < maxTeslaBolts ; ++ i)
 			{
 				if(i >= targetCollector.collectedList.Count)
 				{
-					break;
+					teslaProjectiles[i].gameObject.SetActive(false);
+					continue;
 				}
 				
 				if(targetCollector.collectedList[i] != null)
@@ -100,9 +102,8 @@ public class BallLighting : ProjectileBase
 						activeBolts.Add(i);
 					}
 					
-					// Damage uses the ball's full default damage every physics step, not the
-					// bolt's reduced value.
-					targetCollector.collectedList[i].CheckCollision(teslaProjectiles[i].gameObject,defaultDamage,targetCollector.collectedList[i].GetStats().isImmortal);
+					// Each physics step deals the bolt's reduced damage.
+					targetCollector.collectedList[i].CheckCollision(teslaProjectiles[i].gameObject,teslaProjectiles[i].defaultDamage,targetCollector.collectedList[i].GetStats().isImmortal);
 					
 				}
 				else
