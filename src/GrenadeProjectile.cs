@@ -135,7 +135,10 @@ public class GrenadeProjectile : ProjectileBase
 				targetCollector.collectedList.RemoveAt(0);
 				continue;
 			}
-            targetCollector.collectedList[0].CheckCollision(CachedGameObject,defaultDamage,targetCollector.collectedList[0].GetStats().isImmortal);
+			DestroyableObject target = targetCollector.collectedList[0];
+			target.CheckCollision(CachedGameObject,defaultDamage,target.GetStats().isImmortal);
+			// A target that died has left the list already; one that survived leaves it here.
+			targetCollector.collectedList.Remove(target);
 
 			yield return null;
 		}

@@ -161,12 +161,14 @@ namespace Host.Scenes
 			return missile.gameObject;
 		}
 
-		// A grenade thrown in an arc that bursts on the shield, hurting all its collector holds.
+		// A grenade thrown in an arc that bursts on the shield, hurting all its collector holds. The collector is a body
+		// of its own, so what comes into its reach waits for the burst rather than bursting the grenade in the air.
 		static GameObject ArcGrenade()
 		{
 			GrenadeProjectile grenade = Shot<GrenadeProjectile>("Grenade", 1f);
 			grenade.TTL = 3f;
 			grenade.targetCollector = Blast(grenade, 1.5f, PlayerShotLayer);
+			grenade.targetCollector.gameObject.AddComponent<Rigidbody>();
 			grenade.gameObject.AddComponent<ArcLine>().target = grenade.projectileHolder.transform;
 			return grenade.gameObject;
 		}
