@@ -5,8 +5,8 @@ public class SwingWeapon : TriggerCollector
 	public float damageOnHit;
 	
 	/// <summary>
-	/// Subscriptions in Awake and OnEnable both run on first enable, so the handler is registered
-	/// twice unless OnDisable has removed it in between.
+	/// Awake and OnEnable both subscribe on first enable; OnEnable drops any earlier subscription
+	/// first, so the handler is registered once.
 	/// </summary>
 	private void Awake()
 	{
@@ -25,6 +25,7 @@ public class SwingWeapon : TriggerCollector
 	
 	private void OnEnable()
 	{
+		TargetAddEvent -= CheckCollision;
 		TargetAddEvent += this.CheckCollision;	
 	}
 	
