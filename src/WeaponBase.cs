@@ -420,7 +420,8 @@ public class WeaponBase : MonoBehaviour
     {
         StopAllCoroutines();
         
-        if( defaultAmmoPool )
+        // A shared pool belongs to the WeaponPool, which OnDisable has handed it back to.
+        if( defaultAmmoPool && !useSharedWeaponPool )
             Destroy( defaultAmmoPool.gameObject );
 
         if( soundPool )
