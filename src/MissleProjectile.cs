@@ -171,11 +171,12 @@ IEnumerator DoAreaDamage()
 		if(collector.collectedList[0] == null)
 			collector.collectedList.RemoveAt(0);
 		else {
-			collector.collectedList[0].CheckCollision(CachedGameObject, defaultDamage, collector.collectedList[0].GetStats().isImmortal);
+			DestroyableObject hit = collector.collectedList[0];
+			hit.CheckCollision(CachedGameObject, defaultDamage, hit.GetStats().isImmortal);
 		
-			// The hit may have shrunk the list, so it is checked again before removing.
-			if(collector.collectedList.Count > 0)	
-				collector.collectedList.RemoveAt(0);
+			// A target the hit killed has left the list already, so the hit one is removed by itself,
+			// not by its index.
+			collector.collectedList.Remove(hit);
 
 			yield return null;
 		}
