@@ -87,9 +87,8 @@ public class SpecialBomb : SpecialWeapon
 	}
 	
 	/// <summary>
-	/// Hides the bomb mesh, then damages the head of the collected list once per frame until the
-	/// list is empty, and finally destroys the bomb. This relies on damaged targets leaving the
-	/// list.
+	/// Hides the bomb mesh, then damages the head of the collected list once per frame, taking each
+	/// damaged target out of the list, until the list is empty, and finally destroys the bomb.
 	/// </summary>
 	protected virtual IEnumerator DoDamage()
 	{
@@ -111,7 +110,9 @@ public class SpecialBomb : SpecialWeapon
 				continue;
 			}
 			
-			triggerCollector.collectedList[0].CheckCollision(CachedGameObject, damage, triggerCollector.collectedList[0].GetStats().isImmortal);
+			DestroyableObject target = triggerCollector.collectedList[0];
+			target.CheckCollision(CachedGameObject, damage, target.GetStats().isImmortal);
+			triggerCollector.collectedList.Remove(target);
 			yield return null;
 		}
 		
