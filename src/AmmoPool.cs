@@ -56,7 +56,7 @@ public class AmmoPool : MonoBehaviour
 
         for (int i = 0; i < cache.size; i++)
         {
-            Destroy(cache.buffer[i]);
+            Destroy(cache.buffer[i].CachedGameObject);
         }
 
         cache.Clear();
