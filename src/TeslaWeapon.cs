@@ -36,9 +36,8 @@ public class TeslaWeapon : WeaponBase
 			upgradeInfo = GetComponent<UpgradeInfo>();
 		}
 		
-		// This reads upgradeInfo before the null check below, so a missing UpgradeInfo throws
-		// here.
-		maxTeslaBolts = upgradeInfo.currentLevel + 1;
+		// Without an UpgradeInfo the gun has the one bolt of level 0.
+		maxTeslaBolts = (upgradeInfo != null ? upgradeInfo.currentLevel : 0) + 1;
 		
 		currentFirerate = fireRate;
 		currentAmmoPrefab = defaultAmmo.GetComponent<ProjectileBase>();
@@ -149,7 +148,8 @@ public class TeslaWeapon : WeaponBase
 	}
 
 	/// <summary>
-	/// Runs as a coroutine and handles one bolt index per frame. Index i of the bolts pairs with
+	/// Runs as a coroutine and handles every bolt index in the physics step that starts it, so each
+	/// target takes damagePerBullet a second. Index i of the bolts pairs with
 	/// index i of the targets, so teslaProjectiles must hold at least maxTeslaBolts entries. Dead
 	/// targets and player targets get a random end point in front of the barrel instead of taking
 	/// damage.
@@ -189,7 +189,6 @@ public class TeslaWeapon : WeaponBase
 			{
 				break;
 			}
-			yield return null;
 		}
 
 		
