@@ -35,12 +35,14 @@ public class TargetCollector : WindowBehaviour
 			if(targets[index] == null)
 			{
 				targets.RemoveAt(index);
-				// Both lists lose the same index so crosshairs stay paired with targets.
+				// Both lists lose the same index so crosshairs stay paired with targets; the
+				// crosshair of the lost target goes with it.
+				Destroy(crosshairs[index]);
 				crosshairs.RemoveAt(index);
 			}
 			else
 			{
-				Vector3 worldPos = targets[index].TransformPoint(targets[index].localPosition);
+				Vector3 worldPos = targets[index].position;
 				Vector3 screenPos = Camera.main.WorldToScreenPoint(worldPos);
 				
 				if(crosshairs[index] != null)
