@@ -49,7 +49,9 @@ public class ArcLine : MonoBehaviour {
 
 	//Calculate Parabolic Flight Path
 	public void CalculateTrajectory(){
-		// Coroutine to calculate the path and optionally move the Projectile
+		// Coroutine to calculate the path and optionally move the Projectile; a calculation or move
+		// still running would write into or read the same path, so it is stopped first.
+		StopAllCoroutines ();
 		StartCoroutine (DoTrajectory ()); 
 	}
 
