@@ -296,10 +296,11 @@ public class ProjectileBase : MonoBehaviour
 
         //20130421 v5 optimize rotations
         _cachedTransform.rotation = Quaternion.FromToRotation(_cachedTransform.up, vDirFromPlanet) *_cachedTransform.rotation;
-        // Splits the holder's heading into local forward and right parts so movement follows the
-        // surface.
-        yDir = Vector3.Dot(_cachedHolderTransform.forward,_cachedTransform.forward);
-        xDir = Vector3.Dot(_cachedHolderTransform.forward, _cachedTransform.right);
+        // Splits the holder's heading (the projectile's own when it has no holder) into local
+        // forward and right parts so movement follows the surface.
+        Transform heading = _cachedHolderTransform != null ? _cachedHolderTransform : _cachedTransform;
+        yDir = Vector3.Dot(heading.forward,_cachedTransform.forward);
+        xDir = Vector3.Dot(heading.forward, _cachedTransform.right);
         vNewPosition = Vector3.SmoothDamp(_cachedTransform.position,_cachedTransform.position + _cachedTransform.forward * yDir * speedFactorIncrease + _cachedTransform.right * xDir * speedFactorIncrease,ref velo, 0.0005f);
 
         //20130422 v2
