@@ -11,7 +11,7 @@ namespace Game.Tests
 {
 	public class BonusTests
 	{
-		static readonly string[] IntoMission1 = { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission1", "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 4" };
+		internal static readonly string[] IntoMission1 = { "tap JoinPgButton", "wait 3", "tap Map_btn", "wait 1", "tap Mission1", "wait 1", "tap StartMission_btn", "wait 3", "tap LoadingScreen", "wait 4" };
 
 		static PlayerShip Ship { get { return SessionManager.Instance.PlayerShip; } }
 
@@ -27,7 +27,7 @@ namespace Game.Tests
 
 		// Drags from the pressed button until what it holds sits over a world position, as a finger corrects its aim,
 		// then releases.
-		static string DragTo<T>(Vector3 world) where T : Component
+		internal static string DragTo<T>(Vector3 world) where T : Component
 		{
 			Camera camera = SessionManager.Instance.MainCamera;
 			Vector3 target = camera.WorldToScreenPoint(world);
@@ -42,7 +42,7 @@ namespace Game.Tests
 		}
 
 		// An enemy of the waves, held still at a point of the shield away from the ship.
-		static AI StillEnemy(Vector3 direction)
+		internal static AI StillEnemy(Vector3 direction)
 		{
 			AI enemy = null;
 			for (int i = 0; i < 20 && enemy == null; i++)
@@ -183,7 +183,7 @@ namespace Game.Tests
 		}
 
 		// A box let out where the ship is, picked up within a few seconds.
-		static void PickUp(string name)
+		internal static void PickUp(string name)
 		{
 			BonusBox box = Drop(name);
 			for (int i = 0; i < 50 && box != null && box.gameObject.activeSelf; i++)
