@@ -24,8 +24,8 @@ public class BuildDefenceButton : MonoBehaviour
     BetterList<Buildable> buildableCache = new BetterList<Buildable>();
 
     /// <summary>
-    /// Static so CreateCaches can reach every button; entries are added once per instance and never
-    /// removed here.
+    /// Static so CreateCaches can reach every button; entries are added once per instance and
+    /// removed when it is destroyed.
     /// </summary>
     static List<BuildDefenceButton> buttonList = new List<BuildDefenceButton>();
 
@@ -77,7 +77,7 @@ public class BuildDefenceButton : MonoBehaviour
 
         // The pool is only built when the stock is full, so a partly used stock keeps its existing
         // pool.
-        if (inventoryItemInfo.currentCount != inventoryItemInfo.maxCount)
+        if (inventoryItemInfo != null && inventoryItemInfo.currentCount != inventoryItemInfo.maxCount)
         {
             yield break;
         }
@@ -106,7 +106,7 @@ public class BuildDefenceButton : MonoBehaviour
         // shows one bar per instance left.
         buildableCache.Clear();
 
-        for (int i = 0; i < inventoryItemInfo.maxCount; i++)
+        for (int i = 0; inventoryItemInfo != null && i < inventoryItemInfo.maxCount; i++)
         {
             GameObject buildableObj = (GameObject)Instantiate(inventoryItemInfo.item);
             buildableObj.name = inventoryItemInfo.item.name;
@@ -126,6 +126,11 @@ public class BuildDefenceButton : MonoBehaviour
 
     void OnEnable()
     {
+    }
+
+    void OnDestroy()
+    {
+        buttonList.Remove(this);
     }
 
     void Update()

@@ -48,7 +48,7 @@ namespace UnityEngine
 			{
 				g.destroyed = true;
 				foreach (Component c in g.components)
-					c.destroyed = true;
+					c.destroyed = c.stale = true;
 			}
 			foreach (ScriptableObject a in assets)
 				a.destroyed = true;
@@ -625,6 +625,9 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = name, done = true };
+			// As Unity 4: a behaviour that its game destroyed can start no coroutine (an earlier game's is let be).
+			if (owner.destroyed && !owner.stale)
+				throw new NullReferenceException("The object of type '" + owner.GetType().Name + "' has been destroyed but you are still trying to access it.");
 			if (routine == null || owner.destroyed)
 				return co;
 			if (!owner.go.Live)

@@ -12,6 +12,8 @@ namespace UnityEngine
 		static int lastId;
 		internal readonly int id = ++lastId;
 		internal bool destroyed;
+		// Left by an earlier game at EngineHost.Reset: a new process would hold none of it.
+		internal bool stale;
 		internal bool keepOnLoad;
 		string objectName = "";
 

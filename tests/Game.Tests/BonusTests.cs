@@ -234,6 +234,24 @@ namespace Game.Tests
 			Assert.DoesNotContain("Error", output);
 		}
 
+		// After a progress reset the new HUD's build buttons, not the old ones (woken in layout editing), fill for a
+		// mission; a slot holding a defence that is not in stock stays off and blank.
+		[Fact]
+		public void BuildButtonsFillAfterAProgressResetAndASlotWithoutStockStaysOff()
+		{
+			new GameDriver().Play("tap Settings_btn", "tap Controls_btn", "tap SettingsBack_btn", "tap Settings_btn", "tap ResetProgress_btn", "tap ResetYes_btn", "wait 2", "tap JoinPgButton", "wait 3");
+			ProgressManager.singleton.AddToBank(ShopManager.CurrencyID.SPACE_BUCK, 2500);
+			Run("tap DefencesTab", "wait 2", "tap Buy_btn", "wait 1");
+			Ship.buildables[1] = (GameObject)Resources.Load("Items/Defences/Mine");
+			string output = Run(IntoMission1.Skip(1).ToArray());
+			string hud = Run("screen");
+			Assert.DoesNotContain("LoadingScreen", hud);
+			Assert.Contains("label DefenceCount: |||", hud);
+			Assert.False(GameObject.Find("BuildDefence2").GetComponent<UIButton>().isEnabled);
+			Assert.Equal("", GameObject.Find("BuildDefence2").GetComponent<BuildDefenceButton>().countLabel.text);
+			Assert.DoesNotContain("Error", output);
+		}
+
 		[Fact]
 		public void KilledEnemiesScatterDebrisThatIsShotForScoreAndBoxes()
 		{
