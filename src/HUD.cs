@@ -86,7 +86,8 @@ public class HUD : WindowBehaviour
             UICamera.current.allowMultiTouch = true;
 
             // Seeds the cached multiplier so Update does not play the tween on the first frame.
-            currentMultiplier = (int)SessionManager.Instance.GetScoreMultiplier();
+            if (SessionManager.Instance != null)
+                currentMultiplier = (int)SessionManager.Instance.GetScoreMultiplier();
 
             if (waveStartingInfo)
             {
@@ -113,7 +114,8 @@ public class HUD : WindowBehaviour
             {
                 // PreWarmUp plays the intro from the start and moves to WarmUp. Otherwise an intro
                 // hidden by OnDisable continues where it stopped.
-                if (SessionManager.Instance.CurrentSessionState == SessionManager.GameState.PreWarmUp)
+                bool isPreWarmUp = SessionManager.Instance.CurrentSessionState == SessionManager.GameState.PreWarmUp;
+                if (isPreWarmUp)
                 {
                     SessionManager.Instance.CurrentSessionState = SessionManager.GameState.WarmUp;
                     if (missionBeginText)
@@ -138,9 +140,9 @@ public class HUD : WindowBehaviour
                     respawnTimer.gameObject.SetActive(false);
                 }
 
-                // The state has already been changed from PreWarmUp above on that path, so this
-                // check only passes if the state is PreWarmUp here.
-                if (missionNumberAnimation && SessionManager.Instance.CurrentSessionState == SessionManager.GameState.PreWarmUp && missionNumberAnimation.gameObject.activeSelf == false)
+                // The state read before the change to WarmUp above decides whether the mission
+                // number animation is shown.
+                if (missionNumberAnimation && isPreWarmUp && missionNumberAnimation.gameObject.activeSelf == false)
                 {
                     missionNumberAnimation.gameObject.SetActive(true);
                 }

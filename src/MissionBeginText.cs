@@ -50,6 +50,7 @@ public class MissionBeginText : MonoBehaviour
 	
 	private void OnEnable()
 	{
+		isDeActivating = false;
 	}
 	
 	/// <summary>
@@ -63,10 +64,13 @@ public class MissionBeginText : MonoBehaviour
 			return;
 		}
 
-		resumeTime = numberAnimation.animation["NumbersLeftToRight"].time;
+		if (numberAnimation)
+		{
+			resumeTime = numberAnimation.animation["NumbersLeftToRight"].time;
+		}
 
-		// Once the animation stops, the deactivation countdown starts once and is not restarted
-		// later.
+		// Once the animation stops, the deactivation countdown starts once, and again only after
+		// the object is enabled anew.
 		if (numberAnimation && !isDeActivating && !numberAnimation.animation.isPlaying)
 		{
 			isDeActivating = true;
