@@ -98,11 +98,11 @@ public class MoveStick : Configurable
 			{
 				vector.y = num4;
 			}
-			// num5 is the horizontal distance from the box's left edge to the knob centre; if it
-			// is 0 the ratios below divide by zero.
-			float num5 = Mathf.Abs(num2 - vIndicatorCenter.x);
-			float num6 = Mathf.Abs(vector.x - background.localSize.x) / num5;
-			float num7 = Mathf.Abs(vector.y - background.localSize.y) / num5;
+			// num5 is the horizontal distance from the box's left edge to its centre, half its
+			// width; the knob's offset from the centre is measured against it.
+			float num5 = Mathf.Abs(num2 - vBackgroundPivot.x);
+			float num6 = Mathf.Abs(vector.x - vBackgroundPivot.x) / num5;
+			float num7 = Mathf.Abs(vector.y - vBackgroundPivot.y) / num5;
 			playerShip.SetMoveSpeedFactor(Mathf.Clamp01(num6 + num7));
 		}
 		else

@@ -169,6 +169,23 @@ namespace Game.Tests
 			Assert.Equal("", Errors(output));
 		}
 
+		// A move stick that measures the knob in its image's box gives the speed by how far the knob is from the centre,
+		// on either side.
+		[Fact]
+		public void MoveStickMeasuredInItsImageGivesSpeedByTheKnobsOffset()
+		{
+			string output = Mission(1);
+			UnityEngine.Object.FindObjectOfType<MoveStick>().distanceFromImage = true;
+			output += Run("press MoveStick", "drag 10 0", "wait 3");
+			float part = Ship.GetCurrentSpeed();
+			output += Run("drag 40 0", "wait 3");
+			float full = Ship.GetCurrentSpeed();
+			Assert.Equal(0.2f, part / full, 1);
+			output += Run("drag -90 0", "wait 3");
+			Assert.Equal(0.8f, Ship.GetCurrentSpeed() / full, 1);
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void ShootStickFiresTheFittedWeaponItsWayAndItsKillsAreCounted()
 		{
