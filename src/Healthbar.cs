@@ -31,9 +31,9 @@ public class Healthbar : MonoBehaviour
 	{
 		if(healthbar != null)
 		{
-			// Reads the shield ratio whatever showMode is set to. Example: shield 30 of 100 gives
+			// Reads the health or shield ratio, as showMode says. Example: shield 30 of 100 gives
 			// fill 0.3.
-			currentFill = (targetStats.shield / targetStats.GetMaxShieldValue());
+			currentFill = showMode == SHOW.HEALTH ? (targetStats.health / targetStats.GetMaxHealth()) : (targetStats.shield / targetStats.GetMaxShieldValue());
 			if (ChangeColor)
 			{
 				// Ratios below 0.5 show red, except exactly 0.3, which falls through to white.

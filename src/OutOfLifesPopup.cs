@@ -57,6 +57,7 @@ public class OutOfLifesPopup : WindowBehaviour
 
 	private void HandleNoClick(GameObject go)
 	{
+		uiTimer.IsTimerOn = false;
 		scaleTweener.enabled = true;
 		scaleTweener.PlayReverse();
 		scaleTweener.SetOnFinished(CloseWindow);

@@ -170,6 +170,10 @@ public class ShootSpecialButton : MonoBehaviour
             animationIcon.spriteName = iconSprite.spriteName;
             animationIcon.cachedGameObject.SetActive(true);
         }
+        else
+        {
+            yield break;
+        }
         
         animationIcon.cachedTransform.localScale = Vector3.zero ;
         

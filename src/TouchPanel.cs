@@ -42,7 +42,7 @@ public class TouchPanel : MonoBehaviour
 
         if (hudObject != null)
         {
-            hud = GetComponent<HUD>();
+            hud = hudObject.GetComponent<HUD>();
         }
         Input.multiTouchEnabled = true;
         button[0] = null;
