@@ -118,23 +118,25 @@ namespace Game.Tests
 			Assert.Contains("sprite MedalGoal2: Icon_Medal_SCORE_AT_LEAST (fill 0.10)", second);
 		}
 
-		// The mission's opening text hides a while after its numbers have run, on a restart as on the first start.
+		// The mission's opening text and numbers show on each start, a restart amid the numbers too, and hide a while
+		// after the numbers have run.
 		[Fact]
-		public void MissionBeginTextHidesAfterItsNumbersOnEveryStart()
+		public void MissionBeginTextShowsOnEachStartAndHidesAfterItsNumbers()
 		{
 			new GameDriver().Play(Then(IntoMission1, "tap LoadingScreen", "wait 1"));
-			GameObject text = Object.FindObjectOfType<HUD>().missionBeginText.gameObject;
-			Assert.True(text.activeSelf);
-			Commands.Run("wait 7", TextWriter.Null);
-			Assert.False(text.activeSelf);
-
-			foreach (string command in new[] { "tap Pause_btn", "tap Restart_btn", "wait 2", "tap LoadingScreen", "wait 1" })
+			HUD hud = Object.FindObjectOfType<HUD>();
+			for (int start = 0; start < 2; start++)
 			{
-				Commands.Run(command, TextWriter.Null);
+				foreach (string command in new[] { "tap Pause_btn", "tap Restart_btn", "wait 2", "tap LoadingScreen", "wait 1" })
+				{
+					Commands.Run(command, TextWriter.Null);
+				}
+				Assert.True(hud.missionBeginText.gameObject.activeSelf);
+				Assert.True(hud.missionNumberAnimation.gameObject.activeSelf);
+				Commands.Run("wait 7", TextWriter.Null);
+				Assert.False(hud.missionBeginText.gameObject.activeSelf);
+				Assert.False(hud.missionNumberAnimation.gameObject.activeSelf);
 			}
-			Assert.True(text.activeSelf);
-			Commands.Run("wait 7", TextWriter.Null);
-			Assert.False(text.activeSelf);
 		}
 
 		[Fact]
