@@ -86,11 +86,12 @@ public class BonusBox : MonoBehaviour {
 
 	/// <summary>
 	/// Calling Start here restarts the jump each time a pooled box is re-enabled. On first
-	/// activation it runs again from Unity's own Start, starting a second jump coroutine.
+	/// activation the planet is not yet known and Unity's own Start starts the jump, once.
 	/// </summary>
 	void OnEnable()
 	{
-		Start ();
+		if (currentPlanet != null)
+			Start ();
 		if(disappearParticleInstance != null)
 		{
 			disappearParticleInstance.Stop(true);		
