@@ -150,12 +150,12 @@ public class BonusBoxManager : MonoBehaviour
 		{
 			int lastIndex;
 			// Post-increment: lastIndex takes the slot to return and the stored index moves one
-			// ahead. For example, with 3 instances the stored index goes 0, 1, 2, 3.
+			// ahead. For example, with 3 instances the stored index goes 1, 2, then back to 0.
 			lastIndex = specialPoolIndex[name]++;
 
-			if (specialPoolIndex[name] > specialsPool[name].size)
+			if (specialPoolIndex[name] >= specialsPool[name].size)
 			{
-				lastIndex = specialPoolIndex[name] = 0;
+				specialPoolIndex[name] = 0;
 			}
 
 			return specialsPool[name][lastIndex];
@@ -230,8 +230,8 @@ public class BonusBoxManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Deactivates the box and parents it back under the manager at the origin, for both pooled and
-	/// unpooled boxes.
+	/// Deactivates the box, puts it back into its size's pool and parents it back under the manager
+	/// at the origin.
 	/// </summary>
 	public void PushMoneyPack(MoneyBonusBox moneyBox)
 	{
@@ -243,28 +243,16 @@ public class BonusBoxManager : MonoBehaviour
         switch (moneyBox.size)
         {
             case MoneyBonusBox.Size.TINY:
-                if (tinyMoneyBonusPool.size > 0)
-                {
-                    tinyMoneyBonusPool.Add(moneyBox);
-                }
+                tinyMoneyBonusPool.Add(moneyBox);
                 break;
             case MoneyBonusBox.Size.SMALL:
-                if (smallMoneyBonusPool.size > 0)
-                {
-                    smallMoneyBonusPool.Add(moneyBox);
-                }
+                smallMoneyBonusPool.Add(moneyBox);
                 break;
             case MoneyBonusBox.Size.MEDIUM:
-                if (mediumMoneyBonusPool.size > 0)
-                {
-                    mediumMoneyBonusPool.Add(moneyBox);
-                }
+                mediumMoneyBonusPool.Add(moneyBox);
                 break;
             case MoneyBonusBox.Size.HIGH:
-                if (largeMoneyBonusPool.size > 0)
-                {
-                    largeMoneyBonusPool.Add(moneyBox);
-                }
+                largeMoneyBonusPool.Add(moneyBox);
                 break;
             default:
                 break;
