@@ -254,6 +254,10 @@ public class RecruitTank : Ship
         // exactly of type AI.
         if (targetObject == null || targetObject.GetType() == typeof(PlayerShip) || (targetObject != null && targetObject.GetType() == typeof(Debris) &&  target.GetType() == typeof(AI)))
         {
+            if (targetObject != null)
+            {
+                targetObject.OnDieEvent -= SearchTarget;
+            }
             targetObject = target;
             mainWeapon.SetTarget(target.CachedGameObject);
             mainWeapon.shootAutomatic = true;
