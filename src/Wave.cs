@@ -149,7 +149,7 @@ public class Wave : MonoBehaviour {
 
         
 
-        if (currentObject > objectsList.Count)
+        if (currentObject >= objectsList.Count)
         {
 
             StopWave();
@@ -336,17 +336,17 @@ public class Wave : MonoBehaviour {
                                 
 
                                 // A horizontal line extends to the leader's right and a vertical
-                                // line extends behind it. Slot 0 lands on the leader's own
-                                // position in both.
+                                // line extends behind it. Slot 0 sits one spacing from the leader
+                                // in both.
                                 if(objects.squadronFormation == AI.Squadron_Formation.HORIZONTAL_LINE)
                                 {
                               
-                                   spawnedAIMinion.CachedTransform.position = aiLeader.CachedTransform.position + aiLeader.CachedTransform.right * (factor * slotPosition);
+                                   spawnedAIMinion.CachedTransform.position = aiLeader.CachedTransform.position + aiLeader.CachedTransform.right * (factor * (slotPosition + 1));
                                 }
                                 else if(objects.squadronFormation == AI.Squadron_Formation.VERTICAL_LINE)
                                 {
 
-                                    spawnedAIMinion.CachedTransform.position = aiLeader.CachedTransform.position - aiLeader.CachedTransform.forward * (factor * slotPosition);
+                                    spawnedAIMinion.CachedTransform.position = aiLeader.CachedTransform.position - aiLeader.CachedTransform.forward * (factor * (slotPosition + 1));
                                     
                                 }
                                 else if(objects.squadronFormation == AI.Squadron_Formation.NONE)
