@@ -46,8 +46,7 @@ public class WaveManager : MonoBehaviour {
         }
         sessionManager = SessionManager.Instance;
         sessionManager.waveManager = this;
-        // Capacity is the list's allocated size, not its item count.
-        if (waves.Capacity > 0)
+        if (waves.Count > 0)
         {
             timeToNextWave = waves[0].startSpawningAt;    
         }
@@ -61,7 +60,7 @@ public class WaveManager : MonoBehaviour {
         }
         enemyCount++;
         timer = Time.time;
-        winLoseConfig.Init(false);
+        winLoseConfig.Init(infiniteMode.enabled);
         HUD hud = (HUD)SingletonMonoBehaviour<NGUIManager>.singleton.GetWindow("HUD");
         if(hud)
         {
@@ -227,8 +226,8 @@ public class WaveManager : MonoBehaviour {
                 {
                     currentWave = (infiniteMode.resetWavesToIndex < 0) ? 0:infiniteMode.resetWavesToIndex;
                     startNextWave = true;
-                    timeToNextWave = waves[currentWave].startSpawningAt;
                     StartCoroutine(ResetWavesFrom(infiniteMode.resetWavesToIndex));
+                    timeToNextWave = waves[currentWave].startSpawningAt;
                 }               
             }
         }
@@ -301,6 +300,16 @@ public class WaveManager : MonoBehaviour {
                 (winLoseConfig.currentWinStates & WinLoseConfig.WinLoseStates.WIN_BY_TIMER) != WinLoseConfig.WinLoseStates.WIN_BY_TIMER)
             {
                 winLoseConfig.currentWinStates |= WinLoseConfig.WinLoseStates.WIN_BY_TIMER;
+            }
+        }
+
+        if ((winLoseConfig.loseStates & WinLoseConfig.WinLoseStates.LOSE_BY_TIMER) == WinLoseConfig.WinLoseStates.LOSE_BY_TIMER)
+        {
+            winLoseConfig.survivalTimerTick += Time.deltaTime;
+            if (winLoseConfig.survivalTimerTick > winLoseConfig.survivalTimer &&
+                (winLoseConfig.currentLoseStates & WinLoseConfig.WinLoseStates.LOSE_BY_TIMER) != WinLoseConfig.WinLoseStates.LOSE_BY_TIMER)
+            {
+                winLoseConfig.currentLoseStates |= WinLoseConfig.WinLoseStates.LOSE_BY_TIMER;
             }
         }
 
