@@ -20,9 +20,6 @@ public class LocalHighscore : MonoBehaviour
 
 	public void ReportScore(int score)
 	{
-		// The board is zeroed before each report. Missing keys stay 0, and GetScoreBoard shows a
-		// partial board until reporting ends.
-		this.highScores = new int[this.listSize];
 		base.StartCoroutine(this.ReportingScore(score));
 	}
 
@@ -40,6 +37,9 @@ public class LocalHighscore : MonoBehaviour
 		}
 		string map = Application.loadedLevelName;
 		this.isReportingScore = true;
+		// The board is zeroed as each report begins, never under one that runs. Missing keys stay
+		// 0, and GetScoreBoard shows a partial board until reporting ends.
+		this.highScores = new int[this.listSize];
 		// One step per frame spreads the work out. Poll IsReportingScore for completion.
 		for (int i = 0; i < this.listSize; i++)
 		{
