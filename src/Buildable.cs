@@ -70,8 +70,8 @@ public class Buildable : DestroyableObject
 	}
 
 	/// <summary>
-	/// OnStateChange runs only on a real change, but the counter and achievement progress below run
-	/// on every call, including repeated calls and states other than ACTIVATED.
+	/// OnStateChange runs only on a real change; the counter and achievement progress below run on
+	/// every call that activates the object, so each deployment counts once.
 	/// </summary>
 	public void SetState (STATE state)
 	{
@@ -81,7 +81,7 @@ public class Buildable : DestroyableObject
 		}
 		currentState = state;
 		
-		if(!GetType().IsSubclassOf(typeof(SpecialWeapon)))
+		if(!GetType().IsSubclassOf(typeof(SpecialWeapon)) && state == STATE.ACTIVATED)
 		{
 			if(m_stats != null && state == STATE.ACTIVATED && m_stats.isPlayer)
 			{
