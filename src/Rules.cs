@@ -42,7 +42,7 @@ public class Rules : ScriptableObject {
 	public int maxMultiplier = 10;
 
 	public int ConvertScoreToIGC(ulong score) {
-		if(scoreToIGC < 0) scoreToIGC = 0; // possible faulty config setting
+		if(scoreToIGC <= 0) return 0; // possible faulty config setting
 		// Integer division: a score of 25,500 at 1000 per coin gives 25.
 		return (int)(score / (ulong)scoreToIGC);
 	}
