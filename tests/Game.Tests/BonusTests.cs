@@ -193,6 +193,41 @@ namespace Game.Tests
 			Assert.True(box == null || !box.gameObject.activeSelf, name + " was not picked up");
 		}
 
+		// A box let out jumps once: its pickup time runs down with the clock.
+		[Fact]
+		public void ABoxLetOutLastsItsPickupTime()
+		{
+			new GameDriver().Play(IntoMission1);
+			BonusBox box = BonusBoxManager.Instance.GetBonusBox("ScoreBox");
+			box.CachedTransform.position = Vector3.left * MissionScene.ShieldRadius;
+			box.CachedTransform.rotation = Quaternion.FromToRotation(Vector3.up, Vector3.left);
+			box.CachedGameObject.SetActive(true);
+			string output = Run("wait 5");
+			Assert.True(box.gameObject.activeSelf);
+			Assert.InRange(box.timer.CurrentTime, 15f, 20f);
+			Assert.DoesNotContain("Error", output);
+		}
+
+		// The pools hand out their boxes in turn and take the money boxes back.
+		[Fact]
+		public void PoolsHandOutTheirBoxesInTurnAndTakeTheMoneyBack()
+		{
+			new GameDriver().Play(IntoMission1);
+			BonusBoxManager boxes = BonusBoxManager.Instance;
+			BonusBox[] taken = Enumerable.Range(0, 6).Select(i => boxes.GetBonusBox("ScoreBox")).ToArray();
+			Assert.Equal(3, taken.Take(3).Distinct().Count());
+			Assert.Equal(taken.Take(3), taken.Skip(3));
+
+			System.Collections.Generic.List<MoneyBonusBox> money = new System.Collections.Generic.List<MoneyBonusBox>();
+			for (MoneyBonusBox box = boxes.FindMoney(MoneyBonusBox.Size.TINY); box != null; box = boxes.FindMoney(MoneyBonusBox.Size.TINY))
+			{
+				money.Add(box);
+			}
+			Assert.NotEmpty(money);
+			boxes.PushMoneyPack(money[0]);
+			Assert.Same(money[0], boxes.FindMoney(MoneyBonusBox.Size.TINY));
+		}
+
 		[Fact]
 		public void DefencesDraggedOntoThePlanetAreBuiltAndFight()
 		{
@@ -224,7 +259,8 @@ namespace Game.Tests
 			output += Run("wait 3");
 			Assert.True(mine == null);
 			Assert.False(victim.gameObject.activeSelf);
-			Assert.True(PlayerPrefs.GetInt("DEBLOYID") >= 2);
+			// Each defence built counts once toward the deployment achievements.
+			Assert.Equal(2, PlayerPrefs.GetInt("DEBLOYID"));
 
 			ProgressManager.MissionStar star = new ProgressManager.MissionStar();
 			star.starType = ProgressManager.StarType.NO_TOWERS;

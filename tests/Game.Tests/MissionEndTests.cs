@@ -379,6 +379,88 @@ namespace Game.Tests
 			NoErrors(output);
 		}
 
+		// In infinite mode the waves start again from the one set, after that wave's own delay.
+		[Fact]
+		public void InfiniteModeRestartsAfterTheDelayOfTheWaveItRestartsFrom()
+		{
+			GameDriver game = new GameDriver();
+			game.Play();
+			ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.BONUS)[1].isLocked = false;
+			string output = Run(Into("BonusMission2"));
+			WaveManager waves = WaveManager.Instance;
+			waves.infiniteMode.resetWavesToIndex = 1;
+			AI[] seen = new AI[0];
+			for (float t = 0f; t < 60f && !(waves.TotalWaves == 2 && waves.CurrentWave() == 1); t += 0.5f)
+			{
+				foreach (AI ai in Enemies().Intersect(seen))
+				{
+					Shoot(ai);
+				}
+				seen = Enemies();
+				output += Run("wait 0.5");
+			}
+			Assert.Equal(1, waves.CurrentWave());
+			output += Run("wait 15");
+			Assert.Equal(2, waves.TotalWaves);
+			output += Run("wait 6");
+			Assert.Equal(3, waves.TotalWaves);
+			NoErrors(output);
+		}
+
+		// A mission's win and lose settings, as its scene sets them: kill targets do not end an infinite mission,
+		// and a lose timer loses it when it runs out.
+		[Fact]
+		public void KillTargetsDoNotEndAnInfiniteMissionAndALoseTimerLosesIt()
+		{
+			GameDriver game = new GameDriver();
+			game.Play();
+			ProgressManager.singleton.SelectMissionSet(ProgressManager.MissionType.BONUS)[1].isLocked = false;
+			string[] into = Into("BonusMission2");
+			string output = Run(into.Take(7).ToArray());
+			for (int i = 0; i < 300 && Application.loadedLevelName != "mission_bonus_2"; i++)
+			{
+				EngineHost.Frame();
+			}
+			WaveManager.WinLoseConfig config = Object.FindObjectOfType<WaveManager>().winLoseConfig;
+			DestroyableObject generator = Object.FindObjectOfType<Planet>().shieldGenerator;
+			config.winByKillinTarget = true;
+			config.killingTargets.Add(generator.gameObject);
+			config.timerCondition = WaveManager.WinLoseConfig.TimeBased.LOSE_BY_TIMER;
+			config.survivalTimer = 20f;
+			output += Run(into.Skip(7).ToArray()) + Run("wait 4");
+			generator.CheckCollision(Enemies()[0].gameObject, generator.GetStats().shield + generator.GetStats().health, false);
+			output += KillWaves(5f);
+			Assert.False(generator.gameObject.activeSelf);
+			Assert.Equal(SessionManager.GameState.GameStarted, SessionManager.Instance.CurrentSessionState);
+			output += KillWaves(20f);
+			Assert.Equal(SessionManager.GameState.GameEnd_Lose, SessionManager.Instance.SessionEndState);
+			Assert.Equal(WaveManager.WinLoseConfig.WinLoseStates.LOSE_BY_TIMER, config.currentLoseStates);
+			NoErrors(output);
+		}
+
+		// A squadron in line is placed one spacing out from its leader, and a wave that has let out all its
+		// entries is done starting them.
+		[Fact]
+		public void SquadronsInLineSpawnBesideTheirLeaderAndAWaveEndsOnceAllAreOut()
+		{
+			string output = new GameDriver().Play(Into("Mission1"));
+			Wave wave = WaveManager.Instance.waves[0];
+			Wave.ObjectsToSpawn entry = wave.objectsList[0];
+			entry.squadron.Add(entry.spawn);
+			entry.squadronFormation = AI.Squadron_Formation.HORIZONTAL_LINE;
+			AI minion = null;
+			for (int i = 0; i < 600 && minion == null; i++)
+			{
+				EngineHost.Frame();
+				minion = Object.FindObjectsOfType(typeof(AI)).Cast<AI>().FirstOrDefault(ai => ai.squardonLeader != null);
+			}
+			Assert.NotNull(minion);
+			float spacing = minion.squardonLeader.hullGraphics.renderer.bounds.extents.x * 4;
+			Assert.Equal(spacing, Vector3.Distance(minion.transform.position, minion.squardonLeader.transform.position), 2);
+			Assert.False(wave.IsStarted);
+			NoErrors(output);
+		}
+
 		[Fact]
 		public void TheTopTenAndTheAchievementsAreKeptAndShown()
 		{

@@ -53,6 +53,11 @@ namespace Game.Tests
 			new GameDriver(first.DataDir).Play();
 			board = new GameObject("HighScores").AddComponent<LocalHighscore>();
 			Assert.Equal(new[] { 100, 90, 80, 70, 60, 55, 50, 40, 30, 20 }, Report(board, 55));
+
+			// A report made while another runs waits for it; both are kept.
+			board.ReportScore(95);
+			Assert.Equal(new[] { 100, 95, 90, 80, 70, 65, 60, 55, 50, 40 }, Report(board, 65));
+			Assert.Equal(40, PlayerPrefs.GetInt(Application.loadedLevelName + "Local_HighScore_9"));
 		}
 
 		// Issue 5: a ship under way stays on the sphere just outside the planet's shield, upright to it.
