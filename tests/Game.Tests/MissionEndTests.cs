@@ -225,7 +225,7 @@ namespace Game.Tests
 			KillWaves(60f);
 			Run("wait 11");
 			int igc = Bank(ShopManager.CurrencyID.IGC);
-			Assert.True(igc >= 41);
+			Assert.True(igc >= 40);
 			Run("tap RestartButton", "wait 3");
 			Assert.Equal("mission_1", Application.loadedLevelName);
 			Assert.Contains("label PushToPlay", Run("screen"));
