@@ -559,8 +559,7 @@ public class AI : Ship
 							// This converts the offset into this ship's local plane. x is along
 							// right and y is along -forward, which is the 2D direction SetLookDir
 							// and m_MoveDir use.
-							vMoveDir.x = Vector3.Dot(_cachedTransform.right, vMoveDir);
-							vMoveDir.y = Vector3.Dot(-_cachedTransform.forward, vMoveDir);
+							vMoveDir = new Vector3(Vector3.Dot(_cachedTransform.right, vMoveDir), Vector3.Dot(-_cachedTransform.forward, vMoveDir), 0f);
 							SetLookDir(vMoveDir);
 						}
 					}
@@ -812,7 +811,7 @@ public class AI : Ship
 				StartCoroutine(SortSquadronTable(aiShip.squadron.list, aiShip));
 			}
 		}
-		else if (squardonLeader != null && slotPosition < squardonLeader.squadron.list.Count - 1)
+		else if (squardonLeader != null && slotPosition < squardonLeader.squadron.list.Count)
 		{
 			squardonLeader.squadron.list.RemoveAt(slotPosition);
 			StartCoroutine(SortSquadronTable(squardonLeader.squadron.list, squardonLeader));
@@ -853,15 +852,14 @@ public class AI : Ship
 		if (squardonLeader != null)
 		{
 			isSearchingSlot = true;
-			int index = 0;
-			foreach (var slot in squardonLeader.squadron.list)
+			for (int index = 0; index < squardonLeader.squadron.list.Count; index++)
 			{
+				var slot = squardonLeader.squadron.list[index];
 				if (slot == null || slot.gameObject == gameObject)
 				{
 					squardonLeader.squadron.list[index] = this;
 					slotPosition = index;
 				}
-				index++;
 				yield return new WaitForEndOfFrame();
 			}
 			isSearchingSlot = false;
