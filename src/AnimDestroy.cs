@@ -10,7 +10,7 @@ public class AnimDestroy : MonoBehaviour
 	public void RemoveObject(int index)
 	{
 		// Delay comes from animator layer 0, read when called, not after waiting.
-		StartCoroutine(WaitForRemove(animator.GetCurrentAnimationClipState(0).Length, index));
+		StartCoroutine(WaitForRemove(animator.GetCurrentAnimatorStateInfo(0).length, index));
 	}
 
 	private IEnumerator WaitForRemove(float seconds, int removeIndex)

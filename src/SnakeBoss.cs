@@ -123,7 +123,7 @@ public class SnakeBoss : AI {
 	{
 		// Waits one clip length of the current layer-0 state, so the death animation plays before
 		// the base death runs.
-		yield return new WaitForSeconds(animator.GetCurrentAnimationClipState(0).Length);
+		yield return new WaitForSeconds(animator.GetCurrentAnimatorStateInfo(0).length);
 		base.OnDie ();
 	}
 	
@@ -246,7 +246,7 @@ public class SnakeBoss : AI {
         // animation finish before the boss uncurls.
         if (cancelMissleTurrets)
         {
-            yield return new WaitForSeconds(animator.GetCurrentAnimationClipState(0).Length);
+            yield return new WaitForSeconds(animator.GetCurrentAnimatorStateInfo(0).length);
         }
 
 		cancelMissleTurrets = false;

@@ -443,6 +443,7 @@ namespace Host.Scenes
 			snake.GetStats().isImmortal = true;
 			snake.headTransform = holder.transform;
 			snake.animator = States(snake.gameObject, "Snake_Move", "Curl", "Snake_Curl", "Dead", "Snake_Death");
+			snake.animator.SetClipLength("Snake_Death", 2f);
 			WeaponBase[] weapons = new WeaponBase[16];
 			weapons[0] = Gun<ScatterGun>(holder, "Boss_Snake_FrontGun", Bullet(0.5f), Vector3.left * 0.5f);
 			weapons[1] = Gun<ScatterGun>(holder, "Boss_Snake_FrontGun", Bullet(0.5f), Vector3.right * 0.5f);

@@ -247,6 +247,7 @@ namespace UnityEngine
 	{
 		internal string name;
 		public float normalizedTime;
+		public float length;
 
 		public bool IsName(string name) { return this.name == name; }
 	}
@@ -254,15 +255,16 @@ namespace UnityEngine
 	public struct AnimationInfo { }
 
 	// Keeps its parameters; a trigger or bool set true enters the state that the parameter leads to (the host
-	// maps parameters to states, else the state has the parameter's name). Each state lasts 1 s of Time.time;
-	// a triggered state then falls back to defaultState, a bool's state stays until the bool is set false.
+	// maps parameters to states, else the state has the parameter's name). Each state lasts its clip's length of
+	// Time.time (1 s where none is set); a triggered state then falls back to defaultState, a bool's state stays
+	// until the bool is set false.
 	public class Animator : Behaviour
 	{
 		// Host-facing: the state the animator starts and rests in.
 		public string defaultState = "";
 		Dictionary<string, string> statesOf = new Dictionary<string, string>(), nextOf = new Dictionary<string, string>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, float> floats = new Dictionary<string, float>(), lengths = new Dictionary<string, float>();
 		string state, lastBool;
 		float stateStart;
 		bool triggered;
@@ -270,8 +272,11 @@ namespace UnityEngine
 		// Host-facing: a trigger or bool named parameter leads to this state.
 		public void MapState(string parameter, string state) { statesOf[parameter] = state; }
 
-		// Host-facing: this state's clip (1 s) leads on to the next state.
+		// Host-facing: this state's clip leads on to the next state.
 		public void ChainState(string state, string next) { nextOf[state] = next; }
+
+		// Host-facing: the length of a state's clip (1 s where none is set).
+		public void SetClipLength(string state, float seconds) { lengths[state] = seconds; }
 
 		public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
@@ -297,12 +302,14 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
 			string name = CurrentState;
-			return new AnimatorStateInfo { name = name, normalizedTime = Time.time - stateStart };
+			return new AnimatorStateInfo { name = name, normalizedTime = (Time.time - stateStart) / LengthOf(name), length = LengthOf(name) };
 		}
 
 		public AnimationInfo[] GetCurrentAnimationClipState(int layer) { return new AnimationInfo[1]; }
 
 		string StateOf(string parameter) { string s; return statesOf.TryGetValue(parameter, out s) ? s : parameter; }
+
+		float LengthOf(string state) { float l; return lengths.TryGetValue(state, out l) ? l : 1f; }
 
 		string CurrentState
 		{
@@ -310,14 +317,14 @@ namespace UnityEngine
 			{
 				if (state == null)
 					Enter(defaultState, false);
-				// After its clip (1 s) a chained state goes on to the next one, a triggered state to the state of the
-				// bool set last (still set), else to the default one.
+				// After its clip a chained state goes on to the next one, a triggered state to the state of the bool
+				// set last (still set), else to the default one.
 				string next;
 				if (!nextOf.TryGetValue(state, out next) && triggered)
 					next = lastBool != null ? StateOf(lastBool) : defaultState;
-				if (next != null && Time.time - stateStart >= 1f)
+				if (next != null && Time.time - stateStart >= LengthOf(state))
 				{
-					float end = stateStart + 1f;
+					float end = stateStart + LengthOf(state);
 					Enter(next, false);
 					stateStart = end;
 				}
