@@ -78,7 +78,7 @@ public class DefenderAI : AI
 
 
                 // Hysteresis: drifting starts beyond maxDistanceTodefendable and ends only once
-                // back inside it minus 10, e.g. 5 and -5 with the defaults, which stops it
+                // back inside minDistanceToDefendable, e.g. 5 and 3 with the defaults, which stops it
                 // toggling every frame at the boundary.
                 if (distToLeader > maxDistanceTodefendable && !isDrifting)
                 {
@@ -89,9 +89,7 @@ public class DefenderAI : AI
                 {
                     MoveToPoint(squardonLeader.CachedTransform.position);
 
-                    // With the default maxDistanceTodefendable of 5 this needs a negative
-                    // distance, so a drift never ends unless the field is set above 10.
-                    if (distToLeader < maxDistanceTodefendable - 10)
+                    if (distToLeader < minDistanceToDefendable)
                     {
                         isDrifting = false;
                     }
