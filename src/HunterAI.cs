@@ -141,7 +141,7 @@ public class HunterAI : AI
                 if(m_bIsStrafing)
                 {
                     m_vStrafeDir.x = Vector3.Dot(_cachedHullHolderTransform.right * m_fStrafeDir, _cachedTransform.right);
-                    m_vStrafeDir.y = Vector3.Dot(_cachedHullHolderTransform.right, _cachedTransform.forward);
+                    m_vStrafeDir.y = Vector3.Dot(_cachedHullHolderTransform.right * m_fStrafeDir, _cachedTransform.forward);
                     m_vStrafeDir.z = 0.0f;
 
                     stopStrafing -= Time.deltaTime;
