@@ -64,8 +64,7 @@ public class HunterDiverAI : AI
                     // Projects the world offset onto the ship's right and back axes to get a 2D
                     // steering direction for SetLookDir.
                     vDirToPlayer = playerShip.CachedTransform.position - _cachedTransform.position;
-                    vDirToPlayer.x = Vector3.Dot(_cachedTransform.right, vDirToPlayer);
-                    vDirToPlayer.y = Vector3.Dot(-_cachedTransform.forward, vDirToPlayer);
+                    vDirToPlayer = new Vector3(Vector3.Dot(_cachedTransform.right, vDirToPlayer), Vector3.Dot(-_cachedTransform.forward, vDirToPlayer), 0f);
                     vDirToPlayer.Normalize();
 
                     SetLookDir(vDirToPlayer);
@@ -76,8 +75,7 @@ public class HunterDiverAI : AI
                     // grows with the distance.
                     vDirToPlayer = playerShip.CachedTransform.position - _cachedTransform.position;
 
-                    vDirToPlayer.x = Vector3.Dot(_cachedTransform.right, vDirToPlayer);
-                    vDirToPlayer.y = Vector3.Dot(-_cachedTransform.forward, vDirToPlayer);
+                    vDirToPlayer = new Vector3(Vector3.Dot(_cachedTransform.right, vDirToPlayer), Vector3.Dot(-_cachedTransform.forward, vDirToPlayer), 0f);
 
                     SetLookDir(-vDirToPlayer);
                 }
