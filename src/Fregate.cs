@@ -10,12 +10,10 @@ public class Fregate : AI
         Vector3 vSheriffPosition = ship.CachedTransform.position + ship.CachedTransform.right * 10.0f;
         vSheriffPosition = planet.CalculatePosition(vSheriffPosition);
 
-        Vector3 dirToSheriff = _cachedTransform.position - vSheriffPosition;
+        Vector3 dirToSheriff = vSheriffPosition - _cachedTransform.position;
         dirToSheriff.Normalize();
 
-        // Moves straight along its hull heading, so the direction computed above has no effect on
-        // the path.
-        SetMoveDir(_cachedHullHolderTransform.forward);
+        SetMoveDir(dirToSheriff);
         // Speed eases toward the stats speed at a rate of about twice per second.
         currentSpeed = MathS.Lerp(currentSpeed, m_stats.speed, Time.deltaTime * 2.0f);
     }
