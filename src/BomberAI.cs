@@ -78,13 +78,12 @@ public class BomberAI : AI
 
     private void EnemyInRange(DestroyableObject target)
     {
+        if (target == null) { return; }
+
         if (_targetShip == null)
         {
-            // Runs before the null check below, so a null target throws here.
             _targetShip = target.CachedTransform;
         }
-        
-        if (target == null) { return; }
 
         foreach (WeaponBase weapon in weapons)
         {
