@@ -130,9 +130,9 @@ public class Debris : DestroyableObject
 
         currentSpeed = 15f;
         flashEffectOn = false;
-        // The int overload of Random.Range excludes the upper bound, so each axis is -1 or 0.
-        vMoveVector.x = Random.Range(-1, 1);
-        vMoveVector.y = Random.Range(-1, 1);
+        // Each axis drifts at a random rate from -1 to 1.
+        vMoveVector.x = Random.Range(-1f, 1f);
+        vMoveVector.y = Random.Range(-1f, 1f);
 
         m_stats.Reset();
 

@@ -42,15 +42,14 @@ public class KamiKazeAI : AI
 
             directionChangeTimer += Time.deltaTime;
 
-            // The timer is never reset, so once it expires a new look direction is set every
-            // frame.
+            // Each time the timer expires it starts again, and a new look direction is set.
             if (directionChangeTimer >= timeToChangeDirection)
             {
+                directionChangeTimer = 0;
                 Vector3 dir = Vector3.zero;
 
-                // The int overload of Random.Range excludes the upper bound, so this only ever
-                // yields -1 or 0.
-                dir.x = UnityEngine.Random.Range(-1, 1);
+                // A random turn from -1 to 1, to either side.
+                dir.x = UnityEngine.Random.Range(-1f, 1f);
 
                 dir = _cachedHullHolderTransform.forward + _cachedHullHolderTransform.right * dir.x;
 
