@@ -277,6 +277,22 @@ namespace Game.Tests
 			}
 		}
 
+		// The frigate flies to its point 10 units to the ship's right and keeps to it.
+		[Fact]
+		public void FrigateKeepsToItsPointBesideTheShip()
+		{
+			string output = Mission(5);
+			Ship.GetStats().isImmortal = true;
+			AI frigate = WaitFor(ai => ai is Fregate, ref output);
+			Planet planet = SessionManager.Instance.CurrentPlanet;
+			Func<float> fromPoint = () => Vector3.Distance(frigate.CachedTransform.position, planet.CalculatePosition(Ship.CachedTransform.position + Ship.CachedTransform.right * 10f));
+			output += Run("wait 5");
+			Assert.True(fromPoint() < 1f, "the frigate is " + fromPoint() + " from its point");
+			output += Run("wait 3");
+			Assert.True(fromPoint() < 1f, "the frigate is " + fromPoint() + " from its point");
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
 		{
