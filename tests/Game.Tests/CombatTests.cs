@@ -293,6 +293,59 @@ namespace Game.Tests
 			Assert.Equal("", Errors(output));
 		}
 
+		// The angle on the shield between where the ship heads and a point.
+		static float OffHeading(Ship ship, Vector3 point)
+		{
+			Vector3 up = ship.CachedTransform.up, to = point - ship.CachedTransform.position;
+			return Vector3.Angle(ship.CachedHullHolderTransform.forward, to - up * Vector3.Dot(to, up));
+		}
+
+		// Sets a ship on the shield above the planet's center in direction up, its frame turned to forward.
+		static void Place(Ship ship, Vector3 up, Vector3 forward)
+		{
+			ship.CachedTransform.position = up.normalized * ship.CachedTransform.position.magnitude;
+			ship.CachedTransform.rotation = Quaternion.LookRotation(forward, up);
+		}
+
+		// A diver leader far from the ship heads for it. Its wave made a squadron, as a wave with one builds it: in a
+		// vertical line the first follower heads for its point behind the leader, one without a slot claims its own
+		// in the leader's list, and the follower in the last slot leaves the list as it dies.
+		[Fact]
+		public void DiversHeadForTheShipAndKeepTheirSquadron()
+		{
+			string output = Mission(3);
+			Ship.GetStats().isImmortal = true;
+			for (int i = 0; i < 100 && Enemies().Count(ai => ai is HunterDiverAI && ai.IsInState(AI.STATE.MOVE)) < 3; i++)
+			{
+				output += Run("wait 0.2");
+			}
+			AI[] divers = Enemies().Where(ai => ai is HunterDiverAI).ToArray();
+			AI leader = divers[0], first = divers[1], last = divers[2];
+			Place(leader, Vector3.up, Vector3.right);
+			Place(Ship, new Vector3(0f, -1f, 0.6f), Vector3.right);
+			output += Run("wait 0.5");
+			Assert.True(OffHeading(leader, Ship.CachedTransform.position) < 5f, "the leader heads " + OffHeading(leader, Ship.CachedTransform.position) + " degrees off the ship");
+
+			leader.enabled = false;
+			leader.squadron.formation = AI.Squadron_Formation.VERTICAL_LINE;
+			foreach (AI follower in new[] { first, last })
+			{
+				follower.isLeader = false;
+				follower.squardonLeader = leader;
+				leader.squadron.list.Add(follower);
+			}
+			first.SetSlotPosition(0);
+			Place(first, leader.CachedTransform.up - leader.CachedHullHolderTransform.forward, Vector3.right);
+			output += Run("wait 0.3");
+			Vector3 behind = leader.CachedTransform.position - leader.CachedHullHolderTransform.forward * leader.squadron.distanceToNext;
+			Assert.True(OffHeading(first, behind) < 5f, "the follower heads " + OffHeading(first, behind) + " degrees off its point");
+
+			Hit(last, 10000f);
+			output += Run("wait 0.5");
+			Assert.Equal(new Ship[] { first }, leader.squadron.list);
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
 		{
