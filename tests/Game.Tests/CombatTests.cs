@@ -346,6 +346,40 @@ namespace Game.Tests
 			Assert.Equal("", Errors(output));
 		}
 
+		// A kamikaze that has not spotted the ship wanders: every 10 s it turns to a new heading and keeps it.
+		[Fact]
+		public void KamikazeWandersOnANewHeadingEveryTenSeconds()
+		{
+			string output = Mission(9);
+			Ship.GetStats().isImmortal = true;
+			// The ship keeps to the far side of the planet, out of their sight.
+			Func<AI, bool> idle = ai => ai is KamiKazeAI && ai.IsInState(AI.STATE.MOVE) && ((KamiKazeAI)ai).animator.GetCurrentAnimatorStateInfo(0).IsName("Kamikaze_idle");
+			for (int i = 0; i < 300 && !Enemies().Any(idle); i++)
+			{
+				Vector3 kamikazes = Enemies().Where(ai => ai is KamiKazeAI && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER)).Aggregate(Vector3.zero, (sum, ai) => sum + ai.CachedTransform.position.normalized);
+				if (kamikazes != Vector3.zero)
+				{
+					Ship.CachedTransform.position = -kamikazes.normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
+				}
+				output += Run("wait 0.2");
+			}
+			AI kamikaze = Enemies().First(idle);
+			// Its heading on the shield: the hull's turn from the frame that it carries over the planet.
+			Func<Vector3> heading = () => new Vector3(Vector3.Dot(kamikaze.CachedHullHolderTransform.forward, kamikaze.CachedTransform.right), 0f,
+				Vector3.Dot(kamikaze.CachedHullHolderTransform.forward, kamikaze.CachedTransform.forward));
+			float turned = 0f;
+			for (int i = 0; i < 75; i++)
+			{
+				Ship.CachedTransform.position = -kamikaze.CachedTransform.position.normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
+				// From 11 s on it flies the heading taken at 10 s.
+				Vector3 before = heading();
+				output += Run("wait 0.2");
+				turned += i >= 55 ? Vector3.Angle(before, heading()) : 0f;
+			}
+			Assert.True(kamikaze.IsInState(AI.STATE.MOVE) && turned < 1f, "the kamikaze turned " + turned + " degrees");
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
 		{
