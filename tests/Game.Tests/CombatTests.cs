@@ -380,6 +380,32 @@ namespace Game.Tests
 			Assert.Equal("", Errors(output));
 		}
 
+		// The snake's death waits for its death clip (2 s) to play out, and so does a removal made while it plays.
+		[Fact]
+		public void SnakeDiesAndRemovesAfterItsDeathClip()
+		{
+			string output = Mission(9);
+			Ship.GetStats().isImmortal = true;
+			SnakeBoss snake = (SnakeBoss)WaitFor(ai => ai is SnakeBoss, ref output);
+			GameObject tail = snake.tailParts[0].gameObject;
+			foreach (DestroyableObject part in snake.tailParts.ToArray())
+			{
+				Hit(part, 10000f);
+			}
+			Hit(snake, 10000f);
+			AnimDestroy remover = new GameObject("Remover").AddComponent<AnimDestroy>();
+			remover.animator = snake.animator;
+			remover.destroyList = new[] { tail };
+			remover.RemoveObject(0);
+			output += Run("wait 1.5");
+			Assert.True(snake.enabled, "the snake died before its death clip ended");
+			Assert.True(tail != null, "the removal came before the clip ended");
+			output += Run("wait 1");
+			Assert.False(snake.enabled);
+			Assert.True(tail == null);
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
 		{
