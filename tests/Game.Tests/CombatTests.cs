@@ -406,6 +406,43 @@ namespace Game.Tests
 			Assert.Equal("", Errors(output));
 		}
 
+		// An escort in its bomber's diamond, sent to fight the ship (as a hit does), goes for it but keeps near its
+		// leader: past 5 units it drifts back, and back inside 3 it goes for the ship again.
+		[Fact]
+		public void EscortFightsNearItsLeader()
+		{
+			string output = Mission(4);
+			Ship.GetStats().isImmortal = true;
+			BomberAI bomber = (BomberAI)WaitFor(ai => ai is BomberAI, ref output);
+			DefenderAI escort = (DefenderAI)WaitFor(ai => ai is DefenderAI, ref output);
+			bomber.enabled = false;
+			bomber.squadron.formation = AI.Squadron_Formation.DIAMOND;
+			bomber.squadron.list.Add(escort);
+			escort.isLeader = false;
+			escort.squardonLeader = bomber;
+			escort.SetSlotPosition(0);
+			escort.RemoveStates(AI.STATE.ATTACK);
+			escort.SetStates(AI.STATE.MOVE);
+			Place(escort, bomber.CachedTransform.position + bomber.CachedTransform.right * 2f, bomber.CachedTransform.forward);
+			Place(Ship, bomber.CachedTransform.position - bomber.CachedTransform.right * 8f, bomber.CachedTransform.forward);
+			output += Run("wait 3");
+
+			escort.AddTarget(Ship);
+			escort.RemoveStates(AI.STATE.MOVE);
+			escort.SetStates(AI.STATE.ATTACK);
+			float nearest = float.MaxValue, farthest = 0f;
+			for (int i = 0; i < 40; i++)
+			{
+				output += Run("wait 0.2");
+				float distance = Vector3.Distance(escort.CachedTransform.position, bomber.CachedTransform.position);
+				nearest = i >= 15 ? Mathf.Min(nearest, distance) : nearest;
+				farthest = Mathf.Max(farthest, distance);
+			}
+			Assert.True(escort.IsInState(AI.STATE.ATTACK));
+			Assert.True(nearest > 2.5f && farthest < 6f, "the escort kept " + nearest + " to " + farthest + " from its leader");
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
 		{
