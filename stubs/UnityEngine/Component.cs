@@ -3,13 +3,27 @@ using System.Collections;
 
 namespace UnityEngine
 {
+	public class MissingReferenceException : System.Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public class Component : Object
 	{
 		internal GameObject go;
 		internal bool awoken, queued;
 
 		public GameObject gameObject { get { return go; } }
-		public Transform transform { get { return go.transformValue; } }
+		// As Unity: a destroyed component's transform can no longer be read.
+		public Transform transform
+		{
+			get
+			{
+				if (destroyed)
+					throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+				return go.transformValue;
+			}
+		}
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }

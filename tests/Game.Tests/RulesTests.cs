@@ -190,7 +190,8 @@ namespace Game.Tests
 			Assert.True(hive.hullGraphics.animation.IsPlaying("HiveBoss_Death"));
 		}
 
-		// Issue 18: when the first target leaves a bomber's reach, its bombs turn to the first one left.
+		// Issue 18: when the first target leaves a bomber's reach, its bombs turn to the first one left; one destroyed
+		// in its reach (as a spent mine or decoy goes) is passed over.
 		[Fact]
 		public void BomberTurnsToTheFirstTargetLeftInItsReach()
 		{
@@ -212,6 +213,13 @@ namespace Game.Tests
 			GameDriver.Run("wait 0.1");
 			Assert.Equal(targets.Skip(1), collector.collectedList);
 			Assert.Equal(targets[1].gameObject, bomber.weapons[1].GetTarget);
+
+			Object.Destroy(targets[2].gameObject);
+			output = GameDriver.Run("wait 0.01");
+			targets[1].CachedTransform.position = -bomber.CachedTransform.position;
+			output += GameDriver.Run("wait 0.01", "wait 0.1");
+			Assert.Empty(collector.collectedList);
+			Assert.DoesNotContain("Error", output);
 		}
 	}
 }
