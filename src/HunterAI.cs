@@ -141,7 +141,7 @@ public class HunterAI : AI
                 if(m_bIsStrafing)
                 {
                     m_vStrafeDir.x = Vector3.Dot(_cachedHullHolderTransform.right * m_fStrafeDir, _cachedTransform.right);
-                    m_vStrafeDir.y = Vector3.Dot(_cachedHullHolderTransform.right * m_fStrafeDir, _cachedTransform.forward);
+                    m_vStrafeDir.y = Vector3.Dot(_cachedHullHolderTransform.right * m_fStrafeDir, -_cachedTransform.forward);
                     m_vStrafeDir.z = 0.0f;
 
                     stopStrafing -= Time.deltaTime;
@@ -174,9 +174,11 @@ public class HunterAI : AI
                 }
                 m_vStrafeDir.Normalize();
 
-                // Blends the move direction over about a second to avoid sudden turns.
+                // Blends the move direction over about a second to avoid sudden turns. Like the look
+                // direction it is in the ship's plane (x along right, y along back), so it is turned into a
+                // world direction to move along.
                 m_vCurrentMoveDir = MathS.Vector3Lerp(m_vCurrentMoveDir, m_vStrafeDir, Time.deltaTime);
-                SetMoveDir(m_vCurrentMoveDir);
+                SetMoveDir(_cachedTransform.right * m_vCurrentMoveDir.x - _cachedTransform.forward * m_vCurrentMoveDir.y);
             }
             //move around to getclose
             else
