@@ -443,6 +443,28 @@ namespace Game.Tests
 			Assert.Equal("", Errors(output));
 		}
 
+		// A hunter in reach of the ship fights inside its band: it closes in to 5 units and backs off to half its attack
+		// range (15), strafing on the way.
+		[Fact]
+		public void HunterFightsInsideItsBandAroundTheShip()
+		{
+			string output = Mission(1);
+			Ship.GetStats().isImmortal = true;
+			AI hunter = WaitFor(ai => ai is HunterAI, ref output);
+			Place(hunter, Vector3.up, Vector3.right);
+			Place(Ship, new Vector3(0f, 1f, -1.2f), Vector3.right);
+			float nearest = float.MaxValue, farthest = 0f;
+			for (int i = 0; i < 12; i++)
+			{
+				output += Run("wait 0.5");
+				float distance = Vector3.Distance(hunter.CachedTransform.position, Ship.CachedTransform.position);
+				nearest = Mathf.Min(nearest, distance);
+				farthest = Mathf.Max(farthest, distance);
+			}
+			Assert.True(nearest < 5.5f && farthest < 10f, "the hunter kept " + nearest + " to " + farthest + " from the ship");
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
 		{
