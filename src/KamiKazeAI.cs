@@ -53,7 +53,7 @@ public class KamiKazeAI : AI
 
                 dir = _cachedHullHolderTransform.forward + _cachedHullHolderTransform.right * dir.x;
 
-                SetLookDir(dir);
+                LookToPoint(_cachedTransform.position + dir);
             }
 
             PlayerShip playerShip = SessionManager.Instance.PlayerShip;
