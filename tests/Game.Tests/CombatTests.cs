@@ -367,16 +367,18 @@ namespace Game.Tests
 			// Its heading on the shield: the hull's turn from the frame that it carries over the planet.
 			Func<Vector3> heading = () => new Vector3(Vector3.Dot(kamikaze.CachedHullHolderTransform.forward, kamikaze.CachedTransform.right), 0f,
 				Vector3.Dot(kamikaze.CachedHullHolderTransform.forward, kamikaze.CachedTransform.forward));
+			Vector3 first = heading();
 			float turned = 0f;
 			for (int i = 0; i < 75; i++)
 			{
 				Ship.CachedTransform.position = -kamikaze.CachedTransform.position.normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
-				// From 11 s on it flies the heading taken at 10 s.
+				// From 11 s on it flies the heading taken at 10 s, at most 45 degrees to either side of the first.
 				Vector3 before = heading();
 				output += Run("wait 0.2");
 				turned += i >= 55 ? Vector3.Angle(before, heading()) : 0f;
 			}
 			Assert.True(kamikaze.IsInState(AI.STATE.MOVE) && turned < 1f, "the kamikaze turned " + turned + " degrees");
+			Assert.InRange(Vector3.Angle(first, heading()), 0.1f, 45.1f);
 			Assert.Equal("", Errors(output));
 		}
 
