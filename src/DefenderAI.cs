@@ -78,8 +78,8 @@ public class DefenderAI : AI
 
 
                 // Hysteresis: drifting starts beyond maxDistanceTodefendable and ends only once
-                // back inside minDistanceToDefendable, e.g. 5 and 3 with the defaults, which stops it
-                // toggling every frame at the boundary.
+                // back inside minDistanceToDefendable, e.g. 5 and 3 with the defaults, which
+                // stops it toggling every frame at the boundary.
                 if (distToLeader > maxDistanceTodefendable && !isDrifting)
                 {
                     isDrifting = true;

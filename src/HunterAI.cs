@@ -175,8 +175,8 @@ public class HunterAI : AI
                 m_vStrafeDir.Normalize();
 
                 // Blends the move direction over about a second to avoid sudden turns. Like the look
-                // direction it is in the ship's plane (x along right, y along back), so it is turned into a
-                // world direction to move along.
+                // direction it lies in the ship's plane (x along right, y along back), so it is turned
+                // into a world direction to move along.
                 m_vCurrentMoveDir = MathS.Vector3Lerp(m_vCurrentMoveDir, m_vStrafeDir, Time.deltaTime);
                 SetMoveDir(_cachedTransform.right * m_vCurrentMoveDir.x - _cachedTransform.forward * m_vCurrentMoveDir.y);
             }
