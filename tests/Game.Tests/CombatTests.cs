@@ -294,6 +294,196 @@ namespace Game.Tests
 			}
 		}
 
+		// The frigate flies to its point 10 units to the ship's right and keeps to it.
+		[Fact]
+		public void FrigateKeepsToItsPointBesideTheShip()
+		{
+			string output = Mission(5);
+			Ship.GetStats().isImmortal = true;
+			AI frigate = WaitFor(ai => ai is Fregate, ref output);
+			Planet planet = SessionManager.Instance.CurrentPlanet;
+			Func<float> fromPoint = () => Vector3.Distance(frigate.CachedTransform.position, planet.CalculatePosition(Ship.CachedTransform.position + Ship.CachedTransform.right * 10f));
+			output += Run("wait 5");
+			Assert.True(fromPoint() < 1f, "the frigate is " + fromPoint() + " from its point");
+			output += Run("wait 3");
+			Assert.True(fromPoint() < 1f, "the frigate is " + fromPoint() + " from its point");
+			Assert.Equal("", Errors(output));
+		}
+
+		// The angle on the shield between where the ship heads and a point.
+		static float OffHeading(Ship ship, Vector3 point)
+		{
+			Vector3 up = ship.CachedTransform.up, to = point - ship.CachedTransform.position;
+			return Vector3.Angle(ship.CachedHullHolderTransform.forward, to - up * Vector3.Dot(to, up));
+		}
+
+		// Sets a ship on the shield above the planet's center in direction up, its frame turned to forward.
+		static void Place(Ship ship, Vector3 up, Vector3 forward)
+		{
+			ship.CachedTransform.position = up.normalized * ship.CachedTransform.position.magnitude;
+			ship.CachedTransform.rotation = Quaternion.LookRotation(forward, up);
+		}
+
+		// A diver leader far from the ship heads for it. Its wave made a squadron, as a wave with one builds it: in a
+		// vertical line the first follower heads for its point behind the leader, one without a slot claims its own
+		// in the leader's list, and the follower in the last slot leaves the list as it dies.
+		[Fact]
+		public void DiversHeadForTheShipAndKeepTheirSquadron()
+		{
+			string output = Mission(3);
+			Ship.GetStats().isImmortal = true;
+			for (int i = 0; i < 100 && Enemies().Count(ai => ai is HunterDiverAI && ai.IsInState(AI.STATE.MOVE)) < 3; i++)
+			{
+				output += Run("wait 0.2");
+			}
+			AI[] divers = Enemies().Where(ai => ai is HunterDiverAI).ToArray();
+			AI leader = divers[0], first = divers[1], last = divers[2];
+			Place(leader, Vector3.up, Vector3.right);
+			Place(Ship, new Vector3(0f, -1f, 0.6f), Vector3.right);
+			output += Run("wait 0.5");
+			Assert.True(OffHeading(leader, Ship.CachedTransform.position) < 5f, "the leader heads " + OffHeading(leader, Ship.CachedTransform.position) + " degrees off the ship");
+
+			leader.enabled = false;
+			leader.squadron.formation = AI.Squadron_Formation.VERTICAL_LINE;
+			foreach (AI follower in new[] { first, last })
+			{
+				follower.isLeader = false;
+				follower.squardonLeader = leader;
+				leader.squadron.list.Add(follower);
+			}
+			first.SetSlotPosition(0);
+			Place(first, leader.CachedTransform.up - leader.CachedHullHolderTransform.forward, Vector3.right);
+			output += Run("wait 0.3");
+			Vector3 behind = leader.CachedTransform.position - leader.CachedHullHolderTransform.forward * leader.squadron.distanceToNext;
+			Assert.True(OffHeading(first, behind) < 5f, "the follower heads " + OffHeading(first, behind) + " degrees off its point");
+
+			Hit(last, 10000f);
+			output += Run("wait 0.5");
+			Assert.Equal(new Ship[] { first }, leader.squadron.list);
+			Assert.Equal("", Errors(output));
+		}
+
+		// A kamikaze that has not spotted the ship wanders: every 10 s it turns to a new heading and keeps it.
+		[Fact]
+		public void KamikazeWandersOnANewHeadingEveryTenSeconds()
+		{
+			string output = Mission(9);
+			Ship.GetStats().isImmortal = true;
+			// The ship keeps to the far side of the planet, out of their sight.
+			Func<AI, bool> idle = ai => ai is KamiKazeAI && ai.IsInState(AI.STATE.MOVE) && ((KamiKazeAI)ai).animator.GetCurrentAnimatorStateInfo(0).IsName("Kamikaze_idle");
+			for (int i = 0; i < 300 && !Enemies().Any(idle); i++)
+			{
+				Vector3 kamikazes = Enemies().Where(ai => ai is KamiKazeAI && !ai.IsInState(AI.STATE.WAIT_WAVE_MANAGER)).Aggregate(Vector3.zero, (sum, ai) => sum + ai.CachedTransform.position.normalized);
+				if (kamikazes != Vector3.zero)
+				{
+					Ship.CachedTransform.position = -kamikazes.normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
+				}
+				output += Run("wait 0.2");
+			}
+			AI kamikaze = Enemies().First(idle);
+			// Its heading on the shield: the hull's turn from the frame that it carries over the planet.
+			Func<Vector3> heading = () => new Vector3(Vector3.Dot(kamikaze.CachedHullHolderTransform.forward, kamikaze.CachedTransform.right), 0f,
+				Vector3.Dot(kamikaze.CachedHullHolderTransform.forward, kamikaze.CachedTransform.forward));
+			Vector3 first = heading();
+			float turned = 0f;
+			for (int i = 0; i < 75; i++)
+			{
+				Ship.CachedTransform.position = -kamikaze.CachedTransform.position.normalized * (Host.Scenes.MissionScene.ShieldRadius + 0.09f);
+				// From 11 s on it flies the heading taken at 10 s, at most 45 degrees to either side of the first.
+				Vector3 before = heading();
+				output += Run("wait 0.2");
+				turned += i >= 55 ? Vector3.Angle(before, heading()) : 0f;
+			}
+			Assert.True(kamikaze.IsInState(AI.STATE.MOVE) && turned < 1f, "the kamikaze turned " + turned + " degrees");
+			Assert.InRange(Vector3.Angle(first, heading()), 0.1f, 45.1f);
+			Assert.Equal("", Errors(output));
+		}
+
+		// The snake's death waits for its death clip (2 s) to play out, and so does a removal made while it plays.
+		[Fact]
+		public void SnakeDiesAndRemovesAfterItsDeathClip()
+		{
+			string output = Mission(9);
+			Ship.GetStats().isImmortal = true;
+			SnakeBoss snake = (SnakeBoss)WaitFor(ai => ai is SnakeBoss, ref output);
+			GameObject tail = snake.tailParts[0].gameObject;
+			foreach (DestroyableObject part in snake.tailParts.ToArray())
+			{
+				Hit(part, 10000f);
+			}
+			Hit(snake, 10000f);
+			AnimDestroy remover = new GameObject("Remover").AddComponent<AnimDestroy>();
+			remover.animator = snake.animator;
+			remover.destroyList = new[] { tail };
+			remover.RemoveObject(0);
+			output += Run("wait 1.5");
+			Assert.True(snake.enabled, "the snake died before its death clip ended");
+			Assert.True(tail != null, "the removal came before the clip ended");
+			output += Run("wait 1");
+			Assert.False(snake.enabled);
+			Assert.True(tail == null);
+			Assert.Equal("", Errors(output));
+		}
+
+		// An escort in its bomber's diamond, sent to fight the ship (as a hit does), goes for it but keeps near its
+		// leader: past 5 units it drifts back, and back inside 3 it goes for the ship again.
+		[Fact]
+		public void EscortFightsNearItsLeader()
+		{
+			string output = Mission(4);
+			Ship.GetStats().isImmortal = true;
+			BomberAI bomber = (BomberAI)WaitFor(ai => ai is BomberAI, ref output);
+			DefenderAI escort = (DefenderAI)WaitFor(ai => ai is DefenderAI, ref output);
+			bomber.enabled = false;
+			bomber.squadron.formation = AI.Squadron_Formation.DIAMOND;
+			bomber.squadron.list.Add(escort);
+			escort.isLeader = false;
+			escort.squardonLeader = bomber;
+			escort.SetSlotPosition(0);
+			escort.RemoveStates(AI.STATE.ATTACK);
+			escort.SetStates(AI.STATE.MOVE);
+			Place(escort, bomber.CachedTransform.position + bomber.CachedTransform.right * 2f, bomber.CachedTransform.forward);
+			Place(Ship, bomber.CachedTransform.position - bomber.CachedTransform.right * 8f, bomber.CachedTransform.forward);
+			output += Run("wait 3");
+
+			escort.AddTarget(Ship);
+			escort.RemoveStates(AI.STATE.MOVE);
+			escort.SetStates(AI.STATE.ATTACK);
+			float nearest = float.MaxValue, farthest = 0f;
+			for (int i = 0; i < 40; i++)
+			{
+				output += Run("wait 0.2");
+				float distance = Vector3.Distance(escort.CachedTransform.position, bomber.CachedTransform.position);
+				nearest = i >= 15 ? Mathf.Min(nearest, distance) : nearest;
+				farthest = Mathf.Max(farthest, distance);
+			}
+			Assert.True(escort.IsInState(AI.STATE.ATTACK));
+			Assert.True(nearest > 2.5f && farthest < 6f, "the escort kept " + nearest + " to " + farthest + " from its leader");
+			Assert.Equal("", Errors(output));
+		}
+
+		// A hunter in reach of the ship fights inside its band: it closes in to 5 units and backs off to half its attack
+		// range (15), strafing on the way.
+		[Fact]
+		public void HunterFightsInsideItsBandAroundTheShip()
+		{
+			string output = Mission(1);
+			Ship.GetStats().isImmortal = true;
+			AI hunter = WaitFor(ai => ai is HunterAI, ref output);
+			Place(hunter, Vector3.up, Vector3.right);
+			Place(Ship, new Vector3(0f, 1f, -1.2f), Vector3.right);
+			float nearest = float.MaxValue, farthest = 0f;
+			for (int i = 0; i < 12; i++)
+			{
+				output += Run("wait 0.5");
+				float distance = Vector3.Distance(hunter.CachedTransform.position, Ship.CachedTransform.position);
+				nearest = Mathf.Min(nearest, distance);
+				farthest = Mathf.Max(farthest, distance);
+			}
+			Assert.True(nearest < 5.5f && farthest < 10f, "the hunter kept " + nearest + " to " + farthest + " from the ship");
+			Assert.Equal("", Errors(output));
+		}
+
 		[Fact]
 		public void BossesComeLastFightAndTheirDeathIsReportedAndWinsTheMission()
 		{
