@@ -252,8 +252,6 @@ namespace UnityEngine
 		public bool IsName(string name) { return this.name == name; }
 	}
 
-	public struct AnimationInfo { }
-
 	// Keeps its parameters; a trigger or bool set true enters the state that the parameter leads to (the host
 	// maps parameters to states, else the state has the parameter's name). Each state lasts its clip's length of
 	// Time.time (1 s where none is set); a triggered state then falls back to defaultState, a bool's state stays
@@ -304,8 +302,6 @@ namespace UnityEngine
 			string name = CurrentState;
 			return new AnimatorStateInfo { name = name, normalizedTime = (Time.time - stateStart) / LengthOf(name), length = LengthOf(name) };
 		}
-
-		public AnimationInfo[] GetCurrentAnimationClipState(int layer) { return new AnimationInfo[1]; }
 
 		string StateOf(string parameter) { string s; return statesOf.TryGetValue(parameter, out s) ? s : parameter; }
 
