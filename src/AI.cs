@@ -50,10 +50,10 @@ public class AI : Ship
 	protected GoogleFu.AchievementIDRow bugStomperAch;
 	protected GoogleFu.AchievementIDRow swatterAch;
 	protected GoogleFu.AchievementIDRow exterminatorAch;
-	protected IAchievement achievement;
+	protected IAchievement iAchBugStomper;
 	protected IAchievement iAchExterminator;
 	protected IAchievement iAchSwatter;
-	private int times;
+	private int slotSearchCount;
 	
 	public enum Squadron_Formation
 	{
@@ -136,7 +136,7 @@ public class AI : Ship
 		bugStomperAch = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.Bugstomper);
 		swatterAch = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.TheSwatter);
 		exterminatorAch = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.Exterminator);
-		achievement = GameCenter.Instance.GetAchievement(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Bugstomper));
+		iAchBugStomper = GameCenter.Instance.GetAchievement(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Bugstomper));
 		iAchSwatter = GameCenter.Instance.GetAchievement(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.TheSwatter));
 		iAchExterminator = GameCenter.Instance.GetAchievement(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Exterminator));
 		// Seeding the counter to 0 lets OnDie read and increment it without checking whether the
@@ -356,7 +356,7 @@ public class AI : Ship
 		    && squardonLeader != null && squardonLeader.squadron != null
 		    && squardonLeader.squadron.list.Count > 0)
 		{
-			times++;
+			slotSearchCount++;
 			StartCoroutine(SearchSquadronSlot());
 			return;
 		}
@@ -527,22 +527,22 @@ public class AI : Ship
 							followSlot = slotPosition - 1;
 						if (followSlot >= squardonLeader.squadron.list.Count)
 							followSlot = squardonLeader.squadron.list.Count - 1;
-						var iTemp = squardonLeader.squadron.list[followSlot];
+						var shipAhead = squardonLeader.squadron.list[followSlot];
 						if (slotPosition == 0)
-							iTemp = squardonLeader;
+							shipAhead = squardonLeader;
 						
-						if(iTemp)
+						if(shipAhead)
 						{
-							var vTempDir = tCurrentPlanet.GetDirectionFromCenter(iTemp.CachedTransform.position);
+							var vShipAheadDir = tCurrentPlanet.GetDirectionFromCenter(shipAhead.CachedTransform.position);
 							// The follow point sits distanceToNext behind the ship ahead and is
 							// projected onto the shield sphere. For example, with a shield radius
 							// of 10 and a planet scale of 2, the point lands on a sphere of radius
 							// 20 around the center.
-							var vMoveDir = iTemp.CachedTransform.position - iTemp.CachedHullHolderTransform.forward * squardonLeader.ShipSquadron.distanceToNext;
+							var vMoveDir = shipAhead.CachedTransform.position - shipAhead.CachedHullHolderTransform.forward * squardonLeader.ShipSquadron.distanceToNext;
 							vMoveDir = tCurrentPlanet.GetDirectionFromCenter(vMoveDir) * tCurrentPlanet.GetCurrentShield().radius
 								* tCurrentPlanet._cachedTransform.localScale.x;
 							vMoveDir -= _cachedTransform.position;
-							var distance = MathTools.DistanceOnSphere(vTempDir, tMyDir,
+							var distance = MathTools.DistanceOnSphere(vShipAheadDir, tMyDir,
 							                                          tCurrentPlanet.GetCurrentShield().radius * tCurrentPlanet.GetCurrentShield().transform.localScale.x);
 							// When closer than the spacing, the ship eases toward half the
 							// leader's speed so it does not overrun; otherwise it returns to its
@@ -572,33 +572,33 @@ public class AI : Ship
 					break;
 				case Squadron_Formation.DIAMOND:
 					var distanceToNext = squardonLeader.squadron.distanceToNext;
-					var vMoveDir2 = squardonLeader.CachedTransform.position;
+					var vSlotPosition = squardonLeader.CachedTransform.position;
 					// Only the four cardinal slots get an offset. Any other slot index, including
 					// the diagonal values and -1, aims straight at the leader's position.
 					switch ((SLOTPOSITION)slotPosition)
 					{
 						case SLOTPOSITION.NORTH:
-							vMoveDir2 += squardonLeader._cachedHullGraphicsTransform.forward * distanceToNext;
+							vSlotPosition += squardonLeader._cachedHullGraphicsTransform.forward * distanceToNext;
 							break;
 						case SLOTPOSITION.EAST:
-							vMoveDir2 = vMoveDir2 + squardonLeader._cachedHullGraphicsTransform.right * distanceToNext;
+							vSlotPosition = vSlotPosition + squardonLeader._cachedHullGraphicsTransform.right * distanceToNext;
 							break;
 						case SLOTPOSITION.SOUTH:
-							vMoveDir2 -= squardonLeader._cachedHullGraphicsTransform.forward * distanceToNext;
+							vSlotPosition -= squardonLeader._cachedHullGraphicsTransform.forward * distanceToNext;
 							break;
 						case SLOTPOSITION.WEST:
-							vMoveDir2 -= squardonLeader._cachedHullGraphicsTransform.right * distanceToNext;
+							vSlotPosition -= squardonLeader._cachedHullGraphicsTransform.right * distanceToNext;
 							break;
 						default:
 							break;
 					}
 
-					vMoveDir2 = tCurrentPlanet.GetDirectionFromCenter(vMoveDir2) * tCurrentPlanet.GetCurrentShield().radius
+					vSlotPosition = tCurrentPlanet.GetDirectionFromCenter(vSlotPosition) * tCurrentPlanet.GetCurrentShield().radius
 						* tCurrentPlanet._cachedTransform.localScale.x;
 
-					var vLeaderDirection = tCurrentPlanet.GetDirectionFromCenter(vMoveDir2);
+					var vSlotDirection = tCurrentPlanet.GetDirectionFromCenter(vSlotPosition);
 
-					distanceToNext = MathTools.DistanceOnSphere(tMyDir, vLeaderDirection,
+					distanceToNext = MathTools.DistanceOnSphere(tMyDir, vSlotDirection,
 					                                            tCurrentPlanet.GetCurrentShield().radius * tCurrentPlanet._cachedTransform.localScale.x);
 					if(leaderStats == null) leaderStats = squardonLeader.GetComponent<Stats>();
 					currentSpeed = MathS.Lerp(currentSpeed, leaderStats.speed, Time.deltaTime);
@@ -609,9 +609,9 @@ public class AI : Ship
 						currentSpeed = MathS.Lerp(currentSpeed, leaderStats.speed * 2f, Time.deltaTime);
 					}
 
-					var v = vMoveDir2 - _cachedTransform.position;
-					m_MoveDir.y = Vector3.Dot(-_cachedTransform.forward, v);
-					m_MoveDir.x = Vector3.Dot(_cachedTransform.right, v);
+					var toSlot = vSlotPosition - _cachedTransform.position;
+					m_MoveDir.y = Vector3.Dot(-_cachedTransform.forward, toSlot);
+					m_MoveDir.x = Vector3.Dot(_cachedTransform.right, toSlot);
 					m_MoveDir.Normalize();
 					SetLookDir(m_MoveDir);
 					SetMoveDir(_cachedHullGraphicsTransform.forward);
@@ -691,10 +691,10 @@ public class AI : Ship
 	/// The handler unsubscribes itself, so each ship accepts one state from a given wave and
 	/// ignores later raises.
 	/// </summary>
-	public void WaveManagerSetState(STATE flag, Wave wave)
+	public void WaveManagerSetState(STATE state, Wave wave)
 	{
 		RemoveStates(STATE.WAIT_WAVE_MANAGER);
-		SetStates(flag);
+		SetStates(state);
 		wave.OnAIInitEvent -= WaveManagerSetState;
 	}
 
