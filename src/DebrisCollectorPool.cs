@@ -32,26 +32,26 @@ public class DebrisCollectorPool : MonoBehaviour {
 			{
 				if(collectorPool.ContainsKey(collectorPrefabs[p].name))
 				{
-					DebrisCollector q = Instantiate(collectorPrefabs[p]) as DebrisCollector;
+					DebrisCollector collector = Instantiate(collectorPrefabs[p]) as DebrisCollector;
 					// The name is reset because Instantiate adds a clone suffix, and the name is
 					// the pool key.
-					q.name = collectorPrefabs[p].name;
-					q.gameObject.SetActive(false);
-					q.transform.parent = transform;
+					collector.name = collectorPrefabs[p].name;
+					collector.gameObject.SetActive(false);
+					collector.transform.parent = transform;
 
-					collectorPool[collectorPrefabs[p].name].Add(q);
+					collectorPool[collectorPrefabs[p].name].Add(collector);
 				}
 				else
 				{
-					DebrisCollector go = Instantiate(collectorPrefabs[p]) as DebrisCollector;
-					go.name = collectorPrefabs[p].name;
-					go.transform.parent = transform;
-					go.gameObject.SetActive(false);
+					DebrisCollector collector = Instantiate(collectorPrefabs[p]) as DebrisCollector;
+					collector.name = collectorPrefabs[p].name;
+					collector.transform.parent = transform;
+					collector.gameObject.SetActive(false);
 					
-					BetterList<DebrisCollector> q = new BetterList<DebrisCollector>();
-					q.Add(go);
+					BetterList<DebrisCollector> pool = new BetterList<DebrisCollector>();
+					pool.Add(collector);
 					
-					collectorPool.Add(collectorPrefabs[p].name, q);
+					collectorPool.Add(collectorPrefabs[p].name, pool);
 				}
 			}
 		}
