@@ -68,13 +68,13 @@ public class DefenderAI : AI
             if (squardonLeader != null && SquadronLeader.GetStats().health > 0.0f)
             {
                 Vector3 leaderDir = p.GetDirectionFromCenter(squardonLeader.CachedTransform.position);
-                Vector3 targetDirf = p.GetDirectionFromCenter(attackTarget.position);
+                Vector3 targetDir = p.GetDirectionFromCenter(attackTarget.position);
 
                 // Both distances are measured along the shield sphere, with the radius scaled by
                 // the planet's x scale, so they are comparable with maxDistanceTodefendable and
                 // attackRange.
                 float distToLeader = MathTools.DistanceOnSphere(myDir, leaderDir, p.GetCurrentShield().radius * p._cachedTransform.localScale.x);
-                float distToTarget = MathTools.DistanceOnSphere(myDir, targetDirf, p.GetCurrentShield().radius * p._cachedTransform.localScale.x);
+                float distToTarget = MathTools.DistanceOnSphere(myDir, targetDir, p.GetCurrentShield().radius * p._cachedTransform.localScale.x);
 
 
                 // Hysteresis: drifting starts beyond maxDistanceTodefendable and ends only once
@@ -132,16 +132,16 @@ public class DefenderAI : AI
         // off its current target.
         if(attackTarget != _transform && !IsInState(STATE.ATTACK))
         {
-            ProjectileBase p = _transform.GetComponent<ProjectileBase>();
-            if (p != null)
+            ProjectileBase projectile = _transform.GetComponent<ProjectileBase>();
+            if (projectile != null)
             {
-                GameObject owner = p.GetOwner();
+                GameObject owner = projectile.GetOwner();
                 if (owner != null)
                 {
-                    DestroyableObject d = owner.GetComponent<DestroyableObject>();
-                    if (d)
+                    DestroyableObject attacker = owner.GetComponent<DestroyableObject>();
+                    if (attacker)
                     {
-                        AddTarget(d);
+                        AddTarget(attacker);
                         RemoveStates(STATE.MOVE);
                         SetStates(STATE.ATTACK);
                     }
