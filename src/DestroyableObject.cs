@@ -73,23 +73,23 @@ public class DestroyableObject : MonoBehaviour {
 		if(effects != null && effects.dieEffect != null) {
 			// If the pool has no entry for this effect, one of 10 is registered from the prefab
 			// and the lookup is retried.
-			ParticlePlayer p = ParticlePool.Instance.GetParticle(effects.dieEffect.name);
-			if(p == null) {
+			ParticlePlayer particle = ParticlePool.Instance.GetParticle(effects.dieEffect.name);
+			if(particle == null) {
 				ParticlePool.Instance.AddParticlePlayer(effects.dieEffect.name, effects.dieEffect.GetComponent<ParticlePlayer>(), 10);
-				p = ParticlePool.Instance.GetParticle(effects.dieEffect.name);
+				particle = ParticlePool.Instance.GetParticle(effects.dieEffect.name);
 			}
 			
-			if(p != null) {
+			if(particle != null) {
 				// Unparented so the effect stays where the object died.
-				p.CachedTransform.parent = null;
-				p.CachedTransform.position = _cachedTransform.position;
-				p.CachedTransform.rotation = _cachedTransform.rotation;
+				particle.CachedTransform.parent = null;
+				particle.CachedTransform.position = _cachedTransform.position;
+				particle.CachedTransform.rotation = _cachedTransform.rotation;
 				// An inactive pooled particle plays when activated, while an active one is
 				// replayed.
-				if(!p.CachedGameObject.activeSelf)
-					p.CachedGameObject.SetActive(true);
+				if(!particle.CachedGameObject.activeSelf)
+					particle.CachedGameObject.SetActive(true);
 				else
-					p.Play();
+					particle.Play();
 				
 			}
 			

@@ -81,14 +81,14 @@ public class DestroyablePart : DestroyableObject
             isDeathTriggered = true;
             if (effects != null && effects.dieEffect)
             {
-                ParticlePlayer part = ParticlePool.Instance.GetParticle(effects.dieEffect.name);
-                if (part != null)
+                ParticlePlayer particle = ParticlePool.Instance.GetParticle(effects.dieEffect.name);
+                if (particle != null)
                 {
                     // Disabled then re-enabled so a pooled particle restarts at the new position.
-                    part.CachedGameObject.SetActive(false);
-                    part.CachedTransform.position = _cachedTransform.position;
-                    part.CachedTransform.rotation = _cachedTransform.rotation;
-                    part.CachedGameObject.SetActive(true);
+                    particle.CachedGameObject.SetActive(false);
+                    particle.CachedTransform.position = _cachedTransform.position;
+                    particle.CachedTransform.rotation = _cachedTransform.rotation;
+                    particle.CachedGameObject.SetActive(true);
                 }
             }
             if (effects != null && effects.explosionSoundID != string.Empty)
@@ -145,14 +145,14 @@ public class DestroyablePart : DestroyableObject
 
             if (debrisPrefab)
             {
-                DebrisCollector debris = DebrisCollectorPool.Instance.GetFreeCollector((debrisPrefab.name));
-                if (debris != null)
+                DebrisCollector debrisCollector = DebrisCollectorPool.Instance.GetFreeCollector((debrisPrefab.name));
+                if (debrisCollector != null)
                 {
-                    debris.CachedTransform.parent = _cachedTransform;
-                    debris.CachedTransform.localPosition = Vector3.zero;
-                    debris.CachedTransform.localRotation = Quaternion.identity;
-                    debris.CachedTransform.parent = null;
-                    debris.CachedGameObject.SetActive(true);
+                    debrisCollector.CachedTransform.parent = _cachedTransform;
+                    debrisCollector.CachedTransform.localPosition = Vector3.zero;
+                    debrisCollector.CachedTransform.localRotation = Quaternion.identity;
+                    debrisCollector.CachedTransform.parent = null;
+                    debrisCollector.CachedGameObject.SetActive(true);
                 }
             }
             base.OnDie();
