@@ -77,10 +77,10 @@ public class EnemyLaser : WeaponBase
                    
                     if (currentTarget != null)
                     {
-                        DestroyableObject db = currentTarget.GetComponent<DestroyableObject>();
-                        if (db != null)
+                        DestroyableObject destroyable = currentTarget.GetComponent<DestroyableObject>();
+                        if (destroyable != null)
                         {
-                            currentShipTarget = db;
+                            currentShipTarget = destroyable;
                         }
                     }
                     else

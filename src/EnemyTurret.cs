@@ -135,11 +135,11 @@ public class EnemyTurret : Buildable
 			
 			SphereCollider domeCollider = targetPlanet.GetCurrentShield();
 
-			Vector3 planetCenter = targetPlanet.GetDirectionFromCenter (_cachedTransform.position);
-			Vector3 pv = targetPlanet.GetDirectionFromCenter (targettedShip.CachedTransform.position);
+			Vector3 turretDir = targetPlanet.GetDirectionFromCenter (_cachedTransform.position);
+			Vector3 playerDir = targetPlanet.GetDirectionFromCenter (targettedShip.CachedTransform.position);
 			// Arc length on the dome between the turret and the ship, measured at the scaled
 			// shield radius.
-			float distance_DomeToPlayer = MathTools.DistanceOnSphere (planetCenter, pv, domeCollider.radius * targetPlanet._cachedTransform.localScale.x);
+			float distance_DomeToPlayer = MathTools.DistanceOnSphere (turretDir, playerDir, domeCollider.radius * targetPlanet._cachedTransform.localScale.x);
 
 			if (distance_DomeToPlayer <= m_stats.attackRange)
 			{
@@ -194,12 +194,12 @@ public class EnemyTurret : Buildable
 				
 				if(debrisPrefab)
 				{
-					DebrisCollector debris = DebrisCollectorPool.Instance.GetFreeCollector(debrisPrefab.name);
-					if(debris != null)
+					DebrisCollector debrisCollector = DebrisCollectorPool.Instance.GetFreeCollector(debrisPrefab.name);
+					if(debrisCollector != null)
 					{
-						debris.CachedTransform.position = CachedTransform.position;
-						debris.CachedTransform.rotation = _cachedTransform.rotation;
-						debris.CachedGameObject.SetActive(true);
+						debrisCollector.CachedTransform.position = CachedTransform.position;
+						debrisCollector.CachedTransform.rotation = _cachedTransform.rotation;
+						debrisCollector.CachedGameObject.SetActive(true);
 					}
 				}
 
