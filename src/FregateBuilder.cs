@@ -139,9 +139,9 @@ public class FregateBuilder : AI
     private void PushTurretBack(DestroyableObject turret)
     {
         // Cast is valid because only Buildables are ever subscribed.
-        Buildable t = (Buildable)turret;
-        t.SetState(Buildable.STATE.PLACING_IN);
-        turretsList.Add(t);
+        Buildable buildable = (Buildable)turret;
+        buildable.SetState(Buildable.STATE.PLACING_IN);
+        turretsList.Add(buildable);
         turret.OnDieEvent -= PushTurretBack;
     }
 }

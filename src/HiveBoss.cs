@@ -170,23 +170,23 @@ public class HiveBoss : AI
         ShowShield(true);
     }
 
-    private void ShowShield(bool b)
+    private void ShowShield(bool show)
     {
         // Immortality changes only together with a shield state change, so the two stay in step.
-        if (b)
+        if (show)
         {
             if (shieldObject && !shieldObject.activeSelf)
             {
-                shieldObject.SetActive(b);
-                m_stats.isImmortal = b;
+                shieldObject.SetActive(show);
+                m_stats.isImmortal = show;
             }
         }
-        else if (!b)
+        else if (!show)
         {
             if (shieldObject && shieldObject.activeSelf)
             {
-                shieldObject.SetActive(b);
-                m_stats.isImmortal = b;
+                shieldObject.SetActive(show);
+                m_stats.isImmortal = show;
             }
         }
     }

@@ -37,10 +37,10 @@ public class MissleTurret : WeaponBase
 	
 				PlaySound();
 				
-				foreach(GameObject g in currentMissleRow.position)
+				foreach(GameObject position in currentMissleRow.position)
 				{
-					ProjectileBase p = CreateBullet(false);
-					InitBullet(p, damagePerBullet, g.transform);	
+					ProjectileBase projectile = CreateBullet(false);
+					InitBullet(projectile, damagePerBullet, position.transform);	
 				}
 				
 				// A single-row turret never advances, so it reuses its only row indefinitely.
@@ -56,9 +56,9 @@ public class MissleTurret : WeaponBase
 
 			else
 			{
-				foreach(MissleRow m in misslePositions)
+				foreach(MissleRow row in misslePositions)
 				{
-					m.missleRowObject.SetActive(true);
+					row.missleRowObject.SetActive(true);
 				}
 				currentRow = 0;
 			}
