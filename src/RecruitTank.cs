@@ -139,25 +139,25 @@ public class RecruitTank : Ship
         {
             mainWeapon.SetTarget(targetObject.CachedGameObject);
 
-            Vector3 dirTonextJumpPoint = targetObject.CachedTransform.position - _cachedTransform.position;
+            Vector3 dirToTarget = targetObject.CachedTransform.position - _cachedTransform.position;
         
-            dirTonextJumpPoint.Normalize();
+            dirToTarget.Normalize();
         
             Vector3 vLookDir = Vector3.zero;
         
-            vLookDir.x = Vector3.Dot(_cachedTransform.right, dirTonextJumpPoint);
-            vLookDir.y = Vector3.Dot(-_cachedTransform.forward, dirTonextJumpPoint);
+            vLookDir.x = Vector3.Dot(_cachedTransform.right, dirToTarget);
+            vLookDir.y = Vector3.Dot(-_cachedTransform.forward, dirToTarget);
         
             SetLookDir(vLookDir);
             SetMoveDir(_cachedHullGraphicsTransform.forward);
 
             Vector3 vMyDir = currentPlanet.GetDirectionFromCenter(_cachedTransform.position);
-            Vector3 vPlayerDir = currentPlanet.GetDirectionFromCenter(targetObject.CachedTransform.position);
+            Vector3 vTargetDir = currentPlanet.GetDirectionFromCenter(targetObject.CachedTransform.position);
 
-            float distanceToPlayer = MathTools.DistanceOnSphere(vMyDir, vPlayerDir, currentPlanet.GetCurrentShield().radius * currentPlanet._cachedTransform.localScale.x);
+            float distanceToTarget = MathTools.DistanceOnSphere(vMyDir, vTargetDir, currentPlanet.GetCurrentShield().radius * currentPlanet._cachedTransform.localScale.x);
 
             // Stops within 4 surface units of the target instead of driving into it.
-            if (distanceToPlayer < 4)
+            if (distanceToTarget < 4)
             {
                 currentSpeed = Mathf.Lerp(currentSpeed, 0, Time.deltaTime * 3.0f);
             }
@@ -265,11 +265,11 @@ public class RecruitTank : Ship
         }
     }
 
-    void SearchTarget(DestroyableObject obj)
+    void SearchTarget(DestroyableObject deadTarget)
     {
-        if (obj)
+        if (deadTarget)
         {
-            obj.OnDieEvent -= SearchTarget;
+            deadTarget.OnDieEvent -= SearchTarget;
         }
         targetObject = null;
 
