@@ -82,14 +82,14 @@ public class Ship : DestroyableObject
 		return currentSpeed;
 	}
 
-	public void SetCurrentSpeed(float s)
+	public void SetCurrentSpeed(float speed)
 	{
-		currentSpeed = s;
+		currentSpeed = speed;
 	}
 
-	public void SetMoveSpeedFactor(float f)
+	public void SetMoveSpeedFactor(float factor)
 	{
-		moveSpeedFactor = f;
+		moveSpeedFactor = factor;
 	}
 
 	/// <summary>

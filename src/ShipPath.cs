@@ -15,7 +15,7 @@ public class ShipPath : MonoBehaviour
 
     public List<ShipWaypoint> m_Waypoints = new List<ShipWaypoint>();
 
-    public void CreatePathTo(Vector3 v)
+    public void CreatePathTo(Vector3 point)
     {
         // Ignored while a build is in progress.
         if(m_bCreatingPath)
@@ -23,7 +23,7 @@ public class ShipPath : MonoBehaviour
             return;
         }
 
-        m_vPathDir = v - gameObject.transform.position;
+        m_vPathDir = point - gameObject.transform.position;
         m_vPathDir.Normalize();
 
         Debug.Log("Starting Path creation: " + gameObject.name);

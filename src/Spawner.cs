@@ -24,13 +24,13 @@ public class Spawner : MonoBehaviour
 	/// otherwise is a follower, and the wave gives it its leader and slot. Returns null when there
 	/// is nothing to spawn.
 	/// </summary>
-	public DestroyableObject Spawn(Wave wave, GameObject obj, AI.Squadron_Formation formation, bool isLeader)
+	public DestroyableObject Spawn(Wave wave, GameObject prefab, AI.Squadron_Formation formation, bool isLeader)
 	{
-		if (obj == null)
+		if (prefab == null)
 		{
 			return null;
 		}
-		GameObject spawned = Instantiate(obj, CachedTransform.position, CachedTransform.rotation) as GameObject;
+		GameObject spawned = Instantiate(prefab, CachedTransform.position, CachedTransform.rotation) as GameObject;
 		AI ai = spawned.GetComponent<AI>();
 		if (ai != null)
 		{

@@ -169,16 +169,16 @@ public class TowerBossAI : AI {
 		if(closestTargetsCollector == null)
 			yield break;
 		// Stuns one collected ship per frame, then clears the list so the next push starts empty.
-		foreach(DestroyableObject obj in closestTargetsCollector.collectedList)
+		foreach(DestroyableObject target in closestTargetsCollector.collectedList)
 		{
 
-			Ship ship = obj.GetComponent<Ship>();
+			Ship ship = target.GetComponent<Ship>();
 			if(ship != null)
 			{
 				if(ship.gameObject.activeSelf)
 				{
 					ship.enabled = false;
-					obj.gameObject.AddComponent<AIStunned>();
+					target.gameObject.AddComponent<AIStunned>();
 				}
 			}
 			yield return null;
