@@ -215,13 +215,13 @@ public class BomberAI : AI
                 currentSpeed = Mathf.Lerp(currentSpeed, m_stats.speed, Time.deltaTime * 2);
                 Vector3 targetDir = mainWeapon.GetTarget.CachedTransform.position - _cachedTransform.position;
 
-                Vector3 tempDir = Vector3.zero;
+                Vector3 steerDir = Vector3.zero;
                 // Target direction projected onto the bomber's local right and back axes, giving a
                 // 2D steering vector.
-                tempDir.x = Vector3.Dot(_cachedTransform.right, targetDir);
-                tempDir.y = Vector3.Dot(-_cachedTransform.forward, targetDir);
+                steerDir.x = Vector3.Dot(_cachedTransform.right, targetDir);
+                steerDir.y = Vector3.Dot(-_cachedTransform.forward, targetDir);
 
-                SetLookDir(tempDir);
+                SetLookDir(steerDir);
             }
             else
             {
