@@ -37,7 +37,7 @@ public class SnakeBoss : AI {
 	
 	public List<DestroyableObject> tailParts = new List<DestroyableObject>();
 
-	private int partIdDied = 0;
+	private int partsDestroyed = 0;
 
 	private bool cancelMissleTurrets = false;
 
@@ -92,9 +92,9 @@ public class SnakeBoss : AI {
 	void OnPartDie(DestroyableObject part)
 	{
 		int index = tailParts.IndexOf(part);	
-		partIdDied++;
+		partsDestroyed++;
 		cancelMissleTurrets = true;
-		animator.SetInteger ("PartDestroyed", partIdDied);
+		animator.SetInteger ("PartDestroyed", partsDestroyed);
 
 		// A part not found in the list, or already removed, still bumps the counter but is not
 		// removed twice.
