@@ -47,11 +47,11 @@ public class DebrisCollector : MonoBehaviour
 		StartCoroutine(ShowDebris());
 	}
 
-    void PushDebrisPack(DestroyableObject obj)
+    void PushDebrisPack(DestroyableObject piece)
     {
-        obj.CachedTransform.parent = _cachedTransform;
-        obj.CachedTransform.localPosition = Vector3.zero;
-        obj.CachedTransform.localRotation = Quaternion.identity;
+        piece.CachedTransform.parent = _cachedTransform;
+        piece.CachedTransform.localPosition = Vector3.zero;
+        piece.CachedTransform.localRotation = Quaternion.identity;
     }
 
 	
