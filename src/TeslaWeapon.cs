@@ -141,8 +141,8 @@ public class TeslaWeapon : WeaponBase
 		
 		if(weaponBoost.isActive && !weaponBoost.reloading)
 		{	
-			ProjectileBase b = CreateBullet(true);
-			InitBullet(b, weaponBoost.damage, barrell.transform);
+			ProjectileBase boostBullet = CreateBullet(true);
+			InitBullet(boostBullet, weaponBoost.damage, barrell.transform);
 			weaponBoost.Reload();
 		}
 	}
@@ -269,40 +269,40 @@ public class TeslaWeapon : WeaponBase
 	/// A target removed with zero health counts as a beam kill. Each achievement is reported at
 	/// 100% once the stored count reaches its maximum, but only while the user is signed in.
 	/// </summary>
-	private void RemoveTarget(DestroyableObject obj)
+	private void RemoveTarget(DestroyableObject target)
 	{
-		if(obj)
+		if(target)
 		{
-			int index = enemiesInRange.IndexOf(obj);
+			int index = enemiesInRange.IndexOf(target);
 			if (index >= 0)
 			{
 				if(enemiesInRange[index].GetStats().health <= 0) // ZAPP ACHIEVEMENT
 				{
-					int i = PlayerPrefs.GetInt(TESLAKILLID);
-					i++;
-					PlayerPrefs.SetInt(TESLAKILLID, i);
+					int kills = PlayerPrefs.GetInt(TESLAKILLID);
+					kills++;
+					PlayerPrefs.SetInt(TESLAKILLID, kills);
 					GoogleFu.AchievementIDRow achievementZAPP = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.Zzap);
 					GoogleFu.AchievementIDRow achievementREALWELL = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.Nicolaswetdream);
 					GoogleFu.AchievementIDRow achievementREDALERT = GoogleFu.AchievementID.Instance.GetRow(GoogleFu.AchievementID.rowIds.RedAlert);
 					
 					if(GameCenter.Instance.IsUserAuthenticated())
 					{
-						if(i >= achievementZAPP._MAXVALUE)
+						if(kills >= achievementZAPP._MAXVALUE)
 						{
-							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Zzap), (float)100);
+							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Zzap), 100.0f);
 						}
 						
-						if(i >= achievementREALWELL._MAXVALUE)
+						if(kills >= achievementREALWELL._MAXVALUE)
 						{
-							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Nicolaswetdream), (float)100);
+							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.Nicolaswetdream), 100.0f);
 						}
-						if(i >= achievementREDALERT._MAXVALUE)
+						if(kills >= achievementREDALERT._MAXVALUE)
 						{
-							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.RedAlert), (float)100);
+							GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(GoogleFu.AchievementID.rowIds.RedAlert), 100.0f);
 						}
 					}
 				}
-				obj.OnDieEvent -= this.RemoveTarget;
+				target.OnDieEvent -= this.RemoveTarget;
 				enemiesInRange.RemoveAt(index);
 				// Hides the bolt at the removed index. Later targets shift down by one and are
 				// paired with the previous bolt from then on.
