@@ -58,10 +58,10 @@ public class Repeater : WeaponBase
 		// own reload.
 		if(weaponBoost.isActive && !weaponBoost.reloading)
 		{	
-			ProjectileBase b = CreateBullet(true);
-			InitBullet(b, weaponBoost.damage, barrell.transform);
+			ProjectileBase boostBullet = CreateBullet(true);
+			InitBullet(boostBullet, weaponBoost.damage, barrell.transform);
 			
-			b.transform.parent = null;
+			boostBullet.transform.parent = null;
 			weaponBoost.Reload();
 			boostDir *= -1;
 		}
