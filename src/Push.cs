@@ -79,8 +79,8 @@ public class Push : WeaponBase
 			}
 			
 			Vector3 aiPlanetDir = planet.GetDirectionFromCenter(ai.transform.position);
-			float angle = MathTools.DistanceOnSphere(aiPlanetDir, planetDir, planet.GetCurrentShield().radius * planet.transform.localScale.x);
-			if(angle < currentPushRange)
+			float distance = MathTools.DistanceOnSphere(aiPlanetDir, planetDir, planet.GetCurrentShield().radius * planet.transform.localScale.x);
+			if(distance < currentPushRange)
 			{
 				PushEffect effect = ai.gameObject.GetComponent<PushEffect>();
 				if(effect == null)
