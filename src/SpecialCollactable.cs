@@ -98,13 +98,13 @@ public class SpecialCollactable : DestroyableObject
 		{
             SoundManager.singleton.Play(explosionSoundID, transform.position);
 
-			GameObject go2 = (GameObject)Instantiate(explosionParticle, transform.position, Quaternion.identity);
+			GameObject explosion = (GameObject)Instantiate(explosionParticle, transform.position, Quaternion.identity);
 			
 			Vector3 dir;
 			
-			dir = SessionManager.Instance.CurrentPlanet.GetDirectionFromCenter(go2.transform.position);
+			dir = SessionManager.Instance.CurrentPlanet.GetDirectionFromCenter(explosion.transform.position);
 			
-            go2.transform.rotation = Quaternion.FromToRotation(go2.transform.up, dir) * go2.transform.rotation;
+            explosion.transform.rotation = Quaternion.FromToRotation(explosion.transform.up, dir) * explosion.transform.rotation;
 
 			// Destroy is deferred to the end of the frame, so transform.position below still holds
 			// the death position.
