@@ -102,14 +102,14 @@ protected override void FixedUpdate () {
 		return;
 	}
 
-	Planet p = SessionManager.Instance.CurrentPlanet;
+	Planet planet = SessionManager.Instance.CurrentPlanet;
 
 	Vector3 vNewPos = _cachedTransform.position;
 	if(homing && target && target.gameObject.activeSelf) {
 		// The aim point is 5 units ahead along the holder, projected onto the planet. SmoothDamp
 		// treats moveSpeed as a smoothing time, so a larger value moves more slowly.
 		Vector3 looktarget = _cachedTransform.position + (_cachedHolderTransform.forward * 5);
-		looktarget = p.CalculatePosition(looktarget);
+		looktarget = planet.CalculatePosition(looktarget);
 
 		vNewPos = Vector3.SmoothDamp(_cachedTransform.position, looktarget, ref currentVelocity, moveSpeed);
 
@@ -135,12 +135,12 @@ protected override void FixedUpdate () {
 		_cachedTransform.position = vNewPos;
 		// After moving, up is realigned with the planet normal so the missile stays upright on the
 		// surface.
-		_cachedTransform.rotation = Quaternion.FromToRotation(_cachedTransform.up, p.GetDirectionFromCenter(_cachedTransform.position)) * _cachedTransform.rotation;
+		_cachedTransform.rotation = Quaternion.FromToRotation(_cachedTransform.up, planet.GetDirectionFromCenter(_cachedTransform.position)) * _cachedTransform.rotation;
 
 		return;
 	} else {
 		Vector3 looktarget = _cachedTransform.position + (_cachedTransform.forward * 5);
-		looktarget = p.CalculatePosition(looktarget);
+		looktarget = planet.CalculatePosition(looktarget);
 
 		vNewPos = Vector3.SmoothDamp(_cachedTransform.position, looktarget, ref currentVelocity, moveSpeed);
 		Quaternion desiredRot = Quaternion.FromToRotation(_cachedHolderTransform.forward,  (vNewPos - _cachedTransform.position).normalized);
@@ -148,7 +148,7 @@ protected override void FixedUpdate () {
 		_cachedHolderTransform.rotation = Quaternion.Slerp(_cachedHolderTransform.rotation, desiredRot * _cachedHolderTransform.rotation , Time.deltaTime * 4.0f);
 
 		_cachedTransform.position = vNewPos;
-		_cachedTransform.rotation = Quaternion.FromToRotation(_cachedTransform.up, p.GetDirectionFromCenter(_cachedTransform.position)) * _cachedTransform.rotation;
+		_cachedTransform.rotation = Quaternion.FromToRotation(_cachedTransform.up, planet.GetDirectionFromCenter(_cachedTransform.position)) * _cachedTransform.rotation;
 		return;
 	}
 
@@ -196,14 +196,14 @@ protected override void DoDamage (CollisionInfo info)
 
 	projectileHolder.SetActive(false);
 
-	ParticlePlayer p = ParticlePool.Instance.GetParticle ( this.onHitParticle.name);
+	ParticlePlayer particle = ParticlePool.Instance.GetParticle ( this.onHitParticle.name);
 	SingletonMonoBehaviour<SoundManager>.singleton.PlayPool(onHitSoundID, CachedTransform.position);
-	if(p != null) {
+	if(particle != null) {
 		// Toggling the particle off and on restarts one that is already playing.
-		p.CachedGameObject.SetActive(false);
-		p.CachedTransform.position = _cachedTransform.position;
-		p.CachedTransform.rotation = _cachedTransform.rotation;
-		p.CachedGameObject.SetActive (true);
+		particle.CachedGameObject.SetActive(false);
+		particle.CachedTransform.position = _cachedTransform.position;
+		particle.CachedTransform.rotation = _cachedTransform.rotation;
+		particle.CachedGameObject.SetActive (true);
 	}
 	
 	isExploding = true;
