@@ -11,7 +11,7 @@ public class GrenadeProjectile : ProjectileBase
     public float speed = 5.0f;
 
     //20130422
-    protected float t;
+    protected float launchTime;
     protected float highest;
     protected float startingHeight;
 
@@ -43,7 +43,7 @@ public class GrenadeProjectile : ProjectileBase
                 startingHeight = Vector3.Distance(transform.position,vPlanetCenter);
             }
         }
-        t = Time.time;
+        launchTime = Time.time;
     }
 
     //20130626 v7
@@ -54,14 +54,14 @@ public class GrenadeProjectile : ProjectileBase
             return;
         }
         //20130422
-        float dt = Time.time - t;
+        float flightTime = Time.time - launchTime;
         // Ballistic height over time, e.g. speed 5 peaks near 1.27 at about 0.51 s and returns to
         // zero after about 1.02 s.
-        float ph = speed * dt + 0.5f *-9.81f*dt*dt;
+        float height = speed * flightTime + 0.5f *-9.81f*flightTime*flightTime;
 
-        if (ph > highest)
+        if (height > highest)
         {
-            highest = ph;
+            highest = height;
         }
 
         vDirForward = _cachedTransform.forward * 2;
@@ -70,7 +70,7 @@ public class GrenadeProjectile : ProjectileBase
         //20130702
         currentPlanet = SessionManager.Instance.CurrentPlanet;
         vDirToCenter = currentPlanet.GetDirectionFromCenter(_cachedTransform.position);
-        distanceToCenter = startingHeight + ph;
+        distanceToCenter = startingHeight + height;
 
         vNextoPosition = _cachedTransform.position + vDirForward;
 
