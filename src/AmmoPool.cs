@@ -134,9 +134,9 @@ public class AmmoPool : MonoBehaviour
         }
     }
 
-    private void DeactivateAmmo(ProjectileBase go)
+    private void DeactivateAmmo(ProjectileBase projectile)
     {
-        go.CachedGameObject.SetActive(false);
+        projectile.CachedGameObject.SetActive(false);
     }
 
 }

@@ -31,7 +31,7 @@ public class ProjectileBase : MonoBehaviour
     /// When a handler is attached, Remove hands the projectile back to it instead of destroying it,
     /// so pools can reuse it.
     /// </summary>
-    public delegate void DestroyDelegate(ProjectileBase go);
+    public delegate void DestroyDelegate(ProjectileBase projectile);
     public event  DestroyDelegate OnDestroyEvent;
 
     public bool penetrating;
@@ -238,9 +238,9 @@ public class ProjectileBase : MonoBehaviour
         speedFactorIncrease = factor;
     }
 
-    public void SetOwner(GameObject obj)
+    public void SetOwner(GameObject _owner)
     {
-        owner = obj;
+        owner = _owner;
     }
 
     public void SetOwnerWeaponType(WeaponBase.TYPE weaponType)
