@@ -485,21 +485,21 @@ public class WeaponBase : MonoBehaviour
 
         if (smoothedRotation)
         {
-            float rotation = 0.0f;
+            float turnSpeed = 0.0f;
             if (myStats == null)
             {
                 // With no Stats of its own the weapon uses its owner's turn speed, so SetOwner
                 // must have run before smoothed aiming.
-                rotation = m_OwnerStats.rotationSpeed;
+                turnSpeed = m_OwnerStats.rotationSpeed;
             }
             else
             {
-                rotation = myStats.rotationSpeed;   
+                turnSpeed = myStats.rotationSpeed;   
             }
 
             // Turn speed is in degrees per call, not per second, because it is not scaled by
             // deltaTime.
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, newRot, rotation);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, newRot, turnSpeed);
         }
         else
         {
