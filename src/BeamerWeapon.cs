@@ -70,12 +70,12 @@ public class BeamerWeapon : WeaponBase
         }
     }
 
-    public void Shoot(bool b)
+    public void Shoot(bool activate)
     {
-        activated = b;
-        beamer.renderer.enabled = b;
+        activated = activate;
+        beamer.renderer.enabled = activate;
 
-        if(b )
+        if(activate )
         {
             if(shootSoundInstance == null )
             {
@@ -87,7 +87,7 @@ public class BeamerWeapon : WeaponBase
             }
         }
 
-        if (!b)
+        if (!activate)
         {
             // stop audio
             if( shootSoundInstance != null )
