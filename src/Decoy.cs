@@ -143,12 +143,12 @@ public class Decoy : Ship
         dir.y = Vector3.Dot(shipHullHolder.transform.forward, transform.forward);
         dir.x = Vector3.Dot(shipHullHolder.transform.forward, transform.right);
 
-        Vector3 fw = transform.position + transform.forward * dir.y + transform.right * dir.x;
+        Vector3 targetPoint = transform.position + transform.forward * dir.y + transform.right * dir.x;
 
         // The target point is pushed back onto the sphere at the scaled shield radius.
-        fw = planet.GetDirectionFromCenter(fw) * distance;
+        targetPoint = planet.GetDirectionFromCenter(targetPoint) * distance;
 
-        transform.position = Vector3.Lerp(transform.position, fw, Time.deltaTime * m_stats.speed);
+        transform.position = Vector3.Lerp(transform.position, targetPoint, Time.deltaTime * m_stats.speed);
     }
 
     /// <summary>
