@@ -21,19 +21,19 @@ public class WeaponPool : MonoBehaviour {
 
 	void Start() {
 		int count = 0;
-		foreach (WeaponBase w in weapons) {
-			if (w.defaultAmmo) {
-				w.Init();
+		foreach (WeaponBase weapon in weapons) {
+			if (weapon.defaultAmmo) {
+				weapon.Init();
 				for (int i = 0; i < bufferSize[count]; i++) {
-					GameObject poolHolder = new GameObject(w.name);
+					GameObject poolHolder = new GameObject(weapon.name);
 					poolHolder.transform.parent = transform;
 					AmmoPool ammoPool = poolHolder.AddComponent<AmmoPool>();
 					ammoPool.FillupCache(
-						w.defaultAmmo.GetComponent<ProjectileBase>(), 
-						w.CurrentFirerate, 
-						w.defaultAmmo.GetComponent<ProjectileBase>().TTL, 
-						w.AmmoCountFactor);
-					PushWeaponPool(w.name, ammoPool);
+						weapon.defaultAmmo.GetComponent<ProjectileBase>(), 
+						weapon.CurrentFirerate, 
+						weapon.defaultAmmo.GetComponent<ProjectileBase>().TTL, 
+						weapon.AmmoCountFactor);
+					PushWeaponPool(weapon.name, ammoPool);
 				}
 			}
 			count ++;
