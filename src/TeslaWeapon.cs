@@ -67,9 +67,9 @@ public class TeslaWeapon : WeaponBase
 
 		// Existing bolts are destroyed before the pool is rebuilt, so running OnStart again does
 		// not leak bolts.
-		foreach(TeslaProjectile t in teslaProjectiles)
+		foreach(TeslaProjectile bolt in teslaProjectiles)
 		{
-			Destroy(t.gameObject);
+			Destroy(bolt.gameObject);
 		}
 		teslaProjectiles.Clear();
 
