@@ -121,7 +121,7 @@ public class BuildableWeapon : Buildable
 	/// <summary>
 	/// Takes the first live entry in the collector. The argument is ignored.
 	/// </summary>
-	private void SearchTarget (DestroyableObject obj)
+	private void SearchTarget (DestroyableObject target)
 	{
 		turretObject.SetTarget (null);
 		foreach (DestroyableObject nextobj in targetCollector.collectedList)
