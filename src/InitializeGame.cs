@@ -55,24 +55,24 @@ public class InitializeGame : MonoBehaviour
 		{
 			return;
 		}
-		UIRoot uIRoot = UnityEngine.Object.FindObjectOfType<UIRoot>();
+		UIRoot uiRoot = UnityEngine.Object.FindObjectOfType<UIRoot>();
 		// A UIRoot must exist in this scene, or this line throws.
-		UnityEngine.Object.DontDestroyOnLoad(uIRoot.gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(uiRoot.gameObject);
 		SingletonMonoBehaviour<NGUIManager>.singleton.Init();
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.player) as GameObject;
-		gameObject.GetComponent<PlayerShip>().StopAllCoroutines();
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(this.progressManger) as GameObject;
-		ProgressManager component = gameObject2.GetComponent<ProgressManager>();
-		component.InitMissionConfigs();
-		component.InitMissionDatabase(false);
+		GameObject playerObject = UnityEngine.Object.Instantiate(this.player) as GameObject;
+		playerObject.GetComponent<PlayerShip>().StopAllCoroutines();
+		GameObject progressManagerObject = UnityEngine.Object.Instantiate(this.progressManger) as GameObject;
+		ProgressManager progressManager = progressManagerObject.GetComponent<ProgressManager>();
+		progressManager.InitMissionConfigs();
+		progressManager.InitMissionDatabase(false);
 		// Clearing progress on start only happens in the editor. Builds always load.
 		if (Application.isEditor && this.restartProgressOnStart)
 		{
-			component.ClearSaves();
+			progressManager.ClearSaves();
 		}
 		else
 		{
-			component.Load();
+			progressManager.Load();
 		}
 		PlayerShip playerShip = UnityEngine.Object.FindObjectOfType<PlayerShip>();
 		if (playerShip != null)
