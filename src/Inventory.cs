@@ -66,12 +66,12 @@ public class Inventory : MonoBehaviour
 						// decremented here.
 						if (inventoryInfo.currentCount > 0 && inventoryInfo.item.name.CompareTo(name) == 0)
 						{
-							GameObject gameObject = UnityEngine.Object.Instantiate(inventoryInfo.item) as GameObject;
-							gameObject.name = inventoryInfo.item.name;
+							GameObject itemObject = UnityEngine.Object.Instantiate(inventoryInfo.item) as GameObject;
+							itemObject.name = inventoryInfo.item.name;
 							// The item prefab must carry UpgradeInfo, or this throws.
-							UpgradeInfo component = gameObject.GetComponent<UpgradeInfo>();
-							component.currentLevel = inventoryInfo.currentLevel;
-							return gameObject;
+							UpgradeInfo upgradeInfo = itemObject.GetComponent<UpgradeInfo>();
+							upgradeInfo.currentLevel = inventoryInfo.currentLevel;
+							return itemObject;
 						}
 					}
 				}
@@ -178,13 +178,13 @@ public class Inventory : MonoBehaviour
 	/// </summary>
 	public void PushInventory(Inventory.ITEM_TYPE type, GameObject _item, int maxCount, bool isConsumable)
 	{
-		bool flag = false;
+		bool appendSlot = false;
 		// Nothing is added when no InventoryItem has this category.
 		foreach (Inventory.InventoryItem current in this.items)
 		{
 			if (current.category == type)
 			{
-				flag = true;
+				appendSlot = true;
 				Inventory.InventoryItem.InventoryInfo[] inventory = current.inventory;
 				for (int i = 0; i < inventory.Length; i++)
 				{
@@ -198,25 +198,24 @@ public class Inventory : MonoBehaviour
 								inventoryInfo.maxCount = maxCount;
 								inventoryInfo.currentCount = maxCount;
 								inventoryInfo.consumable = isConsumable;
-								flag = false;
+								appendSlot = false;
 							}
 						}
 					}
 				}
-				if (flag)
+				if (appendSlot)
 				{
-					Inventory.InventoryItem.InventoryInfo[] inventory2 = current.inventory;
 					// Arrays can't grow, so copy into one a slot longer. For example, 3 entries
 					// become 4, with the new one last.
-					Inventory.InventoryItem.InventoryInfo[] array = new Inventory.InventoryItem.InventoryInfo[inventory2.Length + 1];
-					inventory2.CopyTo(array, 0);
-					array[array.Length - 1] = new Inventory.InventoryItem.InventoryInfo();
-					array[array.Length - 1].item = _item;
-					array[array.Length - 1].maxCount = maxCount;
-					array[array.Length - 1].currentCount = maxCount;
-					array[array.Length - 1].consumable = isConsumable;
-					current.inventory = new Inventory.InventoryItem.InventoryInfo[array.Length];
-					array.CopyTo(current.inventory, 0);
+					Inventory.InventoryItem.InventoryInfo[] grownInventory = new Inventory.InventoryItem.InventoryInfo[inventory.Length + 1];
+					inventory.CopyTo(grownInventory, 0);
+					grownInventory[grownInventory.Length - 1] = new Inventory.InventoryItem.InventoryInfo();
+					grownInventory[grownInventory.Length - 1].item = _item;
+					grownInventory[grownInventory.Length - 1].maxCount = maxCount;
+					grownInventory[grownInventory.Length - 1].currentCount = maxCount;
+					grownInventory[grownInventory.Length - 1].consumable = isConsumable;
+					current.inventory = new Inventory.InventoryItem.InventoryInfo[grownInventory.Length];
+					grownInventory.CopyTo(current.inventory, 0);
 				}
 				break;
 			}
@@ -254,10 +253,10 @@ public class Inventory : MonoBehaviour
 		if (item != null)
 		{
 			// Copies the live instance's level back, so the next CreateItem spawns at that level.
-			UpgradeInfo component = inventoryItem.GetComponent<UpgradeInfo>();
-			if (component != null)
+			UpgradeInfo upgradeInfo = inventoryItem.GetComponent<UpgradeInfo>();
+			if (upgradeInfo != null)
 			{
-				item.currentLevel = component.currentLevel;
+				item.currentLevel = upgradeInfo.currentLevel;
 			}
 		}
 	}
