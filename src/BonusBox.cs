@@ -9,7 +9,7 @@ public class BonusBox : MonoBehaviour {
 	
 	public PickUpTimer timer;
 	
-	protected float t;
+	protected float jumpStartTime;
 	public float currentDistanceFromShield = 0.0f;
 
 	public GameObject graphicsHolder;
@@ -36,8 +36,8 @@ public class BonusBox : MonoBehaviour {
 	private Vector3 vMyDirFromCenter;
 	private float distanceToPlayer;
 	private Vector3 vPosition;
-	private float t2;
-	private float h;
+	private float jumpTime;
+	private float jumpHeight;
 	private Vector3 vDirForward;
 	private Vector3 vNextPosition;
 	private Vector3 vDirToCenter;
@@ -46,7 +46,7 @@ public class BonusBox : MonoBehaviour {
 	private Quaternion fromTo;
 	private Vector3 vNewPosition;
 	private Vector3 vDistance;
-	private float f;	
+	private float actualDistanceToCenter;	
 	
 	
 	void Awake()
@@ -75,7 +75,7 @@ public class BonusBox : MonoBehaviour {
 		if (SessionManager.Instance == null || SessionManager.Instance.CurrentPlanet == null)
 			return;	
 		
-		t = Time.time;
+		jumpStartTime = Time.time;
 		currentPlanet = SessionManager.Instance.CurrentPlanet;
 		Vector3 center = currentPlanet.GetCenter ();
 		startingHeight = Vector3.Distance (_cachedTransform.position, center);
@@ -150,15 +150,15 @@ public class BonusBox : MonoBehaviour {
 	
 	void MoveBox()
 	{
-		t2 = Time.time - t;	
-		// Height follows h = v*t - 4.905*t^2. With speed 8, h peaks near 3.26 at t = 0.82 s and
-		// returns to 0 near t = 1.63 s.
-		h = (speed * t2) + (.5f * -9.81f * t2 * t2);
+		jumpTime = Time.time - jumpStartTime;	
+		// jumpHeight follows v*t - 4.905*t^2 with t the jumpTime. With speed 8, it peaks near 3.26 at
+		// t = 0.82 s and returns to 0 near t = 1.63 s.
+		jumpHeight = (speed * jumpTime) + (.5f * -9.81f * jumpTime * jumpTime);
 		
 		vDirForward = _cachedTransform.forward * 2.0f;
 		vNextPosition = _cachedTransform.position + vDirForward;
 		vDirToCenter = currentPlanet.GetDirectionFromCenter (_cachedTransform.position);
-		distanceToCenter = startingHeight + h;
+		distanceToCenter = startingHeight + jumpHeight;
 			
 		vNextoPosition = _cachedTransform.position + vDirForward;
 		vDirToCenter = currentPlanet.GetDirectionFromCenter (vNextPosition);
@@ -170,11 +170,11 @@ public class BonusBox : MonoBehaviour {
 		_cachedTransform.position = vNewPosition;
 		
 		vDistance = vDirToCenter * currentPlanet.GetCurrentShield().radius * currentPlanet._cachedTransform.localScale.x;
-		f = Vector3.Distance (currentPlanet.GetCenter (), _cachedTransform.position);
+		actualDistanceToCenter = Vector3.Distance (currentPlanet.GetCenter (), _cachedTransform.position);
 
 		// The jump ends once both the planned height and the actual distance are at or below the
 		// shield radius.
-		if (distanceToCenter <= vDistance.magnitude && f <= vDistance.magnitude) {
+		if (distanceToCenter <= vDistance.magnitude && actualDistanceToCenter <= vDistance.magnitude) {
 			jumpMovement = false;	
 		}
 
