@@ -87,9 +87,9 @@ public class SessionManager : MonoBehaviour
     ulong currentSessionScore;
     ulong canGiveMultiplayer;
 
-    public void DidUseDefendable(bool b)
+    public void DidUseDefendable(bool used)
     {
-        didPlayerUsedTower = b;
+        didPlayerUsedTower = used;
     }
 
     public bool DidPlayerUsedDefeces
@@ -243,7 +243,7 @@ public class SessionManager : MonoBehaviour
     {
         hitScoreDelta += (score * (ulong)hitScoreMultiplier);
 
-        if (hitScoreDelta > (hitScoreMax * (float)hitScoreMultiplier))
+        if (hitScoreDelta > (hitScoreMax * hitScoreMultiplier))
         {
             hitScoreDelta = 0f;
             if (hitScoreMultiplier < maxHitScoreMultiplier)
@@ -703,12 +703,12 @@ public class SessionManager : MonoBehaviour
                 }
                 break;
             case ProgressManager.StarType.NO_DAMAGE_TO_COLONY:
-                DestroyableObject _dObj = CurrentPlanet.colony;
+                DestroyableObject colony = CurrentPlanet.colony;
 
-                if (_dObj != null)
+                if (colony != null)
                 {
                     float _colonyPasVal = Convert.ToSingle(star.starPassValue);
-                    if (_dObj.GetStats().shield / _dObj.GetStats().GetMaxShieldValue() * 100 > _colonyPasVal)
+                    if (colony.GetStats().shield / colony.GetStats().GetMaxShieldValue() * 100 > _colonyPasVal)
                     {
                         star.isPassed = true;
                         return true;
@@ -787,15 +787,13 @@ public class SessionManager : MonoBehaviour
     /// </summary>
     IEnumerator DoSlowMo(float time, float timeScale, bool slowmoState)
     {
-        bool state = slowmoState;
-
         float timer = Time.time;
 
         float t = 0f;
 
         while (t < 1f)
         {
-            if (state != isSlowMoStarted)
+            if (slowmoState != isSlowMoStarted)
             {
                 break;
             }
