@@ -56,12 +56,12 @@ public class LocalHighscore : MonoBehaviour
 			// becomes [90,70,70], and the 50 drops off.
 			if (this.highScores[j] < score)
 			{
-				int temp = this.highScores[j];
+				int displaced = this.highScores[j];
 				for (int k = j; k < this.highScores.Length - 1; k++)
 				{
-					int temp2 = this.highScores[k + 1];
-					this.highScores[k + 1] = temp;
-					temp = temp2;
+					int nextDisplaced = this.highScores[k + 1];
+					this.highScores[k + 1] = displaced;
+					displaced = nextDisplaced;
 					yield return null;
 				}
 				this.highScores[j] = score;

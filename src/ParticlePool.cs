@@ -95,9 +95,9 @@ public class ParticlePool : MonoBehaviour
 		}
 		else if (prefab != null)
 		{
-			ParticlePlayer particle2 = this.CreateParticle(prefab);
+			ParticlePlayer particle = this.CreateParticle(prefab);
 			BetterList<ParticlePlayer> list = new BetterList<ParticlePlayer>();
-			list.Add(particle2);
+			list.Add(particle);
 			this.particlePool.Add(prefab.name, list);
 			this.currentTakenIndex.Add(prefab.name, 0);
 		}

@@ -92,11 +92,11 @@ public class Planet : MonoBehaviour {
     }
 
     //19122013
-    public Vector3 GetDirectionFromCenter(Vector3 _transform)
+    public Vector3 GetDirectionFromCenter(Vector3 position)
     {
         // The collider centre is added unscaled and unrotated to the world position.
         Vector3 vCurrentCenter = _cachedTransform.position + planetSphere.center;
-        Vector3 vDirFromCenter = _transform - vCurrentCenter;
+        Vector3 vDirFromCenter = position - vCurrentCenter;
         vDirFromCenter.Normalize();
         return vDirFromCenter;
     }

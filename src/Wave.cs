@@ -431,9 +431,9 @@ public class Wave : MonoBehaviour {
 
         float oldTimeToSpawn =0.0f;
 
-        foreach(ObjectsToSpawn i in objectsList)
+        foreach(ObjectsToSpawn objToSpawn in objectsList)
         {
-            float timeToSpawn = i.timeToSpawn;
+            float timeToSpawn = objToSpawn.timeToSpawn;
 
             timeDifference = timeToSpawn - oldTimeToSpawn;
 
@@ -442,7 +442,7 @@ public class Wave : MonoBehaviour {
             fullTime += timeDifference;
 
 
-            fullTime += (i.timeBetweenSpawns * i.quantity); 
+            fullTime += (objToSpawn.timeBetweenSpawns * objToSpawn.quantity); 
 
             oldTimeToSpawn = timeToSpawn;
         }
