@@ -242,8 +242,8 @@ public class BonusBox : MonoBehaviour {
 		CollisionInfo target = other.GetComponent<CollisionInfo>();
 		if (target != null && target.targetObject != null) 
 		{
-			PlayerShip p = target.targetObject.GetComponent<PlayerShip>();
-			if(p != null)
+			PlayerShip player = target.targetObject.GetComponent<PlayerShip>();
+			if(player != null)
 			{
 				OnBonus ();
 			}

@@ -673,13 +673,13 @@ public class SessionManager : MonoBehaviour
                 break;
             case ProgressManager.StarType.NO_DAMAGE_TO_SHIELD:
 
-                Stats s = CurrentPlanet.shieldGenerator.GetStats();
-                if (s != null)
+                Stats generatorStats = CurrentPlanet.shieldGenerator.GetStats();
+                if (generatorStats != null)
                 {
                     // The comparison uses the shield as a percentage of its maximum against
                     // starPassValue; for example, 45 out of 50 is 90, which passes for a value of
                     // 80. It must be strictly greater than the value.
-                    if (s.shield / s.GetMaxShieldValue() * 100 > Convert.ToSingle(star.starPassValue))
+                    if (generatorStats.shield / generatorStats.GetMaxShieldValue() * 100 > Convert.ToSingle(star.starPassValue))
                     {
                         star.isPassed = true;
                         return true;
