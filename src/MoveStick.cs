@@ -30,7 +30,6 @@ public class MoveStick : Configurable
 
 	private void OnPress(bool state)
 	{
-		bool flag = true;
 		if (playerShip == null)
 		{
 			playerShip = SessionManager.Instance.PlayerShip;
@@ -39,15 +38,14 @@ public class MoveStick : Configurable
 		{
 			currentPlanet = SessionManager.Instance.CurrentPlanet;
 		}
-		bool flag2 = state;
-		if (!flag2)
+		if (!state)
 		{
 			// Release stops thrust and recentres the knob; the ship is cached on the first press,
 			// so a press must come before any drag.
 			playerShip.SetAcceleration(false);
 			indicator.cachedTransform.localPosition = Vector3.zero;
 		}
-		else if (flag2 == flag)
+		else if (state)
 		{
 			MoveShip();
 		}
@@ -75,53 +73,53 @@ public class MoveStick : Configurable
 		vMoveDelta = vPlayerOnScreen + vFingerDelta;
 		vFingerDir = vFingerDelta;
 		indicator.cachedTransform.position = UICamera.currentCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-		Vector3 vector = UICamera.currentCamera.WorldToScreenPoint(indicator.cachedTransform.position);
+		Vector3 knobOnScreen = UICamera.currentCamera.WorldToScreenPoint(indicator.cachedTransform.position);
 		if (distanceFromImage)
 		{
-			float num = vBackgroundPivot.x + background.localSize.x / 2f;
-			float num2 = vBackgroundPivot.x - background.localSize.x / 2f;
-			float num3 = vBackgroundPivot.y + background.localSize.y / 2f;
-			float num4 = vBackgroundPivot.y - background.localSize.y / 2f;
-			if (vector.x > num)
+			float right = vBackgroundPivot.x + background.localSize.x / 2f;
+			float left = vBackgroundPivot.x - background.localSize.x / 2f;
+			float top = vBackgroundPivot.y + background.localSize.y / 2f;
+			float bottom = vBackgroundPivot.y - background.localSize.y / 2f;
+			if (knobOnScreen.x > right)
 			{
-				vector.x = num;
+				knobOnScreen.x = right;
 			}
-			if (vector.x < num2)
+			if (knobOnScreen.x < left)
 			{
-				vector.x = num2;
+				knobOnScreen.x = left;
 			}
-			if (vector.y > num3)
+			if (knobOnScreen.y > top)
 			{
-				vector.y = num3;
+				knobOnScreen.y = top;
 			}
-			if (vector.y < num4)
+			if (knobOnScreen.y < bottom)
 			{
-				vector.y = num4;
+				knobOnScreen.y = bottom;
 			}
-			// num5 is the horizontal distance from the box's left edge to its centre, half its
+			// halfWidth is the horizontal distance from the box's left edge to its centre, half its
 			// width; the knob's offset from the centre is measured against it.
-			float num5 = Mathf.Abs(num2 - vBackgroundPivot.x);
-			float num6 = Mathf.Abs(vector.x - vBackgroundPivot.x) / num5;
-			float num7 = Mathf.Abs(vector.y - vBackgroundPivot.y) / num5;
-			playerShip.SetMoveSpeedFactor(Mathf.Clamp01(num6 + num7));
+			float halfWidth = Mathf.Abs(left - vBackgroundPivot.x);
+			float offsetX = Mathf.Abs(knobOnScreen.x - vBackgroundPivot.x) / halfWidth;
+			float offsetY = Mathf.Abs(knobOnScreen.y - vBackgroundPivot.y) / halfWidth;
+			playerShip.SetMoveSpeedFactor(Mathf.Clamp01(offsetX + offsetY));
 		}
 		else
 		{
-			float num8 = Vector3.Distance(vector, vBackgroundPivot);
+			float knobDistance = Vector3.Distance(knobOnScreen, vBackgroundPivot);
 			// Knob distance is capped at maxDistance. For example, maxDistance 100 and a finger
 			// 150 px away gives factor 1; 50 px away gives 0.5.
-			if (num8 > maxDistance)
+			if (knobDistance > maxDistance)
 			{
-				num8 = maxDistance;
+				knobDistance = maxDistance;
 			}
-			vDelta = vector - vBackgroundPivot;
+			vDelta = knobOnScreen - vBackgroundPivot;
 			// Normalizing a zero vector gives zero in Unity, so a finger on the exact centre
 			// leaves the knob at the centre.
 			vDelta.Normalize();
-			vector = vBackgroundPivot + vDelta * num8;
-			playerShip.SetMoveSpeedFactor(num8 / maxDistance);
+			knobOnScreen = vBackgroundPivot + vDelta * knobDistance;
+			playerShip.SetMoveSpeedFactor(knobDistance / maxDistance);
 		}
-		indicator.cachedTransform.position = UICamera.currentCamera.ScreenToWorldPoint(vector);
+		indicator.cachedTransform.position = UICamera.currentCamera.ScreenToWorldPoint(knobOnScreen);
 		vMoveDelta = SessionManager.Instance.MainCamera.ScreenToWorldPoint(vMoveDelta);
 		// The heading target is projected onto the shield sphere, using its radius times the
 		// planet's x scale, so the ship aims along the planet surface.
