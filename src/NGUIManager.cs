@@ -37,32 +37,31 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 				this.scoreLabels.Add(scoreLabel);
 			}
 		}
-		UIRoot[] array = UnityEngine.Object.FindObjectsOfType(typeof(UIRoot)) as UIRoot[];
-		if (array != null && array.Length > 0)
+		UIRoot[] roots = UnityEngine.Object.FindObjectsOfType(typeof(UIRoot)) as UIRoot[];
+		if (roots != null && roots.Length > 0)
 		{
 			// The first root returned becomes the persistent one. On later calls every other
 			// UIRoot is destroyed.
 			if (this.savedUIRoot == null)
 			{
-				this.savedUIRoot = array[0];
+				this.savedUIRoot = roots[0];
 				// Passing true includes inactive windows, so hidden windows stay findable by name.
 				this.windows = this.savedUIRoot.GetComponentsInChildren<WindowBehaviour>(true);
 				UnityEngine.Object.DontDestroyOnLoad(this.savedUIRoot.transform.gameObject);
 			}
 			else
 			{
-				UIRoot[] array2 = array;
-				for (int j = 0; j < array2.Length; j++)
+				for (int j = 0; j < roots.Length; j++)
 				{
-					UIRoot uIRoot = array2[j];
-					if (uIRoot == this.savedUIRoot)
+					UIRoot uiRoot = roots[j];
+					if (uiRoot == this.savedUIRoot)
 					{
-						UnityEngine.Object.DontDestroyOnLoad(uIRoot.transform.gameObject);
-						this.windows = uIRoot.GetComponentsInChildren<WindowBehaviour>(true);
+						UnityEngine.Object.DontDestroyOnLoad(uiRoot.transform.gameObject);
+						this.windows = uiRoot.GetComponentsInChildren<WindowBehaviour>(true);
 					}
 					else
 					{
-						UnityEngine.Object.Destroy(uIRoot.gameObject);
+						UnityEngine.Object.Destroy(uiRoot.gameObject);
 					}
 				}
 			}
@@ -96,7 +95,7 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 		}
 	}
 
-	public WindowBehaviour ShowWindow(string name, bool b = true)
+	public WindowBehaviour ShowWindow(string name, bool show = true)
 	{
 		WindowBehaviour[] array = this.windows;
 		for (int i = 0; i < array.Length; i++)
@@ -110,11 +109,11 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 			if (windowBehaviour.name.CompareTo(name) == 0)
 			{
 				// Showing an already active window returns it without toggling it again.
-				if (b && windowBehaviour.gameObject.activeSelf)
+				if (show && windowBehaviour.gameObject.activeSelf)
 				{
 					return windowBehaviour;
 				}
-				NGUITools.SetActiveSelf(windowBehaviour.gameObject, b);
+				NGUITools.SetActiveSelf(windowBehaviour.gameObject, show);
 				return windowBehaviour;
 			}
 		}
@@ -146,10 +145,10 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 		this.requestedWindow = string.Empty;
 	}
 
-	public void RequestShowWindow(string name, bool b)
+	public void RequestShowWindow(string name, bool show)
 	{
 		this.requestedWindow = name;
-		this.bRequestedShow = b;
+		this.bRequestedShow = show;
 	}
 
 	public void AddToActivePool(WindowBehaviour window)
@@ -167,11 +166,11 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 		{
 			return;
 		}
-		int num = this.activeWindows.IndexOf(window);
+		int index = this.activeWindows.IndexOf(window);
 		// Removes only the first occurrence.
-		if (num > -1 && num < this.activeWindows.Count && this.activeWindows[num] != null)
+		if (index > -1 && index < this.activeWindows.Count && this.activeWindows[index] != null)
 		{
-			this.activeWindows.RemoveAt(num);
+			this.activeWindows.RemoveAt(index);
 		}
 	}
 
