@@ -10,19 +10,19 @@ public class DisableButtonOnPlatform : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		BoxCollider component = base.GetComponent<BoxCollider>();
-		BoxCollider2D component2 = base.GetComponent<BoxCollider2D>();
+		BoxCollider boxCollider = base.GetComponent<BoxCollider>();
+		BoxCollider2D boxCollider2D = base.GetComponent<BoxCollider2D>();
 		for (int i = 0; i < this.disableOnPlatforms.Length; i++)
 		{
 			if (this.disableOnPlatforms[i] == Application.platform)
 			{
-				if (component != null)
+				if (boxCollider != null)
 				{
-					component.enabled = false;
+					boxCollider.enabled = false;
 				}
-				if (component2 != null)
+				if (boxCollider2D != null)
 				{
-					component2.enabled = false;
+					boxCollider2D.enabled = false;
 				}
 			}
 		}
