@@ -68,18 +68,18 @@ public class MissionSelectButton : MonoBehaviour
 
 	private void CheckMedals()
 	{
-		int num = 0;
+		int starIndex = 0;
 		foreach (ProgressManager.MissionStar star in missionSet[missionID].stars)
 		{
 			if (star.isPassed)
 			{
-				stars[num].spriteName = "Medal_gold_active";
+				stars[starIndex].spriteName = "Medal_gold_active";
 			}
 			else
 			{
-				stars[num].spriteName = "Medal_brown_active";
+				stars[starIndex].spriteName = "Medal_brown_active";
 			}
-			num++;
+			starIndex++;
 		}
 	}
 
@@ -130,8 +130,8 @@ public class MissionSelectButton : MonoBehaviour
 		{
 			// With timeToLerp = 2, a full fade from the original color to selectedColor takes
 			// about 2 seconds, then reverses.
-			float num = 1f / timeToLerp;
-			m_fLerpPosition += Time.deltaTime * num * (float)lerpDirection;
+			float lerpSpeed = 1f / timeToLerp;
+			m_fLerpPosition += Time.deltaTime * lerpSpeed * (float)lerpDirection;
 			buttonImg.color = Color.Lerp(originalLerpColor, selectedColor, m_fLerpPosition);
 			// The position may overshoot slightly past 1 or below 0 for one frame before the
 			// direction flips; Color.Lerp clamps t, so the color stays in range.
@@ -142,11 +142,11 @@ public class MissionSelectButton : MonoBehaviour
 		}
 	}
 
-	private void OnPress(bool b)
+	private void OnPress(bool isPressed)
 	{
 		// Release: too few medals shows the warning, enough medals unlocks through UpdateMissions,
 		// and an unlocked mission becomes the single selected button.
-		if (!b)
+		if (!isPressed)
 		{
 			if (missionSet[missionID].isLocked && missionSet[missionID].unlockStarCount > ProgressManager.singleton.GetCurrentStarCount())
 			{
@@ -158,11 +158,11 @@ public class MissionSelectButton : MonoBehaviour
 			}
 			else
 			{
-				ShowWindow component = GetComponent<ShowWindow>();
-				if (component != null && !component.enabled)
+				ShowWindow showWindow = GetComponent<ShowWindow>();
+				if (showWindow != null && !showWindow.enabled)
 				{
-					component.enabled = true;
-					component.OnClick();
+					showWindow.enabled = true;
+					showWindow.OnClick();
 				}
 				if (missionButtonRoot != null)
 				{
