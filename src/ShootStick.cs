@@ -30,19 +30,16 @@ public class ShootStick : Configurable
     }
     void OnPress(bool state)
     {
-        bool PRESS = true;
-        bool BUTTON_IS_MOVING_FORWARD = state;
-
         // Input is ignored while the control layout is being configured.
         if (isConfigOn)
             return;
 
-        if (BUTTON_IS_MOVING_FORWARD == false)
+        if (state == false)
         {
             indicator.localPosition = Vector3.zero;
             isShooting = false;
         }
-        else if (BUTTON_IS_MOVING_FORWARD == PRESS)
+        else if (state)
         {
             // Guard keeps a second press from starting another shooting coroutine.
             if (!isShooting)
