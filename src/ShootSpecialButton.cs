@@ -86,11 +86,11 @@ public class ShootSpecialButton : MonoBehaviour
         }
     }
 
-    void DisableTargetButton(bool b)
+    void DisableTargetButton(bool enable)
     {
         if (targetButton != null)
         {
-            _collider.enabled = b;
+            _collider.enabled = enable;
             targetButton.defaultColor = Color.white;
             targetButton.disabledColor = Color.gray;
         }
@@ -104,10 +104,10 @@ public class ShootSpecialButton : MonoBehaviour
         UpdateIcon();
     }
 
-    protected void OnPress(bool b)
+    protected void OnPress(bool isPressed)
     {
         // Acts on release only; pressing alone does nothing.
-        if (b == true)
+        if (isPressed == true)
             return;
 
         if (SessionManager.Instance != null && playerShip != null && playerShip.specialWeapon != null)
@@ -125,11 +125,11 @@ public class ShootSpecialButton : MonoBehaviour
 
     }
 
-    public void ShowIcon(bool b)
+    public void ShowIcon(bool show)
     {
         if (iconSprite)
         {
-            iconSprite.gameObject.SetActive(b);
+            iconSprite.gameObject.SetActive(show);
         }
     }
 
