@@ -163,7 +163,7 @@ public class BuildDefenceButton : MonoBehaviour
         }
     }
 
-    void OnPress(bool b)
+    void OnPress(bool isPressed)
     {
         // No placement while the game is paused.
         if (Time.timeScale == 0f)
@@ -174,7 +174,7 @@ public class BuildDefenceButton : MonoBehaviour
 
         // Release spawns if the drag never did, then activates the held turret and clears it so
         // the next press starts fresh.
-        if (!b)
+        if (!isPressed)
         {
             if (SessionManager.Instance.CurrentSessionState == SessionManager.GameState.Game_MainMenu)
             {
