@@ -42,9 +42,9 @@ public class HangarMenu : WindowBehaviour
 			UICamera.current.allowMultiTouch = false;
 		}
 
-	public void TutorialIsOn(bool b)
+	public void TutorialIsOn(bool isOn)
 	{
-		Debug.Log("Tutorials Are On: " + b);
-		isTutorialOn = b;
+		Debug.Log("Tutorials Are On: " + isOn);
+		isTutorialOn = isOn;
 	}
 }

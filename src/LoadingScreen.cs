@@ -65,11 +65,11 @@ public class LoadingScreen : WindowBehaviour {
 		tweenPosition.RemoveOnFinished(tweenDelegate);
 	}
 	
-	public void LevelLoaded(bool b = true)
+	public void LevelLoaded(bool loaded = true)
 	{
-		levelLoaded = b;
+		levelLoaded = loaded;
 		// Enable push to play when the level is fully loaded
-		if (b == true)
+		if (loaded == true)
 		{
 			boxCollider.enabled = true;
 			pushToPlayIndicator.SetActive(true);
