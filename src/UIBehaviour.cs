@@ -10,7 +10,7 @@ public class UIBehaviour : MonoBehaviour {
 	public delegate void ClickHandler(UIBehaviour element);
     public event ClickHandler OnClickEvent;
 
-    public delegate void OnPressHandler(UIBehaviour element, bool b);
+    public delegate void OnPressHandler(UIBehaviour element, bool isPressed);
     public event OnPressHandler OnPressEvent;
 	
 	/// <summary>
@@ -28,14 +28,14 @@ public class UIBehaviour : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// b is true on press and false on release.
+	/// isPressed is true on press and false on release.
 	/// </summary>
-	private void OnPress(bool b)
+	private void OnPress(bool isPressed)
 	{
 							
 		if (OnPressEvent!=null)
 		{
-			OnPressEvent(this, b);
+			OnPressEvent(this, isPressed);
 		}
 					
 	}

@@ -16,13 +16,13 @@ public class WindowBehaviour : MonoBehaviour
         elements = GetComponentsInChildren<UIBehaviour>(true);
     }
 
-    public void Show(bool b)
+    public void Show(bool show)
     {
         // Skips redundant toggles so the pool updates and OnShow/OnHide do not run twice.
-        if (gameObject.activeSelf == b)
+        if (gameObject.activeSelf == show)
             return;
 
-        NGUITools.SetActive(gameObject, b);
+        NGUITools.SetActive(gameObject, show);
 
     }
     
@@ -34,11 +34,11 @@ public class WindowBehaviour : MonoBehaviour
 
         if (elements != null)
         {
-            foreach (UIBehaviour o in elements)
+            foreach (UIBehaviour element in elements)
             {
-                if (o.name.CompareTo(name) == 0)
+                if (element.name.CompareTo(name) == 0)
                 {
-                    return o;
+                    return element;
                 }
 
             }
