@@ -36,9 +36,9 @@ public class TouchPanel : MonoBehaviour
 
     void Start()
     {
-        BoxCollider b = GetComponent<BoxCollider>();
+        BoxCollider boxCollider = GetComponent<BoxCollider>();
         // Half width, full height in pixels, with zero depth.
-        b.size = new Vector3(Screen.width / 2, Screen.height, 0);
+        boxCollider.size = new Vector3(Screen.width / 2, Screen.height, 0);
 
         if (hudObject != null)
         {
@@ -64,7 +64,7 @@ public class TouchPanel : MonoBehaviour
 	}
 
 
-	void OnDrag(Vector2 v)
+	void OnDrag(Vector2 delta)
 	{
 
 	}
