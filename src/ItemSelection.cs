@@ -162,7 +162,7 @@ public class ItemSelection : UIDragObject
 	{
 		foreach(GameObject go in itemButtonCache)
 		{
-			if(((Object)go).name == name)
+			if(go.name == name)
 			{
 				itemChooserBox.CurrentSelectedItem = go;
 				currentItemSelected = go;
@@ -213,9 +213,9 @@ public class ItemSelection : UIDragObject
 			// The step count is the screen distance measured in half button widths. For example,
 			// 150 px with a width of 100 gives 3 steps, moved against the side given by the dot
 			// sign.
-			int r = (int)(Vector3.Distance(posSelectionBox, itemPos) / (width/2));
+			int steps = (int)(Vector3.Distance(posSelectionBox, itemPos) / (width/2));
 			int index = itemButtonCache.IndexOf(currentItemSelected);
-			index -= (int)Mathf.Sign(dot) * r;
+			index -= (int)Mathf.Sign(dot) * steps;
 			//clamp it
 			if(index <= 0)
 			{
