@@ -245,7 +245,7 @@ public class HUD : WindowBehaviour
 		else if(starType == ProgressManager.StarType.PASS_LEVEL_X_TIME)
 		{
 			// Fraction of the time limit left. Example: 120 s limit at 30 s elapsed gives 0.75.
-			ObjectiveMedal.fillAmount = (((float)objective - SessionManager.Instance.SessionTime) / (float)objective);
+			ObjectiveMedal.fillAmount = ((objective - SessionManager.Instance.SessionTime) / objective);
 		}
 	}
 	void DisableObjective(UISprite objective)
@@ -426,10 +426,10 @@ public class HUD : WindowBehaviour
 				// CurrentWave is treated as 1-based, and 0 means no wave has started yet.
 				if (waveIndex > 0)
 				{
-					float v = Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].CurrentKillCount) / Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].maxEnemys);
+					float killRatio = Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].CurrentKillCount) / Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].maxEnemys);
 					// Eases toward the kill ratio at about twice the frame time per frame, so the
 					// bar slides instead of jumping.
-					waveMeter.value = Mathf.Lerp(waveMeter.value, v, Time.deltaTime * 2);
+					waveMeter.value = Mathf.Lerp(waveMeter.value, killRatio, Time.deltaTime * 2);
 				}
 			}
 			if(waveLabel)
