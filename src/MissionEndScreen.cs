@@ -199,17 +199,17 @@ public class MissionEndScreen : WindowBehaviour
 		}
 	}
 
-	private void ShowFriendsLeaderBoard(bool b)
+	private void ShowFriendsLeaderBoard(bool success)
 	{
-		if (b)
+		if (success)
 		{
 			StartCoroutine(WaitForFriendsLeaderboardNames());
 		}
 	}
 
-	private void ShowLeaderboard(bool b)
+	private void ShowLeaderboard(bool success)
 	{
-		if (b)
+		if (success)
 		{
 			StartCoroutine(WaitForLeaderboardNames());
 		}
@@ -404,7 +404,7 @@ public class MissionEndScreen : WindowBehaviour
 			// Dividing deltaTime by 3 makes the score count take about three seconds; the IGC
 			// count below uses 0.5 for half a second.
 			lerp += Time.deltaTime / 3.0f;
-			scoreLabel.text = ((int) (MathS.Lerp((int)currentInt, (int)SessionManager.Instance.GetCurrentScore(), lerp))).ToString();
+			scoreLabel.text = ((int) (MathS.Lerp(currentInt, (int)SessionManager.Instance.GetCurrentScore(), lerp))).ToString();
 			yield return null;
 		}
 		// Stopping and replaying restarts the count sound for the next counter.
@@ -416,7 +416,7 @@ public class MissionEndScreen : WindowBehaviour
 		while (lerp < 1.0f)
 		{
 			lerp += Time.deltaTime / 3.0f;
-			buckScoreLabel.text = ((int) (MathS.Lerp((int)currentInt, (int)SessionManager.Instance.GetCurrentBucks(), lerp))).ToString();				
+			buckScoreLabel.text = ((int) (MathS.Lerp(currentInt, (int)SessionManager.Instance.GetCurrentBucks(), lerp))).ToString();				
 			yield return null;
 		}
 		countSound.Stop();
@@ -427,7 +427,7 @@ public class MissionEndScreen : WindowBehaviour
 		while (lerp < 1.0f)
 		{
 			lerp += Time.deltaTime / 0.5f;
-			IGCScoreLabel.text = ((int) (MathS.Lerp((int)currentInt, Rules.Instance.ConvertScoreToIGC(SessionManager.Instance.GetCurrentScore()), lerp))).ToString();
+			IGCScoreLabel.text = ((int) (MathS.Lerp(currentInt, Rules.Instance.ConvertScoreToIGC(SessionManager.Instance.GetCurrentScore()), lerp))).ToString();
 			yield return null;
 		}
 		countSound.Stop();
