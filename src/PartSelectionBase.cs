@@ -356,10 +356,10 @@ public class PartSelectionBase : MonoBehaviour
     /// Sets the scale to factor at once, then lerps to one over about 0.35 s; stops early if the
     /// object is destroyed.
     /// </summary>
-    protected IEnumerator Scale( GameObject obj, float factor )
+    protected IEnumerator Scale( GameObject target, float factor )
     {
         float time = 0;
-        Transform _targetTrans = obj.transform;
+        Transform _targetTrans = target.transform;
         Vector3 vScaleFrom = Vector3.one * factor;
         _targetTrans.localScale = vScaleFrom;
         while( time < 1 )
