@@ -266,9 +266,9 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>
         {
             // The running total lives in PlayerPrefs, so it survives restarts and only ever grows
             // by the amounts passed in here.
-            int val = PlayerPrefs.GetInt(TOTALSPENDIGCID);
-            val += value;
-            PlayerPrefs.SetInt(TOTALSPENDIGCID, val);
+            int totalSpent = PlayerPrefs.GetInt(TOTALSPENDIGCID);
+            totalSpent += value;
+            PlayerPrefs.SetInt(TOTALSPENDIGCID, totalSpent);
             AchievementIDRow row = GoogleFu.AchievementID.Instance.GetRow(AchievementID.rowIds.Justpennies);
             AchievementIDRow row1 = GoogleFu.AchievementID.Instance.GetRow(AchievementID.rowIds.BigSpender);
             AchievementIDRow row2 = GoogleFu.AchievementID.Instance.GetRow(AchievementID.rowIds.GoldMember);
@@ -276,24 +276,24 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>
             {
                 // Progress is a percentage of each achievement's _MAXVALUE, so a total spend of
                 // 250 against a maximum of 1000 reports 25; it is not clamped and can pass 100.
-                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.Justpennies), (float)val / row._MAXVALUE * 100f);
-                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.BigSpender), (float)val / row1._MAXVALUE * 100f);
-                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.GoldMember), (float)val / row2._MAXVALUE * 100f);
+                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.Justpennies), (float)totalSpent / row._MAXVALUE * 100f);
+                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.BigSpender), (float)totalSpent / row1._MAXVALUE * 100f);
+                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.GoldMember), (float)totalSpent / row2._MAXVALUE * 100f);
             }
         }
         else if(id == CurrencyID.SPACE_BUCK)
         {
-            int val = PlayerPrefs.GetInt(TOTALSPENDBUCKSID);
-            val += value;
-            PlayerPrefs.SetInt(TOTALSPENDBUCKSID, val);
+            int totalSpent = PlayerPrefs.GetInt(TOTALSPENDBUCKSID);
+            totalSpent += value;
+            PlayerPrefs.SetInt(TOTALSPENDBUCKSID, totalSpent);
             AchievementIDRow row = GoogleFu.AchievementID.Instance.GetRow(AchievementID.rowIds.Newgadgets);
             AchievementIDRow row1 = GoogleFu.AchievementID.Instance.GetRow(AchievementID.rowIds.NoSalary);
             AchievementIDRow row2 = GoogleFu.AchievementID.Instance.GetRow(AchievementID.rowIds.Morenisation);
             if (GameCenter.Instance.IsUserAuthenticated())
             {
-                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.Newgadgets), (float)val / row._MAXVALUE * 100f);
-                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.NoSalary), (float)val / row1._MAXVALUE * 100f);
-                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.Morenisation), (float)val / row2._MAXVALUE * 100f);
+                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.Newgadgets), (float)totalSpent / row._MAXVALUE * 100f);
+                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.NoSalary), (float)totalSpent / row1._MAXVALUE * 100f);
+                GameCenter.Instance.ReportAchievementProgress(GameCenter.Achievement(AchievementID.rowIds.Morenisation), (float)totalSpent / row2._MAXVALUE * 100f);
             }
         }
     }
