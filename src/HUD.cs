@@ -436,11 +436,11 @@ public class HUD : WindowBehaviour
 			{
 				if(WaveManager.Instance.winLoseConfig.timerCondition == WaveManager.WinLoseConfig.TimeBased.WIN_BY_TIMER)
 				{
-					float t = Mathf.Max(0, WaveManager.Instance.winLoseConfig.survivalTimer - WaveManager.Instance.winLoseConfig.survivalTimerTick);
+					float timeLeft = Mathf.Max(0, WaveManager.Instance.winLoseConfig.survivalTimer - WaveManager.Instance.winLoseConfig.survivalTimerTick);
 					
-					// Example: 125 s left shows "02:05". t is clamped at 0 so the timer never
+					// Example: 125 s left shows "02:05". timeLeft is clamped at 0 so the timer never
 					// shows a negative value.
-					waveLabel.text = timeLeftString + Mathf.Floor(t / 60).ToString("00")  + ":" + Mathf.RoundToInt(t % 60).ToString("00");
+					waveLabel.text = timeLeftString + Mathf.Floor(timeLeft / 60).ToString("00")  + ":" + Mathf.RoundToInt(timeLeft % 60).ToString("00");
 				}
 				else if(WaveManager.Instance.infiniteMode.enabled == false)
 				{
@@ -482,8 +482,7 @@ public class HUD : WindowBehaviour
 			}
 			if(respawnTimer.gameObject.activeSelf)
 			{
-				float t = playerShip.RegenerateValue();
-				respawnFill.fillAmount = t;
+				respawnFill.fillAmount = playerShip.RegenerateValue();
 			}
 		}
 	}
