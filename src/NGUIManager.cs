@@ -86,10 +86,9 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 
 	public void CloseAllActiveWindows()
 	{
-		WindowBehaviour[] array = this.windows;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.windows.Length; i++)
 		{
-			WindowBehaviour windowBehaviour = array[i];
+			WindowBehaviour windowBehaviour = this.windows[i];
 			// Hides every cached window, not only those in activeWindows.
 			windowBehaviour.Show(false);
 		}
@@ -97,10 +96,9 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 
 	public WindowBehaviour ShowWindow(string name, bool show = true)
 	{
-		WindowBehaviour[] array = this.windows;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.windows.Length; i++)
 		{
-			WindowBehaviour windowBehaviour = array[i];
+			WindowBehaviour windowBehaviour = this.windows[i];
 			if (windowBehaviour == null)
 			{
 				// Stops at the first null entry. Windows listed after it are not searched.
@@ -122,10 +120,9 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 
 	public bool IsWindowActive(string name)
 	{
-		WindowBehaviour[] array = this.windows;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.windows.Length; i++)
 		{
-			WindowBehaviour windowBehaviour = array[i];
+			WindowBehaviour windowBehaviour = this.windows[i];
 			if (windowBehaviour.name.CompareTo(name) == 0 && windowBehaviour.gameObject.activeSelf)
 			{
 				return true;
@@ -176,10 +173,9 @@ public class NGUIManager : SingletonMonoBehaviour<NGUIManager>
 
 	public WindowBehaviour GetWindow(string name)
 	{
-		WindowBehaviour[] array = this.windows;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.windows.Length; i++)
 		{
-			WindowBehaviour windowBehaviour = array[i];
+			WindowBehaviour windowBehaviour = this.windows[i];
 			if (windowBehaviour.name.CompareTo(name) == 0)
 			{
 				return windowBehaviour;
