@@ -245,7 +245,7 @@ public class HUD : WindowBehaviour
 		else if(starType == ProgressManager.StarType.PASS_LEVEL_X_TIME)
 		{
 			// Fraction of the time limit left. Example: 120 s limit at 30 s elapsed gives 0.75.
-			ObjectiveMedal.fillAmount = (((float)objective - SessionManager.Instance.SessionTime) / (float)objective);
+			ObjectiveMedal.fillAmount = ((objective - SessionManager.Instance.SessionTime) / objective);
 		}
 	}
 	void DisableObjective(UISprite objective)
@@ -426,21 +426,21 @@ public class HUD : WindowBehaviour
 				// CurrentWave is treated as 1-based, and 0 means no wave has started yet.
 				if (waveIndex > 0)
 				{
-					float v = Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].CurrentKillCount) / Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].maxEnemys);
+					float killRatio = Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].CurrentKillCount) / Convert.ToSingle(WaveManager.Instance.waves[waveIndex - 1].maxEnemys);
 					// Eases toward the kill ratio at about twice the frame time per frame, so the
 					// bar slides instead of jumping.
-					waveMeter.value = Mathf.Lerp(waveMeter.value, v, Time.deltaTime * 2);
+					waveMeter.value = Mathf.Lerp(waveMeter.value, killRatio, Time.deltaTime * 2);
 				}
 			}
 			if(waveLabel)
 			{
 				if(WaveManager.Instance.winLoseConfig.timerCondition == WaveManager.WinLoseConfig.TimeBased.WIN_BY_TIMER)
 				{
-					float t = Mathf.Max(0, WaveManager.Instance.winLoseConfig.survivalTimer - WaveManager.Instance.winLoseConfig.survivalTimerTick);
+					float timeLeft = Mathf.Max(0, WaveManager.Instance.winLoseConfig.survivalTimer - WaveManager.Instance.winLoseConfig.survivalTimerTick);
 					
-					// Example: 125 s left shows "02:05". t is clamped at 0 so the timer never
+					// Example: 125 s left shows "02:05". timeLeft is clamped at 0 so the timer never
 					// shows a negative value.
-					waveLabel.text = timeLeftString + Mathf.Floor(t / 60).ToString("00")  + ":" + Mathf.RoundToInt(t % 60).ToString("00");
+					waveLabel.text = timeLeftString + Mathf.Floor(timeLeft / 60).ToString("00")  + ":" + Mathf.RoundToInt(timeLeft % 60).ToString("00");
 				}
 				else if(WaveManager.Instance.infiniteMode.enabled == false)
 				{
@@ -482,8 +482,7 @@ public class HUD : WindowBehaviour
 			}
 			if(respawnTimer.gameObject.activeSelf)
 			{
-				float t = playerShip.RegenerateValue();
-				respawnFill.fillAmount = t;
+				respawnFill.fillAmount = playerShip.RegenerateValue();
 			}
 		}
 	}
