@@ -13,9 +13,9 @@ public class Armor : MonoBehaviour {
 			upgradeInfo = GetComponent <UpgradeInfo>();
 		
 		if(upgradeInfo) {
-			UpgradeInfo.Upgrade u = upgradeInfo.GetCurrentUpgrade();
-			if(u != null) {
-				foreach (UpgradeInfo.Upgrade.UpgradeValue value in u.values){
+			UpgradeInfo.Upgrade upgrade = upgradeInfo.GetCurrentUpgrade();
+			if(upgrade != null) {
+				foreach (UpgradeInfo.Upgrade.UpgradeValue value in upgrade.values){
 					if(value.valueName.CompareTo("Health") == 0) {
 						shieldValue = value.upgradeValue;
 					}

@@ -24,8 +24,8 @@ public class Engine : MonoBehaviour {
 		if(upgradeInfo == null) 
 			upgradeInfo = GetComponent <UpgradeInfo>();
 
-		GameObject po = new GameObject("Engine Pool");
-		explosionSoundPool = po.AddComponent<SoundPool>();
+		GameObject poolObject = new GameObject("Engine Pool");
+		explosionSoundPool = poolObject.AddComponent<SoundPool>();
 		// Indexed by the upgrade level, so the array needs more entries than currentLevel. Each
 		// Start creates a new unparented pool object.
 		explosionSoundPool.FillUpCache(explosionSoundIDPerLevel[upgradeInfo.currentLevel], 1);
@@ -47,9 +47,9 @@ public class Engine : MonoBehaviour {
 		}
 
 		if(upgradeInfo) {
-			UpgradeInfo.Upgrade u = upgradeInfo.GetCurrentUpgrade();
-			if(u != null) {
-				foreach (UpgradeInfo.Upgrade.UpgradeValue value in u.values){
+			UpgradeInfo.Upgrade upgrade = upgradeInfo.GetCurrentUpgrade();
+			if(upgrade != null) {
+				foreach (UpgradeInfo.Upgrade.UpgradeValue value in upgrade.values){
 					if(value.valueName.CompareTo("Speed") == 0) {
 						currentSpeed = speed + value.upgradeValue;
 					} else if(value.valueName.CompareTo("Inertia") == 0) {
@@ -57,8 +57,8 @@ public class Engine : MonoBehaviour {
 					}
 
 				}
-				if(u.upgradeObject != null) {
-					currentThruster = (GameObject)Instantiate(u.upgradeObject, this.transform.position, Quaternion.identity);
+				if(upgrade.upgradeObject != null) {
+					currentThruster = (GameObject)Instantiate(upgrade.upgradeObject, this.transform.position, Quaternion.identity);
 					// Parented so the thruster follows the engine.
 					currentThruster.transform.parent = this.transform;
 				}

@@ -32,9 +32,9 @@ public class Hull : MonoBehaviour {
 			upgradeInfo = GetComponent <UpgradeInfo>();
 
 		if(upgradeInfo != null) {
-			UpgradeInfo.Upgrade u = upgradeInfo.GetCurrentUpgrade();
-			if(u != null) {
-				foreach (UpgradeInfo.Upgrade.UpgradeValue value in u.values){
+			UpgradeInfo.Upgrade upgrade = upgradeInfo.GetCurrentUpgrade();
+			if(upgrade != null) {
+				foreach (UpgradeInfo.Upgrade.UpgradeValue value in upgrade.values){
 					if(value.valueName == "Speed") {
 						currentSpeed = speed + value.upgradeValue;
 					} else if(value.valueName == "Rotation") {

@@ -35,13 +35,13 @@ public class UpgradeInfo : MonoBehaviour {
 	public void Initialize() {
 
 		int count = 0;
-		foreach (Upgrade u in upgrades) {
+		foreach (Upgrade upgrade in upgrades) {
 			// Row ids are the object name plus "_Level_" plus the index. Each value name is a
 			// column whose text is parsed as a float.
 			GoogleFu.ShopItemStatsRow sisRow = GoogleFu.ShopItemStats.Instance.GetRow(this.name + "_Level_"+ count);
 
-			foreach(Upgrade.UpgradeValue value in u.values) {
-				value.upgradeValue = (float)System.Convert.ToSingle(sisRow.GetStringData(
+			foreach(Upgrade.UpgradeValue value in upgrade.values) {
+				value.upgradeValue = System.Convert.ToSingle(sisRow.GetStringData(
 					value.valueName
 					));
 			}
