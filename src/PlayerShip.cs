@@ -267,8 +267,8 @@ public class PlayerShip : Ship
         {
             // Created once and parented to the ship so that it follows the ship until it is
             // played.
-            GameObject obj = Instantiate(effects.respawnEffect, _cachedTransform.position, Quaternion.identity) as GameObject;
-            respawnObject = obj.GetComponent<ParticlePlayer>();
+            GameObject respawnEffectObject = Instantiate(effects.respawnEffect, _cachedTransform.position, Quaternion.identity) as GameObject;
+            respawnObject = respawnEffectObject.GetComponent<ParticlePlayer>();
             respawnObject.CachedGameObject.SetActive(false);
             respawnObject.CachedTransform.parent = CachedTransform;
             respawnObject.CachedTransform.localPosition = Vector3.zero;
@@ -341,9 +341,7 @@ public class PlayerShip : Ship
         }
         else
         {
-            float speedTemp = 0.0f;
-            speedTemp += shipHull.CurrentSpeed;
-            currentSpeed = MathS.Lerp(currentSpeed, speedTemp * moveSpeedFactor, Time.deltaTime * shipHull.CurrentInertia);
+            currentSpeed = MathS.Lerp(currentSpeed, shipHull.CurrentSpeed * moveSpeedFactor, Time.deltaTime * shipHull.CurrentInertia);
         }
 
         if (_mainweaponHolderTransform != null)
@@ -609,9 +607,9 @@ public class PlayerShip : Ship
         return armor;
     }
 
-    public void SetAcceleration(bool b)
+    public void SetAcceleration(bool isOn)
     {
-        isMoveCommandOn = b;
+        isMoveCommandOn = isOn;
     }
 
     public void AddLife()
