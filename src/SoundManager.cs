@@ -217,21 +217,21 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	/// <summary>
 	/// The volume field is set rather than SetVolume, which would also cut a fade short.
 	/// </summary>
-	public void ChangeMusicVolume(float v)
+	public void ChangeMusicVolume(float volume)
 	{
-		PlayerPrefs.SetFloat(MUSIC_VOLUME_KEY, v);
+		PlayerPrefs.SetFloat(MUSIC_VOLUME_KEY, volume);
 		if (this.music != null)
 		{
-			this.music.volume = v;
+			this.music.volume = volume;
 		}
 	}
 
-	public void ChangeSFXVolume(float v)
+	public void ChangeSFXVolume(float volume)
 	{
-		PlayerPrefs.SetFloat(SFX_VOLUME_KEY, v);
+		PlayerPrefs.SetFloat(SFX_VOLUME_KEY, volume);
 		foreach (Sound sound in this.sfxSounds)
 		{
-			sound.volume = v;
+			sound.volume = volume;
 		}
 	}
 }
