@@ -7,7 +7,7 @@ namespace SolraTor
 		public static T ParseEnum<T>(string value)
 		{
 			// Case-insensitive. Throws on null or on a name that T does not define.
-			return (T)((object)Enum.Parse(typeof(T), value, true));
+			return (T)Enum.Parse(typeof(T), value, true);
 		}
 	}
 }
