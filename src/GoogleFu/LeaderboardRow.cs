@@ -133,7 +133,7 @@ namespace GoogleFu
 			LeaderboardRow ret = null;
 			try
 			{
-				ret = Rows[(int)(rowIds)System.Enum.Parse(typeof(rowIds), rowString)];
+				ret = Rows[(int)System.Enum.Parse(typeof(rowIds), rowString)];
 			}
 			catch (ArgumentException)
 			{
