@@ -44,7 +44,7 @@ namespace GoogleFu
 
 		public string _SCENE;
 
-		private static Dictionary<String, int> __gooru_token_to_index;
+		private static Dictionary<String, int> columnIndex;
 
 		/// <summary>
 		/// Arguments come in the sheet's column order, and every cell arrives as text. Only UNLOCK

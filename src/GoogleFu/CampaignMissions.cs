@@ -50,7 +50,7 @@ namespace GoogleFu
 		/// </summary>
 		public int _MISSIONID;
 
-		private static Dictionary<String, int> __gooru_token_to_index;
+		private static Dictionary<String, int> columnIndex;
 
 		/// <summary>
 		/// Arguments come in the sheet's column order, and every cell arrives as text. UNLOCK and

@@ -18,7 +18,7 @@ namespace GoogleFu
 		 /// <summary>
 		 /// Never assigned or read in this class.
 		 /// </summary>
-		 static Dictionary<String, int> gx;
+		 static Dictionary<String, int> columnIndex;
 		
 		/// <summary>
 		/// A value that fails to parse is logged and its field keeps its default of 0. Parsing uses

@@ -20,7 +20,7 @@ namespace GoogleFu
            /// </summary>
            public int _MAXVALUE;
     
-        static Dictionary<string, int> gs;
+        static Dictionary<string, int> columnIndex;
         //Constructor
         public AchievementIDRow(string __APPLEID,string __GOOGLEPLAY,string __DESC,string __MAXVALUE)
         {
