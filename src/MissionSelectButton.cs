@@ -85,7 +85,7 @@ public class MissionSelectButton : MonoBehaviour
 
 	private void CheckIfPassedLevel()
 	{
-		if ((bool)background)
+		if (background)
 		{
 			// Reads missionSet[missionID] before the bounds check further down, so an out-of-range
 			// ID fails here first.
@@ -102,7 +102,7 @@ public class MissionSelectButton : MonoBehaviour
 				requiredMedalsLabel.cachedGameObject.SetActive(true);
 				requiredMedalsLabel.text = missionSet[missionID].unlockStarCount.ToString();
 			}
-			if ((bool)requiredMedalsObj)
+			if (requiredMedalsObj)
 			{
 				requiredMedalsObj.SetActive(true);
 			}
@@ -113,11 +113,11 @@ public class MissionSelectButton : MonoBehaviour
 			{
 				lockImage.SetActive(false);
 			}
-			if ((bool)requiredMedalsObj)
+			if (requiredMedalsObj)
 			{
 				requiredMedalsObj.SetActive(false);
 			}
-			if ((bool)requiredMedalsLabel)
+			if (requiredMedalsLabel)
 			{
 				requiredMedalsLabel.cachedGameObject.SetActive(false);
 			}

@@ -52,12 +52,12 @@ public class TweenActivator : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        if ((bool)activateButton)
+        if (activateButton)
         {
             eventListener = UIEventListener.Get(activateButton.gameObject);
         }
 
-        if ((bool)eventListener)
+        if (eventListener)
         {
             eventListener.onPress += new UIEventListener.BoolDelegate(StartTween);
             if (enableDrag) {
@@ -67,7 +67,7 @@ public class TweenActivator : MonoBehaviour
 
         tweenPosition = target.GetComponent<TweenPosition>();
 
-        if ((bool)tweenPosition)
+        if (tweenPosition)
         {
             vOriginalStart = tweenPosition.from;
             vOriginalEnd = tweenPosition.to;
@@ -79,14 +79,14 @@ public class TweenActivator : MonoBehaviour
 
     void OnDestroy()
     {
-        if ((bool)eventListener)
+        if (eventListener)
         {
             // Removing a new delegate for the same method and target matches the one added in
             // Awake.
             eventListener.onPress -= new UIEventListener.BoolDelegate(StartTween);
         }
 
-        if (enableDrag && (bool)eventListener) {
+        if (enableDrag && eventListener) {
             eventListener.onDrag -= new UIEventListener.VectorDelegate(Drag);
         }
     }
@@ -101,7 +101,7 @@ public class TweenActivator : MonoBehaviour
     public void StartTween(GameObject go, bool state)
     {
 
-        if (!state && (bool)tweenPosition)
+        if (!state && tweenPosition)
         {
             if (OnTweenStarted != null)
             {
@@ -168,7 +168,7 @@ public class TweenActivator : MonoBehaviour
 
     void Drag(GameObject go, Vector2 delta)
     {
-        if ((bool)tweenPosition)
+        if (tweenPosition)
         {
             // Only the axes weighted by followAxis move. With followAxis (1,0), a delta of (12,5)
             // shifts the object 12 units right and none up.
