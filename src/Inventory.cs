@@ -52,11 +52,11 @@ public class Inventory : MonoBehaviour
 
 	public GameObject CreateItem(Inventory.ITEM_TYPE category, string name)
 	{
-		foreach (Inventory.InventoryItem current in this.items)
+		foreach (Inventory.InventoryItem inventoryItem in this.items)
 		{
-			if (current.category == category)
+			if (inventoryItem.category == category)
 			{
-				Inventory.InventoryItem.InventoryInfo[] inventory = current.inventory;
+				Inventory.InventoryItem.InventoryInfo[] inventory = inventoryItem.inventory;
 				for (int i = 0; i < inventory.Length; i++)
 				{
 					Inventory.InventoryItem.InventoryInfo inventoryInfo = inventory[i];
@@ -84,11 +84,11 @@ public class Inventory : MonoBehaviour
 
 	public Inventory.InventoryItem.InventoryInfo GetItem(Inventory.ITEM_TYPE category, string name)
 	{
-		foreach (Inventory.InventoryItem current in this.items)
+		foreach (Inventory.InventoryItem inventoryItem in this.items)
 		{
-			if (current.category == category)
+			if (inventoryItem.category == category)
 			{
-				Inventory.InventoryItem.InventoryInfo[] inventory = current.inventory;
+				Inventory.InventoryItem.InventoryInfo[] inventory = inventoryItem.inventory;
 				for (int i = 0; i < inventory.Length; i++)
 				{
 					Inventory.InventoryItem.InventoryInfo inventoryInfo = inventory[i];
@@ -119,11 +119,11 @@ public class Inventory : MonoBehaviour
 	{
 		// Returns entries as stored, including nulls and slots with no item.
 		List<Inventory.InventoryItem.InventoryInfo> list = new List<Inventory.InventoryItem.InventoryInfo>();
-		foreach (Inventory.InventoryItem current in this.items)
+		foreach (Inventory.InventoryItem inventoryItem in this.items)
 		{
-			if (current.category == category)
+			if (inventoryItem.category == category)
 			{
-				Inventory.InventoryItem.InventoryInfo[] inventory = current.inventory;
+				Inventory.InventoryItem.InventoryInfo[] inventory = inventoryItem.inventory;
 				for (int i = 0; i < inventory.Length; i++)
 				{
 					Inventory.InventoryItem.InventoryInfo item = inventory[i];
@@ -141,11 +141,11 @@ public class Inventory : MonoBehaviour
 	/// </summary>
 	public void UpdateFreeSlot(Inventory.ITEM_TYPE partCategory, string name, GameObject item)
 	{
-		foreach (Inventory.InventoryItem current in this.items)
+		foreach (Inventory.InventoryItem inventoryItem in this.items)
 		{
-			if (current.category == partCategory)
+			if (inventoryItem.category == partCategory)
 			{
-				Inventory.InventoryItem.InventoryInfo[] inventory = current.inventory;
+				Inventory.InventoryItem.InventoryInfo[] inventory = inventoryItem.inventory;
 				for (int i = 0; i < inventory.Length; i++)
 				{
 					Inventory.InventoryItem.InventoryInfo inventoryInfo = inventory[i];
@@ -180,12 +180,12 @@ public class Inventory : MonoBehaviour
 	{
 		bool appendSlot = false;
 		// Nothing is added when no InventoryItem has this category.
-		foreach (Inventory.InventoryItem current in this.items)
+		foreach (Inventory.InventoryItem inventoryItem in this.items)
 		{
-			if (current.category == type)
+			if (inventoryItem.category == type)
 			{
 				appendSlot = true;
-				Inventory.InventoryItem.InventoryInfo[] inventory = current.inventory;
+				Inventory.InventoryItem.InventoryInfo[] inventory = inventoryItem.inventory;
 				for (int i = 0; i < inventory.Length; i++)
 				{
 					Inventory.InventoryItem.InventoryInfo inventoryInfo = inventory[i];
@@ -214,8 +214,8 @@ public class Inventory : MonoBehaviour
 					grownInventory[grownInventory.Length - 1].maxCount = maxCount;
 					grownInventory[grownInventory.Length - 1].currentCount = maxCount;
 					grownInventory[grownInventory.Length - 1].consumable = isConsumable;
-					current.inventory = new Inventory.InventoryItem.InventoryInfo[grownInventory.Length];
-					grownInventory.CopyTo(current.inventory, 0);
+					inventoryItem.inventory = new Inventory.InventoryItem.InventoryInfo[grownInventory.Length];
+					grownInventory.CopyTo(inventoryItem.inventory, 0);
 				}
 				break;
 			}
