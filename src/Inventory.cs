@@ -60,7 +60,7 @@ public class Inventory : MonoBehaviour
 				for (int i = 0; i < inventory.Length; i++)
 				{
 					Inventory.InventoryItem.InventoryInfo inventoryInfo = inventory[i];
-					if (!(inventoryInfo.item == null))
+					if (inventoryInfo.item != null)
 					{
 						// Only entries with stock left are instantiated. The count is not
 						// decremented here.
@@ -94,7 +94,7 @@ public class Inventory : MonoBehaviour
 					Inventory.InventoryItem.InventoryInfo inventoryInfo = inventory[i];
 					if (inventoryInfo != null)
 					{
-						if (!(inventoryInfo.item == null))
+						if (inventoryInfo.item != null)
 						{
 							if (inventoryInfo.item.name.CompareTo(name) == 0)
 							{
@@ -189,9 +189,9 @@ public class Inventory : MonoBehaviour
 				for (int i = 0; i < inventory.Length; i++)
 				{
 					Inventory.InventoryItem.InventoryInfo inventoryInfo = inventory[i];
-					if (!(inventoryInfo == null))
+					if (inventoryInfo != null)
 					{
-						if (!(inventoryInfo.item == null))
+						if (inventoryInfo.item != null)
 						{
 							if (inventoryInfo.item.name.CompareTo(_item.name) == 0)
 							{
